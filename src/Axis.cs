@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// XY means both axes at once.
+/// </summary>
+public enum Axis
+{
+    X,
+    Y,
+    XY
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Flare polarity, either Negative or Positive.
+/// </summary>
+public enum FlareType
+{
+    Negative,
+    Positive
+}
