@@ -11,7 +11,8 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public string name { get; set; } = "";
+        string _name = "";
+        public string name { get => this is Component c && c.go != null ? c.go.name : _name; set { if (this is Component c && c.go != null) c.go.name = value; else _name = value; } }
 
         static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);

@@ -201,11 +201,12 @@ namespace UnityEngine
                 int n = m.GetParameters().Length;
                 called = true;
                 try { m.Invoke(target, n == 0 ? null : new[] { value }); }
-                catch (TargetInvocationException e)
+                catch (System.Exception e)
                 {
-                    Errors.Add(e.InnerException);
-                    string where = e.InnerException.GetType().Name + " " + e.InnerException.StackTrace?.Split('\n')[0];
-                    if (reported.Add(where)) System.Console.Error.WriteLine($"[{target.GetType().Name}.{name}] {e.InnerException.GetType().Name}: {e.InnerException.Message}\n{e.InnerException.StackTrace?.Split('\n')[0]}");
+                    var inner = (e as TargetInvocationException)?.InnerException ?? e;
+                    Errors.Add(inner);
+                    string where = inner.GetType().Name + " " + inner.StackTrace?.Split('\n')[0];
+                    if (reported.Add(where)) System.Console.Error.WriteLine($"[{target.GetType().Name}.{name}] {inner.GetType().Name}: {inner.Message}\n{inner.StackTrace?.Split('\n')[0]}");
                 }
             }
             return called;
@@ -235,7 +236,7 @@ namespace UnityEngine
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Space = 32, A = 97, D = 100, E = 101, Q = 113, S = 115, W = 119, Escape = 27 }
+    public enum KeyCode { Space = 32, A = 97, D = 100, E = 101, Q = 113, S = 115, W = 119, Escape = 27 }
 
     public struct Touch
     {
@@ -290,8 +291,7 @@ namespace UnityEngine
 
         public static void DeleteAll() => values.Clear();
         public static void DeleteKey(string key) => values.Remove(key);
-        public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public static int GetInt(string key) => values.TryGetValue(key, out var v) && v is int i ? i : 0;
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key) => values.TryGetValue(key, out var v) && v is string s ? s : "";

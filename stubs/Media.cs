@@ -57,7 +57,12 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public static int StringToHash(string name) => name.GetHashCode();
+        public static int StringToHash(string name)
+        {
+            int h = unchecked((int)2166136261);
+            foreach (char c in name) h = unchecked((h ^ c) * 16777619);
+            return h;
+        }
     }
 
     public struct AnimatorStateInfo { }
