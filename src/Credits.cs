@@ -66,7 +66,7 @@ public class Credits : MonoBehaviour
                     this.gameObject.SetActive(false);
                     start = false;
                     cum = 0;
-                    main.GetComponent<MainMenuScript>().closePressedCredits();
+                    main.GetComponent<MainMenuScript>().activateAfterCredits();
                 }
 
             }

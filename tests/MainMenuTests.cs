@@ -16,8 +16,10 @@ public class MainMenuTests
         return go;
     }
 
+    void BuildMenu() => menu = BuildMenuScene();
+
     // The Menu scene as it holds MainMenuScript: its buttons, the fader, the prompts, music and ambience.
-    void BuildMenu()
+    internal static MainMenuScript BuildMenuScene()
     {
         var music = new GameObject { name = "Music", tag = "Music" };
         var ms = music.AddComponent<MusicScript>();
@@ -29,7 +31,7 @@ public class MainMenuTests
         var fader = new GameObject();
         var vignette = fader.AddComponent<FadeInVignette>();
         vignette.myrend = fader.AddComponent<Image>();
-        menu = new GameObject().AddComponent<MainMenuScript>();
+        var menu = new GameObject().AddComponent<MainMenuScript>();
         menu.fader = vignette;
         menu.startNewButton = Button("new", true);
         menu.resumeButton = Button("resume", true);
@@ -52,6 +54,7 @@ public class MainMenuTests
         credits.AddComponent<Credits>().main = menu.gameObject;
         menu.credits = credits;
         Host.Run(0.5f);
+        return menu;
     }
 
     [Fact]
