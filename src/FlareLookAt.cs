@@ -20,7 +20,7 @@ public class FlareLookAt : MonoBehaviour
   canCompute = true;
  }
 
- void OnBecameInVisible ()
+ void OnBecameInvisible ()
  {
   canCompute = false;
  }
