@@ -1,3 +1,4 @@
+using System.Linq;
 using DigitalRuby.LightningBolt;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -265,6 +266,194 @@ public class FinaleTests
         Assert.Null(Host.LoadedScene);
         RunTo(sprite + 28.2);
         Assert.Equal("Ending_Scene", Host.LoadedScene);
+        Assert.Empty(Host.Errors);
+    }
+
+    int Strikes() => lightning.smalls.Sum(s => s.GetComponent<LightningBoltScript>().Strikes);
+
+    [Fact]
+    public void FinalLightning_StrikesAndTrapsApophis()
+    {
+        Host.NewWorld("Room_24");
+        PlayerPrefs.SetInt("FinalLaserActive", 1);
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_2101", 1);
+        BuildRoom24();
+        Assert.False(lightning.big1.activeSelf);
+        Assert.False(lightning.electricityAmbient.activeSelf);
+
+        // Without the pandoras in place, button 3 only spins the middle piece for 12 s.
+        lasers.pressedAButton(3);
+        Assert.False(lasers.pandoras.GetComponent<Collider>().enabled);
+        RunTo(Host.time + 12.1);
+        Assert.True(lasers.pandoras.GetComponent<Collider>().enabled);
+        Assert.True(Quaternion.Angle(Quaternion.identity, lasers.roterarePandoras.transform.rotation) > 1);
+        Assert.False(lightning.electricityAmbient.activeSelf);
+        Near(new Vector3(7.02f, 1, 5), Beam);
+
+        // Pandoras placed: from 7.5 s the beam lifts, the laser sounds once and the pandoras drift up; at 8 s
+        // the small bolts start and Apophis comes to the player.
+        lasers.pandoraInPlace();
+        lasers.pressedAButton(3);
+        double pressed = Host.time;
+        RunTo(pressed + 7.6);
+        Near(new Vector3(7.02f, 1.5f, 5), Beam);
+        Assert.Single(lasers.GetComponent<AudioSource>().played);
+        Assert.True(lasers.pandoras.transform.position.y > 1);
+        Assert.False(lightning.electricityAmbient.activeSelf);
+        RunTo(pressed + 8.05);
+        Assert.True(lightning.electricityAmbient.activeSelf);
+        Assert.False(apophis.GetComponent<Collider>().enabled);
+        Assert.Equal(0, Strikes());
+        // Bursts after 1, 0.95, 0.9025 s ... each from a random small bolt, each with a random spark sound.
+        RunTo(pressed + 8 + 2.75);
+        Assert.Equal(2, Strikes());
+        RunTo(pressed + 8 + 3.0);
+        Assert.Equal(3, Strikes());
+        Assert.Equal(3, lightning.sounds.GetComponent<AudioSource>().played.Count);
+        // Apophis reaches the player (2 units at 1/s) and has his last word; the big bolts wait for the talk.
+        RunTo(pressed + 10.2);
+        Assert.True(dialogCanvas.activeSelf);
+        Assert.StartsWith("Foolish human", dialog.HarleyApophisText.text);
+        Assert.False(lightning.big1.activeSelf);
+
+        // The answer "goodbye" (667) brings him in: the next burst turns on the five big bolts; 3 s later
+        // their ends move to him (2 units at 4.1/s) and hold him, and he is pulled into the urn (1 unit at 1/s).
+        lightning.startBringinApophisIn();
+        Assert.Equal(new[] { clips[1] }, lightning.GetComponent<AudioSource>().played);
+        double bring = Host.time;
+        RunTo(bring + 0.1);
+        Assert.True(lightning.big5.activeSelf);
+        RunTo(bring + 3.0);
+        Near(new Vector3(2, 3, 4), lightning.big1end.transform.position);
+        RunTo(bring + 3.7);
+        Assert.All(new[] { lightning.big1, lightning.big2, lightning.big3, lightning.big4, lightning.big5 },
+            b => Assert.Same(apophis.gameObject, b.GetComponent<LightningBoltScript>().EndObject));
+        Assert.True(apophis.gameObject.activeSelf);
+        RunTo(bring + 4.8);
+        Assert.False(apophis.gameObject.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("ApophisTrapped"));
+        Assert.False(lightning.big1.activeSelf);
+        Assert.True(lightning.particels.activeSelf);
+        // 0.3 s later the small bolts stop, the urn hides, the beam drops, the screen flashes and it sounds.
+        RunTo(bring + 5.2);
+        Assert.False(apophis.ask.activeSelf);
+        Assert.False(lightning.electricityAmbient.activeSelf);
+        Near(new Vector3(7.02f, 1, 5), Beam);
+        Assert.True(vignette.activeSelf);
+        Assert.Equal(clips[0], lightning.GetComponent<AudioSource>().played.Last());
+        int strikes = Strikes();
+        RunTo(bring + 6);
+        Assert.Equal(strikes, Strikes());
+        lasers.pressedAButton(3); // the laser game is over: the middle no longer spins
+        Assert.True(lasers.pandoras.GetComponent<Collider>().enabled);
+        Assert.Empty(Host.Errors);
+    }
+
+    FloatingOrbScript RoomOrb()
+    {
+        var go = Obj("Orb", new Vector3(0, 1, 0));
+        go.AddComponent<BoxCollider>();
+        Sound(go, clips[0]);
+        var orb = go.AddComponent<FloatingOrbScript>();
+        orb.moveToThis = Obj("OrbPlace", new Vector3(1, 1, 0));
+        orb.moverToDeactivate = Obj("Mover");
+        orb.doorToDeactivateCollider = Obj("Door");
+        orb.doorToDeactivateCollider.AddComponent<BoxCollider>();
+        orb.doorToDeactivateCollider2 = Obj("Door2");
+        orb.doorToDeactivateCollider2.AddComponent<BoxCollider>();
+        orb.gotMusic = true;
+        return orb;
+    }
+
+    MoveApophisRoom11 Glider()
+    {
+        var go = Obj("ApophisIntro");
+        Sound(go, clips[0]);
+        var glide = go.AddComponent<MoveApophisRoom11>();
+        glide.apophis = Obj("Apophis");
+        glide.move1Object = Obj("ApophisPlace", new Vector3(2, 0, 0));
+        return glide;
+    }
+
+    [Fact]
+    public void FloatingOrbs_FloatGlideInAndMove()
+    {
+        // Room_11: picking up the item calls Apophis in: the mover and both door colliders go off, his jingle
+        // plays and he glides 1 unit at 0.5/s, then floats and can be tapped.
+        Host.NewWorld("Room_11");
+        var orb = RoomOrb();
+        Host.Frame();
+        Assert.False(orb.GetComponent<Collider>().enabled);
+        orb.moveInToPlaceRoom_11();
+        Assert.False(orb.moverToDeactivate.activeSelf);
+        Assert.False(orb.doorToDeactivateCollider.GetComponent<Collider>().enabled);
+        Assert.False(orb.doorToDeactivateCollider2.GetComponent<Collider>().enabled);
+        Assert.Single(orb.GetComponent<AudioSource>().played);
+        double called = Host.time;
+        RunTo(called + 1.9);
+        Assert.False(orb.GetComponent<Collider>().enabled);
+        RunTo(called + 2.1);
+        Assert.True(orb.GetComponent<Collider>().enabled);
+        Assert.Equal(1f, orb.transform.position.x, 4);
+        Assert.Equal(1 + 0.1f * Mathf.Sin((float)Host.time - Host.FrameTime), orb.transform.position.y, 4);
+        // The talk over, the room comes back (in Room_11 the second door stays shut) and he drifts home.
+        orb.activateEverythingAgain();
+        Assert.False(orb.GetComponent<Collider>().enabled);
+        Assert.True(orb.doorToDeactivateCollider.GetComponent<Collider>().enabled);
+        Assert.False(orb.doorToDeactivateCollider2.GetComponent<Collider>().enabled);
+        Assert.True(orb.moverToDeactivate.activeSelf);
+        RunTo(called + 8);
+        Assert.Equal(0f, orb.transform.position.x, 4);
+
+        // Room_19: Harley shows only once met; then he floats in place, tappable, and the door collider is off.
+        Host.NewWorld("Room_19");
+        orb = RoomOrb();
+        Host.Frame();
+        Assert.False(orb.gameObject.activeSelf);
+        PlayerPrefs.SetInt("MetHarley", 1);
+        SceneManager.LoadScene("Room_19");
+        Host.Frame();
+        orb = RoomOrb();
+        RunTo(Host.time + 1);
+        Assert.True(orb.GetComponent<Collider>().enabled);
+        Assert.False(orb.doorToDeactivateCollider.GetComponent<Collider>().enabled);
+        Assert.Equal(0f, orb.transform.position.x, 4);
+        Assert.Equal(1 + 0.1f * Mathf.Sin((float)Host.time - Host.FrameTime), orb.transform.position.y, 4);
+
+        // Room_24 before its pyramid game is done: neither orb is there.
+        Host.NewWorld("Room_24");
+        BuildRoom24();
+        Assert.False(harley.gameObject.activeSelf);
+        Assert.False(apophis.gameObject.activeSelf);
+
+        // Room_10: on the first visit only, Apophis glides in (2 units at 0.8/s) 0.5 s after the start, with his jingle.
+        Host.NewWorld("Room_10");
+        var glide = Glider();
+        RunTo(0.45);
+        Assert.Empty(glide.GetComponent<AudioSource>().played);
+        Assert.Equal(1, PlayerPrefs.GetInt("Visited_Room_10"));
+        RunTo(0.55);
+        Assert.Single(glide.GetComponent<AudioSource>().played);
+        RunTo(3.0);
+        Assert.True(glide.apophis.transform.position.x < 2);
+        RunTo(3.1);
+        Near(new Vector3(2, 0, 0), glide.apophis.transform.position);
+        SceneManager.LoadScene("Room_10");
+        Host.Frame();
+        glide = Glider();
+        RunTo(Host.time + 4);
+        Assert.Empty(glide.GetComponent<AudioSource>().played);
+        Near(Vector3.zero, glide.apophis.transform.position);
+
+        // Harley waves: the waving clip is set and played.
+        var wave = new AnimationClip { length = 2 };
+        var harleyAnim = Obj("Harley").AddComponent<Animation>();
+        var player = Obj("HarleyWave").AddComponent<PlayHarleyAnimation>();
+        player.wavingHarley = wave;
+        player.harleyAnim = harleyAnim;
+        Host.Frame();
+        Assert.Same(wave, harleyAnim.clip);
+        Assert.True(harleyAnim.isPlaying);
         Assert.Empty(Host.Errors);
     }
 }
