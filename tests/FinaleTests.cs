@@ -182,7 +182,7 @@ public class FinaleTests
         Assert.False(lasers.doorLine.activeSelf);
         Assert.False(doorTrailer.trailer.activeSelf);
         door.ClickedOnMe(); // a tap before the trailer has reached the door does nothing
-        Assert.Equal(-1, PlayerPrefs.GetInt("BadEnd", -1));
+        Assert.Equal(-1, PlayerPrefs.GetFloat("BadEnd", -1));
         Assert.True(standardCanvas.activeSelf);
 
         SendTrailerToDoor();
@@ -235,7 +235,7 @@ public class FinaleTests
         RunTo(tapped + 1.5);
         Assert.True(dialogCanvas.activeSelf);
         Assert.StartsWith("What are you doing!?", dialog.HarleyApophisText.text);
-        Assert.Equal(-1, PlayerPrefs.GetInt("BadEnd", -1));
+        Assert.Equal(-1, PlayerPrefs.GetFloat("BadEnd", -1));
         Assert.Equal(0f, door.door1.transform.eulerAngles.z);
         // The player chooses to open the door for Apophis, then taps the door (in the same frame, since the
         // camera script that the canvas switch turns back on is not run here).
