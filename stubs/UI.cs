@@ -72,7 +72,15 @@ namespace UnityEngine.UI
     public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; private set; } = new ButtonClickedEvent();
+
+        // Listeners added from code belong to one button: a copy starts with none of them.
+        internal override Component CloneFor(GameObject owner)
+        {
+            var b = (Button)base.CloneFor(owner);
+            b.onClick = new ButtonClickedEvent();
+            return b;
+        }
     }
 
     public class Mask : UIBehaviour { }
