@@ -2248,7 +2248,7 @@ public class CameraScript : MonoBehaviour
 						{
 							if (itemIDToInstantiate == 11 && SceneManager.GetActiveScene().name == "ThirdRoom")
 							{
-								
+								CorrectObjectThatInventoryIsHitting.GetComponent<WaitingForItem>().wrongGemPlaced();
 							}
 							else
 							{

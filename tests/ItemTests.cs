@@ -11,6 +11,116 @@ public class ItemTests
         return go;
     }
 
+    // An item's world object (CameraScript.itemsInventory[id-1], a prefab): where it lands on its slot.
+    static void ItemObject(RoomRig r, int id, Vector3 landsAt)
+    {
+        var final = new GameObject { name = "FinalPose" + id };
+        final.transform.position = landsAt;
+        var item = new GameObject { name = "Item" + id };
+        var pos = item.AddComponent<InventoryItemPositionScript>();
+        pos.finalPositionObject = final;
+        pos.noAnimation = true;
+        r.Prefab.GetComponent<CameraScript>().itemsInventory[id - 1] = Host.MakePrefab(item);
+    }
+
+    static WaitingForItem Slot(int puzzleId, int wantsItem, Vector3 at)
+    {
+        var go = RoomRig.Box("Slot" + puzzleId, "Untagged", at);
+        go.AddComponent<MeshRenderer>();
+        var slot = go.AddComponent<WaitingForItem>();
+        slot.myPuzzleID = puzzleId;
+        slot.waitnigForID = wantsItem;
+        slot.doSomethingWhenDone = true;
+        return slot;
+    }
+
+    static InventoryButtonScript ItemButton(RoomRig r, int id)
+    {
+        var panel = r.Inventory.underPanel.transform;
+        for (int i = 0; i < panel.childCount; i++)
+        {
+            var b = panel.GetChild(i).GetComponent<InventoryButtonScript>();
+            if (b.ID == id) return b;
+        }
+        return null;
+    }
+
+    // The player opens the bag, starts dragging the item's button (its EventTrigger's begin-drag) and
+    // lets go with the item drawn over the slot (CameraScript aims width/20 px above the finger).
+    static void DropItem(RoomRig r, int id, Vector3 onto)
+    {
+        if (!r.Script.inventoryIsActive)
+        {
+            r.Inventory.pressedOpenInventory();
+            r.Run(0.3f);
+        }
+        var from = new Vector2(300, 100);
+        var to = r.ScreenPoint(onto) - new Vector2(0, Screen.width / 20);
+        Host.Touch(0, from);
+        Host.Frame();
+        ItemButton(r, id).begandraggin();
+        for (int i = 1; i <= 10; i++)
+        {
+            Host.Touch(0, from + (to - from) * (i / 10f));
+            Host.Frame();
+        }
+        Host.Release(0);
+        Host.Frame();
+        Host.Frame();
+    }
+
+    static RoomRig Room(string scene, string items, System.Action<RoomRig> setup)
+    {
+        return RoomRig.Build(scene, 0, r =>
+        {
+            PlayerPrefs.SetString("CollectedItems", items);
+            PlayerPrefs.SetInt("Visited_" + scene, 1);
+            setup(r);
+        });
+    }
+
+    const string CogAndLens = "X11001000100000000000000000000000000000000000000000";
+
+    [Fact]
+    public void ItemOnSlot_PlacedSavedAndRestored()
+    {
+        var slotAt = new Vector3(0, 1, 3);
+        WaitingForItem slot = null;
+        var rig = Room("ThirdRoom", CogAndLens, r =>
+        {
+            ItemObject(r, 5, slotAt);
+            ItemObject(r, 9, slotAt);
+            slot = Slot(303, 9, slotAt);
+        });
+        Assert.False(slot.GetComponent<MeshRenderer>().enabled);
+
+        // The wrong item (the cog) goes back to its button and stays in the bag.
+        DropItem(rig, 5, slotAt);
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_303"));
+        Assert.Equal('1', PlayerPrefs.GetString("CollectedItems")[5]);
+        Assert.Equal(new Vector2(0, 0), ItemButton(rig, 5).itemImage.GetComponent<RectTransform>().anchoredPosition);
+        Assert.False(slot.GetComponent<MeshRenderer>().enabled);
+
+        // The lens fits: it is placed, used up and saved, the bag closes and the slot shows it.
+        DropItem(rig, 9, slotAt);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_303"));
+        Assert.Equal('0', PlayerPrefs.GetString("CollectedItems")[9]);
+        Assert.Null(ItemButton(rig, 9));
+        Assert.True(slot.GetComponent<MeshRenderer>().enabled);
+        Assert.False(rig.Script.inventoryIsActive);
+        Assert.Contains(rig.Place, rig.Source.played);
+        Assert.Empty(Host.Errors);
+
+        // The next load restores the placed lens from the saved key.
+        int saved = PlayerPrefs.GetInt("ThisGameIsDone_ID_303");
+        Room("ThirdRoom", CogAndLens, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_303", saved);
+            slot = Slot(303, 9, slotAt);
+        });
+        Assert.True(slot.GetComponent<MeshRenderer>().enabled);
+    }
+
     // ThirdRoom's laser game: the parent with its beams, and the gem slot 307 pointing at it.
     static (WaitingForItem slot, LaserParent3rd lasers) BuildGemSlot()
     {
@@ -19,13 +129,44 @@ public class ItemTests
         lasers.laserSecond = Off("laserSecond");
         lasers.laserLongLasersUtanLins = Off("longBeam");
         lasers.lysandeGem = Off("shiningGem");
-        var slot = new GameObject { name = "GemSlot" }.AddComponent<WaitingForItem>();
+        var slot = RoomRig.Box("GemSlot", "Untagged", new Vector3(0, 1, 3)).AddComponent<WaitingForItem>();
         slot.myPuzzleID = 307;
         slot.waitnigForID = 12;
         slot.waitnigForID2 = 11;
         slot.bigGameObject = lasers.gameObject;
         slot.bigGameObject2 = Off("dullGemInSlot");
         return (slot, lasers);
+    }
+
+    const string BothGems = "X11000000001100000000000000000000000000000000000000";
+
+    [Fact]
+    public void GemSlot307_WrongGemSavedAsTwoAndKept()
+    {
+        var slotAt = new Vector3(0, 1, 3);
+        WaitingForItem slot = null;
+        var rig = Room("ThirdRoom", BothGems, r =>
+        {
+            ItemObject(r, 11, slotAt);
+            slot = BuildGemSlot().slot;
+        });
+        DropItem(rig, 11, slotAt);
+        Assert.Equal(2, PlayerPrefs.GetInt("ThisGameIsDone_ID_307"));
+        Assert.True(slot.bigGameObject2.activeSelf);
+        Assert.Equal('1', PlayerPrefs.GetString("CollectedItems")[11]);
+        Assert.NotNull(ItemButton(rig, 11));
+        Assert.False(slot.bigGameObject.GetComponent<LaserParent3rd>().laserLongLasersUtanLins.activeSelf);
+        rig.Run(0.5f);
+        Assert.Equal("Nothing happens, I have to do something with the gem first.", rig.Monolog.myText.text);
+        Assert.Empty(Host.Errors);
+
+        // The next load shows the dull gem in its slot again.
+        Room("ThirdRoom", BothGems, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_307", 2);
+            slot = BuildGemSlot().slot;
+        });
+        Assert.True(slot.bigGameObject2.activeSelf);
     }
 
     [Fact]
