@@ -69,6 +69,14 @@ public class ItemTests
         Host.Frame();
     }
 
+    // The saved CollectedItems string: letter and notepad (1, 2) and the given items.
+    public static string Items(params int[] ids)
+    {
+        var c = "X1100000000000000000000000000000000000000000000000".ToCharArray();
+        foreach (int id in ids) c[id] = '1';
+        return new string(c);
+    }
+
     static RoomRig Room(string scene, string items, System.Action<RoomRig> setup)
     {
         return RoomRig.Build(scene, 0, r =>
@@ -79,14 +87,13 @@ public class ItemTests
         });
     }
 
-    const string CogAndLens = "X11001000100000000000000000000000000000000000000000";
 
     [Fact]
     public void ItemOnSlot_PlacedSavedAndRestored()
     {
         var slotAt = new Vector3(0, 1, 3);
         WaitingForItem slot = null;
-        var rig = Room("ThirdRoom", CogAndLens, r =>
+        var rig = Room("ThirdRoom", Items(5, 9), r =>
         {
             ItemObject(r, 5, slotAt);
             ItemObject(r, 9, slotAt);
@@ -113,12 +120,73 @@ public class ItemTests
 
         // The next load restores the placed lens from the saved key.
         int saved = PlayerPrefs.GetInt("ThisGameIsDone_ID_303");
-        Room("ThirdRoom", CogAndLens, r =>
+        Room("ThirdRoom", Items(5, 9), r =>
         {
             PlayerPrefs.SetInt("ThisGameIsDone_ID_303", saved);
             slot = Slot(303, 9, slotAt);
         });
         Assert.True(slot.GetComponent<MeshRenderer>().enabled);
+    }
+
+    // Room_15's three vases (slots 1503-1505 waiting for the hammer, 45) under their VaseController,
+    // whose reward is the lighter (34).
+    static VaseController BuildVases(RoomRig r)
+    {
+        var vases = new GameObject { name = "Vases" }.AddComponent<VaseController>();
+        vases.funnyMessage = true;
+        var lighter = new GameObject { name = "Lighter" };
+        lighter.AddComponent<CollectableScript>().ID = 34;
+        lighter.SetActive(false);
+        vases.objectToInstantiate = lighter;
+        var pieces = Host.MakePrefab(new GameObject { name = "Pieces" });
+        var bottom = Host.MakePrefab(new GameObject { name = "VaseBottom" });
+        for (int i = 1; i <= 3; i++)
+        {
+            var slot = Slot(1502 + i, 45, new Vector3(i - 2, 1, 3));
+            slot.vasID = i;
+            slot.parentObject = vases.gameObject;
+            var hit = slot.gameObject.AddComponent<Hit>();
+            hit.DestroyedObject = pieces;
+            hit.VaseBottom = bottom;
+        }
+        ItemObject(r, 45, new Vector3(0, 1, 2));
+        return vases;
+    }
+
+
+    [Fact]
+    public void Vases_BrokenByHammerThirdGivesReward()
+    {
+        var rig = Room("Room_15", Items(45), r => BuildVases(r));
+        rig.Run(0.2f);
+        DropItem(rig, 45, new Vector3(-1, 1, 3));
+        rig.Run(0.1f);
+        Assert.Null(GameObject.Find("Slot1503"));
+        Assert.NotNull(GameObject.Find("Pieces(Clone)"));
+        Assert.NotNull(GameObject.Find("VaseBottom(Clone)"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1503"));
+        Assert.Equal('1', PlayerPrefs.GetString("CollectedItems")[45]);
+        Assert.Equal(0, PlayerPrefs.GetInt("Collected_ID_34"));
+        Assert.Empty(Host.Errors);
+
+        // Next load: the two vases saved as broken are gone; the third gives the lighter.
+        rig = Room("Room_15", Items(45), r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_1503", 1);
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_1504", 1);
+            BuildVases(r);
+        });
+        rig.Run(0.2f);
+        Assert.Null(GameObject.Find("Slot1503"));
+        Assert.Null(GameObject.Find("Slot1504"));
+        DropItem(rig, 45, new Vector3(1, 1, 3));
+        Assert.Equal(1, PlayerPrefs.GetInt("Collected_ID_34"));
+        Assert.Equal('1', PlayerPrefs.GetString("CollectedItems")[34]);
+        Assert.Equal("Lighter", rig.Monolog.topTextText.text);
+        Assert.True(rig.Script.inventoryIsActive);
+        rig.Run(2.1f);
+        Assert.Equal("It's always the last vase that contains something... Weird", rig.Monolog.myText.text);
+        Assert.Empty(Host.Errors);
     }
 
     // ThirdRoom's laser game: the parent with its beams, and the gem slot 307 pointing at it.
@@ -138,14 +206,13 @@ public class ItemTests
         return (slot, lasers);
     }
 
-    const string BothGems = "X11000000001100000000000000000000000000000000000000";
 
     [Fact]
     public void GemSlot307_WrongGemSavedAsTwoAndKept()
     {
         var slotAt = new Vector3(0, 1, 3);
         WaitingForItem slot = null;
-        var rig = Room("ThirdRoom", BothGems, r =>
+        var rig = Room("ThirdRoom", Items(11, 12), r =>
         {
             ItemObject(r, 11, slotAt);
             slot = BuildGemSlot().slot;
@@ -161,7 +228,7 @@ public class ItemTests
         Assert.Empty(Host.Errors);
 
         // The next load shows the dull gem in its slot again.
-        Room("ThirdRoom", BothGems, r =>
+        Room("ThirdRoom", Items(11, 12), r =>
         {
             PlayerPrefs.SetInt("ThisGameIsDone_ID_307", 2);
             slot = BuildGemSlot().slot;
