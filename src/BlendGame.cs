@@ -149,10 +149,11 @@ public class BlendGame : MonoBehaviour
                 {
                     if(gasifikation == true)
                     {
-                        // In ThirdRoom the gas glass display is refreshed whenever the player is
-                        // near, so counts written elsewhere show up.
+                        // In ThirdRoom the gas glass panel is opened and refreshed whenever the
+                        // player is near, so counts written elsewhere show up.
                         if(Vector3.Distance(cam.transform.position,table.transform.position) < dist)
                         {
+                            cam.GetComponent<CameraScript>().GetComponent<MonologScript>().pleaseActivate(2);
                             updateFirst();
                         }
                         else

@@ -34,7 +34,7 @@ public class ItemTests
         return slot;
     }
 
-    static InventoryButtonScript ItemButton(RoomRig r, int id)
+    internal static InventoryButtonScript ItemButton(RoomRig r, int id)
     {
         var panel = r.Inventory.underPanel.transform;
         for (int i = 0; i < panel.childCount; i++)
@@ -70,7 +70,7 @@ public class ItemTests
     }
 
     // The saved CollectedItems string: letter and notepad (1, 2) and the given items.
-    public static string Items(params int[] ids)
+    internal static string Items(params int[] ids)
     {
         var c = "X1100000000000000000000000000000000000000000000000".ToCharArray();
         foreach (int id in ids) c[id] = '1';

@@ -1,0 +1,181 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class InventoryTests
+{
+    // ---- the bottle and its ingredients ----
+
+    class Panel
+    {
+        public GameObject Top, Question;
+        public TopIngredientsUIScript Ui;
+        public string Digits => Ui.flameText.text + Ui.ballText.text + Ui.cloverText.text + Ui.triangleText.text + Ui.linesText.text + Ui.ballsText.text;
+    }
+
+    static Text Txt(string name, Transform parent)
+    {
+        var go = new GameObject { name = name };
+        go.transform.SetParent(parent);
+        return go.AddComponent<Text>();
+    }
+
+    // The live camera's ingredient panel.
+    static Panel LivePanel(RoomRig r)
+    {
+        var top = r.Script.topIngredientsUI;
+        return new Panel { Top = top, Ui = top.GetComponent<TopIngredientsUIScript>(), Question = r.Script.middleAreaQuestionEmpty };
+    }
+
+    // The camera canvas's ingredient panel and its "empty the bottle?" question (in the rig's setup).
+    static void IngredientPanel(RoomRig r)
+    {
+        var cs = r.Prefab.GetComponent<CameraScript>();
+        var p = new Panel { Top = new GameObject { name = "TopIngredients" }, Question = new GameObject { name = "EmptyQuestion" } };
+        p.Top.transform.SetParent(cs.myCanvas.transform);
+        p.Question.transform.SetParent(cs.myCanvas.transform);
+        p.Ui = p.Top.AddComponent<TopIngredientsUIScript>();
+        var t = p.Top.transform;
+        p.Ui.flameText = Txt("flame", t); p.Ui.ballText = Txt("ball", t); p.Ui.cloverText = Txt("clover", t);
+        p.Ui.triangleText = Txt("triangle", t); p.Ui.linesText = Txt("lines", t); p.Ui.ballsText = Txt("balls", t);
+        p.Ui.questionArea = p.Question;
+        p.Ui.cam = r.Prefab;
+        p.Question.AddComponent<EmptyBottleScript>().topIngredientsUI = p.Top;
+        p.Top.SetActive(false);
+        p.Question.SetActive(false);
+        var mono = r.Prefab.GetComponent<MonologScript>();
+        mono.topIngredientsObject = p.Top;
+        mono.questionObject = p.Question;
+        cs.topIngredientsUI = p.Top;
+        cs.middleAreaQuestionEmpty = p.Question;
+    }
+
+    // The blend table (named as the scripts find it) with ingredient buttons 1 and 2 and the empty button 7.
+    static BlendGame BlendTable(string name, bool gasifikation)
+    {
+        var blend = new GameObject { name = name }.AddComponent<BlendGame>();
+        blend.gasifikation = gasifikation;
+        blend.table = new GameObject { name = "Table" };
+        blend.table.transform.position = new Vector3(0, 1, 1.5f);
+        blend.droppe = Host.MakePrefab(new GameObject { name = "Drop" });
+        blend.droppPosition = blend.table;
+        int[] ids = { 1, 2, 7 };
+        for (int i = 0; i < 3; i++)
+        {
+            var b = RoomRig.Box("Button" + ids[i], "Interactable", new Vector3(i - 1, 1, 3), new Vector3(0.5f, 0.5f, 0.5f))
+                .AddComponent<ButtonPressScriptAnimation>();
+            b.specialCase = true;
+            b.Boss = blend.gameObject;
+            b.ID = ids[i];
+        }
+        return blend;
+    }
+
+    static readonly Vector3 Flame = new Vector3(-1, 1, 3), Ball = new Vector3(0, 1, 3), Empty = new Vector3(1, 1, 3);
+
+    [Fact]
+    public void Bottle_Room5TableAddsDropsAndEmpties()
+    {
+        var rig = RoomRig.Build("Room_5", 0, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_503", 1);
+            PlayerPrefs.SetString("IngredientsInBottle", "1090000");
+            IngredientPanel(r);
+            BlendTable("BlendGame", false);
+        });
+        var p = LivePanel(rig);
+        // Near the table the panel opens with the saved content.
+        rig.Run(1.2f);
+        Assert.True(p.Top.activeSelf);
+        Assert.Equal("090000", p.Digits);
+
+        // A drop of flame is added and saved; ball is at 9 already, so it stays 9.
+        rig.Tap(Flame);
+        rig.Tap(Ball);
+        Assert.Equal("1190000", PlayerPrefs.GetString("IngredientsInBottle"));
+        Assert.Equal("190000", p.Digits);
+        Assert.NotNull(GameObject.Find("Drop(Clone)"));
+
+        // The empty button asks first; "no" keeps the content, "yes" empties it.
+        rig.Tap(Empty);
+        Assert.True(p.Question.activeSelf);
+        p.Question.GetComponent<EmptyBottleScript>().noPress();
+        Assert.Equal("1190000", PlayerPrefs.GetString("IngredientsInBottle"));
+        rig.Tap(Empty);
+        p.Question.GetComponent<EmptyBottleScript>().yesPress();
+        Assert.False(p.Question.activeSelf);
+        Assert.Equal("1000000", PlayerPrefs.GetString("IngredientsInBottle"));
+        Assert.Equal("000000", p.Digits);
+
+        // Walking away from the table closes the panel.
+        rig.Cam.transform.position = new Vector3(0, 1, -5);
+        rig.Run(1.2f);
+        Assert.False(p.Top.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void Bottle_ThirdRoomGlassShowsGasContentNearby()
+    {
+        var rig = RoomRig.Build("ThirdRoom", 0, r =>
+        {
+            PlayerPrefs.SetInt("Visited_ThirdRoom", 1);
+            PlayerPrefs.SetInt("Visited_Room_5", 1);
+            PlayerPrefs.SetString("IngredientsInGasifikation", "1024102");
+            IngredientPanel(r);
+            BlendTable("LiquidContainer", true).table.transform.position = new Vector3(0, 1, 0.3f);
+        });
+        var p = LivePanel(rig);
+        rig.Run(1.2f);
+        Assert.True(p.Top.activeSelf);
+        Assert.Equal("Content in copper bottle", rig.Monolog.bottleOrCopperText.text);
+        Assert.Equal("024102", p.Digits);
+
+        // The panel's empty button asks, and "yes" empties the glass.
+        p.Ui.emptyBottle();
+        Assert.True(p.Question.activeSelf);
+        p.Question.GetComponent<EmptyBottleScript>().yesPress();
+        Assert.Equal("1000000", PlayerPrefs.GetString("IngredientsInGasifikation"));
+        Assert.Equal("000000", p.Digits);
+
+        // Away from the glass the panel closes.
+        rig.Cam.transform.position = new Vector3(0, 1, -5);
+        rig.Run(1.2f);
+        Assert.False(p.Top.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void Bottle_FromInventoryShowsContentAndEmpties()
+    {
+        var rig = RoomRig.Build("Room_6", 0, r =>
+        {
+            PlayerPrefs.SetString("CollectedItems", ItemTests.Items(17));
+            PlayerPrefs.SetString("IngredientsInBottle", "1230451");
+            IngredientPanel(r);
+        });
+        var p = LivePanel(rig);
+        rig.Inventory.pressedOpenInventory();
+        rig.Run(0.3f);
+        ItemTests.ItemButton(rig, 17).showMyName();
+        Assert.True(p.Top.activeSelf);
+        Assert.Equal("Content in liquid container", rig.Monolog.bottleOrCopperText.text);
+        Assert.Equal("230451", p.Digits);
+        Assert.False(rig.Monolog.topTextObject.activeSelf);
+
+        // Emptying from the inventory asks first; "yes" empties it and the panel closes a second later.
+        p.Ui.emptyBottle();
+        Assert.True(p.Question.activeSelf);
+        p.Question.GetComponent<EmptyBottleScript>().yesPress();
+        Assert.Equal("1000000", PlayerPrefs.GetString("IngredientsInBottle"));
+        Assert.Equal("000000", p.Digits);
+        rig.Run(1.1f);
+        Assert.False(p.Top.activeSelf);
+
+        // An empty container shows only its name.
+        ItemTests.ItemButton(rig, 17).showMyName();
+        Assert.False(p.Top.activeSelf);
+        Assert.Equal("Large empty container", rig.Monolog.topTextText.text);
+        Assert.Empty(Host.Errors);
+    }
+}
