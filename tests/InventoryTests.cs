@@ -4,6 +4,82 @@ using Xunit;
 
 public class InventoryTests
 {
+    static int[] ButtonIds(RoomRig r, int count)
+    {
+        var ids = new int[count];
+        for (int i = 0; i < count; i++) ids[i] = r.Inventory.underPanel.transform.GetChild(i).GetComponent<InventoryButtonScript>().ID;
+        return ids;
+    }
+
+    [Fact]
+    public void Inventory_ListsPagesSelectsAndPicksUp()
+    {
+        var rig = RoomRig.Build("Room_6", 0, r =>
+        {
+            PlayerPrefs.SetString("CollectedItems", ItemTests.Items(3, 4, 5, 6, 7, 8));
+            IngredientPanel(r);
+            RoomRig.Box("Lens", "Collectable", new Vector3(0, 1, 3)).AddComponent<CollectableScript>().ID = 9;
+        });
+        var inv = rig.Inventory;
+        var bar = inv.GetComponent<RectTransform>();
+        var page = inv.underPanel.GetComponent<RectTransform>();
+
+        // The bag button opens the bar: the collected items packed in order, a page turn after five.
+        inv.pressedOpenInventory();
+        rig.Run(0.3f);
+        Assert.Equal(0.2f, bar.anchorMax.y, 3);
+        Assert.True(rig.Script.inventoryIsActive);
+        Assert.False(inv.buttonToInventory.activeSelf);
+        Assert.Contains(inv.openInventoryClip, inv.myAudioSource.played);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 99, 99, 6, 7, 8, 0 }, ButtonIds(rig, 11));
+
+        // The arrows swipe the page one way and back.
+        float x = page.anchorMax.x;
+        inv.underPanel.transform.GetChild(5).GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(x - 0.2f, page.anchorMax.x, 3);
+        inv.underPanel.transform.GetChild(6).GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(x, page.anchorMax.x, 3);
+
+        // A press names the item and shows its large picture; a second press hides it.
+        ItemTests.ItemButton(rig, 4).showMyName();
+        Assert.Equal("Some egyptian piece", rig.Monolog.topTextText.text);
+        Assert.True(rig.Script.largeImageInventory.activeSelf);
+        Assert.Same(inv.largeSprites[3], rig.Script.imageSpriteLarge.GetComponent<Image>().sprite);
+        ItemTests.ItemButton(rig, 4).showMyName();
+        Assert.False(rig.Script.largeImageInventory.activeSelf);
+
+        // A tap on a thing in the room closes the bar; picking it up adds, saves, shows and reopens.
+        rig.Tap(new Vector3(0, 1, 3));
+        Assert.Equal('1', PlayerPrefs.GetString("CollectedItems")[9]);
+        Assert.Equal(1, PlayerPrefs.GetInt("Collected_ID_9"));
+        Assert.Equal(9, ButtonIds(rig, 11)[10]);
+        Assert.Equal("Lens", rig.Monolog.topTextText.text);
+        Assert.Contains(rig.PickUp, rig.Source.played);
+        Assert.True(rig.Script.inventoryIsActive);
+        rig.Run(1);
+        Assert.Null(GameObject.Find("Lens"));
+        Assert.Equal(0.2f, bar.anchorMax.y, 3);
+
+        // Closing slides the bar away and returns it to its first page.
+        inv.underPanel.transform.GetChild(5).GetComponent<Button>().onClick.Invoke();
+        inv.pressedOpenInventory();
+        rig.Run(0.3f);
+        Assert.Equal(0f, bar.anchorMax.y, 3);
+        Assert.Equal(1f, page.anchorMax.x, 3);
+        Assert.True(inv.buttonToInventory.activeSelf);
+        Assert.Empty(Host.Errors);
+
+        // The next load hides the picked-up lens and lists it.
+        rig = RoomRig.Build("Room_6", 0, r =>
+        {
+            PlayerPrefs.SetString("CollectedItems", ItemTests.Items(9));
+            PlayerPrefs.SetInt("Collected_ID_9", 1);
+            RoomRig.Box("Lens", "Collectable", new Vector3(0, 1, 3)).AddComponent<CollectableScript>().ID = 9;
+        });
+        Assert.Null(GameObject.Find("Lens"));
+        Assert.Equal(new[] { 1, 2, 9 }, ButtonIds(rig, 3));
+    }
+
     // ---- the bottle and its ingredients ----
 
     class Panel
