@@ -35,5 +35,30 @@ public class CameraTests
         RoomRig.Build("Room_6", 0, r => PlayerPrefs.SetInt("AskForReview", 1));
         Assert.Equal("ReviewGame", Host.LoadedScene);
         Assert.Equal(0, PlayerPrefs.GetInt("AskForReview"));
+
+        // First room before the tutorial is done: the camera flies in locked, then the tutorial line shows.
+        GameObject particle = null, landing = null;
+        rig = RoomRig.Build("First_Scene", 0, r =>
+        {
+            r.Controller.level_1 = r.Controller.flycamera = true;
+            r.Controller.particle = particle = new GameObject { name = "particle" };
+            particle.SetActive(false);
+            r.Controller.firstLevelActualPosition = landing = new GameObject { name = "landing" };
+            landing.transform.position = new Vector3(0, 1, 25);
+        });
+        var ctrlSound = rig.Controller.GetComponent<AudioSource>();
+        Assert.True(particle.activeSelf);
+        Assert.True(rig.Script.deactiveateEverything);
+        rig.Run(0.5f);
+        Assert.False(rig.Script.myCanvas.activeSelf);
+        Assert.InRange(rig.Cam.transform.position.z, 10, 15);
+        rig.Run(1.6f);
+        Near(landing.transform.position, rig.Cam.transform.position);
+        Assert.False(particle.activeSelf);
+        Assert.True(rig.Script.myCanvas.activeSelf);
+        Assert.False(rig.Script.deactiveateEverything);
+        Assert.Equal(new[] { rig.Controller.GetComponent<PlayThisSound>().myClips[0], rig.Controller.GetComponent<PlayThisSound>().myClips[1] }, ctrlSound.played);
+        Assert.StartsWith("Tutorial: Double tap", rig.Monolog.topTextText.text);
+        Assert.Empty(Host.Errors);
     }
 }

@@ -72,7 +72,7 @@ public class RoomRig
         rig.Sound = rig.Cam.GetComponent<PlayThisSound>();
         rig.Source = rig.Cam.GetComponent<AudioSource>();
         rig.Fader = rig.Script.Fader;
-        rig.Inventory = GameObject.FindGameObjectWithTag("Inventory").GetComponent<InventoryScript>();
+        rig.Inventory = rig.Script.InventoryGameObject.GetComponent<InventoryScript>();
         return rig;
     }
 
