@@ -61,4 +61,78 @@ public class CameraTests
         Assert.StartsWith("Tutorial: Double tap", rig.Monolog.topTextText.text);
         Assert.Empty(Host.Errors);
     }
+
+    // Room 6's six viewpoints: 1 and 5 in front, the others behind the start; startCondition shows 0-4.
+    static RoomRig Room6(out cameraMoverScript[] m)
+    {
+        var movers = new cameraMoverScript[6];
+        var rig = RoomRig.Build("Room_6", 6, r =>
+        {
+            PlayerPrefs.SetInt("Swoosh", 1);
+            for (int i = 0; i < 6; i++) movers[i] = r.Mover(i, new Vector3(i * 2 - 5, 1, -6), new Vector3(0, 1, -5), Vector3.zero);
+            movers[1].transform.position = new Vector3(-1, 1, 4);
+            movers[1].positionToMoveTo = new Vector3(-1, 1, 3);
+            movers[5].transform.position = new Vector3(1, 1, 8);
+            movers[5].positionToMoveTo = new Vector3(1, 1, 6.5f);
+            movers[5].rotationToRotateTo = new Vector3(0, 30, 0);
+            movers[5].xCamLimitMin = -10;
+        });
+        m = movers;
+        rig.Run(0.2f);
+        return rig;
+    }
+
+    [Fact]
+    public void LookAroundAndTravel_DragTurnsDoubleTapTravelsPinchReturns()
+    {
+        var rig = Room6(out var m);
+        var cam = rig.Cam.transform;
+        Assert.Equal(new[] { true, true, true, true, true, false }, System.Array.ConvertAll(m, x => x.gameObject.activeSelf));
+
+        // A drag to the right on empty space turns the view left about the pivot; an upward drag stops at +45 pitch.
+        rig.Drag(new Vector2(960, 540), new Vector2(1460, 540), 10);
+        Assert.InRange(cam.eulerAngles.y, 325, 335);
+        Assert.True(Vector3.Distance(new Vector3(0, 1, 0), cam.position) < 0.1f);
+        rig.Drag(new Vector2(960, 100), new Vector2(960, 1000), 20);
+        Assert.Equal(45f, cam.eulerAngles.x, 1);
+
+        // A single tap on a mover, or a second one after the double-tap window, does not travel.
+        rig.Tap(m[1].transform.position);
+        rig.Run(1.2f);
+        rig.Tap(m[1].transform.position);
+        rig.Run(1f);
+        Assert.True(Vector3.Distance(new Vector3(0, 1, 0), cam.position) < 0.1f);
+
+        // A double tap travels to the mover with the swoosh and switches the viewpoints to room 6's set for mover 1.
+        rig.DoubleTap(m[1].transform.position);
+        rig.Run(3);
+        Near(new Vector3(-1, 1, 3), cam.position, 0.05f);
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, cam.rotation), 1);
+        Assert.Equal(new[] { true, false, true, true, true, true }, System.Array.ConvertAll(m, x => x.gameObject.activeSelf));
+        Assert.Contains(rig.Swoosh, rig.Source.played);
+        Assert.Equal(1, rig.Script.currentMoverHit);
+
+        // A pinch-in goes back to the room's start pose and its viewpoints.
+        rig.Pinch(new Vector2(960, 540), 900, 200, 10);
+        rig.Run(3);
+        Near(new Vector3(0, 1, 0), cam.position, 0.05f);
+        Assert.True(m[1].gameObject.activeSelf);
+
+        // Start -> 1 -> 5, then a pinch returns to mover 1; a second pinch has nothing to go back to.
+        rig.DoubleTap(m[1].transform.position);
+        rig.Run(3);
+        rig.DoubleTap(m[5].transform.position);
+        rig.Run(3);
+        Near(new Vector3(1, 1, 6.5f), cam.position, 0.05f);
+        Assert.Equal(30f, cam.eulerAngles.y, 0);
+        Assert.Equal(-10f, rig.Script.rotation_deltaAllowedToDragXMin);
+        rig.Pinch(new Vector2(960, 540), 900, 200, 10);
+        rig.Run(3);
+        Near(new Vector3(-1, 1, 3), cam.position, 0.05f);
+        Assert.False(m[1].gameObject.activeSelf);
+        rig.Pinch(new Vector2(960, 540), 900, 200, 10);
+        rig.Run(3);
+        Near(new Vector3(-1, 1, 3), cam.position, 0.05f);
+        Assert.Empty(Host.Errors);
+    }
 }
