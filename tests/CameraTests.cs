@@ -135,4 +135,63 @@ public class CameraTests
         Near(new Vector3(-1, 1, 3), cam.position, 0.05f);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void TapOnThings_InteractableClickedAndCollectablePickedUp()
+    {
+        GameObject vase = null, item = null, sign = null;
+        var rig = RoomRig.Build("Room_6", 0, r =>
+        {
+            vase = RoomRig.Box("Vase", "Interactable", new Vector3(-1, 1, 4));
+            var hit = vase.AddComponent<Hit>();
+            hit.DestroyedObject = Host.MakePrefab(new GameObject { name = "Shards" });
+            hit.VaseBottom = Host.MakePrefab(new GameObject { name = "Bottom" });
+            item = RoomRig.Box("Cog", "Collectable", new Vector3(1, 1, 4));
+            item.AddComponent<CollectableScript>().ID = 5;
+            sign = RoomRig.Box("Sign", "Untagged", new Vector3(0, 2, 4));
+            var text = sign.AddComponent<GotText>();
+            text.roomID = 1;
+            text.textID = 2;
+        });
+        rig.Run(0.2f);
+
+        // An Interactable gets ClickedOnMe: the vase breaks into its pieces.
+        rig.Tap(vase.transform.position);
+        Assert.False(vase);
+        Assert.NotNull(GameObject.Find("Shards(Clone)"));
+        Assert.NotNull(GameObject.Find("Bottom(Clone)"));
+
+        // A short tap on an object with GotText shows its remark.
+        rig.Tap(sign.transform.position);
+        Assert.Equal("Where am I?", rig.Monolog.myText.text);
+        Assert.True(rig.Monolog.myTextBackground.activeSelf);
+
+        // While the question area is open, taps reach nothing.
+        rig.Script.questionArea.SetActive(true);
+        rig.Tap(item.transform.position);
+        Assert.True(item);
+        rig.Script.questionArea.SetActive(false);
+
+        // A Collectable is picked up: saved, added to the items, hidden, named, shown large, inventory opened.
+        rig.Tap(item.transform.position);
+        Assert.False(item);
+        Assert.Equal(1, PlayerPrefs.GetInt("Collected_ID_5"));
+        Assert.Equal("X11001", PlayerPrefs.GetString("CollectedItems").Substring(0, 6));
+        Assert.Equal("Cog", rig.Monolog.topTextText.text);
+        Assert.True(rig.Script.largeImageInventory.activeSelf);
+        Assert.Same(rig.Inventory.largeSprites[4], rig.Script.imageSpriteLarge.GetComponent<Image>().sprite);
+        Assert.True(rig.Script.inventoryIsActive);
+        Assert.False(rig.Inventory.buttonToInventory.activeSelf);
+        Assert.Contains(rig.PickUp, rig.Source.played);
+        Assert.Empty(Host.Errors);
+
+        // Loading the room again: the saved item stays gone.
+        rig = RoomRig.Build("Room_6", 0, r =>
+        {
+            PlayerPrefs.SetInt("Collected_ID_5", 1);
+            item = RoomRig.Box("Cog", "Collectable", new Vector3(1, 1, 4));
+            item.AddComponent<CollectableScript>().ID = 5;
+        });
+        Assert.False(item.activeSelf);
+    }
 }
