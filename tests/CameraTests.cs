@@ -194,4 +194,122 @@ public class CameraTests
         });
         Assert.False(item.activeSelf);
     }
+
+    static GameObject At(string name, Vector3 pos)
+    {
+        var go = new GameObject { name = name };
+        go.transform.position = pos;
+        return go;
+    }
+
+    static PlayThisSound Sound(GameObject go)
+    {
+        var s = go.AddComponent<PlayThisSound>();
+        s.mySource = go.AddComponent<AudioSource>();
+        s.mySoundToPlay = new AudioClip();
+        return s;
+    }
+
+    [Fact]
+    public void DragRollAndTurn_ObjectsFollowTheFingerAndTellOnRelease()
+    {
+        GameObject slider = null, handle = null, fan = null, block = null, roller = null, flap = null, wheel = null, eye = null, gear = null;
+        var rig = RoomRig.Build("Room_6", 0, r =>
+        {
+            // A slider on a line up and back from its start, armed by a tap (ClickedOnMe).
+            slider = RoomRig.Box("Slider", "Interactable", new Vector3(-1.5f, 2.3f, 5), new Vector3(0.3f, 0.3f, 0.3f));
+            var dio = slider.AddComponent<DragInOtherDirection>();
+            dio.way1 = true;
+            dio.startObject = dio.center = At("start", slider.transform.position);
+            dio.goal = At("goal", slider.transform.position + new Vector3(0, 0.3f, -0.2413f));
+            dio.yTopLimits = new[] { 0.0385f, 0.1155f, 0.1925f, 0.2695f, 0.3465f };
+            // A fan handle dragged up and down (y clamped 0.5..1.5) drives the fan's speed.
+            handle = RoomRig.Box("Handle", "Dragable", new Vector3(-1.5f, 0.5f, 4), new Vector3(0.3f, 0.3f, 0.3f));
+            var d = handle.AddComponent<IcanBeDragged>();
+            d.direction = 1; d.IGotClamped = true;
+            d.minPosition = At("min", new Vector3(-1.5f, 0.5f, 4)); d.maxPosition = At("max", new Vector3(-1.5f, 1.5f, 4));
+            fan = At("Fan", new Vector3(-3, 1, 6));
+            Sound(fan);
+            var f = handle.AddComponent<rotateWithMyPosition>();
+            f.flakt = true; f.litetLock = fan;
+            // A block of the fifth game dragged along x (clamped 1.5..2.5) slides back when let go.
+            block = RoomRig.Box("Block", "Dragable", new Vector3(1.5f, 1, 4), new Vector3(0.3f, 0.3f, 0.3f));
+            d = block.AddComponent<IcanBeDragged>();
+            d.direction = 0; d.IGotClamped = d.IneedToKnowIfYouLetGo = d.kloss5thGame = true;
+            d.minPosition = At("min", new Vector3(1.5f, 1, 4)); d.maxPosition = At("max", new Vector3(2.5f, 1, 4));
+            block.AddComponent<Fifth_Controller>();
+            Sound(block);
+            // A roller turned about z by sideways drags, with a flap that turns with it.
+            roller = RoomRig.Box("Roller", "Rollable", new Vector3(0, 2.5f, 6));
+            var roll = roller.AddComponent<IcanRoll>();
+            roll.axisToRoll = 2; roll.axisToDragToRollForUpDown = 0;
+            flap = At("Flap", new Vector3(0, 3, 6));
+            roller.AddComponent<rotateWithMyRotationFlakt>().litetLock = flap;
+            // An eye ring turned in its plane (pivot at its centre), a gear that turns with it at twice the
+            // angle, and the eye puzzle it tells on release (solved when all rings are within 5 degrees of 28).
+            wheel = RoomRig.Box("Ring", "Rotatable", new Vector3(0, -0.3f, 4), new Vector3(1.5f, 1.5f, 0.1f));
+            eye = RoomRig.Box("Eye", "Untagged", new Vector3(0, 1, -3));
+            var rot = wheel.AddComponent<IcanRotate>();
+            rot.yx = rot.IneedToKnowIfYouLetGo = rot.TurningEye = true;
+            rot.axisToRotate = 2; rot.myParent = eye;
+            gear = At("Gear", new Vector3(3, -1, 6));
+            var with = wheel.AddComponent<rotateWithMe>();
+            with.kugge = gear; with.yAxis = true; with.speed = 2;
+            var te = eye.AddComponent<TurningEyeParent>();
+            te.ring1 = wheel; te.ring2 = te.ring3 = At("ring", Vector3.zero);
+            te.ring2.transform.eulerAngles = new Vector3(0, 0, 28);
+            te.tolerans = 5; te.myPuzzleID = 9901; te.spears = new GameObject[0];
+            te.movetothis = At("look", new Vector3(0, 1, 1));
+            te.audioThis = At("eyeSound", Vector3.zero);
+            Sound(te.audioThis);
+        });
+        rig.Run(0.2f);
+
+        // A diagonal swipe pushes an armed slider along its line; on release it snaps to one of six places.
+        var sp = rig.ScreenPoint(slider.transform.position);
+        rig.Drag(sp, sp + new Vector2(200, 200), 10);
+        var sl = slider.GetComponent<DragInOtherDirection>();
+        Assert.Equal(5, sl.myPosition);
+        Near(sl.startObject.transform.position + (sl.goal.transform.position - sl.startObject.transform.position).normalized * 0.308f, slider.transform.position, 0.001f);
+
+        // The ring follows the finger about its centre and the gear turns with it; a release off the mark
+        // leaves the eye shut, one on the mark opens it (saved, camera taken to the view).
+        var w = rig.ScreenPoint(wheel.transform.position + new Vector3(0.6f, 0, 0));
+        rig.Drag(w, w + new Vector2(0, 200), 10);
+        Assert.Equal(45f, wheel.transform.eulerAngles.z, 0);
+        Assert.Equal(90f, gear.transform.eulerAngles.z, 0);
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_9901"));
+        rig.Drag(w, w + new Vector2(0, -60), 10);
+        Assert.InRange(wheel.transform.eulerAngles.z, 23, 33);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_9901"));
+        Assert.True(rig.Script.deactiveateEverything);
+        Assert.False(eye.GetComponent<Collider>().enabled);
+        rig.Run(3);
+        Near(new Vector3(0, 1, 1), rig.Cam.transform.position, 0.05f);
+        Assert.False(rig.Script.deactiveateEverything);
+
+        // The handle follows the finger up to its clamp; the fan then turns at full speed (350 deg/s) with sound.
+        var h = rig.ScreenPoint(handle.transform.position);
+        rig.Drag(h, h + new Vector2(0, 600), 10);
+        Assert.Equal(1.5f, handle.transform.position.y, 3);
+        var before = fan.transform.rotation;
+        rig.Run(0.25f);
+        Assert.InRange(Quaternion.Angle(before, fan.transform.rotation), 87, 88);
+        Assert.NotEmpty(fan.GetComponent<AudioSource>().played);
+
+        // The block stops at its clamp; the release tells it, and it slides back to its start with its sound.
+        var b = rig.ScreenPoint(block.transform.position);
+        rig.Drag(b, b + new Vector2(900, 0), 10);
+        Assert.Equal(2.5f, block.transform.position.x, 2);
+        Assert.NotEmpty(block.GetComponent<AudioSource>().played);
+        rig.Run(1.1f);
+        Near(new Vector3(1.5f, 1, 4), block.transform.position);
+
+        // A sideways drag rolls the roller about z; the flap turns by a sixth of each step, the other way.
+        var p = rig.ScreenPoint(roller.transform.position);
+        rig.Drag(p, p + new Vector2(300, 0), 10);
+        Assert.InRange(roller.transform.eulerAngles.z, 60, 80);
+        Assert.Equal(360 - roller.transform.eulerAngles.z / 6, flap.transform.eulerAngles.z, 0);
+        Assert.Empty(Host.Errors);
+    }
 }

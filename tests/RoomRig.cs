@@ -119,7 +119,7 @@ public class RoomRig
         cs.itemsInventory = new GameObject[60];
         cs.gravityAnimator = cam.AddComponent<Animator>();
         cs.rotation_dragginSpeed = 5;
-        cs.roll_dragginSpeed = 50;
+        cs.roll_dragginSpeed = 3000;
         cs.dragSpeed = 1;
 
         var inv = Ui("Inventory", canvas, "Inventory");
