@@ -312,4 +312,105 @@ public class CameraTests
         Assert.Equal(360 - roller.transform.eulerAngles.z / 6, flap.transform.eulerAngles.z, 0);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void ScriptedMovesShakesAndFades_LockMoveUnlock()
+    {
+        // Entering a room: the black fader fades out and is switched off after 3 s.
+        var rig = RoomRig.Build("Room_6", 0, r => PlayerPrefs.SetInt("Swoosh", 1));
+        var fader = rig.Fader.GetComponent<CanvasRenderer>();
+        rig.Run(1.5f);
+        Assert.True(rig.Fader.activeSelf);
+        Assert.InRange(fader.alpha, 0.1f, 0.4f);
+        rig.Run(1.6f);
+        Assert.False(rig.Fader.activeSelf);
+
+        // A puzzle's forced move: swoosh, input locked (a drag turns nothing), then pose reached, unlocked, pitch +-30.
+        rig.Script.forceMoveAndRotationAndNothingElse(new Vector3(0, 1, 3), new Vector3(0, 90, 0));
+        Assert.Contains(rig.Swoosh, rig.Source.played);
+        rig.Drag(new Vector2(960, 540), new Vector2(1400, 900), 5);
+        Assert.True(rig.Script.deactiveateEverything);
+        rig.Run(3);
+        Near(new Vector3(0, 1, 3), rig.Cam.transform.position, 0.05f);
+        Assert.InRange(Quaternion.Angle(Quaternion.Euler(0, 90, 0), rig.Cam.transform.rotation), 0, 0.8f);
+        Assert.False(rig.Script.deactiveateEverything);
+        Assert.Equal(30f, rig.Script.rotation_deltaAllowedToDragXMax);
+        Assert.Equal(-30f, rig.Script.rotation_deltaAllowedToDragXMin);
+
+        // A forced turn locks until the camera faces the new way.
+        rig.Script.rotateCameraToThis(new Vector3(0, 180, 0));
+        Assert.True(rig.Script.deactiveateEverything);
+        rig.Run(3);
+        Assert.InRange(Quaternion.Angle(Quaternion.Euler(0, 180, 0), rig.Cam.transform.rotation), 0, 0.3f);
+        Assert.False(rig.Script.deactiveateEverything);
+
+        // The explosion: glide, fade to black, 5 s later fade back in at the fixed pose facing back.
+        rig.Script.forceMoveOnExplosion(new Vector3(0, 1, 2), new Vector3(0, 0, 0));
+        rig.Run(3);
+        Assert.True(rig.Fader.activeSelf);
+        Assert.InRange(fader.alpha, 0.9f, 1);
+        rig.Run(13);
+        Near(new Vector3(-1.588f, 1.72f, -3.47f), rig.Cam.transform.position, 0.05f);
+        Assert.Equal(180f, rig.Cam.transform.eulerAngles.y, 0);
+        Assert.False(rig.Script.deactiveateEverything);
+        Assert.False(rig.Fader.activeSelf);
+        Assert.Empty(Host.Errors);
+
+        // The arcade earthquake: crossing z -11 starts it, saved at once.
+        EarthQuaker q = null;
+        rig = RoomRig.Build("Room_9", 0, r => { r.Controller.startObjectForCamera[0].transform.position = new Vector3(0, 1, -12); q = Quaker(); });
+        rig.Run(0.3f);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_904"));
+        Assert.Equal(2, PlayerPrefs.GetInt("WhatPosition"));
+        Assert.True(rig.Script.deactiveateEverything);
+        Assert.Equal("Heights, why did it have to be heights?", rig.Monolog.myText.text);
+        Assert.NotEmpty(q.GetComponent<AudioSource>().played);
+
+        // The camera glides to the trigger's pose, then shakes; the pillars fall 2 s after the glide.
+        rig.Run(3);
+        Near(new Vector3(0, 1, -13), rig.Cam.transform.position, 0.1f);
+        Assert.Equal("An earthquake!?", rig.Monolog.myText.text);
+        rig.Run(2);
+        Assert.True(q.animp1.isPlaying && q.animp2.isPlaying);
+        Assert.True(rig.Script.deactiveateEverything);
+
+        // The shake dies down: the camera rests at the pose, input comes back, and a remark follows 2 s later.
+        rig.Run(4);
+        Assert.False(rig.Script.deactiveateEverything);
+        var rest = rig.Cam.transform.position;
+        Assert.True(Vector3.Distance(new Vector3(0, 1, -13), rest) < 0.05f);
+        rig.Run(2);
+        Assert.Equal(rest, rig.Cam.transform.position);
+        Assert.Equal("Well I have to find a different way back now", rig.Monolog.myText.text);
+        Assert.Empty(Host.Errors);
+
+        // Loaded again after the quake: the pillars are gone and nothing shakes.
+        rig = RoomRig.Build("Room_9", 0, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_904", 1);
+            r.Controller.startObjectForCamera[0].transform.position = new Vector3(0, 1, -12);
+            q = Quaker();
+        });
+        rig.Run(1);
+        Assert.False(q.pillar1.activeSelf || q.pillar2.activeSelf);
+        Assert.False(rig.Script.deactiveateEverything);
+        Assert.Empty(Host.Errors);
+    }
+
+    // The arcade's earthquake trigger with its two falling pillars.
+    static EarthQuaker Quaker()
+    {
+        var go = RoomRig.Box("EarthQuakeController", "Untagged", new Vector3(0, 1, -13));
+        go.transform.eulerAngles = new Vector3(0, 10, 0);
+        Sound(go);
+        var q = go.AddComponent<EarthQuaker>();
+        q.myPuzzleID = 904;
+        q.pillar1 = At("pillar1", new Vector3(3, 0, -15));
+        q.pillar2 = At("pillar2", new Vector3(-3, 0, -15));
+        q.animp1 = q.pillar1.AddComponent<Animation>();
+        q.animp2 = q.pillar2.AddComponent<Animation>();
+        q.animp1clip = new AnimationClip { length = 3 };
+        q.anim2clip2 = new AnimationClip { length = 3 };
+        return q;
+    }
 }
