@@ -72,7 +72,7 @@ public class RoomRig
         rig.Sound = rig.Cam.GetComponent<PlayThisSound>();
         rig.Source = rig.Cam.GetComponent<AudioSource>();
         rig.Fader = rig.Script.Fader;
-        rig.Inventory = GameObject.FindGameObjectWithTag("Inventory").GetComponent<InventoryScript>();
+        rig.Inventory = rig.Script.InventoryGameObject.GetComponent<InventoryScript>();
         return rig;
     }
 
@@ -119,7 +119,7 @@ public class RoomRig
         cs.itemsInventory = new GameObject[60];
         cs.gravityAnimator = cam.AddComponent<Animator>();
         cs.rotation_dragginSpeed = 5;
-        cs.roll_dragginSpeed = 50;
+        cs.roll_dragginSpeed = 3000;
         cs.dragSpeed = 1;
 
         var inv = Ui("Inventory", canvas, "Inventory");
