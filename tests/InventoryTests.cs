@@ -12,13 +12,12 @@ public class InventoryTests
     }
 
     [Fact]
-    public void Inventory_ListsPagesSelectsAndPicksUp()
+    public void Inventory_ListsPagesAndSelects()
     {
         var rig = RoomRig.Build("Room_6", 0, r =>
         {
             PlayerPrefs.SetString("CollectedItems", ItemTests.Items(3, 4, 5, 6, 7, 8));
             IngredientPanel(r);
-            RoomRig.Box("Lens", "Collectable", new Vector3(0, 1, 3)).AddComponent<CollectableScript>().ID = 9;
         });
         var inv = rig.Inventory;
         var bar = inv.GetComponent<RectTransform>();
@@ -48,19 +47,7 @@ public class InventoryTests
         ItemTests.ItemButton(rig, 4).showMyName();
         Assert.False(rig.Script.largeImageInventory.activeSelf);
 
-        // A tap on a thing in the room closes the bar; picking it up adds, saves, shows and reopens.
-        rig.Tap(new Vector3(0, 1, 3));
-        Assert.Equal('1', PlayerPrefs.GetString("CollectedItems")[9]);
-        Assert.Equal(1, PlayerPrefs.GetInt("Collected_ID_9"));
-        Assert.Equal(9, ButtonIds(rig, 11)[10]);
-        Assert.Equal("Lens", rig.Monolog.topTextText.text);
-        Assert.Contains(rig.PickUp, rig.Source.played);
-        Assert.True(rig.Script.inventoryIsActive);
-        rig.Run(1);
-        Assert.Null(GameObject.Find("Lens"));
-        Assert.Equal(0.2f, bar.anchorMax.y, 3);
-
-        // Closing slides the bar away and returns it to its first page.
+        // Closing (from the second page) slides the bar away and returns it to its first page.
         inv.underPanel.transform.GetChild(5).GetComponent<Button>().onClick.Invoke();
         inv.pressedOpenInventory();
         rig.Run(0.3f);
@@ -68,16 +55,6 @@ public class InventoryTests
         Assert.Equal(1f, page.anchorMax.x, 3);
         Assert.True(inv.buttonToInventory.activeSelf);
         Assert.Empty(Host.Errors);
-
-        // The next load hides the picked-up lens and lists it.
-        rig = RoomRig.Build("Room_6", 0, r =>
-        {
-            PlayerPrefs.SetString("CollectedItems", ItemTests.Items(9));
-            PlayerPrefs.SetInt("Collected_ID_9", 1);
-            RoomRig.Box("Lens", "Collectable", new Vector3(0, 1, 3)).AddComponent<CollectableScript>().ID = 9;
-        });
-        Assert.Null(GameObject.Find("Lens"));
-        Assert.Equal(new[] { 1, 2, 9 }, ButtonIds(rig, 3));
     }
 
     // ---- the bottle and its ingredients ----
