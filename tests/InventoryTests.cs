@@ -57,6 +57,142 @@ public class InventoryTests
         Assert.Empty(Host.Errors);
     }
 
+    // ---- notes and letters ----
+
+    static GameObject CanvasChild(RoomRig r, string name, string tag = "Untagged")
+    {
+        var go = new GameObject { name = name, tag = tag };
+        go.transform.SetParent(r.Prefab.GetComponent<CameraScript>().myCanvas.transform);
+        return go;
+    }
+
+    static InventoryScript PrefabInventory(RoomRig r)
+    {
+        var canvas = r.Prefab.GetComponent<CameraScript>().myCanvas.transform;
+        for (int i = 0; ; i++)
+            if (canvas.GetChild(i).GetComponent<InventoryScript>() != null) return canvas.GetChild(i).GetComponent<InventoryScript>();
+    }
+
+    static Sprite[] Sprites(int n)
+    {
+        var s = new Sprite[n];
+        for (int i = 0; i < n; i++) s[i] = new Sprite();
+        return s;
+    }
+
+    // The notepad on the camera canvas (InventoryScript.noteParent), and note 3 lying in the room.
+    static void Notepad(RoomRig r)
+    {
+        var pad = CanvasChild(r, "Notepad", "NotepadParent").AddComponent<NotepadScript>();
+        pad.knapp1 = CanvasChild(r, "next"); pad.knapp2 = CanvasChild(r, "previous"); pad.knapp3 = CanvasChild(r, "back");
+        pad.notepadImage = CanvasChild(r, "NotepadImage");
+        pad.noteImage = CanvasChild(r, "NoteImage").AddComponent<Image>();
+        pad.inventoryButton = PrefabInventory(r).buttonToInventory;
+        pad.cam = r.Prefab;
+        pad.allNotes = Sprites(14);
+        PrefabInventory(r).noteParent = pad.gameObject;
+        var note = RoomRig.Box("Note3", "NoteCollectable", new Vector3(0, 1, 3)).AddComponent<NotepadCollectable>();
+        note.noteID = 3;
+    }
+
+    [Fact]
+    public void Notes_PickedUpSavedShownAndPaged()
+    {
+        var rig = RoomRig.Build("Room_6", 0, Notepad);
+        var pad = rig.Inventory.noteParent.GetComponent<NotepadScript>();
+        Assert.False(pad.gameObject.activeSelf);
+
+        // A tap on the note saves it and opens the notepad on it; the camera stops.
+        rig.Tap(new Vector3(0, 1, 3));
+        Assert.Equal("X10100000000000", PlayerPrefs.GetString("collectedNotes"));
+        Assert.Equal(1, PlayerPrefs.GetInt("NoteGotPicked_3"));
+        Assert.Null(GameObject.Find("Note3"));
+        Assert.True(pad.gameObject.activeSelf);
+        Assert.Same(pad.allNotes[2], pad.noteImage.sprite);
+        Assert.False(rig.Script.enabled);
+
+        // Previous and next page through the collected notes only; past the last one it stays.
+        pad.previousNote();
+        Assert.Same(pad.allNotes[0], pad.noteImage.sprite);
+        pad.nextNote();
+        pad.nextNote();
+        Assert.Same(pad.allNotes[2], pad.noteImage.sprite);
+
+        // Back closes it and gives the camera back; the notepad button in the bag opens the first note.
+        pad.backButtonPressed();
+        Assert.False(pad.gameObject.activeSelf);
+        Assert.True(rig.Script.enabled);
+        rig.Inventory.pressedOpenInventory();
+        rig.Run(0.3f);
+        ItemTests.ItemButton(rig, 2).GetComponent<Button>().onClick.Invoke();
+        Assert.True(pad.gameObject.activeSelf);
+        Assert.Same(pad.allNotes[0], pad.noteImage.sprite);
+        Assert.False(rig.Script.inventoryIsActive);
+        Assert.Empty(Host.Errors);
+
+        // The next load leaves the picked-up note away.
+        RoomRig.Build("Room_6", 0, r => { PlayerPrefs.SetInt("NoteGotPicked_3", 1); Notepad(r); });
+        Assert.Null(GameObject.Find("Note3"));
+    }
+
+    // The letter reader on the camera canvas (InventoryScript.letterParent), and letter 3 lying in the room.
+    static void LetterReader(RoomRig r)
+    {
+        var reader = CanvasChild(r, "Letters", "LetterParent").AddComponent<LetterScript>();
+        reader.knapp1 = CanvasChild(r, "next"); reader.knapp2 = CanvasChild(r, "previous"); reader.knapp3 = CanvasChild(r, "back");
+        reader.letter = CanvasChild(r, "Letter");
+        reader.letterText = CanvasChild(r, "LetterText").AddComponent<Text>();
+        reader.imageInLetter = CanvasChild(r, "GemPicture").AddComponent<Image>();
+        reader.gemImage = new Sprite();
+        reader.inventoryButton = PrefabInventory(r).buttonToInventory;
+        reader.cam = r.Prefab;
+        PrefabInventory(r).letterParent = reader.gameObject;
+        RoomRig.Box("Letter3", "LetterCollectable", new Vector3(0, 1, 3)).AddComponent<LetterCollectableScript>().letterID = 3;
+    }
+
+    [Fact]
+    public void Letters_PickedUpSavedShownAndPaged()
+    {
+        var rig = RoomRig.Build("Room_6", 0, LetterReader);
+        var reader = rig.Inventory.letterParent.GetComponent<LetterScript>();
+        Assert.False(reader.gameObject.activeSelf);
+
+        // A tap on the letter saves it; half a second later the reader opens it, with the gem picture.
+        rig.Tap(new Vector3(0, 1, 3));
+        Assert.Equal("X1010000000", PlayerPrefs.GetString("collectedLetters"));
+        Assert.Equal(1, PlayerPrefs.GetInt("LetterGotPicked_3"));
+        rig.Run(0.5f);
+        Assert.Null(GameObject.Find("Letter3"));
+        Assert.True(reader.gameObject.activeSelf);
+        Assert.StartsWith("Again all these puzzles!", reader.letterText.text);
+        Assert.True(reader.imageInLetter.gameObject.activeSelf);
+        Assert.False(rig.Script.enabled);
+        Assert.False(rig.Inventory.buttonToInventory.activeSelf);
+
+        // Previous and next page through the collected letters only; past the last one it stays.
+        reader.previousLetter();
+        Assert.StartsWith("Dear Professor", reader.letterText.text);
+        Assert.False(reader.imageInLetter.gameObject.activeSelf);
+        reader.nextLetter();
+        reader.nextLetter();
+        Assert.StartsWith("Again all these puzzles!", reader.letterText.text);
+
+        // Back closes it and gives the camera back; the letter button in the bag reopens the last one.
+        reader.backButtonPressed();
+        Assert.False(reader.gameObject.activeSelf);
+        Assert.True(rig.Script.enabled);
+        rig.Inventory.pressedOpenInventory();
+        rig.Run(0.3f);
+        ItemTests.ItemButton(rig, 1).GetComponent<Button>().onClick.Invoke();
+        Assert.True(reader.gameObject.activeSelf);
+        Assert.StartsWith("Again all these puzzles!", reader.letterText.text);
+        Assert.Empty(Host.Errors);
+
+        // The next load leaves the picked-up letter away.
+        RoomRig.Build("Room_6", 0, r => { PlayerPrefs.SetInt("LetterGotPicked_3", 1); LetterReader(r); });
+        Assert.Null(GameObject.Find("Letter3"));
+    }
+
     // ---- the bottle and its ingredients ----
 
     class Panel
