@@ -206,7 +206,6 @@ public class ItemTests
         return (slot, lasers);
     }
 
-
     [Fact]
     public void GemSlot307_WrongGemSavedAsTwoAndKept()
     {
@@ -244,7 +243,8 @@ public class ItemTests
         Host.Frame();
         Assert.False(lasers.laserLongLasersUtanLins.activeSelf);
 
-        // The slot's own reaction to the gem: without the lens (305) only the long beam shows.
+        // The slot's own reaction to the gem (CameraScript also saves 307 for item 12 before it calls
+        // completed(), but the slot does not rely on that): without the lens (305) the long beam shows.
         slot.completed();
         Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_307"));
         Assert.True(lasers.lysandeGem.activeSelf);
