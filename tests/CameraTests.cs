@@ -413,4 +413,39 @@ public class CameraTests
         q.anim2clip2 = new AnimationClip { length = 3 };
         return q;
     }
+
+    [Fact]
+    public void Doors_SolvedDoorSavesTimeAndPositionAndLoadsRoom()
+    {
+        // The door to the third room stays a plain object until puzzle 203 is saved: a tap loads nothing.
+        GameObject door = null;
+        System.Action<RoomRig> room = r =>
+        {
+            PlayerPrefs.SetFloat("TimePlayed", 100);
+            door = RoomRig.Box("Door", "Untagged", new Vector3(0, 1, 4), new Vector3(1, 2, 0.2f));
+            var l = door.AddComponent<LoadNextLevel>();
+            l.ID = 1; l.startPosition = 2;
+        };
+        var rig = RoomRig.Build("Second_MiddleRoom_Scene", 0, room);
+        rig.Run(3.5f);
+        rig.Tap(door.transform.position);
+        rig.Run(1);
+        Assert.Equal("Untagged", door.tag);
+        Assert.Null(Host.LoadedScene);
+        Assert.False(rig.Fader.activeSelf);
+
+        // Solved: the door is a LevelLoader; a tap writes the start position, fades to black,
+        // and half a second later saves the play time and loads the room.
+        rig = RoomRig.Build("Second_MiddleRoom_Scene", 0, r => { room(r); PlayerPrefs.SetInt("ThisGameIsDone_ID_203", 1); });
+        Assert.Equal("LevelLoader", door.tag);
+        rig.Run(3.5f);
+        rig.Tap(door.transform.position);
+        Assert.Equal(2, PlayerPrefs.GetInt("WhatPosition"));
+        Assert.True(rig.Fader.activeSelf);
+        Assert.Null(Host.LoadedScene);
+        rig.Run(0.5f);
+        Assert.Equal("ThirdRoom", Host.LoadedScene);
+        Assert.InRange(PlayerPrefs.GetFloat("TimePlayed"), 103.9f, 104.2f);
+        Assert.Empty(Host.Errors);
+    }
 }
