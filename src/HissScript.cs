@@ -39,9 +39,11 @@ public class HissScript : MonoBehaviour
     {
         if(hissActive && maskinStarted && !room18){
             if(up == true){
+            if(transform.position != hissUpObject.transform.position){
             transform.position = Vector3.MoveTowards(transform.position, hissUpObject.transform.position, 1f * Time.deltaTime);
             if(transform.position == hissUpObject.transform.position){
                 kuggar.GetComponent<KuggGame>().hissdone();
+            }
             }
 
         } else {

@@ -448,4 +448,114 @@ public class CameraTests
         Assert.InRange(PlayerPrefs.GetFloat("TimePlayed"), 103.9f, 104.2f);
         Assert.Empty(Host.Errors);
     }
+
+    // The third room's elevator: the gear machine (six gears/belt, all running as placed) and the lift.
+    static KuggGame Elevator(out HissScript hiss)
+    {
+        var game = new GameObject { name = "KuggGame" }.AddComponent<KuggGame>();
+        game.kugg1 = At("kugg1", Vector3.zero); game.kugg2 = At("kugg2", Vector3.zero); game.axel = At("axel", Vector3.zero);
+        game.kuggsmall = At("kuggsmall", Vector3.zero); game.kuggToElevator = At("kuggToElevator", Vector3.zero);
+        foreach (var g in new[] { game.kugg1, game.kugg2, game.axel, game.kuggsmall, game.kuggToElevator }) g.AddComponent<KuggScript>().speed = 40;
+        game.rem1 = game.kuggrem = At("rem", Vector3.zero);
+        game.rem1.AddComponent<MeshRenderer>();
+        game.rem1.AddComponent<KuggRemScript>();
+        hiss = RoomRig.Box("Hiss", "Hiss", new Vector3(0, -1, 6), new Vector3(2, 0.2f, 2)).AddComponent<HissScript>();
+        hiss.hissUpObject = At("HissUp", new Vector3(0, 1, 6));
+        hiss.kuggar = game.gameObject;
+        game.hiss = hiss.gameObject;
+        return game;
+    }
+
+    static bool Running(KuggGame g) =>
+        g.kugg1.GetComponent<KuggScript>().enabled || g.kugg2.GetComponent<KuggScript>().enabled || g.axel.GetComponent<KuggScript>().enabled
+        || g.kuggsmall.GetComponent<KuggScript>().enabled || g.kuggToElevator.GetComponent<KuggScript>().enabled || g.rem1.GetComponent<KuggRemScript>().enabled;
+
+    [Fact]
+    public void Elevators_MachineRaisesLiftStopsGearsThenRideDownLoadsRoom18()
+    {
+        // Machine not started: the gears stand still and the small gear placed on the machine moves nothing.
+        KuggGame game = null;
+        HissScript hiss = null;
+        cameraMoverScript lift = null;
+        var rig = RoomRig.Build("ThirdRoom", 0, r => { PlayerPrefs.SetInt("Visited_ThirdRoom", 1); game = Elevator(out hiss); });
+        Assert.False(Running(game));
+        game.startSmallKugg();
+        rig.Run(1);
+        Assert.False(hiss.hissActive);
+        Assert.Equal(-1f, hiss.transform.position.y);
+
+        // Started (the fourth room's machine): placing the small gear drives the lift up to its top, where the gears stop.
+        rig = RoomRig.Build("ThirdRoom", 0, r =>
+        {
+            PlayerPrefs.SetInt("Visited_ThirdRoom", 1);
+            PlayerPrefs.SetInt("HissMachineStarted", 1);
+            PlayerPrefs.SetFloat("TimePlayed", 50);
+            game = Elevator(out hiss);
+            lift = r.Mover(0, new Vector3(0, 1.5f, 6), new Vector3(0, 2.2f, 6), new Vector3(30, 0, 0), false);
+            lift.hissGoingDown = true;
+        });
+        Assert.True(Running(game));
+        game.startSmallKugg();
+        Assert.Equal(-80f, game.kuggToElevator.GetComponent<KuggScript>().speed);
+        rig.Run(1);
+        Assert.Equal(0f, hiss.transform.position.y, 1);
+        rig.Run(1.1f);
+        Assert.True(hiss.transform.position == new Vector3(0, 1, 6));
+        for (int i = 0; i < 5; i++) { Assert.False(Running(game)); Host.Frame(); }
+
+        // Going down: a double tap on the lift's viewpoint rides there, the lift and camera sink in the dark,
+        // and a second later the play time is saved and Room_18 loads at its start 0.
+        rig.DoubleTap(lift.transform.position);
+        for (int i = 0; i < 300 && hiss.up; i++) Host.Frame();
+        Near(lift.positionToMoveTo, rig.Cam.transform.position, 0.1f);
+        Assert.True(rig.Script.deactiveateEverything);
+        rig.Run(0.5f);
+        Assert.True(rig.Cam.transform.position.y < 1.8f);
+        Assert.True(hiss.transform.position.y < 1);
+        Assert.True(rig.Fader.activeSelf);
+        Assert.Null(Host.LoadedScene);
+        rig.Run(0.6f);
+        Assert.Equal("Room_18", Host.LoadedScene);
+        Assert.Equal(0, PlayerPrefs.GetInt("WhatPosition"));
+        Assert.True(PlayerPrefs.GetFloat("TimePlayed") > 52);
+        Assert.Empty(Host.Errors);
+
+        // Loading the room after the ride: the lift is at the top and the gears stay stopped.
+        rig = RoomRig.Build("ThirdRoom", 0, r =>
+        {
+            PlayerPrefs.SetInt("Visited_ThirdRoom", 1);
+            PlayerPrefs.SetInt("HissMachineStarted", 1);
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_301", 1);
+            game = Elevator(out hiss);
+            hiss.hissActive = true;
+        });
+        Assert.True(hiss.transform.position == new Vector3(0, 1, 6));
+        for (int i = 0; i < 5; i++) { Assert.False(Running(game)); Host.Frame(); }
+        Assert.Empty(Host.Errors);
+
+        // Room 12's lift, lowered with the camera on it (mover 15): input locked and canvas blocked during the
+        // ride, the camera carried along; at the bottom the sound stops and the camera is free again.
+        HissRoom12 h12 = null;
+        rig = RoomRig.Build("Room_12", 0, r =>
+        {
+            h12 = new GameObject { name = "HissRoom12" }.AddComponent<HissRoom12>();
+            h12.hiss = At("Lift", new Vector3(0, 0, 0));
+            Sound(h12.hiss).mySoundToPlay.length = 10;
+            h12.hissEndPosition = At("Bottom", new Vector3(0, -4, 0));
+        });
+        rig.Run(0.2f);
+        h12.lowerHissWithCamera();
+        rig.Run(1);
+        Assert.True(rig.Script.deactiveateEverything);
+        Assert.True(rig.Script.blocker.activeSelf);
+        Assert.Equal(-1f, rig.Cam.transform.position.y, 1);
+        Assert.True(h12.hiss.GetComponent<AudioSource>().isPlaying);
+        rig.Run(1.1f);
+        Assert.Equal(-3f, rig.Cam.transform.position.y, 2);
+        Assert.Null(rig.Cam.transform.parent);
+        Assert.False(rig.Script.deactiveateEverything);
+        Assert.False(rig.Script.blocker.activeSelf);
+        Assert.False(h12.hiss.GetComponent<AudioSource>().isPlaying);
+        Assert.Empty(Host.Errors);
+    }
 }

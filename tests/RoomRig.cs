@@ -12,9 +12,10 @@
 //     fields stay null if that frame loaded another scene).
 //   Live objects after Build: Cam, Script (CameraScript), Monolog, Inventory, Sound (camera's PlayThisSound),
 //     Source (its AudioSource), Fader, Movers (moverController), Controller, Played (HowMuchPlayed).
-//   Scene helpers: Box(name, tag, pos[, size]) = tagged object with a BoxCollider; Mover(id, at, moveTo, rotateTo)
-//     = a "CameraMover" box with cameraMoverScript (roomID = room, pivot 0.1, limits ±45 / ±5000) appended to
-//     Movers.movers (call it in setup, before moverController.Start); AddStart(pos, euler) = next start point.
+//   Scene helpers: Box(name, tag, pos[, size]) = tagged object with a BoxCollider; Mover(id, at, moveTo, rotateTo
+//     [, listed]) = a "CameraMover" box with cameraMoverScript (roomID = room, pivot 0.1, limits ±45 / ±5000) put
+//     at Movers.movers[id] (ids from 0 without gaps; call it in setup, before moverController.Start) unless listed
+//     is false (then moverController never hides it); AddStart(pos, euler) = next start point.
 //   Input through Host touches, so CameraScript's own rays find the colliders (all end with the finger lifted):
 //     ScreenPoint(world) (through Camera.main), Tap(world|screen) = 2 frames, DoubleTap(world|screen),
 //     Drag(from, to, frames) one finger, Pinch(center, fromGap, toGap, frames) two fingers (toGap < fromGap =
@@ -159,7 +160,7 @@ public class RoomRig
         return go;
     }
 
-    public cameraMoverScript Mover(int id, Vector3 at, Vector3 moveTo, Vector3 rotateTo)
+    public cameraMoverScript Mover(int id, Vector3 at, Vector3 moveTo, Vector3 rotateTo, bool listed = true)
     {
         var m = Box("Mover" + id, "CameraMover", at, new Vector3(0.5f, 0.5f, 0.5f)).AddComponent<cameraMoverScript>();
         m.positionToMoveTo = moveTo;
@@ -169,6 +170,7 @@ public class RoomRig
         m.moverID = id;
         m.xCamLimitMin = -45; m.xCamLimitMax = 45;
         m.yCamLimitMin = -5000; m.yCamLimitMax = 5000;
+        if (!listed) return m;
         var list = Movers.movers;
         Array.Resize(ref list, Math.Max(list.Length, id + 1));
         list[id] = m.gameObject;
