@@ -87,7 +87,6 @@ public class ItemTests
         });
     }
 
-
     [Fact]
     public void ItemOnSlot_PlacedSavedAndRestored()
     {
@@ -105,11 +104,15 @@ public class ItemTests
         DropItem(rig, 5, slotAt);
         Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_303"));
         Assert.Equal('1', PlayerPrefs.GetString("CollectedItems")[5]);
-        Assert.Equal(new Vector2(0, 0), ItemButton(rig, 5).itemImage.GetComponent<RectTransform>().anchoredPosition);
+        var cog = ItemButton(rig, 5);
+        Assert.Same(cog.transform, cog.itemImage.transform.parent);
+        Assert.Equal(1f, cog.itemImage.color.a);
         Assert.False(slot.GetComponent<MeshRenderer>().enabled);
 
         // The lens fits: it is placed, used up and saved, the bag closes and the slot shows it.
+        var lens = ItemButton(rig, 9).itemImage;
         DropItem(rig, 9, slotAt);
+        Assert.Same(slot.transform, lens.transform.parent);
         Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_303"));
         Assert.Equal('0', PlayerPrefs.GetString("CollectedItems")[9]);
         Assert.Null(ItemButton(rig, 9));
