@@ -156,7 +156,6 @@ public class ItemTests
         return vases;
     }
 
-
     [Fact]
     public void Vases_BrokenByHammerThirdGivesReward()
     {
