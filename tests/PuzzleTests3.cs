@@ -1,0 +1,325 @@
+using UnityEngine;
+using Xunit;
+
+// Puzzles, part 3 (issue 8, jobs 1-12): name wheels, notes tune, chests and doors, gravity box,
+// pyramid table, pendulum pipes, pipe tutorial, rotating tables, star buttons and stairs.
+public class PuzzleTests3
+{
+    static GameObject Obj(string name, float x = 0, float y = 0, float z = 0)
+    {
+        var go = new GameObject { name = name };
+        go.transform.position = new Vector3(x, y, z);
+        return go;
+    }
+
+    static GameObject Off(GameObject go) { go.SetActive(false); return go; }
+
+    static AudioClip Clip(float length = 2) => new AudioClip { length = length };
+
+    // A PlayThisSound with its own source and clip, as the rooms give every sounding object.
+    static PlayThisSound Sound(GameObject go)
+    {
+        var s = go.AddComponent<PlayThisSound>();
+        s.mySource = go.AddComponent<AudioSource>();
+        s.mySoundToPlay = Clip();
+        return s;
+    }
+
+    static int Played(GameObject go) => go.GetComponent<AudioSource>().played.Count;
+
+    static GameObject Collided(GameObject go) { go.AddComponent<BoxCollider>(); return go; }
+
+    // The item slot of a puzzle: CameraScript calls completed() when the awaited item is dropped on it.
+    static WaitingForItem Slot(int id, GameObject parent, GameObject big = null)
+    {
+        var go = Collided(Obj("slot " + id));
+        go.AddComponent<MeshRenderer>();
+        var w = go.AddComponent<WaitingForItem>();
+        w.myPuzzleID = id;
+        w.doSomethingWhenDone = true;
+        w.parentObject = parent;
+        w.bigGameObject = big;
+        return w;
+    }
+
+    static bool Shown(Component c) => c.GetComponent<MeshRenderer>().enabled;
+
+    static float Angle(GameObject go) => Quaternion.Angle(Quaternion.identity, go.transform.rotation);
+
+    static bool Done(int id) => PlayerPrefs.GetInt("ThisGameIsDone_ID_" + id) == 1;
+
+    static void Saved(int id) => PlayerPrefs.SetInt("ThisGameIsDone_ID_" + id, 1);
+
+    // Job 3: the room-2 chest (slot 210).
+    static OpenChestRoom2 Chest(out WaitingForItem slot)
+    {
+        var chest = Obj("chest");
+        var open = chest.AddComponent<OpenChestRoom2>();
+        open.chestLock = Obj("lock");
+        open.mover = Obj("mover");
+        open.myAudioSource = chest.AddComponent<AudioSource>();
+        open.myClip = Clip();
+        slot = Slot(210, chest);
+        Host.Frame();
+        return open;
+    }
+
+    [Fact]
+    public void ChestOfRoom2_KeyTurnsLockAndShowsMover()
+    {
+        Host.NewWorld("Room_2");
+        var open = Chest(out var slot);
+        Assert.False(open.mover.activeSelf);
+        Assert.False(Shown(slot));
+
+        slot.completed();
+        Assert.True(Shown(slot));
+        Assert.True(Done(210));
+        Assert.Single(open.myAudioSource.played);
+        Host.Run(3f);
+        Assert.False(open.mover.activeSelf);
+        Host.Run(0.5f);
+        Assert.True(open.mover.activeSelf);
+        Assert.InRange(open.chestLock.transform.eulerAngles.x, 65f, 65.5f);
+
+        // Reload: the saved slot shows the key and sets the lock 35 degrees open at once.
+        Host.NewWorld("Room_2");
+        Saved(210);
+        open = Chest(out slot);
+        Assert.True(Shown(slot));
+        Assert.Equal(35f, open.chestLock.transform.eulerAngles.x, 2);
+        Assert.Empty(open.myAudioSource.played);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 4: the drawer lock (slot 1902).
+    static OpenLadaScript Drawer(out WaitingForItem slot)
+    {
+        var parent = Obj("drawer parent");
+        Sound(parent);
+        var lada = parent.AddComponent<OpenLadaScript>();
+        lada.lockLada = Obj("lock");
+        lada.lada = Collided(Obj("drawer"));
+        lada.mySource = parent.GetComponent<AudioSource>();
+        slot = Slot(1902, parent);
+        Host.Frame();
+        return lada;
+    }
+
+    [Fact]
+    public void Drawer_KeySwingsLockFiftyDegrees()
+    {
+        Host.NewWorld("Room_19");
+        var lada = Drawer(out var slot);
+        Assert.False(Shown(slot));
+        Assert.True(lada.lada.GetComponent<Collider>().enabled);
+
+        slot.completed();
+        lada.mySource.PlayOneShot(Clip(30)); // a sound still running on the drawer's source
+        Assert.True(Shown(slot));
+        Assert.False(slot.GetComponent<Collider>().enabled);
+        Assert.False(lada.lada.GetComponent<Collider>().enabled);
+        Assert.True(Done(1902));
+        Host.Run(4.5f);
+        Assert.True(lada.mySource.isPlaying);
+        Host.Run(0.7f);
+        Assert.False(lada.mySource.isPlaying);
+        Assert.InRange(lada.lockLada.transform.eulerAngles.x, 309.5f, 310f);
+
+        // Reload: the lock is set 50 degrees open at once, both colliders off, the sound plays.
+        Host.NewWorld("Room_19");
+        Saved(1902);
+        lada = Drawer(out slot);
+        Assert.True(Shown(slot));
+        Assert.Equal(310f, lada.lockLada.transform.eulerAngles.x, 2);
+        Assert.False(lada.lada.GetComponent<Collider>().enabled);
+        Assert.False(slot.GetComponent<Collider>().enabled);
+        Assert.Single(lada.mySource.played);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 5: the door of room 3 (slot 304).
+    static OpenTheDoorRoom3 Door3(out WaitingForItem slot)
+    {
+        var door = Obj("door");
+        Sound(door).mySoundToPlay = Clip(5);
+        var open = door.AddComponent<OpenTheDoorRoom3>();
+        slot = Slot(304, null, door);
+        Host.Frame();
+        return open;
+    }
+
+    [Fact]
+    public void DoorOfRoom3_KeyOpensDoorIntoLevelLoader()
+    {
+        Host.NewWorld("Room_3");
+        var door = Door3(out var slot);
+        Assert.Equal("Untagged", door.tag);
+        Assert.False(Shown(slot));
+
+        slot.completed();
+        Assert.Equal("LevelLoader", door.tag);
+        Assert.True(Done(304));
+        Assert.True(door.GetComponent<AudioSource>().isPlaying);
+        Host.Run(0.6f);
+        Assert.InRange(door.transform.eulerAngles.z, 349.6f, 350f);
+        Assert.False(door.GetComponent<AudioSource>().isPlaying);
+
+        // Reload: the door starts 10 degrees open and tagged as the way out.
+        Host.NewWorld("Room_3");
+        Saved(304);
+        door = Door3(out slot);
+        Assert.True(Shown(slot));
+        Assert.Equal("LevelLoader", door.tag);
+        Assert.Equal(350f, door.transform.eulerAngles.z, 2);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 6: the gravity box, opened by a gravity beam; the swaying arrow that points at the turner.
+    static OpenGravityContainer GravityBox(out TrailerSymbolsScript beam, out GameObject arrow)
+    {
+        var box = Obj("box");
+        var c = box.AddComponent<OpenGravityContainer>();
+        c.top = Obj("top");
+        c.wall1 = Obj("wall1");
+        c.wall2 = Obj("wall2");
+        c.wall3 = Obj("wall3");
+        c.wall4 = Obj("wall4");
+        c.turner = Off(Obj("turner"));
+        c.speed = 90;
+        c.myPuzzleID = 902;
+        beam = Obj("gravity beam", 0, 2, 0).AddComponent<TrailerSymbolsScript>();
+        beam.gravityTrailer = true;
+        beam.goal = Obj("beam goal", 0, 1, 0);
+        beam.parent = box;
+        arrow = Obj("arrow");
+        arrow.AddComponent<GravityArrow>();
+        arrow.AddComponent<RemoveIfGravity>();
+        Host.Frame();
+        return c;
+    }
+
+    [Fact]
+    public void GravityBox_BeamOpensBoxAndArrowSways()
+    {
+        Host.NewWorld("Room_9");
+        var box = GravityBox(out var beam, out var arrow);
+        Assert.True(box.turner.activeSelf); // item 87 not collected yet
+        Assert.True(arrow.activeSelf);
+
+        beam.startBeam(); // as the solved tune or the trail arms start it
+        Host.Run(1.05f);
+        Assert.True(beam.transform.position == new Vector3(0, 1, 0));
+        Assert.Equal(0f, Angle(box.wall1));
+        Host.Run(1f);
+        Assert.True(beam == null); // destroyed once it handed over to the box
+        Host.Run(1.5f);
+        Assert.InRange(Angle(box.wall1), 119.9f, 121.6f);
+        Assert.InRange(Angle(box.wall4), 119.9f, 121.6f);
+        // The arrow turned about x by the integral of 10.1 cos(t) over 3.57 s: 10.1 sin(3.57) = -4.1 degrees.
+        Assert.InRange(arrow.transform.eulerAngles.x, 355.5f, 356.2f);
+
+        // Reload after the turner was collected: the box starts open, the turner and the arrow stay away.
+        Host.NewWorld("Room_9");
+        Saved(902);
+        PlayerPrefs.SetInt("Collected_ID_87", 1);
+        PlayerPrefs.SetInt("PickedUpGravityTurner", 1);
+        box = GravityBox(out beam, out arrow);
+        Assert.Equal(120f, Angle(box.wall2), 2);
+        Assert.Equal(120f, Angle(box.wall3), 2);
+        Assert.False(box.turner.activeSelf);
+        Assert.False(arrow.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 7: the pyramid table (slot 801).
+    static PyramidTableGameParent PyramidTable(out WaitingForItem slot)
+    {
+        var table = Obj("table");
+        var p = table.AddComponent<PyramidTableGameParent>();
+        p.slider = Obj("slider");
+        p.pyramid = Obj("pyramid");
+        slot = Slot(801, table);
+        Host.Frame();
+        return p;
+    }
+
+    [Fact]
+    public void PyramidTable_KeyUnlocksSliderAndPyramid()
+    {
+        Host.NewWorld("Room_8");
+        var table = PyramidTable(out var slot);
+        Assert.Equal("ObjectDummy", table.slider.tag);
+        Assert.Equal("Dummy", table.pyramid.tag);
+        Assert.False(Shown(slot));
+
+        slot.completed();
+        Assert.True(Shown(slot));
+        Assert.True(Done(801));
+        Assert.Equal("Dragable", table.slider.tag);
+        Assert.Equal("Collectable", table.pyramid.tag);
+        Host.Run(2f); // the key turns a quarter in the lock, then stops
+        Assert.InRange(slot.transform.eulerAngles.z, 90f, 91.1f);
+
+        // Reload: unlocked at once.
+        Host.NewWorld("Room_8");
+        Saved(801);
+        table = PyramidTable(out slot);
+        Assert.True(Shown(slot));
+        Assert.Equal("Dragable", table.slider.tag);
+        Assert.Equal("Collectable", table.pyramid.tag);
+        Assert.Empty(Host.Errors);
+    }
+    // Job 8: the hinge door of room 10; the player drags the hinge (IcanBeDragged with door10).
+    static OpenDoorRoom_10 HingeDoor(out IcanBeDragged hinge)
+    {
+        var parent = Obj("door parent");
+        Sound(parent).mySoundToPlay = Clip(5);
+        var d = parent.AddComponent<OpenDoorRoom_10>();
+        d.door = Collided(Obj("door"));
+        d.hinge = Collided(Obj("hinge", 9, 1, 2));
+        d.speed = 10;
+        d.myPuzzleID = 1003;
+        hinge = d.hinge.AddComponent<IcanBeDragged>();
+        hinge.door10 = true;
+        hinge.myParent = parent;
+        Host.Frame();
+        return d;
+    }
+
+    [Fact]
+    public void HingeDoorOfRoom10_HingeDraggedPastMarkOpensDoor()
+    {
+        Host.NewWorld("Room_10");
+        var d = HingeDoor(out var hinge);
+        Assert.False(d.door.GetComponent<Collider>().enabled);
+
+        // Mistake: let go short of x 8.55 and nothing happens.
+        hinge.transform.position = new Vector3(8.6f, 1, 2);
+        hinge.IJustLetGo();
+        Host.Run(0.5f);
+        Assert.False(Done(1003));
+        Assert.Equal(0f, Angle(d.door));
+
+        hinge.transform.position = new Vector3(8.5f, 1, 2);
+        hinge.IJustLetGo();
+        Assert.True(Done(1003));
+        Assert.True(d.GetComponent<AudioSource>().isPlaying);
+        Host.Run(1.4f);
+        Assert.False(d.door.GetComponent<Collider>().enabled);
+        Host.Run(0.2f);
+        Assert.InRange(d.door.transform.eulerAngles.z, 344.8f, 345f);
+        Assert.True(d.door.GetComponent<Collider>().enabled);
+        Assert.False(d.GetComponent<AudioSource>().isPlaying);
+
+        // Reload: door open 15 degrees, hinge snapped to the mark and no longer touchable.
+        Host.NewWorld("Room_10");
+        Saved(1003);
+        d = HingeDoor(out hinge);
+        Assert.Equal(345f, d.door.transform.eulerAngles.z, 2);
+        Assert.True(d.door.GetComponent<Collider>().enabled);
+        Assert.True(hinge.transform.position == new Vector3(8.55f, 1, 2));
+        Assert.False(hinge.GetComponent<Collider>().enabled);
+        Assert.Empty(Host.Errors);
+    }
+}
