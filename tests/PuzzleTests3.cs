@@ -322,4 +322,93 @@ public class PuzzleTests3
         Assert.False(hinge.GetComponent<Collider>().enabled);
         Assert.Empty(Host.Errors);
     }
+    // A push button (ButtonPressScriptAnimation) the player taps; at the bottom of its travel it
+    // sends pressedAButton(id) to boss.
+    static ButtonPressScriptAnimation Button(GameObject boss, int id, Vector3 at, bool tonGame = false)
+    {
+        var b = RoomRig.Box("button " + id, "Interactable", at, new Vector3(0.3f, 0.3f, 0.1f)).AddComponent<ButtonPressScriptAnimation>();
+        b.z_axis = true;
+        b.pressDistance = 0.02f;
+        b.movingSpeed = 0.5f;
+        b.Boss = boss;
+        b.ID = id;
+        b.tonGame = tonGame;
+        return b;
+    }
+
+    static void Press(RoomRig rig, Component button, float wait = 0.3f)
+    {
+        rig.Tap(button.transform.position);
+        rig.Run(wait);
+    }
+
+    // Job 1: seven letter wheels (start letters in startAt), each turned by its own button.
+    static NameSpinningGameScript[] NameWheels(RoomRig r, int[] startAt, out NameSpinninParent parent, out ButtonPressScriptAnimation[] buttons)
+    {
+        parent = Obj("wheels").AddComponent<NameSpinninParent>();
+        parent.myPuzzleID = 901;
+        parent.pyramid = Collided(Obj("pyramid"));
+        var piece = Obj("piece").AddComponent<FoldPyramidPiece>();
+        piece.limit = 90;
+        piece.speed = 30;
+        parent.pyramid.AddComponent<PyramidFolderParent>().pieces = new[] { piece.gameObject };
+        var wheels = new NameSpinningGameScript[7];
+        buttons = new ButtonPressScriptAnimation[7];
+        for (int i = 0; i < 7; i++)
+        {
+            var w = wheels[i] = Obj("wheel " + (i + 1)).AddComponent<NameSpinningGameScript>();
+            w.id = i + 1;
+            w.startindex = startAt[i];
+            w.parent = parent.gameObject;
+            buttons[i] = Button(w.gameObject, i + 1, new Vector3(-1.5f + 0.5f * i, 1, 4));
+        }
+        parent.w1 = wheels[0].gameObject; parent.w2 = wheels[1].gameObject; parent.w3 = wheels[2].gameObject;
+        parent.w4 = wheels[3].gameObject; parent.w5 = wheels[4].gameObject; parent.w6 = wheels[5].gameObject;
+        parent.w7 = wheels[6].gameObject;
+        return wheels;
+    }
+
+    [Fact]
+    public void NameWheels_SpellingApophisFoldsPyramid()
+    {
+        NameSpinninParent parent = null;
+        ButtonPressScriptAnimation[] b = null;
+        NameSpinningGameScript[] w = null;
+        var rig = RoomRig.Build("Room_9", 0, r => w = NameWheels(r, new[] { 9, 10, 11, 1, 0, 1, 3 }, out parent, out b));
+        rig.Run(0.2f);
+        Assert.Equal("Y", w[6].currentString);
+
+        // A second tap while the wheel still turns is dropped: one letter per turn.
+        rig.Tap(b[6].transform.position);
+        rig.Run(0.05f);
+        Press(rig, b[6]);
+        Assert.Equal(4, w[6].currentIndex);
+        Assert.Equal(30f, w[6].transform.eulerAngles.z, 2);
+        // Mistake: wheel 1 turned off its S; the lock stays shut until it comes round again.
+        Press(rig, b[0]);
+        Press(rig, b[6]);
+        Assert.Equal(5, w[6].currentIndex);
+        Assert.Equal("I", w[0].currentString);
+        Assert.False(Done(901));
+        Assert.True(parent.pyramid.GetComponent<Collider>().enabled);
+        for (int i = 0; i < 10; i++) Press(rig, b[0]);
+        Assert.Equal("I probably need something to solve this one", rig.Monolog.myText.text); // over 18 turns without note 11
+        Press(rig, b[0]);
+        Assert.Equal("S", w[0].currentString);
+        Assert.True(Done(901));
+        Assert.False(parent.pyramid.GetComponent<Collider>().enabled);
+        rig.Run(2f);
+        Assert.InRange(Angle(parent.pyramid.GetComponent<PyramidFolderParent>().pieces[0]), 90f, 91.1f);
+        Press(rig, b[6]); // the wheels are stopped
+        Assert.Equal(5, w[6].currentIndex);
+
+        // Reload: the pyramid starts folding open and the wheels stay stopped.
+        rig = RoomRig.Build("Room_9", 0, r => { Saved(901); w = NameWheels(r, new[] { 0, 0, 0, 0, 0, 0, 0 }, out parent, out b); });
+        Assert.False(parent.pyramid.GetComponent<Collider>().enabled);
+        Press(rig, b[3]);
+        Assert.Equal(0, w[3].currentIndex);
+        rig.Run(3f);
+        Assert.InRange(Angle(parent.pyramid.GetComponent<PyramidFolderParent>().pieces[0]), 90f, 91.1f);
+        Assert.Empty(Host.Errors);
+    }
 }
