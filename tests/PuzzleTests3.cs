@@ -411,4 +411,97 @@ public class PuzzleTests3
         Assert.InRange(Angle(parent.pyramid.GetComponent<PyramidFolderParent>().pieces[0]), 90f, 91.1f);
         Assert.Empty(Host.Errors);
     }
+    // Job 2: four sliding notes, their buttons 1-4, the play button 5 and six symbol beams.
+    static NotScript Notes(int[] correct, out ButtonPressScriptAnimation[] b, out NotPositionScript[] n, out TrailerSymbolsScript[] st)
+    {
+        var ns = Obj("notes").AddComponent<NotScript>();
+        ns.myPuzzleID = 902;
+        ns.theCorrectSequence = correct;
+        ns.speed = 5;
+        ns.pussel = Obj("puzzle", 0, 2, 6);
+        var tracer = Obj("tracer", -1, 2, 5);
+        Sound(tracer);
+        ns.trailerObject = Host.MakePrefab(tracer);
+        n = new NotPositionScript[4];
+        b = new ButtonPressScriptAnimation[5];
+        for (int i = 0; i < 4; i++)
+        {
+            var note = Obj("note " + (i + 1), -0.6f + 0.4f * i, 2, 5);
+            n[i] = note.AddComponent<NotPositionScript>();
+            n[i].myPos = 1;
+            n[i].source = Sound(note).mySource;
+            b[i] = Button(ns.gameObject, i + 1, new Vector3(-1 + 0.5f * i, 1, 4), true);
+        }
+        b[4] = Button(ns.gameObject, 5, new Vector3(1.2f, 1, 4), true);
+        ns.not1 = n[0].gameObject; ns.not2 = n[1].gameObject; ns.not3 = n[2].gameObject; ns.not4 = n[3].gameObject;
+        st = new TrailerSymbolsScript[6];
+        for (int i = 0; i < 6; i++)
+        {
+            st[i] = Obj("symbol " + i, i, 3, 7).AddComponent<TrailerSymbolsScript>();
+            st[i].goal = Obj("symbol goal " + i, i, 2, 7);
+        }
+        st[0].gotsound = true;
+        Sound(st[0].gameObject);
+        ns.st1 = st[0].gameObject; ns.st2 = st[1].gameObject; ns.st3 = st[2].gameObject;
+        ns.st4 = st[3].gameObject; ns.st5 = st[4].gameObject; ns.st6 = st[5].gameObject;
+        return ns;
+    }
+
+    [Fact]
+    public void NotesTune_RightHeightsStartTheBeams()
+    {
+        ButtonPressScriptAnimation[] b = null;
+        NotPositionScript[] n = null;
+        TrailerSymbolsScript[] st = null;
+        var rig = RoomRig.Build("Room_9", 0, r => Notes(new[] { 2, 1, 3, 1 }, out b, out n, out st));
+        rig.Run(0.2f);
+
+        // Mistake: play with every note high; the tracer sounds each note (pitch 0.9), a note tap
+        // meanwhile is ignored, nothing is solved.
+        Press(rig, b[4], 0.1f);
+        Press(rig, b[0], 2f);
+        Assert.Equal(1, n[0].myPos);
+        Assert.Equal(0.9f, n[0].source.pitch, 4);
+        Assert.Single(n[3].source.played);
+        Assert.False(Done(902));
+        Press(rig, b[0], 0.6f);
+        Assert.Equal(2, n[0].myPos);
+        Assert.Equal(1.6f, n[0].transform.position.y, 4);
+        Press(rig, b[4], 2f);
+        Assert.False(Done(902));
+
+        // Note 3 down twice, then play: solved at once; the beams start when the tracer is through.
+        Press(rig, b[2], 0.6f);
+        Press(rig, b[2], 0.6f);
+        Assert.Equal(3, n[2].myPos);
+        Assert.Equal(1.2f, n[2].transform.position.y, 4);
+        Press(rig, b[4], 0.1f);
+        Assert.True(Done(902));
+        Assert.Equal("I probably need something to solve this one", rig.Monolog.myText.text); // third run without note 9
+        Assert.Equal(3f, st[0].transform.position.y);
+        rig.Run(2f);
+        Assert.Equal(0.7f, n[2].source.pitch, 4);
+        Assert.Single(st[0].GetComponent<AudioSource>().played);
+        Assert.InRange(st[0].transform.position.y, 2.05f, 2.99f);
+        rig.Run(1f);
+        Assert.True(st[5].transform.position == new Vector3(5, 2.05f, 7));
+        Press(rig, b[3], 0.6f); // solved: taps change nothing
+        Assert.Equal(1, n[3].myPos);
+
+        // Reload: room 9 starts at its third start point, the beams run to their goals at once
+        // (silently) and the notes stay put.
+        rig = RoomRig.Build("Room_9", 0, r =>
+        {
+            Saved(902);
+            r.AddStart(new Vector3(5, 1, 0), Vector3.zero);
+            r.AddStart(new Vector3(0, 1, -1), Vector3.zero);
+            Notes(new[] { 2, 1, 3, 1 }, out b, out n, out st);
+        });
+        Assert.True(rig.Cam.transform.position == new Vector3(0, 1, -1));
+        Press(rig, b[0], 1.2f);
+        Assert.Equal(1, n[0].myPos);
+        Assert.True(st[2].transform.position == new Vector3(2, 2.05f, 7));
+        Assert.Empty(st[0].GetComponent<AudioSource>().played);
+        Assert.Empty(Host.Errors);
+    }
 }
