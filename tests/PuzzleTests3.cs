@@ -504,4 +504,100 @@ public class PuzzleTests3
         Assert.Empty(st[0].GetComponent<AudioSource>().played);
         Assert.Empty(Host.Errors);
     }
+    // Job 9: three lines of pipes (15, 16, 27) under the pendulum pillars. Pipe 0 of each line and
+    // pipe 1 of the right line stand in reach; the others are aligned (status 0).
+    static PendlingControlParent PendulumPipes(out rotateMyOnPressPillar[] tap, out PillarGameParent pillars)
+    {
+        var control = Collided(Obj("pipe control", 0, 1, -5));
+        Sound(control);
+        var c = control.AddComponent<PendlingControlParent>();
+        c.myPuzzleID = 903;
+        c.greenMiddle = Obj("green");
+        c.redMiddle = Obj("red");
+        var pp = Collided(Obj("pillars", 0, 3, -5));
+        pillars = pp.AddComponent<PillarGameParent>();
+        pillars.dt = 2;
+        pillars.pillar1Animation = pp.AddComponent<Animation>();
+        pillars.pillar2Animation = Obj("pillar2").AddComponent<Animation>();
+        pillars.pillar3Animation = Obj("pillar3").AddComponent<Animation>();
+        pillars.pillar1AnimationClip = new AnimationClip { length = 3 };
+        pillars.pillar2AnimationClip = new AnimationClip { length = 3 };
+        pillars.pillar3AnimationClip = new AnimationClip { length = 3 };
+        pillars.leftlocked = Obj("left locked"); pillars.right1locked = Obj("right1 locked"); pillars.right2locked = Obj("right2 locked");
+        pillars.leftopen = Obj("left open"); pillars.right1open = Obj("right1 open"); pillars.right2open = Obj("right2 open");
+        pillars.pendelAudio = Obj("pendulum sound");
+        Sound(pillars.pendelAudio);
+        c.pendlingsParent = pp;
+        tap = new rotateMyOnPressPillar[4];
+        var lines = new GameObject[3][];
+        int[] sizes = { 15, 16, 27 }, startStatus = { -1, -2, -1 };
+        for (int l = 0; l < 3; l++)
+        {
+            lines[l] = new GameObject[sizes[l]];
+            for (int i = 0; i < sizes[l]; i++)
+            {
+                bool inReach = i == 0 || (l == 2 && i == 1);
+                var go = inReach ? RoomRig.Box("pipe " + l + "/" + i, "Interactable", new Vector3(-1 + l + 0.5f * i, 1, 4), new Vector3(0.3f, 0.3f, 0.3f)) : Obj("pipe");
+                var r = go.AddComponent<rotateMyOnPressPillar>();
+                r.lineID = l + 1;
+                r.pipeID = i;
+                r.parent = control;
+                r.straight = l != 1;
+                r.status = i == 0 ? startStatus[l] : 0;
+                if (inReach) tap[l + i] = r;
+                lines[l][i] = go;
+            }
+        }
+        c.leftLineObjects = lines[0];
+        c.midLineObjects = lines[1];
+        c.rightLineObjects = lines[2];
+        return c;
+    }
+
+    [Fact]
+    public void PendulumPillarPipes_AllLinesJoinedStopThePillars()
+    {
+        PendlingControlParent c = null;
+        rotateMyOnPressPillar[] p = null;
+        PillarGameParent pillars = null;
+        var rig = RoomRig.Build("Room_9", 0, r => c = PendulumPipes(out p, out pillars));
+        rig.Run(0.2f);
+        Assert.True(pillars.pillar1Animation.isPlaying);
+        Assert.False(c.GetComponent<Collider>().enabled);
+        Assert.False(c.greenMiddle.activeSelf);
+
+        Press(rig, p[0], 0.4f);
+        Assert.Equal(90f, p[0].transform.eulerAngles.y, 2);
+        Press(rig, p[1], 0.4f);
+        Press(rig, p[1], 0.4f);
+        // Mistake: the aligned right pipe 1 turned away; the right line is then one short.
+        Press(rig, p[3], 0.4f);
+        Press(rig, p[2], 0.4f);
+        Assert.False(Done(903));
+        Assert.False(c.greenMiddle.activeSelf);
+        int swings = Played(pillars.pendelAudio);
+        Assert.True(swings >= 1);
+
+        Press(rig, p[3], 0.4f);
+        Assert.True(Done(903));
+        Assert.True(c.greenMiddle.activeSelf);
+        Assert.False(c.redMiddle.activeSelf);
+        Assert.True(c.GetComponent<Collider>().enabled);
+        Assert.False(pillars.GetComponent<Collider>().enabled);
+        Assert.True(pillars.leftlocked.activeSelf && pillars.right2locked.activeSelf);
+        Assert.False(pillars.leftopen.activeSelf || pillars.right1open.activeSelf);
+        rig.Run(4f); // the pillars come to rest and fall silent
+        Assert.False(pillars.pillar1Animation.isPlaying);
+        Assert.Equal(swings, Played(pillars.pendelAudio));
+
+        // Reload: 0.2 s in, the pillars stop locked and the middle is open to walk on.
+        rig = RoomRig.Build("Room_9", 0, r => { Saved(903); c = PendulumPipes(out p, out pillars); });
+        Assert.True(c.GetComponent<Collider>().enabled);
+        Assert.False(pillars.right1locked.activeSelf);
+        rig.Run(0.3f);
+        Assert.True(pillars.right1locked.activeSelf);
+        Assert.False(pillars.right2open.activeSelf);
+        Assert.False(pillars.GetComponent<Collider>().enabled);
+        Assert.Empty(Host.Errors);
+    }
 }
