@@ -270,39 +270,49 @@ public class PuzzleTests3
         Assert.Equal("Collectable", table.pyramid.tag);
         Assert.Empty(Host.Errors);
     }
-    // Job 8: the hinge door of room 10; the player drags the hinge (IcanBeDragged with door10).
-    static OpenDoorRoom_10 HingeDoor(out IcanBeDragged hinge)
+    // Job 8: the hinge door of room 10; the player drags the hinge along x (IcanBeDragged with door10,
+    // clamped between x 8.3 and 9). The camera starts in front of it.
+    static OpenDoorRoom_10 HingeDoor(RoomRig r, out IcanBeDragged hinge)
     {
+        r.Controller.startObjectForCamera[0].transform.position = new Vector3(8.7f, 1, -1);
         var parent = Obj("door parent");
         Sound(parent).mySoundToPlay = Clip(5);
         var d = parent.AddComponent<OpenDoorRoom_10>();
-        d.door = Collided(Obj("door"));
-        d.hinge = Collided(Obj("hinge", 9, 1, 2));
+        d.door = Collided(Obj("door", 8, 1, 8));
+        d.hinge = RoomRig.Box("hinge", "Dragable", new Vector3(9, 1, 2), new Vector3(0.2f, 0.2f, 0.2f));
         d.speed = 10;
         d.myPuzzleID = 1003;
         hinge = d.hinge.AddComponent<IcanBeDragged>();
         hinge.door10 = true;
+        hinge.IneedToKnowIfYouLetGo = true;
+        hinge.IGotClamped = true;
+        hinge.minPosition = Obj("hinge min", 8.3f, 1, 2);
+        hinge.maxPosition = Obj("hinge max", 9, 1, 2);
         hinge.myParent = parent;
-        Host.Frame();
         return d;
     }
+
+    static void DragTo(RoomRig rig, GameObject go, Vector3 to) =>
+        rig.Drag(rig.ScreenPoint(go.transform.position), rig.ScreenPoint(to), 10);
 
     [Fact]
     public void HingeDoorOfRoom10_HingeDraggedPastMarkOpensDoor()
     {
-        Host.NewWorld("Room_10");
-        var d = HingeDoor(out var hinge);
+        OpenDoorRoom_10 d = null;
+        IcanBeDragged hinge = null;
+        var rig = RoomRig.Build("Room_10", 0, r => d = HingeDoor(r, out hinge));
+        rig.Run(0.2f);
         Assert.False(d.door.GetComponent<Collider>().enabled);
 
         // Mistake: let go short of x 8.55 and nothing happens.
-        hinge.transform.position = new Vector3(8.6f, 1, 2);
-        hinge.IJustLetGo();
-        Host.Run(0.5f);
+        DragTo(rig, d.hinge, new Vector3(8.7f, 1, 2));
+        rig.Run(0.5f);
+        Assert.InRange(d.hinge.transform.position.x, 8.6f, 8.9f);
         Assert.False(Done(1003));
         Assert.Equal(0f, Angle(d.door));
 
-        hinge.transform.position = new Vector3(8.5f, 1, 2);
-        hinge.IJustLetGo();
+        DragTo(rig, d.hinge, new Vector3(8, 1, 2));
+        Assert.Equal(8.3f, d.hinge.transform.position.x, 4);
         Assert.True(Done(1003));
         Assert.True(d.GetComponent<AudioSource>().isPlaying);
         Host.Run(1.4f);
@@ -313,15 +323,16 @@ public class PuzzleTests3
         Assert.False(d.GetComponent<AudioSource>().isPlaying);
 
         // Reload: door open 15 degrees, hinge snapped to the mark and no longer touchable.
-        Host.NewWorld("Room_10");
-        Saved(1003);
-        d = HingeDoor(out hinge);
+        rig = RoomRig.Build("Room_10", 0, r => { Saved(1003); d = HingeDoor(r, out hinge); });
         Assert.Equal(345f, d.door.transform.eulerAngles.z, 2);
         Assert.True(d.door.GetComponent<Collider>().enabled);
         Assert.True(hinge.transform.position == new Vector3(8.55f, 1, 2));
         Assert.False(hinge.GetComponent<Collider>().enabled);
+        DragTo(rig, d.hinge, new Vector3(9, 1, 2));
+        Assert.True(hinge.transform.position == new Vector3(8.55f, 1, 2));
         Assert.Empty(Host.Errors);
     }
+
     // A push button (ButtonPressScriptAnimation) the player taps; at the bottom of its travel it
     // sends pressedAButton(id) to boss.
     static ButtonPressScriptAnimation Button(GameObject boss, int id, Vector3 at, bool tonGame = false)
