@@ -611,4 +611,115 @@ public class PuzzleTests3
         Assert.False(pillars.GetComponent<Collider>().enabled);
         Assert.Empty(Host.Errors);
     }
+    // One finger circling a screen point counter-clockwise from above it (a spin of a Rotatable).
+    static void Spin(RoomRig rig, Vector3 pivot, float radius, float turns, int steps)
+    {
+        var c = rig.ScreenPoint(pivot);
+        for (int i = 0; i <= steps; i++)
+        {
+            double a = turns * 2 * System.Math.PI * i / steps;
+            Host.Touch(0, c + new Vector2(-(float)System.Math.Sin(a), (float)System.Math.Cos(a)) * radius);
+            Host.Frame();
+        }
+        Host.Release(0);
+        Host.Frame();
+    }
+
+    // Job 10: the pipe tutorial of the first room: the pipe slot (100), the spinner that opens the
+    // panel, the handle to pull down (clamped y 1.5..2), the plank and the two arrows.
+    static PipeTutorialParent PipeTutorial(RoomRig r, out WaitingForItem slot, out GameObject lockPump)
+    {
+        r.AddStart(new Vector3(0, 1, -2), Vector3.zero);
+        var t = Obj("tutorial").AddComponent<PipeTutorialParent>();
+        t.moveToThis = Obj("after tutorial", 0, 1.5f, -1);
+        t.planka = Collided(Obj("plank", 0, 0, 6));
+        t.snurra = RoomRig.Box("spinner", "Rotatable", new Vector3(0.5f, 1, 3));
+        t.snurra.GetComponent<Collider>().enabled = false;
+        t.snurra.AddComponent<IcanRotate>().axisToRotate = 2;
+        t.snurra.GetComponent<IcanRotate>().yx = true;
+        var spin = t.snurra.AddComponent<RotateTutorial>();
+        spin.parent = t.gameObject;
+        spin.lockPump = lockPump = Obj("panel lock");
+        t.tutRotArrow = Off(Obj("spin arrow", 0.5f, 1.6f, 3));
+        var ra = t.tutRotArrow.AddComponent<TutorialArrow>();
+        ra.rotArrow = true;
+        ra.rotArrowCenter = t.snurra;
+        t.straigthArrow = Off(Obj("pull arrow", -1, 2.2f, 3));
+        var sa = t.straigthArrow.AddComponent<TutorialArrow>();
+        sa.stragithArrow = true;
+        sa.straightGoal = Obj("pull arrow goal", -1, 2.1f, 3);
+        t.handle = RoomRig.Box("handle", "Dragable", new Vector3(-1, 2, 3), new Vector3(0.3f, 0.3f, 0.3f));
+        var h = t.handle.AddComponent<IcanBeDragged>();
+        h.direction = 1;
+        h.IGotClamped = true;
+        h.minPosition = Obj("handle min", -1, 1.5f, 3);
+        h.maxPosition = Obj("handle max", -1, 2, 3);
+        slot = Slot(100, t.gameObject);
+        return t;
+    }
+
+    [Fact]
+    public void PipeTutorial_PipeSpinnerAndHandleLowerThePlank()
+    {
+        PipeTutorialParent t = null;
+        WaitingForItem slot = null;
+        GameObject lockPump = null;
+        var rig = RoomRig.Build("First_Scene", 0, r => t = PipeTutorial(r, out slot, out lockPump));
+        rig.Run(0.2f);
+        Assert.False(Shown(slot));
+
+        slot.completed(); // the pipe dropped on its slot
+        rig.Run(0.2f);
+        Assert.True(Shown(slot));
+        Assert.True(t.snurra.GetComponent<Collider>().enabled);
+        Assert.True(t.tutRotArrow.activeSelf);
+        Assert.Equal("Tutorial: Rotate the handle to open the control panel", rig.Monolog.topTextText.text);
+
+        // Three turns of the spinner turn the panel lock; once it rests, the pull arrow shows.
+        Spin(rig, t.snurra.transform.position, 60, 3, 90);
+        rig.Run(0.1f);
+        Assert.InRange(Angle(lockPump), 80f, 95f);
+        Assert.False(t.tutRotArrow.activeSelf);
+        Assert.True(t.straigthArrow.activeSelf);
+        Assert.Equal("Tutorial: Pull down the lever", rig.Monolog.topTextText.text);
+
+        // Mistake: the handle let go above 1.65 does nothing.
+        DragTo(rig, t.handle, new Vector3(-1, 1.72f, 3));
+        rig.Run(0.5f);
+        Assert.InRange(t.handle.transform.position.y, 1.66f, 1.8f);
+        Assert.Equal(0, PlayerPrefs.GetInt("TutorialDone"));
+        Assert.True(rig.Cam.transform.position == new Vector3(0, 1, 0));
+
+        DragTo(rig, t.handle, new Vector3(-1, 1.3f, 3));
+        rig.Run(0.5f);
+        Assert.Equal(1, PlayerPrefs.GetInt("TutorialDone"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SaveInstance_StartPosition"));
+        Assert.Equal(1, PlayerPrefs.GetInt("WhatPosition"));
+        Assert.False(t.straigthArrow.activeSelf);
+        Assert.Equal("", rig.Monolog.topTextText.text);
+        rig.Run(9f);
+        Assert.True(Vector3.Distance(rig.Cam.transform.position, t.moveToThis.transform.position) < 0.05f);
+        Assert.InRange(t.planka.transform.eulerAngles.z, 90f, 90.2f);
+        Assert.False(t.planka.GetComponent<Collider>().enabled);
+
+        // Reload: the camera starts at the second start point, the plank lies across and the handle is dead.
+        rig = RoomRig.Build("First_Scene", 0, r =>
+        {
+            PlayerPrefs.SetInt("TutorialDone", 1);
+            PlayerPrefs.SetInt("WhatPosition", 1);
+            Saved(100);
+            t = PipeTutorial(r, out slot, out lockPump);
+        });
+        Assert.True(rig.Cam.transform.position == new Vector3(0, 1, -2));
+        Assert.True(Shown(slot));
+        Assert.Equal(90f, t.planka.transform.eulerAngles.z, 2);
+        Assert.False(t.planka.GetComponent<Collider>().enabled);
+        Assert.False(t.straigthArrow.activeSelf);
+        Assert.False(t.enabled);
+        rig.Run(0.5f);
+        DragTo(rig, t.handle, new Vector3(-1, 1.3f, 3));
+        rig.Run(1f);
+        Assert.True(rig.Cam.transform.position == new Vector3(0, 1, -2));
+        Assert.Empty(Host.Errors);
+    }
 }
