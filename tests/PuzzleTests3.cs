@@ -722,4 +722,75 @@ public class PuzzleTests3
         Assert.True(rig.Cam.transform.position == new Vector3(0, 1, -2));
         Assert.Empty(Host.Errors);
     }
+    // Job 11: two tables of five discs (ids in slot order), pivots between neighbours, buttons.
+    static RotatingTableScript Table(string name, float x0, int[] ids)
+    {
+        var t = Obj(name).AddComponent<RotatingTableScript>();
+        t.rotateSpeed = 10;
+        var d = new GameObject[5];
+        for (int i = 0; i < 5; i++)
+        {
+            d[i] = Obj(name + " disc " + ids[i], x0 + 0.4f * i, 0.5f, 4);
+            d[i].AddComponent<PlattaScript>().id = ids[i];
+        }
+        t.skiva1 = d[0]; t.skiva2 = d[1]; t.skiva3 = d[2]; t.skiva4 = d[3]; t.skiva5 = d[4];
+        t.rot1 = Obj("rot1", x0 + 0.2f, 0.5f, 4); t.rot2 = Obj("rot2", x0 + 0.6f, 0.5f, 4);
+        t.rot3 = Obj("rot3", x0 + 1f, 0.5f, 4); t.rot4 = Obj("rot4", x0 + 1.4f, 0.5f, 4);
+        return t;
+    }
+
+    static RotatingTableScript Tables(out RotatingTableScript left, out ButtonPressScriptAnimation[] b)
+    {
+        var right = Table("right", 0.2f, new[] { 5, 1, 2, 3, 4 });
+        right.right = right.superParent = true;
+        right.myPuzzleID = 1201;
+        right.galler = Obj("gate");
+        Sound(right.galler).mySoundToPlay = Clip(10);
+        right.movetoThis = Obj("gate view", 0, 1.2f, 1);
+        left = Table("left", -2, new[] { 1, 5, 4, 3, 2 });
+        left.left = true;
+        left.rightTable = right.gameObject;
+        b = new[] { Button(right.gameObject, 1, new Vector3(0.6f, 1, 4)), Button(left.gameObject, 1, new Vector3(-0.6f, 1, 4)),
+            Button(left.gameObject, 2, new Vector3(-1f, 1, 4)) };
+        return right;
+    }
+
+    [Fact]
+    public void RotatingTables_BothInOrderOpenTheGate()
+    {
+        RotatingTableScript right = null, left = null;
+        ButtonPressScriptAnimation[] b = null;
+        var rig = RoomRig.Build("Room_12", 0, r => right = Tables(out left, out b));
+        rig.Run(0.2f);
+
+        Press(rig, b[0], 2f); // right table: discs 5 and 1 change places
+        Assert.Equal(0.6f, right.skiva1.transform.position.x, 3);
+        Assert.Equal(0.2f, right.skiva2.transform.position.x, 3);
+        Assert.False(Done(1201));
+
+        // Mistake: a wrong swap on the left (a press meanwhile is ignored) leaves the gate shut.
+        Press(rig, b[2], 0.1f);
+        Press(rig, b[1], 2f);
+        Assert.Equal(-1.6f, left.skiva3.transform.position.x, 3);
+        Assert.Equal(-2f, left.skiva1.transform.position.x, 3);
+        Assert.False(Done(1201));
+
+        Press(rig, b[2], 2f);
+        Press(rig, b[1], 2f);
+        Assert.True(Done(1201));
+        Assert.True(right.galler.GetComponent<AudioSource>().isPlaying);
+        rig.Run(4.5f);
+        Assert.True(Vector3.Distance(rig.Cam.transform.position, right.movetoThis.transform.position) < 0.05f);
+        Assert.InRange(right.galler.transform.eulerAngles.z, 271.6f, 272.1f);
+        Assert.False(right.galler.GetComponent<AudioSource>().isPlaying);
+        Press(rig, b[0], 2f); // solved: the right table no longer turns
+        Assert.Equal(0.6f, right.skiva1.transform.position.x, 3);
+
+        // Reload: the gate starts open.
+        rig = RoomRig.Build("Room_12", 0, r => { Saved(1201); right = Tables(out left, out b); });
+        Assert.Equal(272f, right.galler.transform.eulerAngles.z, 2);
+        Press(rig, b[0], 2f);
+        Assert.Equal(0.2f, right.skiva1.transform.position.x, 3);
+        Assert.Empty(Host.Errors);
+    }
 }
