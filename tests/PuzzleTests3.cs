@@ -793,4 +793,94 @@ public class PuzzleTests3
         Assert.Equal(0.2f, right.skiva1.transform.position.x, 3);
         Assert.Empty(Host.Errors);
     }
+    // Job 12: room 10's star board: eight lights (the seven of the solution and light 2), the pins
+    // raised by a button once the wheel turns, the board slot (1001), stairs and room 10's movers.
+    static StarGamePuzzle Stars(RoomRig r, out RedLightScriptSprite[] lights, out ButtonPressScriptAnimation pinButton, out WaitingForItem slot)
+    {
+        for (int i = 0; i < 8; i++) r.Mover(i, new Vector3(i, 1, -6), new Vector3(i, 1, -5), Vector3.zero);
+        var star = Obj("star board").AddComponent<StarGamePuzzle>();
+        star.myPuzzleID = 1002;
+        var pins = new GameObject[8];
+        for (int i = 0; i < 4; i++)
+        {
+            pins[i] = Obj("pin " + i, 2 + 0.2f * i, 0, 6);
+            pins[i + 4] = Obj("pin goal " + i, 2 + 0.2f * i, 0.3f, 6);
+        }
+        star.pinne = pins[0]; star.pinne1 = pins[1]; star.pinne2 = pins[2]; star.pinne3 = pins[3];
+        star.pinnePos = pins[4]; star.pinne1Pos = pins[5]; star.pinne2Pos = pins[6]; star.pinne3Pos = pins[7];
+        star.tavla = Obj("board");
+        star.rays = Off(Obj("rays"));
+        star.shadows = Off(Obj("shadows"));
+        star.stairs = Obj("stairs", 3, 0, 8);
+        star.stairsGoal = Obj("stairs goal", 3, 0.4f, 8);
+        star.audioParent = Obj("stairs sound");
+        Sound(star.audioParent);
+        star.moveCameraToThis = Obj("stairs view", 1, 1.5f, 2);
+        var lightSound = Obj("light sound");
+        Sound(lightSound).mySoundToPlay = Clip(0.02f);
+        int[] ids = { 1, 5, 10, 15, 16, 23, 24, 2 };
+        lights = new RedLightScriptSprite[8];
+        for (int i = 0; i < 8; i++)
+        {
+            var go = RoomRig.Box("light " + ids[i], "Interactable", new Vector3(-1.4f + 0.4f * i, 1, 4), new Vector3(0.3f, 0.3f, 0.1f));
+            go.AddComponent<MeshRenderer>().enabled = false;
+            lights[i] = go.AddComponent<RedLightScriptSprite>();
+            lights[i].myID = ids[i];
+            lights[i].parent = star.gameObject;
+            lights[i].soundSourceParent = lightSound;
+        }
+        pinButton = Button(star.gameObject, 1, new Vector3(1.5f, 0.5f, 4));
+        slot = Slot(1001, star.gameObject);
+        return star;
+    }
+
+    [Fact]
+    public void StarButtonsAndStairs_SevenStarsRaiseTheStairs()
+    {
+        StarGamePuzzle star = null;
+        RedLightScriptSprite[] lights = null;
+        ButtonPressScriptAnimation pins = null;
+        WaitingForItem slot = null;
+        var rig = RoomRig.Build("Room_10", 10, r => star = Stars(r, out lights, out pins, out slot));
+        rig.Run(0.2f);
+        Assert.False(rig.Movers.movers[3].activeSelf);
+
+        // Mistake: the pin button does nothing until the wheel is turned.
+        Press(rig, pins, 1f);
+        Assert.Equal(0f, star.pinne.transform.position.y);
+        star.justActivatedTheWheel(); // as the turning wheel reports
+        Press(rig, pins, 2.5f);
+        Assert.True(star.pinne3.transform.position == star.pinne3Pos.transform.position);
+        Assert.False(star.rays.activeSelf);
+        slot.completed(); // the star map dropped on the board
+        Assert.True(star.shadows.activeSelf);
+        Assert.True(star.rays.activeSelf);
+
+        // Mistake: light 2 with the seven keeps the stairs shut until it is put out again.
+        rig.Tap(lights[7].transform.position);
+        for (int i = 0; i < 7; i++) rig.Tap(lights[i].transform.position);
+        Assert.True(lights[6].GetComponent<MeshRenderer>().enabled);
+        Assert.Equal(8, Played(lights[0].soundSourceParent));
+        Assert.False(Done(1002));
+        rig.Tap(lights[7].transform.position);
+        Assert.False(lights[7].GetComponent<MeshRenderer>().enabled);
+        Assert.True(Done(1002));
+        Assert.True(rig.Movers.movers[3].activeSelf);
+        rig.Run(0.5f);
+        Assert.Single(star.audioParent.GetComponent<AudioSource>().played);
+        Assert.InRange(star.stairs.transform.position.y, 0.05f, 0.2f);
+        rig.Run(2f);
+        Assert.True(star.stairs.transform.position == star.stairsGoal.transform.position);
+        Assert.True(Vector3.Distance(rig.Cam.transform.position, star.moveCameraToThis.transform.position) < 0.05f);
+
+        // Reload: stairs, pins, rays and shadows set at once; the way up is open.
+        rig = RoomRig.Build("Room_10", 10, r => { Saved(1002); Saved(1001); star = Stars(r, out lights, out pins, out slot); });
+        Assert.True(rig.Movers.movers[3].activeSelf);
+        rig.Run(0.1f);
+        Assert.True(star.stairs.transform.position == star.stairsGoal.transform.position);
+        Assert.True(star.pinne.transform.position == star.pinnePos.transform.position);
+        Assert.True(star.rays.activeSelf && star.shadows.activeSelf);
+        Assert.True(Shown(slot));
+        Assert.Empty(Host.Errors);
+    }
 }
