@@ -232,44 +232,54 @@ public class PuzzleTests3
         Assert.Empty(Host.Errors);
     }
 
-    // Job 7: the pyramid table (slot 801).
+    // Job 7: the pyramid table (slot 801): the slider the player drags along x once unlocked, and
+    // the pyramid to pick up.
     static PyramidTableGameParent PyramidTable(out WaitingForItem slot)
     {
         var table = Obj("table");
         var p = table.AddComponent<PyramidTableGameParent>();
-        p.slider = Obj("slider");
+        p.slider = RoomRig.Box("slider", "Untagged", new Vector3(0, 1, 3), new Vector3(0.3f, 0.3f, 0.3f));
+        var drag = p.slider.AddComponent<IcanBeDragged>();
+        drag.IGotClamped = true;
+        drag.minPosition = Obj("slider min", -1, 1, 3);
+        drag.maxPosition = Obj("slider max", 1, 1, 3);
         p.pyramid = Obj("pyramid");
         slot = Slot(801, table);
-        Host.Frame();
         return p;
     }
 
     [Fact]
     public void PyramidTable_KeyUnlocksSliderAndPyramid()
     {
-        Host.NewWorld("Room_8");
-        var table = PyramidTable(out var slot);
+        PyramidTableGameParent table = null;
+        WaitingForItem slot = null;
+        var rig = RoomRig.Build("Room_8", 0, r => table = PyramidTable(out slot));
         Assert.Equal("ObjectDummy", table.slider.tag);
         Assert.Equal("Dummy", table.pyramid.tag);
         Assert.False(Shown(slot));
+        // Mistake: before the key is in, the slider does not follow a drag.
+        rig.Run(0.2f);
+        DragTo(rig, table.slider, new Vector3(0.6f, 1, 3));
+        Assert.Equal(0f, table.slider.transform.position.x);
 
         slot.completed();
         Assert.True(Shown(slot));
         Assert.True(Done(801));
         Assert.Equal("Dragable", table.slider.tag);
         Assert.Equal("Collectable", table.pyramid.tag);
-        Host.Run(2f); // the key turns a quarter in the lock, then stops
+        rig.Run(2f); // the key turns a quarter in the lock, then stops
         Assert.InRange(slot.transform.eulerAngles.z, 90f, 91.1f);
+        DragTo(rig, table.slider, new Vector3(0.6f, 1, 3));
+        Assert.InRange(table.slider.transform.position.x, 0.4f, 0.7f);
 
         // Reload: unlocked at once.
-        Host.NewWorld("Room_8");
-        Saved(801);
-        table = PyramidTable(out slot);
+        rig = RoomRig.Build("Room_8", 0, r => { Saved(801); table = PyramidTable(out slot); });
         Assert.True(Shown(slot));
         Assert.Equal("Dragable", table.slider.tag);
         Assert.Equal("Collectable", table.pyramid.tag);
         Assert.Empty(Host.Errors);
     }
+
     // Job 8: the hinge door of room 10; the player drags the hinge along x (IcanBeDragged with door10,
     // clamped between x 8.3 and 9). The camera starts in front of it.
     static OpenDoorRoom_10 HingeDoor(RoomRig r, out IcanBeDragged hinge)
