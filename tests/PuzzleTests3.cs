@@ -115,7 +115,7 @@ public class PuzzleTests3
         Assert.True(lada.lada.GetComponent<Collider>().enabled);
 
         slot.completed();
-        lada.mySource.PlayOneShot(Clip(30)); // a sound still running on the drawer's source
+        lada.mySource.PlayOneShot(Clip(30)); // the drawer creak the scene runs on that source
         Assert.True(Shown(slot));
         Assert.False(slot.GetComponent<Collider>().enabled);
         Assert.False(lada.lada.GetComponent<Collider>().enabled);
