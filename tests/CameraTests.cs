@@ -558,4 +558,96 @@ public class CameraTests
         Assert.False(h12.hiss.GetComponent<AudioSource>().isPlaying);
         Assert.Empty(Host.Errors);
     }
+
+    // The map canvas with its 24 room buttons, opened from the standard canvas; built after the camera.
+    static KartaParentController Map(RoomRig rig)
+    {
+        var canvas = new GameObject { name = "MapCanvas" };
+        canvas.SetActive(false);
+        var k = canvas.AddComponent<KartaCanvasControllerScript>();
+        k.standardCanvas = rig.Script.myCanvas; k.kartaCanvas = canvas; k.camScript = rig.Script;
+        var map = new GameObject { name = "Map" }.AddComponent<KartaParentController>();
+        map.kartaCanvas = k; map.monolog = rig.Monolog;
+        map.scrollrecten = new GameObject().AddComponent<RectTransform>();
+        map.buttons = new GameObject[24];
+        for (int i = 0; i < 24; i++)
+        {
+            var b = map.buttons[i] = new GameObject { name = "Room " + (i + 1) };
+            var c = b.AddComponent<KartaButtonController>();
+            c.blueFrame = At("frame", Vector3.zero); c.DoneIcon = At("done", Vector3.zero); c.notDoneIcon = At("notDone", Vector3.zero);
+            c.blueFrame.SetActive(false); c.DoneIcon.SetActive(false); c.notDoneIcon.SetActive(false);
+        }
+        Host.Frame();
+        return map;
+    }
+
+    static string Shown(KartaParentController map) => string.Concat(System.Array.ConvertAll(map.buttons, b =>
+        !b.activeSelf ? "-" : b.GetComponent<KartaButtonController>().DoneIcon.activeSelf ? "D" : b.GetComponent<KartaButtonController>().notDoneIcon.activeSelf ? "N" : "v"));
+
+    [Fact]
+    public void MapAndFastTravel_ShowsVisitedAndDoneRoomsZoomsAndLoadsRoom()
+    {
+        // Visited: room 1, room 2, room 6 (here, done: its lead ball collected), room 12 (not done).
+        var rig = RoomRig.Build("Room_6", 0, r =>
+        {
+            foreach (var key in new[] { "Visited_Room_1", "Visited_Second_MiddleRoom_Scene", "Visited_Room_12", "Collected_ID_25", "Hints" }) PlayerPrefs.SetInt(key, 1);
+            PlayerPrefs.SetFloat("TimePlayed", 10);
+        });
+        var map = Map(rig);
+        Assert.Equal("DN---D-----N------------", Shown(map));
+        Assert.True(map.buttons[5].GetComponent<KartaButtonController>().blueFrame.activeSelf);
+
+        // Zoom in steps of 0.5 between 0.5 and 2.
+        map.zoomIn(); map.zoomIn(); map.zoomIn();
+        Assert.Equal(2f, map.scrollrecten.localScale.x);
+        map.zoomOut(); map.zoomOut(); map.zoomOut(); map.zoomOut();
+        Assert.Equal(0.5f, map.scrollrecten.localScale.x);
+
+        // Opening the map hides the game canvas and stops the camera; after the escape (902) without the way
+        // back found, a far room's button closes the map with a remark and loads nothing.
+        map.kartaCanvas.pressedSwitch();
+        Assert.False(rig.Script.myCanvas.activeSelf);
+        Assert.False(rig.Script.enabled);
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_902", 1);
+        map.level18Pressed();
+        Assert.True(rig.Script.enabled);
+        Assert.False(map.kartaCanvas.kartaCanvas.activeSelf);
+        Assert.Equal("I can't use that here, I have to find a new way back first", rig.Monolog.myText.text);
+        Host.Frame();
+        Assert.Null(Host.LoadedScene);
+
+        // Room 12's button always travels: start position 0, play time saved, room loaded.
+        map.kartaCanvas.pressedSwitch();
+        PlayerPrefs.SetInt("WhatPosition", 3);
+        map.level12Pressed();
+        Host.Frame();
+        Assert.Equal("Room_12", Host.LoadedScene);
+        Assert.Equal(0, PlayerPrefs.GetInt("WhatPosition"));
+        Assert.True(PlayerPrefs.GetFloat("TimePlayed") > 10);
+        Assert.Empty(Host.Errors);
+
+        // Without hints the map shows only where the player has been.
+        rig = RoomRig.Build("Room_6", 0, r => { PlayerPrefs.SetInt("Visited_Room_1", 1); PlayerPrefs.SetInt("Collected_ID_25", 1); });
+        Assert.Equal("v----v------------------", Shown(Map(rig)));
+
+        // The nailed star map can be taken only when its four nails are out.
+        var parent = new GameObject().AddComponent<KartaHammareParentScript>();
+        parent.karta = RoomRig.Box("StarMap", "Collectable", new Vector3(0, 1, 3));
+        parent.kartaText = At("text", Vector3.zero);
+        parent.nails = new[] { At("n1", Vector3.zero), At("n2", Vector3.zero), At("n3", Vector3.zero), At("n4", Vector3.zero) };
+        Host.Frame();
+        var collider = parent.karta.GetComponent<Collider>();
+        for (int i = 1; i <= 3; i++) parent.nailRemoved(i);
+        Assert.False(collider.enabled);
+        parent.nailRemoved(4);
+        Assert.True(collider.enabled);
+        Assert.False(parent.kartaText.activeSelf);
+
+        // Once the star map is collected, the nails are gone at load.
+        PlayerPrefs.SetInt("Collected_ID_29", 1);
+        var again = Object.Instantiate(parent.gameObject, Vector3.zero, Quaternion.identity).GetComponent<KartaHammareParentScript>();
+        Host.Frame();
+        Assert.DoesNotContain(again.nails, n => n.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
 }
