@@ -9,7 +9,9 @@
 //     "MoverController" (moverController, myRoom = room), "Controller" (ControllerScript + PlayThisSound, start
 //     point 0 at (0,1,0) looking +z), "HowMuchPlayed"; then setup(rig) (set prefs, add movers/starts, change
 //     fields), then one Host.Frame(): ControllerScript instantiates the camera and every Start runs (the live
-//     fields stay null if that frame loaded another scene).
+//     fields stay null if that frame loaded another scene). room 0 is a room without viewpoint rules; a room
+//     number that moverController.startCondition knows needs its movers (Mover) in setup. Prefab fields can be
+//     changed in setup (r.Prefab.GetComponent<CameraScript>()...): rotation_dragginSpeed 5, roll_dragginSpeed 3000.
 //   Live objects after Build: Cam, Script (CameraScript), Monolog, Inventory, Sound (camera's PlayThisSound),
 //     Source (its AudioSource), Fader, Movers (moverController), Controller, Played (HowMuchPlayed).
 //   Scene helpers: Box(name, tag, pos[, size]) = tagged object with a BoxCollider; Mover(id, at, moveTo, rotateTo
