@@ -356,6 +356,18 @@ public class CameraTests
         Assert.False(rig.Fader.activeSelf);
         Assert.Empty(Host.Errors);
 
+        // The library's drum game moves the camera in the dark and keeps it locked until 4 s after arrival.
+        rig = RoomRig.Build("Room_8");
+        rig.Run(3.2f);
+        rig.Script.forceMoveAndRotationAndNothingElseAndFade(new Vector3(0, 1, 2), Vector3.zero);
+        rig.Run(1.5f);
+        Near(new Vector3(0, 1, 2), rig.Cam.transform.position, 0.05f);
+        Assert.True(rig.Script.deactiveateEverything);
+        Assert.InRange(rig.Fader.GetComponent<CanvasRenderer>().alpha, 0.9f, 1);
+        rig.Run(4);
+        Assert.False(rig.Script.deactiveateEverything);
+        Assert.False(rig.Fader.activeSelf);
+
         // The arcade earthquake: crossing z -11 starts it, saved at once.
         EarthQuaker q = null;
         rig = RoomRig.Build("Room_9", 0, r => { r.Controller.startObjectForCamera[0].transform.position = new Vector3(0, 1, -12); q = Quaker(); });
