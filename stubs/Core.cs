@@ -184,7 +184,18 @@ namespace UnityEngine
                 foreach (var f in GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                     if (!f.IsInitOnly) f.SetValue(n, Copy(f.GetValue(this)));
             }
-            else n = (Component)MemberwiseClone();
+            else
+            {
+                // An engine part's copy keeps its settings but none of the run-time records (sounds played, parameters set).
+                n = (Component)MemberwiseClone();
+                for (var type = GetType(); type != typeof(Component); type = type.BaseType)
+                    foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        object v = f.GetValue(n);
+                        if (v is System.Array a) f.SetValue(n, a.Clone());
+                        else if (v is System.Collections.ICollection) f.SetValue(n, System.Activator.CreateInstance(f.FieldType));
+                    }
+            }
             if (n is MonoBehaviour mb) { mb.awoken = false; mb.started = false; }
             n.go = owner;
             return n;
