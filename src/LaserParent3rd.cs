@@ -18,12 +18,12 @@ public class LaserParent3rd : MonoBehaviour
     }
 
     /// <summary>
-    /// Lasers are enabled according to saved puzzles 307 and 305. Nothing changes until 307 is
-    /// solved.
+    /// Lasers are enabled according to puzzles 307 (saved, or the gem just placed) and 305.
+    /// Nothing changes until 307 is solved.
     /// </summary>
     public void updateLenseGame()
     {
-        if (PlayerPrefs.GetInt("ThisGameIsDone_ID_307") == 1)
+        if (PlayerPrefs.GetInt("ThisGameIsDone_ID_307") == 1 || correctGem)
         {
             laserFirst.SetActive(true);
             lysandeGem.SetActive(true);

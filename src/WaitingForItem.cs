@@ -507,7 +507,6 @@ public class WaitingForItem : MonoBehaviour {
 			// 307 reacts even when doSomethingWhenDone is false. Every branch after this one needs
 			// the flag.
 			if(myPuzzleID == 307){
-				PlayerPrefs.SetInt("ThisGameIsDone_ID_"+myPuzzleID, 1);
 				bigGameObject.GetComponent<LaserParent3rd>().correctGem = true;
 				bigGameObject.GetComponent<LaserParent3rd>().updateLenseGame();
 			}
