@@ -1,0 +1,237 @@
+using UnityEngine;
+using Xunit;
+
+// Puzzles, part 3 (issue 8, jobs 13-24): lever, shaft, sequences, lasers, rings, machines, stairs, trails, water, wheel, eye.
+public class PuzzleTests4
+{
+    static GameObject Obj(string name, Vector3 pos, GameObject parent = null)
+    {
+        var go = new GameObject { name = name };
+        if (parent != null) go.transform.SetParent(parent.transform);
+        go.transform.position = pos;
+        return go;
+    }
+
+    // An object with a Collider, as the objects the player touches or the puzzle locks have.
+    static GameObject Solid(string name, Vector3 pos, GameObject parent = null)
+    {
+        var go = Obj(name, pos, parent);
+        go.AddComponent<BoxCollider>();
+        return go;
+    }
+
+    // The PlayThisSound + AudioSource pair that most puzzle objects carry.
+    static PlayThisSound Sound(GameObject go)
+    {
+        var s = go.AddComponent<PlayThisSound>();
+        s.mySource = go.AddComponent<AudioSource>();
+        s.mySoundToPlay = new AudioClip { length = 0.5f };
+        return s;
+    }
+
+    static int Played(GameObject go) => go.GetComponent<AudioSource>().played.Count;
+    static int Done(int id) => PlayerPrefs.GetInt("ThisGameIsDone_ID_" + id);
+
+    static void Near(Vector3 expected, Vector3 actual, float tol = 1e-3f) =>
+        Assert.True((expected - actual).magnitude < tol, $"expected {expected}, got {actual}");
+
+    static float Z(GameObject go) => go.transform.eulerAngles.z;
+
+    // The main camera with its CameraScript, which puzzles tell to fly to a pose.
+    static GameObject Cam()
+    {
+        var cam = new GameObject { name = "Main Camera", tag = "MainCamera" };
+        cam.AddComponent<Camera>();
+        var cs = cam.AddComponent<CameraScript>();
+        cs.enabled = false;
+        cs.myAudioSource = cam.AddComponent<AudioSource>();
+        return cam;
+    }
+
+    [Fact]
+    public void LockOpener_TogglesBetweenStartAndOpenPosition()
+    {
+        Host.NewWorld("Second_MiddleRoom_Scene");
+        var lockGo = Obj("lock", new Vector3(1, 2, 3));
+        var opener = lockGo.AddComponent<SecondLevel_LockOpener>();
+        opener.openPosition = Obj("openPos", new Vector3(1, 2.1f, 3));
+        Host.Frame();
+
+        // The cable lever opens it: it slides 0.1 u/s to openPosition and lands exactly there.
+        opener.openMe();
+        Host.Run(0.5f);
+        Near(new Vector3(1, 2.05f, 3), lockGo.transform.position, 2e-3f);
+        Host.Run(0.6f);
+        Assert.Equal(new Vector3(1, 2.1f, 3), lockGo.transform.position);
+        // A second toggle takes it back; the cable's "always open" call heads for openPosition again.
+        opener.openMe();
+        Host.Run(1.1f);
+        Assert.Equal(new Vector3(1, 2, 3), lockGo.transform.position);
+        opener.openMeForBecauseSladd();
+        Host.Run(1.1f);
+        Assert.Equal(new Vector3(1, 2.1f, 3), lockGo.transform.position);
+        Assert.Empty(Host.Errors);
+    }
+
+    static VattenGameParent BuildWater()
+    {
+        var v = new GameObject { name = "VattenGame" }.AddComponent<VattenGameParent>();
+        v.vattenNiva = Obj("water", Vector3.zero);
+        v.vattenPos = Obj("waterPos", new Vector3(0, 0.05f, 0));
+        v.vattenPipeNiva = Obj("pipeLevel", new Vector3(0, 0.06f, 0));
+        v.hink = Obj("bucket", new Vector3(2, 0, 0));
+        v.vattenHinkFinalPos = Obj("bucketGoal", new Vector3(2, 0.24f, 0));
+        v.itemBotten = Obj("item", new Vector3(2, 0, 0.5f));
+        v.itemBottenFinalPosition = Obj("itemGoal", new Vector3(2, 0.24f, 0.5f));
+        v.havstang = Obj("rod", new Vector3(3, 0, 0));
+        v.havstangFinalPosition = Obj("rodGoal", new Vector3(3, 0, 0));
+        v.vattenStrale = Obj("jet", Vector3.zero);
+        v.vattenStrale.SetActive(false);
+        v.largeContainer = Solid("container", new Vector3(0, -1, 0));
+        return v;
+    }
+
+    [Fact]
+    public void WaterBucket_RisingWaterLiftsBucketAndFreesContainer()
+    {
+        Host.NewWorld("Room_8");
+        var v = BuildWater();
+        Host.Frame();
+        Assert.True(v.largeContainer.GetComponent<Collider>().enabled);
+
+        // Item placed on slot 810: the water rises 0.05 u/s to the first level (1 s), then the jet runs.
+        v.startVatten();
+        Host.Run(1.1f);
+        Assert.True(v.vattenStrale.activeSelf);
+        Assert.True(v.hink.transform.position.y > 0);
+        // At 0.01 u/s the water reaches the pipe 1 s later and the jet stops.
+        Host.Run(1.2f);
+        Near(new Vector3(0, 0.06f, 0), v.vattenNiva.transform.position);
+        Assert.False(v.vattenStrale.activeSelf);
+        // The bucket rises 0.025 u/s for 9.6 s while the rod turns -3.1 deg/s; then the container is free.
+        Host.Run(8.4f);
+        Near(v.vattenHinkFinalPos.transform.position, v.hink.transform.position);
+        Near(v.itemBottenFinalPosition.transform.position, v.itemBotten.transform.position);
+        Assert.False(v.largeContainer.GetComponent<Collider>().enabled);
+        Assert.InRange(Mathf.DeltaAngle(0, v.havstang.transform.eulerAngles.x), -29.9f, -29.6f);
+        Assert.Empty(Host.Errors);
+
+        // Restore: the solved slot puts bucket and item at their goals and frees the container at load.
+        Host.NewWorld("Room_8");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_810", 1);
+        v = BuildWater();
+        Host.Frame();
+        Assert.Equal(v.vattenHinkFinalPos.transform.position, v.hink.transform.position);
+        Assert.Equal(v.itemBottenFinalPosition.transform.position, v.itemBotten.transform.position);
+        Assert.Equal(-29.7561f, Mathf.DeltaAngle(0, v.havstang.transform.eulerAngles.x), 2);
+        Assert.False(v.largeContainer.GetComponent<Collider>().enabled);
+    }
+
+    static StegeParent BuildStairs(out GameObject[] steps)
+    {
+        var stege = new GameObject { name = "Stege" }.AddComponent<StegeParent>();
+        steps = new GameObject[15];
+        for (int i = 0; i < 15; i++)
+        {
+            steps[i] = Obj("steg" + (i + 1), new Vector3(0, i * 0.2f, 0));
+            steps[i].transform.rotation = Quaternion.Euler(0, 90, 0); // local right is world -z
+            Sound(steps[i]);
+        }
+        var f = typeof(StegeParent);
+        for (int i = 0; i < 15; i++) f.GetField("steg" + (i + 1)).SetValue(stege, steps[i]);
+        stege.moverUpStairs = Obj("moverUpStairs", new Vector3(0, 3, 0));
+        stege.moverUpStairs.SetActive(false);
+        return stege;
+    }
+
+    [Fact]
+    public void Staircase_StepsSlideOutAndMoverAppears()
+    {
+        Host.NewWorld("Room_4");
+        var stege = BuildStairs(out var steps);
+        Host.Frame();
+
+        // The pulled lever (IcanRoll) sets startStege: groups of three steps slide 0.3 along their right.
+        stege.startStege = true;
+        Host.Run(0.5f);
+        Assert.True(Played(steps[0]) >= 1);
+        Assert.Equal(0f, steps[3].transform.position.z);
+        Host.Run(6.5f);
+        for (int i = 0; i < 13; i++)
+            Assert.Equal(-0.3f, steps[i].transform.position.z, 2);
+        Assert.True(stege.moverUpStairs.activeSelf);
+        Assert.Empty(Host.Errors);
+
+        // Restore: with the handle slot (403) saved, all steps start out and the mover loads the next level.
+        Host.NewWorld("Room_4");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_403", 1);
+        stege = BuildStairs(out steps);
+        Host.Frame();
+        foreach (var s in steps) Assert.Equal(-0.3f, s.transform.position.z, 4);
+        Assert.True(stege.moverUpStairs.activeSelf);
+        Assert.Equal("LevelLoader", stege.moverUpStairs.tag);
+    }
+
+    static ReglageScript BuildLever()
+    {
+        var lever = Solid("reglage", Vector3.zero);
+        lever.SetActive(false);
+        var r = lever.AddComponent<ReglageScript>();
+        r.goalTopReglage = Obj("goalTop", new Vector3(0, 1, -1));
+        r.bro = Solid("bro", new Vector3(5, 0, 0));
+        r.broGoal = Obj("broGoal", new Vector3(5, 0, 1.2f));
+        r.dummysound = Obj("sound", Vector3.zero);
+        Sound(r.dummysound).mySoundToPlay.length = 5;
+        r.myPuzzleID = 905;
+        lever.SetActive(true);
+        return r;
+    }
+
+    // One finger dragged upward 300 px a frame for the given frames, then lifted.
+    static void DragUp(int frames)
+    {
+        var p = new Vector2(900, 100);
+        Host.Touch(0, p);
+        Host.Frame();
+        for (int i = 0; i < frames; i++) { p.y += 300; Host.Touch(0, p); Host.Frame(); }
+        Host.Release(0);
+        Host.Frame();
+    }
+
+    [Fact]
+    public void LeverAndBridge_DragUpSlidesBridgeOut()
+    {
+        Host.NewWorld("Room_9");
+        var r = BuildLever();
+        Host.Frame();
+
+        // A drag without the lever tapped first moves nothing.
+        DragUp(3);
+        Assert.Equal(Vector3.zero, r.transform.position);
+
+        // Tapped (CameraScript sends ClickedOnMe), then dragged up: the lever slides to its goal.
+        r.gameObject.SendMessage("ClickedOnMe");
+        DragUp(12);
+        Assert.Equal(new Vector3(0, 1, -1), r.transform.position);
+        Assert.Equal(1, Done(905));
+        Assert.False(r.GetComponent<Collider>().enabled);
+        Assert.Equal(1, Played(r.dummysound));
+        // The bridge slides 1.2 u/s to its goal, then the sound stops and its collider goes off.
+        Host.Run(1.1f);
+        Near(r.broGoal.transform.position, r.bro.transform.position);
+        Assert.False(r.bro.GetComponent<Collider>().enabled);
+        Assert.False(r.dummysound.GetComponent<AudioSource>().isPlaying);
+        Assert.Empty(Host.Errors);
+
+        // Restore: the bridge is placed after 0.1 s and no longer touchable; drags do nothing.
+        Host.NewWorld("Room_9");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_905", 1);
+        r = BuildLever();
+        Host.Run(0.15f);
+        Assert.Equal(r.broGoal.transform.position, r.bro.transform.position);
+        Assert.False(r.bro.GetComponent<Collider>().enabled);
+        r.gameObject.SendMessage("ClickedOnMe");
+        DragUp(3);
+        Assert.Equal(Vector3.zero, r.transform.position);
+    }
+}
