@@ -33,20 +33,16 @@ public class PuzzleTests4
     static int Done(int id) => PlayerPrefs.GetInt("ThisGameIsDone_ID_" + id);
 
     static void Near(Vector3 expected, Vector3 actual, float tol = 1e-3f) =>
-        Assert.True((expected - actual).magnitude < tol, $"expected {expected}, got {actual}");
+        Assert.True((expected - actual).magnitude < tol, $"expected {expected.x:F4},{expected.y:F4},{expected.z:F4} got {actual.x:F4},{actual.y:F4},{actual.z:F4}");
+
+    // CameraScript's scripted flight ends within 0.05 units and 0.8 degrees of its target.
+    static void CamAt(RoomRig rig, Vector3 pos, Vector3 euler)
+    {
+        Near(pos, rig.Cam.transform.position, 0.05f);
+        Assert.InRange(Quaternion.Angle(Quaternion.Euler(euler), rig.Cam.transform.rotation), 0f, 1f);
+    }
 
     static float Z(GameObject go) => go.transform.eulerAngles.z;
-
-    // The main camera with its CameraScript, which puzzles tell to fly to a pose.
-    static GameObject Cam()
-    {
-        var cam = new GameObject { name = "Main Camera", tag = "MainCamera" };
-        cam.AddComponent<Camera>();
-        var cs = cam.AddComponent<CameraScript>();
-        cs.enabled = false;
-        cs.myAudioSource = cam.AddComponent<AudioSource>();
-        return cam;
-    }
 
     [Fact]
     public void LockOpener_TogglesBetweenStartAndOpenPosition()
@@ -172,12 +168,13 @@ public class PuzzleTests4
         Assert.Equal("LevelLoader", stege.moverUpStairs.tag);
     }
 
+    // The lever (Interactable) 3 units in front of the rig's camera, sliding up and back toward its top goal.
     static ReglageScript BuildLever()
     {
-        var lever = Solid("reglage", Vector3.zero);
+        var lever = RoomRig.Box("reglage", "Interactable", new Vector3(0, 1, 3), new Vector3(0.2f, 0.2f, 0.2f));
         lever.SetActive(false);
         var r = lever.AddComponent<ReglageScript>();
-        r.goalTopReglage = Obj("goalTop", new Vector3(0, 1, -1));
+        r.goalTopReglage = Obj("goalTop", new Vector3(0, 2, 2));
         r.bro = Solid("bro", new Vector3(5, 0, 0));
         r.broGoal = Obj("broGoal", new Vector3(5, 0, 1.2f));
         r.dummysound = Obj("sound", Vector3.zero);
@@ -187,51 +184,109 @@ public class PuzzleTests4
         return r;
     }
 
-    // One finger dragged upward 300 px a frame for the given frames, then lifted.
-    static void DragUp(int frames)
+    // The player puts a finger on the lever and swipes it 500 px up.
+    static void SwipeLever(RoomRig rig, ReglageScript r)
     {
-        var p = new Vector2(900, 100);
-        Host.Touch(0, p);
-        Host.Frame();
-        for (int i = 0; i < frames; i++) { p.y += 300; Host.Touch(0, p); Host.Frame(); }
-        Host.Release(0);
-        Host.Frame();
+        var from = rig.ScreenPoint(r.transform.position);
+        rig.Drag(from, from + new Vector2(0, 500), 10);
     }
 
     [Fact]
     public void LeverAndBridge_DragUpSlidesBridgeOut()
     {
-        Host.NewWorld("Room_9");
-        var r = BuildLever();
-        Host.Frame();
+        ReglageScript r = null;
+        var rig = RoomRig.Build("Room_9", 0, _ => r = BuildLever());
+        rig.Run(0.5f);
 
-        // A drag without the lever tapped first moves nothing.
-        DragUp(3);
-        Assert.Equal(Vector3.zero, r.transform.position);
+        // A swipe that starts beside the lever moves nothing.
+        rig.Drag(new Vector2(1500, 300), new Vector2(1500, 800), 10);
+        Assert.Equal(new Vector3(0, 1, 3), r.transform.position);
 
-        // Tapped (CameraScript sends ClickedOnMe), then dragged up: the lever slides to its goal.
-        r.gameObject.SendMessage("ClickedOnMe");
-        DragUp(12);
-        Assert.Equal(new Vector3(0, 1, -1), r.transform.position);
+        // Swipes on the lever slide it 500/1920 a swipe along its rail, up to the goal.
+        SwipeLever(rig, r);
+        Assert.Equal(1 + 500f / 1920 * 0.7071f, r.transform.position.y, 3);
+        for (int i = 0; i < 5; i++) SwipeLever(rig, r);
+        Assert.Equal(new Vector3(0, 2, 2), r.transform.position);
         Assert.Equal(1, Done(905));
         Assert.False(r.GetComponent<Collider>().enabled);
         Assert.Equal(1, Played(r.dummysound));
         // The bridge slides 1.2 u/s to its goal, then the sound stops and its collider goes off.
-        Host.Run(1.1f);
+        rig.Run(1.1f);
         Near(r.broGoal.transform.position, r.bro.transform.position);
         Assert.False(r.bro.GetComponent<Collider>().enabled);
         Assert.False(r.dummysound.GetComponent<AudioSource>().isPlaying);
         Assert.Empty(Host.Errors);
 
-        // Restore: the bridge is placed after 0.1 s and no longer touchable; drags do nothing.
-        Host.NewWorld("Room_9");
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_905", 1);
-        r = BuildLever();
-        Host.Run(0.15f);
+        // Restore: the bridge is placed after 0.1 s and no longer touchable; the lever no longer moves.
+        rig = RoomRig.Build("Room_9", 0, _ =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_905", 1);
+            r = BuildLever();
+        });
+        rig.Run(0.5f);
         Assert.Equal(r.broGoal.transform.position, r.bro.transform.position);
         Assert.False(r.bro.GetComponent<Collider>().enabled);
-        r.gameObject.SendMessage("ClickedOnMe");
-        DragUp(3);
-        Assert.Equal(Vector3.zero, r.transform.position);
+        SwipeLever(rig, r);
+        Assert.Equal(new Vector3(0, 1, 3), r.transform.position);
+    }
+
+    static SecondLevel_KnapparBossGame BuildButtons(out GameObject[] buttons)
+    {
+        var boss = new GameObject { name = "KnapparBoss" };
+        boss.SetActive(false);
+        var k = boss.AddComponent<SecondLevel_KnapparBossGame>();
+        k.correctrad = new[] { 2, 4, 1, 3, 5 };
+        k.oldCaesar = Obj("oldCaesar", new Vector3(0, 0, 6));
+        k.newCaesar = Obj("newCaesar", new Vector3(0, 0, 6));
+        k.myPuzzleID = 907;
+        k.camPos = new Vector3(0, 1.5f, 1);
+        k.camRot = new Vector3(10, 20, 0);
+        boss.SetActive(true);
+        buttons = new GameObject[5];
+        for (int i = 0; i < 5; i++)
+        {
+            buttons[i] = RoomRig.Box("knapp" + (i + 1), "Interactable", new Vector3(-1 + 0.5f * i, 1, 3), new Vector3(0.3f, 0.3f, 0.3f));
+            var b = buttons[i].AddComponent<ButtonPressScriptAnimation>();
+            b.z_axis = true; b.pressDistance = 0.05f; b.movingSpeed = 1; b.Boss = boss; b.ID = i + 1;
+        }
+        return k;
+    }
+
+    static void Press(RoomRig rig, GameObject[] buttons, params int[] ids)
+    {
+        foreach (int id in ids) { rig.Tap(buttons[id - 1].transform.position); rig.Run(0.2f); }
+    }
+
+    [Fact]
+    public void ButtonSequence_FiveRightPressesSwapStatueAndMoveCamera()
+    {
+        SecondLevel_KnapparBossGame k = null;
+        GameObject[] buttons = null;
+        var rig = RoomRig.Build("Second_MiddleRoom_Scene", 0, _ => k = BuildButtons(out buttons));
+        rig.Run(0.5f);
+        Assert.False(k.newCaesar.activeSelf);
+
+        // A wrong press restarts the count: 2, 4, then 5 is wrong, so the 1, 3, 5 that follow do not solve it.
+        Press(rig, buttons, 2, 4, 5, 1, 3, 5);
+        Assert.True(k.oldCaesar.activeSelf);
+        Assert.Equal(0, Done(907));
+
+        // The right sequence swaps the statues, saves and flies the camera to its pose.
+        Press(rig, buttons, 2, 4, 1, 3, 5);
+        Assert.False(k.oldCaesar.activeSelf);
+        Assert.True(k.newCaesar.activeSelf);
+        Assert.Equal(1, Done(907));
+        rig.Run(3);
+        CamAt(rig, k.camPos, k.camRot);
+        Assert.Empty(Host.Errors);
+
+        // Restore: the new statue stands at load.
+        rig = RoomRig.Build("Second_MiddleRoom_Scene", 0, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_907", 1);
+            k = BuildButtons(out buttons);
+        });
+        Assert.False(k.oldCaesar.activeSelf);
+        Assert.True(k.newCaesar.activeSelf);
     }
 }
