@@ -289,4 +289,96 @@ public class PuzzleTests4
         Assert.False(k.oldCaesar.activeSelf);
         Assert.True(k.newCaesar.activeSelf);
     }
+
+    // A "Rotatable" disc facing the camera, turned about z by CameraScript when the player circles a finger on it.
+    static IcanRotate Disc(string name, Vector3 pos, float halfSize, float z, GameObject parent)
+    {
+        var go = RoomRig.Box(name, "Rotatable", pos, new Vector3(2 * halfSize, 2 * halfSize, 0.02f));
+        go.transform.eulerAngles = new Vector3(0, 0, z);
+        var r = go.AddComponent<IcanRotate>();
+        r.axisToRotate = 2; r.yx = true; r.IneedToKnowIfYouLetGo = true; r.myParent = parent;
+        return r;
+    }
+
+    // The player puts a finger on the disc at `radius` from its centre, at clock angle `from` (degrees from
+    // 12 o'clock, clockwise), circles to `to` and lifts: the disc's z turns by from - to.
+    static void Circle(RoomRig rig, GameObject disc, float radius, float from, float to, int frames = 20)
+    {
+        var c = rig.ScreenPoint(disc.transform.position);
+        float px = (rig.ScreenPoint(disc.transform.position + Vector3.up * radius) - c).magnitude;
+        Vector2 At(float a, float r) => c + new Vector2(Mathf.Sin(a * Mathf.Deg2Rad), Mathf.Cos(a * Mathf.Deg2Rad)) * r;
+        Host.Touch(0, At(from, px));
+        Host.Frame();
+        for (int i = 0; i <= frames; i++) { Host.Touch(0, At(from + (to - from) * i / frames, px + 2)); Host.Frame(); }
+        Host.Release(0);
+        Host.Frame();
+    }
+
+    static TurningEyeParent BuildEye(out IcanRotate[] rings)
+    {
+        var eye = Solid("TurningEye", new Vector3(5, 0, 5));
+        eye.SetActive(false);
+        var t = eye.AddComponent<TurningEyeParent>();
+        t.tolerans = 2;
+        t.myPuzzleID = 2201;
+        t.movetothis = Obj("camTarget", new Vector3(0, 1.2f, 1));
+        t.movetothis.transform.eulerAngles = new Vector3(5, 0, 0);
+        t.audioThis = Obj("eyeAudio", Vector3.zero);
+        Sound(t.audioThis);
+        t.spears = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var sp = Obj("spear" + i, new Vector3(3 + i, 0, 4)).AddComponent<moveSpearInTurningEyeGame>();
+            sp.speed = 1; sp.distanceToMove = 0.5f; sp.direction = Vector3.up;
+            t.spears[i] = sp.gameObject;
+        }
+        eye.SetActive(true);
+        // Three concentric rings, the smallest nearest the camera: outer at 60 deg, the other two already at 28.
+        rings = new[] { Disc("ring1", new Vector3(0, 1, 3), 0.8f, 60, eye), Disc("ring2", new Vector3(0, 1, 2.95f), 0.45f, 28, eye),
+            Disc("ring3", new Vector3(0, 1, 2.9f), 0.2f, 28, eye) };
+        t.ring1 = rings[0].gameObject; t.ring2 = rings[1].gameObject; t.ring3 = rings[2].gameObject;
+        foreach (var r in rings) r.TurningEye = true;
+        return t;
+    }
+
+    [Fact]
+    public void TurningEye_RingsAt28OpenTheSpears()
+    {
+        TurningEyeParent eye = null;
+        IcanRotate[] rings = null;
+        var rig = RoomRig.Build("Room_22", 0, _ => eye = BuildEye(out rings));
+        rig.Run(0.5f);
+
+        // Outer ring let go at 40 deg (12 off, tolerance 2): nothing opens.
+        Circle(rig, rings[0].gameObject, 0.7f, 30, 50);
+        Assert.Equal(40f, Z(rings[0].gameObject), 1);
+        rig.Run(1.5f);
+        Assert.Equal(0, Done(2201));
+        Assert.Equal(0f, eye.spears[0].transform.position.y);
+
+        // Turned on to 28 and let go: saved, collider off, camera flown to its target,
+        // the sound at 0.5 s and the spears rise 0.5 from 1 s.
+        Circle(rig, rings[0].gameObject, 0.7f, -20, -8);
+        Assert.Equal(28f, Z(rings[0].gameObject), 1);
+        Assert.Equal(1, Done(2201));
+        Assert.False(eye.GetComponent<Collider>().enabled);
+        rig.Run(0.6f);
+        Assert.Equal(1, Played(eye.audioThis));
+        Assert.Equal(0f, eye.spears[1].transform.position.y);
+        rig.Run(1.5f);
+        foreach (var sp in eye.spears) Assert.InRange(sp.transform.position.y, 0.5f, 0.52f);
+        rig.Run(1);
+        CamAt(rig, eye.movetothis.transform.position, eye.movetothis.transform.eulerAngles);
+        Assert.Empty(Host.Errors);
+
+        // Restore: the spears rise at once and the eye takes no input.
+        rig = RoomRig.Build("Room_22", 0, _ =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_2201", 1);
+            eye = BuildEye(out rings);
+        });
+        Assert.False(eye.GetComponent<Collider>().enabled);
+        rig.Run(0.6f);
+        Assert.InRange(eye.spears[0].transform.position.y, 0.5f, 0.52f);
+    }
 }
