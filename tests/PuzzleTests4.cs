@@ -381,4 +381,110 @@ public class PuzzleTests4
         rig.Run(0.6f);
         Assert.InRange(eye.spears[0].transform.position.y, 0.5f, 0.52f);
     }
+
+    // The star board's pin mechanism that the wheel machine switches on, with its pin button.
+    static StarGamePuzzle BuildStarPins(out GameObject button)
+    {
+        var star = new GameObject { name = "StarGame" }.AddComponent<StarGamePuzzle>();
+        star.myPuzzleID = 1002;
+        star.tavla = Obj("tavla", new Vector3(4, 0, 4));
+        star.rays = Obj("rays", new Vector3(4, 0, 4));
+        star.shadows = Obj("shadows", new Vector3(4, 0, 4));
+        star.rays.SetActive(false); star.shadows.SetActive(false);
+        star.stairs = Obj("stairs", new Vector3(6, 0, 4));
+        star.stairsGoal = Obj("stairsGoal", new Vector3(6, 1, 4));
+        var f = typeof(StarGamePuzzle);
+        foreach (var n in new[] { "pinne", "pinne1", "pinne2", "pinne3" })
+        {
+            f.GetField(n).SetValue(star, Obj(n, new Vector3(4, 0, 4)));
+            f.GetField(n + "Pos").SetValue(star, Obj(n + "Pos", new Vector3(4, 0.15f, 4)));
+        }
+        button = RoomRig.Box("pinButton", "Interactable", new Vector3(1.5f, 1, 3), new Vector3(0.3f, 0.3f, 0.3f));
+        var b = button.AddComponent<ButtonPressScriptAnimation>();
+        b.z_axis = true; b.pressDistance = 0.05f; b.movingSpeed = 1; b.Boss = star.gameObject; b.ID = 1;
+        return star;
+    }
+
+    static TurningWheelGame BuildWheelMachine(out WaitingForItem slot, out GameObject pinButton)
+    {
+        var machine = new GameObject { name = "TurningWheel" };
+        machine.SetActive(false);
+        var t = machine.AddComponent<TurningWheelGame>();
+        t.myPuzzleID = 1004;
+        t.kartGame = BuildStarPins(out pinButton).gameObject;
+        t.parentFit = Obj("parentFit", new Vector3(-3, 0, 5));
+        var f = typeof(TurningWheelGame);
+        foreach (var n in new[] { "fit", "fit1", "fit2", "fit3", "fit4", "fit5" })
+        {
+            var fit = Obj(n, new Vector3(-3, 0, 5), t.parentFit);
+            f.GetField(n).SetValue(t, fit);
+            f.GetField(n + "goal").SetValue(t, Obj(n + "goal", new Vector3(-3, 0.1f, 5)));
+        }
+        var wheel = Disc("wheel", new Vector3(0, 1, 3), 0.8f, 250, machine);
+        wheel.spinningHjul = true;
+        Sound(wheel.gameObject);
+        t.wheel = wheel.gameObject;
+        machine.SetActive(true);
+        // Slot 1003 for the missing fit: CameraScript calls completed() when the item is dropped on it.
+        var slotGo = Solid("fitSlot", new Vector3(-3, 0, 5));
+        slotGo.AddComponent<MeshRenderer>();
+        slot = slotGo.AddComponent<WaitingForItem>();
+        slot.myPuzzleID = 1003; slot.doSomethingWhenDone = true; slot.parentObject = machine;
+        return t;
+    }
+
+    [Fact]
+    public void WheelAndFits_WheelAt300AndFitPlacedStartTheMachine()
+    {
+        TurningWheelGame t = null;
+        WaitingForItem slot = null;
+        GameObject pinButton = null;
+        var rig = RoomRig.Build("Room_10", 0, _ => t = BuildWheelMachine(out slot, out pinButton));
+        rig.Run(0.5f);
+        var star = t.kartGame.GetComponent<StarGamePuzzle>();
+
+        // Wheel let go at 290 (10 off, tolerance 4), fit placed: nothing starts.
+        Circle(rig, t.wheel, 0.6f, 30, -10);
+        Assert.Equal(290f, Z(t.wheel), 1);
+        slot.completed();
+        rig.Run(0.5f);
+        Assert.Equal(0, Done(1004));
+        Assert.True(t.wheel.GetComponent<Collider>().enabled);
+        Assert.Equal(0f, t.fit.transform.position.y);
+
+        // Let go at 302: the wheel snaps to 300, is locked and the machine is saved.
+        Circle(rig, t.wheel, 0.6f, 30, 18);
+        Assert.Equal(300f, Z(t.wheel), 3);
+        Assert.False(t.wheel.GetComponent<Collider>().enabled);
+        Assert.Equal(1, Done(1004));
+        // The fits slide 0.1 u/s to their goals (1 s); then the wheel sounds and spins up.
+        rig.Run(1.1f);
+        Assert.Equal(0.1f, t.fit5.transform.position.y, 4);
+        Assert.Equal(1, Played(t.wheel));
+        float z = Z(t.wheel);
+        rig.Run(0.5f);
+        Assert.NotEqual(z, Z(t.wheel));
+        // Until 2 s after the fits arrived the pin button does nothing; then it raises the pins.
+        rig.Tap(pinButton.transform.position);
+        rig.Run(0.5f);
+        Assert.Equal(0f, star.pinne.transform.position.y);
+        rig.Run(1.2f);
+        rig.Tap(pinButton.transform.position);
+        rig.Run(1.5f);
+        Assert.Equal(0.15f, star.pinne3.transform.position.y, 4);
+        Assert.Empty(Host.Errors);
+
+        // Restore: wheel at 300 and locked, fits at their goals after 0.1 s, the pin button live.
+        rig = RoomRig.Build("Room_10", 0, _ =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_1004", 1);
+            t = BuildWheelMachine(out slot, out pinButton);
+        });
+        Assert.False(t.wheel.GetComponent<Collider>().enabled);
+        rig.Run(0.2f);
+        Assert.Equal(0.1f, t.fit.transform.position.y, 4);
+        rig.Tap(pinButton.transform.position);
+        rig.Run(1.5f);
+        Assert.Equal(0.15f, t.kartGame.GetComponent<StarGamePuzzle>().pinne.transform.position.y, 4);
+    }
 }
