@@ -290,13 +290,14 @@ public class PuzzleTests4
         Assert.True(k.newCaesar.activeSelf);
     }
 
-    // A "Rotatable" disc facing the camera, turned about z by CameraScript when the player circles a finger on it.
-    static IcanRotate Disc(string name, Vector3 pos, float halfSize, float z, GameObject parent)
+    // A "Rotatable" disc facing a camera that looks along +z (yaw 0) or +x (yaw 90), turned about its own z
+    // by CameraScript when the player circles a finger on it.
+    static IcanRotate Disc(string name, Vector3 pos, float halfSize, float z, GameObject parent, float yaw = 0)
     {
         var go = RoomRig.Box(name, "Rotatable", pos, new Vector3(2 * halfSize, 2 * halfSize, 0.02f));
-        go.transform.eulerAngles = new Vector3(0, 0, z);
+        go.transform.eulerAngles = new Vector3(0, yaw, z);
         var r = go.AddComponent<IcanRotate>();
-        r.axisToRotate = 2; r.yx = true; r.IneedToKnowIfYouLetGo = true; r.myParent = parent;
+        r.axisToRotate = 2; r.yx = yaw == 0; r.yz = yaw != 0; r.IneedToKnowIfYouLetGo = true; r.myParent = parent;
         return r;
     }
 
@@ -486,5 +487,101 @@ public class PuzzleTests4
         rig.Tap(pinButton.transform.position);
         rig.Run(1.5f);
         Assert.Equal(0.15f, t.kartGame.GetComponent<StarGamePuzzle>().pinne.transform.position.y, 4);
+    }
+
+    // The shaft (dragged along z) behind three locks, seen from a camera at (0,1,0) looking along +x.
+    static SecondLevel_DoorGameMovingShaft BuildShaft(out SecondLevel_DoorGame_Lock[] locks)
+    {
+        var shaft = RoomRig.Box("shaft", "Dragable", new Vector3(3, 0.6f, 1), new Vector3(0.1f, 0.1f, 0.4f));
+        shaft.SetActive(false);
+        shaft.AddComponent<MeshRenderer>();
+        Sound(shaft).mySoundToPlay.length = 10;
+        var drag = shaft.AddComponent<IcanBeDragged>();
+        drag.direction = 2; drag.IGotClamped = true;
+        drag.minPosition = Obj("shaftMin", new Vector3(3, 0.6f, -0.3f));
+        drag.maxPosition = Obj("shaftMax", new Vector3(3, 0.6f, 1));
+        var s = shaft.AddComponent<SecondLevel_DoorGameMovingShaft>();
+        s.myPuzzleID = 906;
+        locks = new SecondLevel_DoorGame_Lock[3];
+        for (int i = 0; i < 3; i++)
+        {
+            // Each lock closed at 40 deg; it counts open while its rotation's x is within +-0.085 (about 0 +- 13.8 deg here).
+            locks[i] = Disc("lock" + (i + 1), new Vector3(3, 1.3f, 0.7f - 0.5f * i), 0.2f, 40, shaft, 90).gameObject.AddComponent<SecondLevel_DoorGame_Lock>();
+            locks[i].GetComponent<IcanRotate>().IneedToKnowIfYouLetGo = false;
+        }
+        s.lock1 = locks[0].gameObject; s.lock2 = locks[1].gameObject; s.lock3 = locks[2].gameObject;
+        s.lock1Border = Obj("border1", new Vector3(3, 0, 0.8f));
+        s.lock2Border = Obj("border2", new Vector3(3, 0, 0.3f));
+        s.lock3Border = Obj("border3", new Vector3(3, 0, -0.2f));
+        s.gameOverBorder = Obj("gameOverBorder", new Vector3(3, 0, -0.25f));
+        s.doorToOpen = Obj("doorToOpen", new Vector3(6, 0, 0));
+        s.doorToOpen.AddComponent<GotText>();
+        s.door = Obj("door", new Vector3(6, 0, 0));
+        shaft.SetActive(true);
+        return s;
+    }
+
+    // The finger grabs the shaft and pulls it `px` pixels to the right (toward -z).
+    static void PullShaft(RoomRig rig, SecondLevel_DoorGameMovingShaft s, float px)
+    {
+        var from = rig.ScreenPoint(s.transform.position);
+        rig.Drag(from, from + new Vector2(px, 0), 15);
+    }
+
+    [Fact]
+    public void ShaftAndThreeLocks_OpenLocksLetShaftThroughAndOpenDoor()
+    {
+        SecondLevel_DoorGameMovingShaft s = null;
+        SecondLevel_DoorGame_Lock[] locks = null;
+        var rig = RoomRig.Build("Second_MiddleRoom_Scene", 0, r =>
+        {
+            r.Controller.startObjectForCamera[0].transform.eulerAngles = new Vector3(0, 90, 0);
+            s = BuildShaft(out locks);
+        });
+        rig.Run(0.5f);
+
+        // All locks closed: the pulled shaft stops at the first lock's border.
+        PullShaft(rig, s, 700);
+        Assert.Equal(0.8f, s.transform.position.z, 4);
+
+        // Locks 1 and 3 turned open: the shaft now stops at lock 2; lock 1, passed, loses its collider.
+        Circle(rig, locks[0].gameObject, 0.15f, 0, -40);
+        Circle(rig, locks[2].gameObject, 0.15f, 0, -40);
+        Assert.True(locks[0].iAmOpen);
+        Assert.False(locks[1].iAmOpen);
+        PullShaft(rig, s, 700);
+        Assert.Equal(0.3f, s.transform.position.z, 4);
+        Assert.False(locks[0].GetComponent<Collider>().enabled);
+        Assert.True(locks[2].GetComponent<Collider>().enabled);
+        Assert.Equal(0, Done(906));
+
+        // Lock 2 opened too: the shaft passes the game-over border.
+        Circle(rig, locks[1].gameObject, 0.15f, 0, -40);
+        PullShaft(rig, s, 700);
+        Assert.True(s.transform.position.z < -0.25f);
+        Assert.Equal(1, Done(906));
+        Assert.Equal("LevelLoader", s.door.tag);
+        Assert.False(s.doorToOpen.GetComponent<GotText>().enabled);
+        foreach (var l in locks) Assert.False(l.GetComponent<Collider>().enabled);
+        Assert.False(s.GetComponent<Collider>().enabled);
+        // 2 s later the door turns 4 deg/s, with its sound, until past 15 deg.
+        rig.Run(2.1f);
+        Assert.True(s.GetComponent<AudioSource>().isPlaying);
+        rig.Run(4);
+        Assert.InRange(Z(s.doorToOpen), 15f, 15.1f);
+        Assert.False(s.GetComponent<AudioSource>().isPlaying);
+        Assert.Empty(Host.Errors);
+
+        // Restore: the door starts turned, the shaft is pushed in and hidden, nothing takes input.
+        rig = RoomRig.Build("Second_MiddleRoom_Scene", 0, _ =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_906", 1);
+            s = BuildShaft(out locks);
+        });
+        Assert.Equal(8f, Z(s.doorToOpen), 3);
+        Assert.Equal(0.5f, s.transform.position.z, 4);
+        Assert.False(s.GetComponent<MeshRenderer>().enabled);
+        Assert.False(s.GetComponent<Collider>().enabled);
+        foreach (var l in locks) Assert.False(l.GetComponent<Collider>().enabled);
     }
 }
