@@ -584,4 +584,110 @@ public class PuzzleTests4
         Assert.False(s.GetComponent<Collider>().enabled);
         foreach (var l in locks) Assert.False(l.GetComponent<Collider>().enabled);
     }
+
+    static SecondLevel_Laser_LengthAndAngle Segment(GameObject parent, string name, Vector3 pos, float yaw, bool start)
+    {
+        var go = Obj(name, pos, parent);
+        go.transform.eulerAngles = new Vector3(0, yaw, 0);
+        var seg = go.AddComponent<SecondLevel_Laser_LengthAndAngle>();
+        seg.startLaser = start;
+        seg.childLaser = Obj(name + "Beam", pos, go);
+        seg.lightAtGoal = Obj(name + "GoalLight", new Vector3(3, 0, 5));
+        seg.lightAtGoal.AddComponent<MeshRenderer>();
+        return seg;
+    }
+
+    // Laser lock seen from the camera at (0,1,0) looking +x: the start beam runs +x from the origin to a wall at
+    // x=6; a mirror at (3,0,-1), moved along z by a dragged handle, sends a beam +z to the goal at (3,0,4).
+    static SecondLevel_Laser_LengthAndAngle BuildLaser(out Material green)
+    {
+        var top = new GameObject { name = "LaserLock" };
+        top.SetActive(false);
+        var sp = top.AddComponent<SecondLevel_Laser_LengthAndAngle>();
+        sp.superParent = true;
+        sp.myPuzzleID = 2102;
+        sp.camPositionLock = Obj("camPositionLock", new Vector3(0, 1, 1));
+        sp.nybas = Solid("nybas", new Vector3(8, 0, 8));
+        sp.lockfinalAngle = 30;
+        sp.lock1 = Obj("lock1", new Vector3(8, 0, 6)); sp.lock2 = Obj("lock2", new Vector3(8, 0, 6));
+        sp.lock3 = Obj("lock3", new Vector3(8, 0, 6)); sp.lock4 = Obj("lock4", new Vector3(8, 0, 6));
+        green = new Material { color = Color.green };
+        var first = Segment(top, "laser0", Vector3.zero, 270, true); // -forward is +x
+        var fromMirror = Segment(top, "laser1", new Vector3(3, 0, -1), 0, false);
+        fromMirror.myMirrorAngle = 90; // outgoing yaw = 90 - 270 = 180: -forward is +z
+        fromMirror.greenlightMaterial = green;
+        Segment(top, "laser2", new Vector3(9, 0, 9), 0, false);
+        Segment(top, "laser3", new Vector3(9, 0, 9), 0, false);
+        sp.firstLaser = first.gameObject;
+        RoomRig.Box("wall", "LaserWall", new Vector3(6, 0, 0));
+        RoomRig.Box("goal", "LaserGoal", new Vector3(3, 0, 4));
+        var mirror = RoomRig.Box("mirror", "LaserMirror", new Vector3(3, 0, -1));
+        var mf = mirror.AddComponent<SecondLevel_Laser_FollowMe>();
+        mf.myMirrorParent = fromMirror.gameObject;
+        mf.child = fromMirror.gameObject; // the mirror's beam goes where the mirror goes
+        var handle = RoomRig.Box("mirrorHandle", "Dragable", new Vector3(3, 0.8f, -1), new Vector3(0.2f, 0.2f, 0.2f));
+        var drag = handle.AddComponent<IcanBeDragged>();
+        drag.direction = 2; drag.IGotClamped = true;
+        drag.minPosition = Obj("handleMin", new Vector3(3, 0.8f, -1));
+        drag.maxPosition = Obj("handleMax", new Vector3(3, 0.8f, 0));
+        handle.AddComponent<SecondLevel_Laser_FollowMe>().child = mirror;
+        sp.controllers = new[] { handle };
+        top.SetActive(true);
+        return sp;
+    }
+
+    [Fact]
+    public void LaserAndMirrors_MirrorOnBeamSendsItToGoal()
+    {
+        SecondLevel_Laser_LengthAndAngle sp = null;
+        Material green = null;
+        var rig = RoomRig.Build("Room_21", 0, r =>
+        {
+            r.Controller.startObjectForCamera[0].transform.eulerAngles = new Vector3(0, 90, 0);
+            sp = BuildLaser(out green);
+        });
+        var first = sp.transform.GetChild(0).GetComponent<SecondLevel_Laser_LengthAndAngle>();
+        var fromMirror = sp.transform.GetChild(1).GetComponent<SecondLevel_Laser_LengthAndAngle>();
+        var handle = sp.controllers[0];
+        Assert.False(first.childLaser.activeSelf);
+
+        // The cable powers the first beam: its ray stops at the wall, 5.5 away; the mirror is off the path.
+        sp.electricyActivated();
+        rig.Run(0.5f);
+        Assert.True(first.childLaser.activeSelf);
+        Assert.Equal(5.5f, first.transform.localScale.z, 4);
+        Assert.False(fromMirror.childLaser.activeSelf);
+        Assert.Equal(0, Done(2102));
+
+        // The player drags the handle toward +z: once the mirror's edge crosses the beam, the beam ends at the
+        // mirror (2.5) and the mirror's beam turns to yaw 180 and reaches the goal's face at z=3.5, which turns
+        // green and saves; the controllers freeze then, so the mirror stays where it first caught the beam.
+        var from = rig.ScreenPoint(handle.transform.position);
+        rig.Drag(from, from - new Vector2(700, 0), 15);
+        Assert.Equal(0f, handle.transform.position.z, 4);
+        var mirrorZ = GameObject.Find("mirror").transform.position.z;
+        Assert.InRange(mirrorZ, -0.5f, -0.3f);
+        Assert.Equal(2.5f, first.transform.localScale.z, 4);
+        Assert.True(fromMirror.childLaser.activeSelf);
+        Assert.Equal(180f, fromMirror.transform.eulerAngles.y, 3);
+        Assert.Equal(3.5f - mirrorZ, fromMirror.transform.localScale.z, 4);
+        Assert.Same(green, fromMirror.lightAtGoal.GetComponent<Renderer>().sharedMaterial);
+        Assert.Equal(1, Done(2102));
+        Assert.True(handle.GetComponent<SecondLevel_Laser_FollowMe>().stopThis);
+        // 1 s later the beams go off, the base stops taking taps and the locks turn.
+        rig.Run(1.1f);
+        for (int i = 0; i < 4; i++)
+            Assert.False(sp.transform.GetChild(i).GetComponent<SecondLevel_Laser_LengthAndAngle>().childLaser.activeSelf);
+        Assert.False(sp.nybas.GetComponent<Collider>().enabled);
+        Assert.NotEqual(0f, sp.lock2.transform.eulerAngles.x);
+        Assert.Empty(Host.Errors);
+
+        // Restore: the base starts untouchable.
+        rig = RoomRig.Build("Room_21", 0, _ =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_2102", 1);
+            sp = BuildLaser(out green);
+        });
+        Assert.False(sp.nybas.GetComponent<Collider>().enabled);
+    }
 }
