@@ -690,4 +690,126 @@ public class PuzzleTests4
         });
         Assert.False(sp.nybas.GetComponent<Collider>().enabled);
     }
+
+    static SnurraScript BuildRingPuzzle(out GameObject[] rings)
+    {
+        var root = new GameObject { name = "Snurra" };
+        root.SetActive(false);
+        var sn = root.AddComponent<SnurraScript>();
+        sn.myPuzzleID = 1701;
+        sn.luckSpeed = 90;
+        var f = typeof(SnurraScript);
+        foreach (var n in new[] { "light1", "light1In", "light2", "light2In", "light3", "light3In", "red1", "red2", "red3" })
+            f.GetField(n).SetValue(sn, Obj(n, new Vector3(0, 2, 4)));
+        for (int i = 1; i <= 3; i++)
+        {
+            var hatch = Obj("lucka" + i, new Vector3(-1 + i * 0.5f, 2, 4));
+            Sound(hatch);
+            f.GetField("lucka" + i).SetValue(sn, hatch);
+        }
+        sn.rotateToThis = Obj("lookAtBook", Vector3.zero);
+        sn.rotateToThis.transform.eulerAngles = new Vector3(20, 30, 0);
+        var book = Obj("book", new Vector3(3, 1, 4)).AddComponent<Bookba>();
+        book.frontPage = Obj("frontPage", new Vector3(3, 1, 4));
+        book.earPiece = Obj("earPiece", new Vector3(3, 1, 4));
+        sn.book = book.gameObject;
+        // Four rings lying flat (x = -90), so a turn about their own z shows as eulerAngles.y.
+        rings = new GameObject[4];
+        float[] start = { 20, 30, 40, 350 };
+        for (int i = 0; i < 4; i++)
+        {
+            rings[i] = RoomRig.Box("ring" + (i + 1), "Interactable", new Vector3(-0.9f + 0.6f * i, 1, 3), new Vector3(0.3f, 0.3f, 0.3f));
+            rings[i].transform.eulerAngles = new Vector3(-90, start[i], 0);
+            rings[i].AddComponent<SnurraRings>().parent = root;
+            f.GetField("ring" + (i + 1)).SetValue(sn, rings[i]);
+        }
+        root.SetActive(true);
+        return sn;
+    }
+
+    // The finger lands on the ring and slides sideways, 50/screen-height degrees a pixel (right turns y down),
+    // in swipes of at most 600 px until the ring reads `y`; each lift makes the puzzle check the rings.
+    static void TurnRing(RoomRig rig, GameObject ring, float y)
+    {
+        for (int n = 0; n < 8; n++)
+        {
+            float dy = Mathf.DeltaAngle(ring.transform.eulerAngles.y, y);
+            if (Mathf.Abs(dy) < 0.5f) return;
+            float px = Mathf.Clamp(-dy * Screen.height / 50f, -600, 600);
+            var p = rig.ScreenPoint(ring.transform.position);
+            Host.Touch(0, p); Host.Frame();
+            Host.Touch(0, p); Host.Frame();
+            for (int i = 1; i <= 10; i++) { Host.Touch(0, p + new Vector2(px * i / 10, 0)); Host.Frame(); }
+            Host.Release(0); Host.Frame();
+        }
+    }
+
+    [Fact]
+    public void RingsBehindHatches_ThreeRoundsOpenTheBook()
+    {
+        SnurraScript sn = null;
+        GameObject[] rings = null;
+        // The math box (1702) is solved, so the first hatch opens at load (room already visited: no intro).
+        var rig = RoomRig.Build("Room_17", 0, _ =>
+        {
+            PlayerPrefs.SetInt("Visited_Room_17", 1);
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_1702", 1);
+            sn = BuildRingPuzzle(out rings);
+        });
+        Assert.False(rings[0].GetComponent<Collider>().enabled);
+        Assert.Equal(1, Played(sn.lucka1));
+        rig.Run(1.1f);
+        Assert.Equal(90f, sn.lucka1.transform.eulerAngles.y, 0);
+        Assert.True(rings[0].GetComponent<Collider>().enabled);
+
+        // Ring 1 let go at 10 (tolerance 2): the red light shows.
+        TurnRing(rig, rings[0], 10);
+        Assert.True(sn.red1.activeSelf);
+        Assert.False(sn.light1.activeSelf);
+
+        var hatches = new[] { sn.lucka1, sn.lucka2, sn.lucka3 };
+        var lights = new[] { sn.light1, sn.light2, sn.light3 };
+        for (int round = 0; round < 3; round++)
+        {
+            // All four rings turned near 0: the green light shows, the rings settle on 0 / 359.9 and
+            // 1 s later the next hatch opens while this one closes and the rings scramble.
+            TurnRing(rig, rings[0], 0.8f);
+            TurnRing(rig, rings[1], 358.5f);
+            TurnRing(rig, rings[2], 1.5f);
+            TurnRing(rig, rings[3], 0);
+            Assert.True(lights[round].activeSelf);
+            Assert.False(rings[0].GetComponent<Collider>().enabled);
+            rig.Run(0.4f);
+            Assert.Equal(0f, rings[0].transform.eulerAngles.y);
+            Assert.Equal(359.9f, rings[1].transform.eulerAngles.y, 3);
+            if (round == 2) break;
+            rig.Run(1f);
+            Assert.False(lights[round].activeSelf);
+            Assert.Equal(1, Played(hatches[round + 1]));
+            rig.Run(1.1f);
+            Assert.Equal(0f, Mathf.DeltaAngle(0, hatches[round].transform.eulerAngles.y), 0);
+            Assert.Equal(90f, hatches[round + 1].transform.eulerAngles.y, 0);
+            Assert.InRange(rings[0].transform.eulerAngles.y, 80, 300);
+            Assert.Equal(0, Done(1701));
+        }
+        // After the third round the book opens, the camera turns to it and the puzzle is saved.
+        rig.Run(1.1f);
+        Assert.Equal(1, Done(1701));
+        Assert.True(sn.book.GetComponent<Bookba>().openBook);
+        Assert.True(sn.book.GetComponent<Bookba>().earPiece.activeSelf);
+        rig.Run(3);
+        Assert.InRange(Quaternion.Angle(Quaternion.Euler(20, 30, 0), rig.Cam.transform.rotation), 0f, 1f);
+        Assert.Empty(Host.Errors);
+
+        // Restore: rings aligned, all lights on, hatches open, rings not touchable.
+        rig = RoomRig.Build("Room_17", 0, _ =>
+        {
+            PlayerPrefs.SetInt("Visited_Room_17", 1);
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_1701", 1);
+            sn = BuildRingPuzzle(out rings);
+        });
+        Assert.True(sn.light3.activeSelf && sn.light2In.activeSelf);
+        Assert.Equal(90f, sn.lucka2.transform.eulerAngles.y, 0);
+        Assert.False(rings[3].GetComponent<Collider>().enabled);
+    }
 }
