@@ -812,4 +812,85 @@ public class PuzzleTests4
         Assert.Equal(90f, sn.lucka2.transform.eulerAngles.y, 0);
         Assert.False(rings[3].GetComponent<Collider>().enabled);
     }
+
+    // Room 21's snurr-stator: four trails orbit a big pivot at the origin; a corner at (5,0,0), a small pivot at
+    // (8,-1,0) with four vases on its circle; arms set at 5,1,2,3; the beam above; a button in front of the camera.
+    static TrailerParent BuildTrails(out GameObject button)
+    {
+        var root = new GameObject { name = "SnurrStator" };
+        root.SetActive(false);
+        var tp = root.AddComponent<TrailerParent>();
+        var big = Obj("pivotBig", Vector3.zero);
+        var small = Obj("pivotSmall", new Vector3(8, -1, 0));
+        var corner = Obj("corner", new Vector3(5, 0, 0));
+        var vases = new[] { Obj("vase1", new Vector3(8, 0, 0)), Obj("vase2", new Vector3(8, -1, 1)), Obj("vase3", new Vector3(8, -2, 0)), Obj("vase4", new Vector3(8, -1, -1)) };
+        var starts = new[] { new Vector3(2, 0, 0), new Vector3(0, 2, 0), new Vector3(-2, 0, 0), new Vector3(0, -2, 0) };
+        int[] arms = { 5, 1, 2, 3 };
+        var f = typeof(TrailerParent);
+        for (int i = 0; i < 4; i++)
+        {
+            var trail = Obj("trail" + (i + 1), starts[i]).AddComponent<TrailerScript>();
+            trail.pivotbig = big; trail.pivotsmall = small; trail.cornerObject = corner; trail.vasar = vases;
+            trail.speed = 70; trail.parent = root;
+            f.GetField("trail" + (i + 1)).SetValue(tp, trail.gameObject);
+            var arm = Obj("arm" + (i + 1), new Vector3(-3, 0, 3)).AddComponent<DragInOtherDirection>();
+            arm.startObject = arm.goal = arm.center = arm.gameObject;
+            arm.myPosition = arms[i]; // where the player has slid the arms
+            f.GetField("arm" + (i + 1)).SetValue(tp, arm.gameObject);
+        }
+        var beam = Obj("beam", new Vector3(8, 3, 0)).AddComponent<TrailerSymbolsScript>();
+        beam.goal = Obj("beamGoal", new Vector3(8, 2, 0));
+        beam.gotsound = true;
+        Sound(beam.gameObject);
+        tp.beam = beam.gameObject;
+        root.SetActive(true);
+        button = RoomRig.Box("stator button", "Interactable", new Vector3(0, 1, 3), new Vector3(0.3f, 0.3f, 0.3f));
+        var b = button.AddComponent<ButtonPressScriptAnimation>();
+        b.z_axis = true; b.pressDistance = 0.05f; b.movingSpeed = 1; b.Boss = root; b.snurrStatorGame = true;
+        return tp;
+    }
+
+    [Fact]
+    public void TrailArmsAndVases_RightArmsAndNoteSendTrailsToVasesAndBeam()
+    {
+        TrailerParent tp = null;
+        GameObject button = null;
+        var rig = RoomRig.Build("Room_21", 0, _ => tp = BuildTrails(out button));
+        var trails = new[] { tp.trail1, tp.trail2, tp.trail3, tp.trail4 };
+        rig.Run(0.5f);
+
+        // Right arms but note 9 not picked up: a remark, and the trails go round to the small pivot and back.
+        rig.Tap(button.transform.position);
+        rig.Run(0.2f);
+        Assert.Equal("Something tells me everything is correct but I'm solving this too early.", rig.Monolog.myText.text);
+        Assert.All(trails, t => Assert.True(t.GetComponent<TrailerScript>().active));
+        var farthest = new float[4];
+        for (int k = 0; k < 44; k++)
+        {
+            rig.Run(0.5f);
+            for (int i = 0; i < 4; i++) farthest[i] = Mathf.Max(farthest[i], trails[i].transform.position.x);
+        }
+        Assert.All(farthest, x => Assert.InRange(x, 7.8f, 8f)); // each reached the small pivot
+        foreach (var t in trails)
+        {
+            Assert.False(t.GetComponent<TrailerScript>().active);
+            Assert.InRange(t.transform.position.magnitude, 2.1f, 2.281f); // orbiting the big pivot again
+        }
+        Assert.Equal(new Vector3(8, 3, 0), tp.beam.transform.position);
+
+        // With the note collected the same arms send the trails to the vases; the first there starts the beam.
+        PlayerPrefs.SetString("collectedNotes", "X10000000100000");
+        rig.Tap(button.transform.position);
+        // All four circle the small pivot; 4.5 s after the last arrived they head for their nearest vases.
+        rig.Run(11);
+        Assert.All(trails, t => Assert.InRange(t.transform.position.x, 7.8f, 8f));
+        Assert.Equal(new Vector3(8, 3, 0), tp.beam.transform.position);
+        // The first at its vase starts the beam (with its sound) down to 0.05 above its goal; the trails
+        // then go to the small pivot's centre and vanish.
+        rig.Run(5);
+        Assert.Equal(1, Played(tp.beam));
+        Near(new Vector3(8, 2.05f, 0), tp.beam.transform.position);
+        Assert.All(trails, t => Assert.True(t == null));
+        Assert.Empty(Host.Errors);
+    }
 }
