@@ -893,4 +893,130 @@ public class PuzzleTests4
         Assert.All(trails, t => Assert.True(t == null));
         Assert.Empty(Host.Errors);
     }
+
+    static SpinningJennyParent BuildJenny(RoomRig rig, out GameObject[] buttons, out WaitingForItem lockSlot)
+    {
+        for (int i = 0; i < 15; i++) rig.Mover(i, new Vector3(30, 0, 30 + i), new Vector3(0, 1, 0), Vector3.zero);
+        var root = new GameObject { name = "SpinningJenny" };
+        root.SetActive(false);
+        var j = root.AddComponent<SpinningJennyParent>();
+        Sound(root);
+        j.myPuzzleID = 505;
+        j.kopter = Obj("kopter", new Vector3(3, 0, 6));
+        Sound(j.kopter);
+        j.kopplingBase = Obj("kopplingBase", new Vector3(3, 0, 6));
+        j.rod1 = Obj("rod1", new Vector3(3, 0, 6)); j.rod2 = Obj("rod2", new Vector3(3, 0, 6)); j.rod3 = Obj("rod3", new Vector3(3, 0, 6));
+        var f = typeof(SpinningJennyParent);
+        foreach (var n in new[] { "particle1", "particle2", "particle3", "tableParticle1", "tableParticle2", "pandorasBox" })
+        {
+            var go = Obj(n, new Vector3(3, 0, 6));
+            go.SetActive(false);
+            f.GetField(n).SetValue(j, go);
+        }
+        j.sparr = Obj("sparr", new Vector3(-1, 1, 3));
+        j.sparrlocked = Obj("sparrLocked", new Vector3(-1, 1, 3));
+        j.sparrlocked.transform.eulerAngles = new Vector3(0, 0, 30);
+        j.moveToThis = new Vector3(0, 1.5f, 1);
+        j.rotateToThis = new Vector3(15, 10, 0);
+        // The coupling slides 1 unit along z into place; MoveWithMe lifts its linked rod with it.
+        var koppling = Obj("koppling", new Vector3(2, 0, 5));
+        var mw = koppling.AddComponent<MoveWithMe>();
+        mw.directionToMoveObject = 1; mw.directionToMoveParent = 2; mw.bigParent = root;
+        mw.minParentObject = Obj("kopplingMin", new Vector3(2, 0, 5));
+        mw.maxParentObject = j.kopplingInPosition = Obj("kopplingIn", new Vector3(2, 0, 6));
+        mw.objectToMove = Obj("lifter", new Vector3(2, 0, 5));
+        mw.minForObject = Obj("lifterMin", new Vector3(2, 0, 5));
+        mw.goalForObject = Obj("lifterGoal", new Vector3(2, 0.4f, 5));
+        j.koppling = j.controller = koppling;
+        // The gear: its axis tilted 10 deg from vertical, turned by circling a finger on it; IcanRotate counts the turns.
+        var gear = Disc("kugge", new Vector3(0, 1, 3), 0.3f, 0, root);
+        gear.transform.eulerAngles = new Vector3(-80, 0, 0);
+        gear.GetComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.6f);
+        gear.spinningJenny = true; gear.countCumAngle = true;
+        j.kuggeObject = gear.gameObject;
+        root.SetActive(true);
+        buttons = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            buttons[i] = RoomRig.Box("jennyButton" + (i + 1), "Interactable", new Vector3(-0.8f + 0.8f * i, 0.3f, 3), new Vector3(0.2f, 0.2f, 0.2f));
+            var b = buttons[i].AddComponent<ButtonPressScriptAnimation>();
+            b.z_axis = true; b.pressDistance = 0.05f; b.movingSpeed = 1; b.Boss = root; b.ID = i + 1;
+        }
+        var slot = Solid("lockSlot", new Vector3(-1, 1.5f, 3));
+        slot.AddComponent<MeshRenderer>();
+        lockSlot = slot.AddComponent<WaitingForItem>();
+        lockSlot.myPuzzleID = 504; lockSlot.doSomethingWhenDone = true; lockSlot.parentObject = root;
+        return j;
+    }
+
+    [Fact]
+    public void SpinningJenny_LockTurnsCouplingAndStartSummonTheBox()
+    {
+        SpinningJennyParent j = null;
+        GameObject[] buttons = null;
+        WaitingForItem lockSlot = null;
+        var rig = RoomRig.Build("Room_5", 5, r => j = BuildJenny(r, out buttons, out lockSlot));
+        rig.Run(0.5f);
+        var gear = j.kuggeObject;
+
+        // Without the lock the gear, turned 500 deg (counter-clockwise), spins back within 1 s.
+        Circle(rig, gear, 0.2f, 0, -500, 40);
+        Assert.Equal("I need to stop the cog from spinning back", rig.Monolog.myText.text);
+        rig.Run(1.2f);
+        Assert.InRange(Mathf.DeltaAngle(0, gear.transform.eulerAngles.z), -10f, 0f);
+
+        // Lock placed (slot 504): too few turns, then four in all are enough; each let-go snaps the gear to
+        // 30 deg steps and closes the latch.
+        lockSlot.completed();
+        Circle(rig, gear, 0.2f, 0, -400, 30);
+        Assert.Equal("I probably need to turn it some more", rig.Monolog.myText.text);
+        Circle(rig, gear, 0.2f, 0, -1100, 60);
+        Assert.Equal("That should do it", rig.Monolog.myText.text);
+        float gz = gear.transform.eulerAngles.z;
+        Assert.Equal(0f, Mathf.DeltaAngle(gz, Mathf.Round(gz / 30) * 30), 2);
+        rig.Run(1.2f);
+        Assert.Equal(30f, j.sparr.transform.eulerAngles.z, 2);
+
+        // Start pressed with the coupling out: nothing. Coupling pushed in (button 2), then start.
+        rig.Tap(buttons[2].transform.position);
+        rig.Run(1);
+        Assert.False(j.particle1.activeSelf);
+        rig.Tap(buttons[1].transform.position);
+        rig.Run(1.3f);
+        Assert.Equal(0.4f, GameObject.Find("lifter").transform.position.y, 3);
+        Assert.Equal("Dummy", gear.tag);
+        rig.Tap(buttons[2].transform.position);
+        // The rotor speeds up 2 a frame; past 600 the particles start the summon timeline.
+        rig.Run(5.2f);
+        Assert.True(j.particle1.activeSelf);
+        Assert.True(j.GetComponent<AudioSource>().played.Count == 1);
+        rig.Run(5.2f);
+        Assert.True(j.tableParticle1.activeSelf);
+        rig.Run(2);
+        Assert.True(rig.Movers.movers[9].activeSelf && rig.Movers.movers[14].activeSelf && !rig.Movers.movers[1].activeSelf);
+        rig.Run(3);
+        CamAt(rig, j.moveToThis, j.rotateToThis);
+        rig.Run(5.1f);
+        Assert.True(j.pandorasBox.activeSelf);
+        Assert.False(j.tableParticle1.activeSelf);
+        Assert.Equal(1, Done(505));
+        // Then it slows down to a stop and the particles go out.
+        rig.Run(10);
+        Assert.False(j.particle1.activeSelf);
+        float z = j.kopter.transform.eulerAngles.z;
+        rig.Run(0.5f);
+        Assert.Equal(z, j.kopter.transform.eulerAngles.z);
+        Assert.Empty(Host.Errors);
+
+        // Restore: the box stands there (not yet collected) and the buttons do nothing.
+        rig = RoomRig.Build("Room_5", 5, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_505", 1);
+            j = BuildJenny(r, out buttons, out lockSlot);
+        });
+        Assert.True(j.pandorasBox.activeSelf);
+        rig.Tap(buttons[1].transform.position);
+        rig.Run(1.3f);
+        Assert.Equal(5f, j.koppling.transform.position.z);
+    }
 }
