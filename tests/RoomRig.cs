@@ -9,12 +9,15 @@
 //     "MoverController" (moverController, myRoom = room), "Controller" (ControllerScript + PlayThisSound, start
 //     point 0 at (0,1,0) looking +z), "HowMuchPlayed"; then setup(rig) (set prefs, add movers/starts, change
 //     fields), then one Host.Frame(): ControllerScript instantiates the camera and every Start runs (the live
-//     fields stay null if that frame loaded another scene).
+//     fields stay null if that frame loaded another scene). room 0 is a room without viewpoint rules; a room
+//     number that moverController.startCondition knows needs its movers (Mover) in setup. Prefab fields can be
+//     changed in setup (r.Prefab.GetComponent<CameraScript>()...): rotation_dragginSpeed 5, roll_dragginSpeed 3000.
 //   Live objects after Build: Cam, Script (CameraScript), Monolog, Inventory, Sound (camera's PlayThisSound),
 //     Source (its AudioSource), Fader, Movers (moverController), Controller, Played (HowMuchPlayed).
-//   Scene helpers: Box(name, tag, pos[, size]) = tagged object with a BoxCollider; Mover(id, at, moveTo, rotateTo)
-//     = a "CameraMover" box with cameraMoverScript (roomID = room, pivot 0.1, limits ±45 / ±5000) appended to
-//     Movers.movers (call it in setup, before moverController.Start); AddStart(pos, euler) = next start point.
+//   Scene helpers: Box(name, tag, pos[, size]) = tagged object with a BoxCollider; Mover(id, at, moveTo, rotateTo
+//     [, listed]) = a "CameraMover" box with cameraMoverScript (roomID = room, pivot 0.1, limits ±45 / ±5000) put
+//     at Movers.movers[id] (ids from 0 without gaps; call it in setup, before moverController.Start) unless listed
+//     is false (then moverController never hides it); AddStart(pos, euler) = next start point.
 //   Input through Host touches, so CameraScript's own rays find the colliders (all end with the finger lifted):
 //     ScreenPoint(world) (through Camera.main), Tap(world|screen) = 2 frames, DoubleTap(world|screen),
 //     Drag(from, to, frames) one finger, Pinch(center, fromGap, toGap, frames) two fingers (toGap < fromGap =
@@ -119,7 +122,7 @@ public class RoomRig
         cs.itemsInventory = new GameObject[60];
         cs.gravityAnimator = cam.AddComponent<Animator>();
         cs.rotation_dragginSpeed = 5;
-        cs.roll_dragginSpeed = 50;
+        cs.roll_dragginSpeed = 3000;
         cs.dragSpeed = 1;
 
         var inv = Ui("Inventory", canvas, "Inventory");
@@ -159,7 +162,7 @@ public class RoomRig
         return go;
     }
 
-    public cameraMoverScript Mover(int id, Vector3 at, Vector3 moveTo, Vector3 rotateTo)
+    public cameraMoverScript Mover(int id, Vector3 at, Vector3 moveTo, Vector3 rotateTo, bool listed = true)
     {
         var m = Box("Mover" + id, "CameraMover", at, new Vector3(0.5f, 0.5f, 0.5f)).AddComponent<cameraMoverScript>();
         m.positionToMoveTo = moveTo;
@@ -169,6 +172,7 @@ public class RoomRig
         m.moverID = id;
         m.xCamLimitMin = -45; m.xCamLimitMax = 45;
         m.yCamLimitMin = -5000; m.yCamLimitMax = 5000;
+        if (!listed) return m;
         var list = Movers.movers;
         Array.Resize(ref list, Math.Max(list.Length, id + 1));
         list[id] = m.gameObject;
