@@ -302,7 +302,8 @@ public class PuzzleTests4
     }
 
     // The player puts a finger on the disc at `radius` from its centre, at clock angle `from` (degrees from
-    // 12 o'clock, clockwise), circles to `to` and lifts: the disc's z turns by from - to.
+    // 12 o'clock, clockwise), circles to `to` and lifts: a disc facing a camera that looks along +z turns its z by
+    // from - to (CameraScript sets z from the finger's angle about the disc's pivot).
     static void Circle(RoomRig rig, GameObject disc, float radius, float from, float to, int frames = 20)
     {
         var c = rig.ScreenPoint(disc.transform.position);
