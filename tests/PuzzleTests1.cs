@@ -1,0 +1,304 @@
+using UnityEngine;
+using Xunit;
+
+public class PuzzleTests1
+{
+    static GameObject Go(string name, float x = 0, float y = 0, float z = 0)
+    {
+        var go = new GameObject { name = name };
+        go.transform.position = new Vector3(x, y, z);
+        return go;
+    }
+
+    static GameObject WithCollider(string name, float x = 0, float y = 0, float z = 0)
+    {
+        var go = Go(name, x, y, z);
+        go.AddComponent<BoxCollider>();
+        return go;
+    }
+
+    // A PlayThisSound with its own AudioSource and a long clip, as the rooms' sound objects hold them.
+    static PlayThisSound Sound(GameObject go)
+    {
+        var s = go.AddComponent<PlayThisSound>();
+        s.mySource = go.AddComponent<AudioSource>();
+        s.mySoundToPlay = new AudioClip { length = 30 };
+        return s;
+    }
+
+    // The item slot of a room (WaitingForItem) that reports a placed item to parent.
+    static WaitingForItem Slot(int id, GameObject parent)
+    {
+        var go = WithCollider("slot " + id);
+        go.AddComponent<MeshRenderer>();
+        var w = go.AddComponent<WaitingForItem>();
+        w.myPuzzleID = id;
+        w.doSomethingWhenDone = true;
+        w.parentObject = parent;
+        return w;
+    }
+
+    static float AngleX(GameObject go) => Mathf.DeltaAngle(0, go.transform.eulerAngles.x);
+
+    [Fact]
+    public void Door14_OpensOnlyWhenPuzzle1006Saved()
+    {
+        Host.NewWorld("Room_14");
+        var door = WithCollider("door");
+        var text = Go("text");
+        door.AddComponent<Door_Room_14>().textObject = text;
+        Host.Frame();
+        Assert.False(door.GetComponent<Collider>().enabled);
+        Assert.True(text.activeSelf);
+
+        Host.NewWorld("Room_14");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1006", 1);
+        door = WithCollider("door");
+        text = Go("text");
+        door.AddComponent<Door_Room_14>().textObject = text;
+        Host.Frame();
+        Assert.True(door.GetComponent<Collider>().enabled);
+        Assert.False(text.activeSelf);
+        Assert.Equal(-15f, Mathf.DeltaAngle(0, door.transform.eulerAngles.z), 2);
+        Assert.Empty(Host.Errors);
+    }
+
+    Bookba Book()
+    {
+        var ear = Go("earpiece");
+        var ep = ear.AddComponent<EarpieceScript>();
+        ep.innerC = Go("inner");
+        ep.outerC = Go("outer");
+        var book = Go("book").AddComponent<Bookba>();
+        book.frontPage = Go("page");
+        book.earPiece = ear;
+        Host.Frame();
+        return book;
+    }
+
+    [Fact]
+    public void BookAndEarpiece_PageOpensTo160AndEarpieceSpins()
+    {
+        Host.NewWorld("Room_17");
+        var book = Book();
+        Assert.False(book.earPiece.activeSelf);
+        book.openTheBook(); // the ring puzzle (SnurraScript) calls this when solved
+        Assert.True(book.earPiece.activeSelf);
+        Host.Run(17f);
+        Assert.False(book.openBook);
+        Assert.InRange(book.frontPage.transform.eulerAngles.y, 160f, 160.5f);
+        var ep = book.earPiece.GetComponent<EarpieceScript>();
+        // the rings turn 200 degrees a second, the inner one way, the outer the other
+        Assert.Equal(-Mathf.DeltaAngle(0, ep.innerC.transform.eulerAngles.z), Mathf.DeltaAngle(0, ep.outerC.transform.eulerAngles.z), 1);
+        Assert.NotEqual(0f, ep.innerC.transform.eulerAngles.z);
+
+        // restore: solved and ear piece already collected -> page open, ear piece hidden
+        Host.NewWorld("Room_17");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1701", 1);
+        PlayerPrefs.SetInt("Collected_ID_39", 1);
+        book = Book();
+        Assert.Equal(160f, book.frontPage.transform.eulerAngles.y, 2);
+        Assert.False(book.earPiece.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
+    ChestRoom11 Chest()
+    {
+        var go = Go("chest parent");
+        Sound(go);
+        var chest = go.AddComponent<ChestRoom11>();
+        chest.chest = Go("chest");
+        chest.heart = WithCollider("heart");
+        chest.speed = 30;
+        return chest;
+    }
+
+    [Fact]
+    public void ChestRoom11_PlacedItemOpensChestAndFreesHeart()
+    {
+        Host.NewWorld("Room_11");
+        var chest = Chest();
+        var slot = Slot(1101, chest.gameObject);
+        Host.Frame();
+        Assert.False(chest.heart.GetComponent<Collider>().enabled);
+        Assert.False(slot.GetComponent<MeshRenderer>().enabled);
+
+        slot.completed(); // the item dropped on the slot
+        Assert.True(slot.GetComponent<MeshRenderer>().enabled);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1101"));
+        var src = chest.GetComponent<AudioSource>();
+        Assert.True(src.isPlaying);
+        Host.Run(1f);
+        Assert.False(chest.heart.GetComponent<Collider>().enabled); // still opening
+        Host.Run(0.6f);
+        Assert.InRange(AngleX(chest.chest), 45f, 45.6f);
+        Assert.True(chest.heart.GetComponent<Collider>().enabled);
+        Assert.False(src.isPlaying);
+
+        // restore
+        Host.NewWorld("Room_11");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1101", 1);
+        chest = Chest();
+        slot = Slot(1101, chest.gameObject);
+        Host.Frame();
+        Assert.Equal(45f, AngleX(chest.chest), 2);
+        Assert.True(chest.heart.GetComponent<Collider>().enabled);
+        Assert.True(slot.GetComponent<MeshRenderer>().enabled);
+        Assert.Empty(Host.Errors);
+    }
+    BroScript Bridge(bool nr1)
+    {
+        var b = Go("bridge").AddComponent<BroScript>();
+        b.gameObject.AddComponent<BoxCollider>();
+        b.bridgenr1 = nr1;
+        b.bridgenr3 = !nr1;
+        b.broSpeed = 30;
+        b.bro = WithCollider("bro");
+        b.rep1 = Go("rep1", -1, 2, 0);
+        b.rep2 = Go("rep2", 1, 2, 0);
+        b.rep1_pos = Go("rep1pos");
+        b.rep2_pos = Go("rep2pos");
+        b.rep1lookat = Go("rep1look", -1, 0, 3);
+        b.rep2lookat = Go("rep2look", 1, 0, 3);
+        b.rephallare1 = Go("hall1", -1, 3, 0);
+        b.rephallare2 = Go("hall2", 1, 3, 0);
+        b.rep1downposition = Go("rep1down", -1, 1, 1);
+        b.rep2downposition = Go("rep2down", 1, 1, 1);
+        Sound(b.takhallareForSound = Go("roof sound"));
+        var mover = Go("mover").AddComponent<cameraMoverScript>();
+        mover.newPosition = new Vector3(0, 1, 9);
+        b.moverToChange = mover.gameObject;
+        return b;
+    }
+
+    [Fact]
+    public void Bridges_ButtonLowersBridgeOnceAndSlotBridgeRestores()
+    {
+        Host.NewWorld("Room_16");
+        var bridge = Bridge(true);
+        var button = WithCollider("button", 0, 1, 0).AddComponent<ButtonPressScriptAnimation>();
+        button.z_axis = true;
+        button.pressDistance = 0.1f;
+        button.movingSpeed = 1;
+        button.bro3 = true;
+        button.Boss = bridge.gameObject;
+        Host.Frame();
+        button.ClickedOnMe();
+        Host.Run(0.12f); // the button reaches the bottom and lowers the bridge
+        var sound = bridge.takhallareForSound.GetComponent<AudioSource>();
+        Assert.True(sound.isPlaying);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1606"));
+        Host.Run(1.6f);
+        Assert.Equal(45f, AngleX(bridge.bro), 1);
+        Assert.False(bridge.bro.GetComponent<Collider>().enabled);
+        Assert.False(bridge.GetComponent<Collider>().enabled);
+        Assert.False(sound.isPlaying);
+        Assert.Equal(new Vector3(-1, 2, 0), bridge.rep1.transform.position); // the ropes turn, not move
+        // a second press does nothing: no sound, the bridge stays at 45
+        button.ClickedOnMe();
+        Host.Run(1f);
+        Assert.Single(sound.played);
+        Assert.Equal(45f, AngleX(bridge.bro), 1);
+
+        // bridge 3: the item on slot 1602 lowers it and changes the mover's view; at the next load it is down at once
+        Host.NewWorld("Room_16");
+        bridge = Bridge(false);
+        var slot = Slot(1602, bridge.gameObject);
+        Host.Frame();
+        slot.completed();
+        Assert.Equal(new Vector3(0, 1, 9), bridge.moverToChange.GetComponent<cameraMoverScript>().positionToMoveTo);
+        Host.NewWorld("Room_16");
+        bridge = Bridge(false);
+        Slot(1602, bridge.gameObject);
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1602", 1);
+        Host.Frame();
+        Assert.Equal(45f, AngleX(bridge.bro), 2);
+        Assert.Equal(new Vector3(-1, 1, 1), bridge.rep1.transform.position);
+        Assert.False(bridge.bro.GetComponent<Collider>().enabled);
+        Assert.Empty(Host.Errors);
+    }
+    // Room 15: the boiler (BoilerGame) with its pump, gears, belts and arm, the water wheel's gears and an indicator arrow.
+    BoilerGame Boiler(out WaitingForItem slot, out VattenHjulScript wheel, out arrowScriptPipe arrow)
+    {
+        var boiler = Go("boiler").AddComponent<BoilerGame>();
+        boiler.kugge = Go("kugge");
+        boiler.kugge2 = Go("kugge2");
+        boiler.kugge.AddComponent<KuggScript>().speed = 30;
+        boiler.kugge2.AddComponent<KuggScript>().speed = -30;
+        boiler.rem = Go("rem");
+        boiler.rem2 = Go("rem2");
+        foreach (var r in new[] { boiler.rem, boiler.rem2 })
+        {
+            r.AddComponent<MeshRenderer>();
+            r.AddComponent<KuggRemScript>().speed = 0.5f;
+        }
+        var pump = Go("pump").AddComponent<PumpScript>();
+        pump.rotatingShaft = Go("shaft");
+        pump.rotatingShaftSpeed = 60;
+        boiler.pump = pump.gameObject;
+        Sound(boiler.pumpsound = Go("pumpsound"));
+        boiler.rotatingArm = Go("arm", 0, 2, 0);
+        boiler.followerOnKugg = Go("follower", 1, 1, 0);
+        wheel = Go("wheel").AddComponent<VattenHjulScript>();
+        wheel.myPlayThisSound = Sound(wheel.gameObject);
+        wheel.s1 = Go("s1"); wheel.s2 = Go("s2"); wheel.s3 = Go("s3"); wheel.s4 = Go("s4"); wheel.s5 = Go("s5");
+        foreach (var g in new[] { wheel.s1, wheel.s2, wheel.s3, wheel.s4, wheel.s5 })
+            g.AddComponent<KuggScript>().speed = 20;
+        arrow = Go("arrow").AddComponent<arrowScriptPipe>();
+        arrow.up = true;
+        var hidden = Go("pipes");
+        hidden.SetActive(false);
+        slot = Slot(1502, hidden);
+        slot.bigGameObject = boiler.gameObject;
+        return boiler;
+    }
+
+    [Fact]
+    public void BoilerAndPump_PlacedPartStartsPumpThenGears()
+    {
+        Host.NewWorld("Room_15");
+        var boiler = Boiler(out var slot, out var wheel, out var arrow);
+        Host.Frame();
+        Assert.False(boiler.kugge.GetComponent<KuggScript>().enabled);
+        Assert.False(boiler.rem2.GetComponent<KuggRemScript>().enabled);
+        Assert.False(wheel.s3.GetComponent<KuggScript>().enabled);
+        Assert.False(arrow.on);
+        Host.Run(1f);
+        Assert.Equal(0f, boiler.kugge.transform.eulerAngles.z);
+
+        slot.completed(); // the part placed in its slot
+        Assert.True(slot.parentObject.activeSelf);
+        Host.Frame();
+        Assert.NotEqual(0f, boiler.pump.GetComponent<PumpScript>().rotatingShaft.transform.eulerAngles.z);
+        Assert.False(boiler.kugge.GetComponent<KuggScript>().enabled);
+        Assert.True(boiler.pumpsound.GetComponent<AudioSource>().isPlaying);
+        Host.Run(0.1f);
+        Assert.True(boiler.kugge.GetComponent<KuggScript>().enabled);
+        Assert.True(boiler.kugge2.GetComponent<KuggScript>().enabled);
+        Assert.True(boiler.rem.GetComponent<KuggRemScript>().enabled);
+        Assert.True(boiler.rem2.GetComponent<KuggRemScript>().enabled);
+        Host.Run(0.5f);
+        Assert.NotEqual(0f, boiler.kugge.transform.eulerAngles.z);
+        Assert.NotEqual(0f, boiler.rem.GetComponent<Renderer>().material.mainTextureOffset.x);
+        // the arm points away from the gear's follower, turned by (90, 90, 0)
+        boiler.followerOnKugg.transform.position = new Vector3(0, 1, 1);
+        Host.Frame();
+        var want = Quaternion.LookRotation(new Vector3(0, 1, -1)) * Quaternion.Euler(90, 90, 0);
+        Assert.True(Quaternion.Angle(want, boiler.rotatingArm.transform.rotation) < 0.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1502"));
+
+        // restore: all running at load, the water wheel's gears and sound on, the arrow turned and wobbling
+        Host.NewWorld("Room_15");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1502", 1);
+        boiler = Boiler(out slot, out wheel, out arrow);
+        Host.Run(0.2f);
+        Assert.True(slot.parentObject.activeSelf);
+        Assert.True(boiler.kugge.GetComponent<KuggScript>().enabled);
+        Assert.True(wheel.s3.GetComponent<KuggScript>().enabled);
+        Assert.True(wheel.GetComponent<AudioSource>().isPlaying);
+        Assert.True(arrow.on);
+        Assert.Equal(200f, arrow.transform.eulerAngles.y, 2);
+        Assert.InRange(Mathf.DeltaAngle(0, arrow.transform.eulerAngles.x), 1f, 10f);
+        Assert.Empty(Host.Errors);
+    }
+}
