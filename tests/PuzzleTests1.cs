@@ -38,6 +38,35 @@ public class PuzzleTests1
         return w;
     }
 
+    // A push-button (ButtonPressScriptAnimation) that reports its ID to boss; Press taps it and waits for its round trip.
+    static ButtonPressScriptAnimation Button(GameObject boss, int id)
+    {
+        var b = WithCollider("button " + id, id, 1, 0).AddComponent<ButtonPressScriptAnimation>();
+        b.gameObject.tag = "Interactable";
+        b.z_axis = true;
+        b.pressDistance = 0.05f;
+        b.movingSpeed = 1;
+        b.Boss = boss;
+        b.ID = id;
+        return b;
+    }
+
+    static void Press(ButtonPressScriptAnimation[] buttons, float wait, params int[] ids)
+    {
+        foreach (int id in ids)
+        {
+            buttons[id].ClickedOnMe();
+            Host.Run(wait);
+        }
+    }
+
+    static ButtonPressScriptAnimation[] Buttons(GameObject boss, int count)
+    {
+        var all = new ButtonPressScriptAnimation[count + 1];
+        for (int i = 1; i <= count; i++) all[i] = Button(boss, i);
+        return all;
+    }
+
     static float AngleX(GameObject go) => Mathf.DeltaAngle(0, go.transform.eulerAngles.x);
 
     [Fact]
@@ -299,6 +328,103 @@ public class PuzzleTests1
         Assert.True(arrow.on);
         Assert.Equal(200f, arrow.transform.eulerAngles.y, 2);
         Assert.InRange(Mathf.DeltaAngle(0, arrow.transform.eulerAngles.x), 1f, 10f);
+        Assert.Empty(Host.Errors);
+    }
+    DoorRoom10_Parent Door10()
+    {
+        var p = Go("door10").AddComponent<DoorRoom10_Parent>();
+        p.myPuzzleID = 1002;
+        p.turn1 = Go("t1"); p.turn2 = Go("t2"); p.turn3 = Go("t3"); p.turn4 = Go("t4");
+        p.door = WithCollider("door");
+        Sound(p.door);
+        return p;
+    }
+
+    [Fact]
+    public void FourDialDoor_Room10_DialsAtOneOpenDoor()
+    {
+        Host.NewWorld("Room_10");
+        var p = Door10();
+        var buttons = Buttons(p.gameObject, 4);
+        Host.Frame();
+        Assert.False(p.door.GetComponent<Collider>().enabled);
+        // mistake: a press while two dials turn is ignored
+        Press(buttons, 0.1f, 2, 1);
+        Host.Run(0.6f);
+        Assert.Equal(90f, p.turn1.transform.eulerAngles.z, 2);
+        Assert.Equal(0f, p.turn2.transform.eulerAngles.z, 2);
+        Assert.Equal(90f, p.turn4.transform.eulerAngles.z, 2);
+        Press(buttons, 0.7f, 2, 2, 4, 4); // dials (2,3,1,4) -> (1,1,1,1)
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1002"));
+        Assert.Equal(270f, p.turn1.transform.eulerAngles.z, 2);
+        Assert.Equal(180f, p.turn2.transform.eulerAngles.z, 2);
+        Assert.False(p.door.GetComponent<Collider>().enabled); // the dials slide back first
+        Host.Run(1.3f);
+        Assert.True(p.door.GetComponent<Collider>().enabled);
+        Assert.True(p.door.GetComponent<AudioSource>().isPlaying);
+        Assert.InRange(p.turn1.transform.position.z, -0.027f, -0.025f);
+        Host.Run(1.6f);
+        Assert.InRange(p.door.transform.eulerAngles.z, 15f, 15.2f);
+        Assert.False(p.door.GetComponent<AudioSource>().isPlaying);
+        Press(buttons, 0.7f, 1); // solved: no more turns
+        Assert.Equal(180f, p.turn2.transform.eulerAngles.z, 2);
+
+        Host.NewWorld("Room_10");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1002", 1);
+        p = Door10();
+        Host.Frame();
+        Assert.True(p.door.GetComponent<Collider>().enabled);
+        Assert.Equal(15f, p.door.transform.eulerAngles.z, 2);
+        Assert.Empty(Host.Errors);
+    }
+
+    DoorRoom8Parent Door8()
+    {
+        var p = Go("door8").AddComponent<DoorRoom8Parent>();
+        Sound(p.gameObject);
+        p.myPuzzleID = 806;
+        GameObject k(int i) => Go("kolv" + i, i, 0, 0);
+        GameObject f(int i) => Go("final" + i, i, 0.5f, 0);
+        p.kolv1 = k(1); p.kolv2 = k(2); p.kolv3 = k(3); p.kolv4 = k(4); p.kolv5 = k(5);
+        p.kolv1final = f(1); p.kolv2final = f(2); p.kolv3final = f(3); p.kolv4final = f(4); p.kolv5final = f(5);
+        p.door = WithCollider("door");
+        p.door.AddComponent<LoadNextLevel>().enabled = false;
+        return p;
+    }
+
+    [Fact]
+    public void FlaskOrderDoor_Room8_RightOrderOpensDoor()
+    {
+        Host.NewWorld("Room_8");
+        var p = Door8();
+        var buttons = Buttons(p.gameObject, 5);
+        Host.Frame();
+        Assert.Equal("Dummy", p.door.tag);
+        // mistake: flask 1 before flasks 2 and 3 stays put, and input stays open
+        Press(buttons, 0.1f, 1, 2);
+        Assert.Equal(0f, p.kolv1.transform.position.y);
+        Host.Run(0.5f);
+        Assert.Equal(p.kolv2final.transform.position, p.kolv2.transform.position);
+        Press(buttons, 0.6f, 4, 3, 1);
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_806"));
+        Press(buttons, 0.1f, 5);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_806"));
+        Assert.True(p.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("Dummy", p.door.tag);
+        Host.Run(1.5f);
+        Assert.Equal(p.kolv5final.transform.position, p.kolv5.transform.position);
+        Assert.Equal(p.kolv1final.transform.position, p.kolv1.transform.position);
+        Assert.Equal("LevelLoader", p.door.tag);
+        Assert.True(p.door.GetComponent<LoadNextLevel>().enabled);
+        Assert.InRange(Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), -15.2f, -15f);
+
+        Host.NewWorld("Room_8");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_806", 1);
+        p = Door8();
+        Host.Frame();
+        Assert.Equal("LevelLoader", p.door.tag);
+        Assert.True(p.door.GetComponent<LoadNextLevel>().enabled);
+        Assert.Equal(-15f, Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), 2);
         Assert.Empty(Host.Errors);
     }
 }
