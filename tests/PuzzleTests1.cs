@@ -427,4 +427,57 @@ public class PuzzleTests1
         Assert.Equal(-15f, Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), 2);
         Assert.Empty(Host.Errors);
     }
+    // Room 7's brick door: 16 bricks, 8 tappable buttons in front of the camera (1-4 flip a column, 5-8 a row).
+    static Door7Puzzle Door7(out ButtonPressScriptAnimation[] buttons)
+    {
+        var p = Go("door7").AddComponent<Door7Puzzle>();
+        p.myPuzzleID = 701;
+        p.rotSpeed = 360;
+        p.brickor = new GameObject[16];
+        for (int i = 0; i < 16; i++) p.brickor[i] = Go("brick" + i);
+        p.door = WithCollider("door", 0, 1, 10);
+        Sound(p.door);
+        buttons = Buttons(p.gameObject, 8);
+        p.buttons = new GameObject[8];
+        for (int i = 1; i <= 8; i++)
+        {
+            buttons[i].transform.position = new Vector3(-1.8f + 0.4f * i, 1, 3);
+            buttons[i].GetComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+            p.buttons[i - 1] = buttons[i].gameObject;
+        }
+        return p;
+    }
+
+    [Fact]
+    public void BrickFlipDoor_Room7_TappedButtonsFlipBricksOpenDoor()
+    {
+        Door7Puzzle p = null;
+        ButtonPressScriptAnimation[] b = null;
+        var rig = RoomRig.Build("Room_7", 0, r => p = Door7(out b));
+        rig.Run(4);
+        void TapButton(int id, float wait) { rig.Tap(b[id].transform.position); rig.Run(wait); }
+        // mistake: a press during a flip is ignored
+        TapButton(2, 0.05f);
+        TapButton(1, 0.6f);
+        Assert.Equal(new[] { 1, 1, 1, -1 }, new[] { p.statusBrickor[0], p.statusBrickor[1], p.statusBrickor[2], p.statusBrickor[3] });
+        Assert.Equal(180f, Quaternion.Angle(Quaternion.identity, p.brickor[1].transform.rotation), 1);
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, p.brickor[0].transform.rotation), 1);
+        TapButton(4, 0.7f);
+        TapButton(6, 0.7f);
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_701"));
+        TapButton(7, 0.7f);
+        Assert.All(p.statusBrickor, s => Assert.Equal(1, s));
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_701"));
+        Assert.True(p.door.GetComponent<Collider>().enabled);
+        Assert.All(p.buttons, g => Assert.False(g.GetComponent<Collider>().enabled));
+        Host.Run(1);
+        Assert.InRange(Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), -10.5f, -9.5f);
+        Assert.False(p.door.GetComponent<AudioSource>().isPlaying);
+
+        rig = RoomRig.Build("Room_7", 0, r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_701", 1); p = Door7(out b); });
+        Assert.True(p.door.GetComponent<Collider>().enabled);
+        Assert.False(p.buttons[0].GetComponent<Collider>().enabled);
+        Assert.Equal(-15f, Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), 2);
+        Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+    }
 }
