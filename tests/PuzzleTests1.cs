@@ -480,4 +480,133 @@ public class PuzzleTests1
         Assert.Equal(-15f, Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), 2);
         Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
     }
+    // Room 12's light-grid door: two dragged movers pick row (y) and column (z), a push-button toggles that light.
+    static Door12Puzzle Door12(out ButtonPressScriptAnimation button)
+    {
+        var p = Go("door12").AddComponent<Door12Puzzle>();
+        p.myPuzzleID = 1201;
+        p.greenLights = new GameObject[9];
+        for (int i = 0; i < 9; i++) p.greenLights[i] = Go("light" + i);
+        p.updownMover = WithCollider("updown");
+        p.leftrightMover = WithCollider("leftright");
+        p.door = WithCollider("door");
+        p.door.AddComponent<GotText>();
+        Sound(p.door);
+        button = Button(p.gameObject, 1);
+        p.button = button.gameObject;
+        return p;
+    }
+
+    [Fact]
+    public void LightGridDoor_Room12_FourLightsOpenDoor()
+    {
+        Host.NewWorld("Room_12");
+        var p = Door12(out var button);
+        Host.Frame();
+        Assert.All(p.greenLights, g => Assert.False(g.activeSelf));
+        void PressAt(float y, float z)
+        {
+            p.updownMover.transform.position = new Vector3(0, y, 0);
+            p.leftrightMover.transform.position = new Vector3(0, 0, z);
+            button.ClickedOnMe();
+            Host.Run(0.12f);
+        }
+        // mistakes: a row between the bands toggles nothing; a second press on a lit cell turns it off
+        PressAt(1.35f, 5.40f);
+        Assert.All(p.greenLights, g => Assert.False(g.activeSelf));
+        PressAt(1.26f, 5.40f);
+        Assert.True(p.greenLights[3].activeSelf);
+        PressAt(1.26f, 5.40f);
+        Assert.False(p.greenLights[3].activeSelf);
+        PressAt(1.40f, 5.40f);
+        PressAt(1.40f, 5.54f);
+        PressAt(1.26f, 5.54f);
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_1201"));
+        PressAt(1.12f, 5.67f);
+        Assert.Equal(new[] { true, true, false, false, true, false, false, false, true }, System.Array.ConvertAll(p.greenLights, g => g.activeSelf));
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1201"));
+        Assert.False(p.door.GetComponent<GotText>().enabled);
+        Assert.False(button.GetComponent<Collider>().enabled);
+        Assert.False(p.updownMover.GetComponent<Collider>().enabled);
+        Assert.True(p.door.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("Untagged", p.door.tag);
+        Host.Run(3.1f);
+        Assert.Equal("LevelLoader", p.door.tag);
+        Assert.InRange(p.door.transform.eulerAngles.z, 15f, 15.2f);
+        Assert.False(p.door.GetComponent<AudioSource>().isPlaying);
+
+        Host.NewWorld("Room_12");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1201", 1);
+        p = Door12(out button);
+        Host.Frame();
+        Assert.Equal("LevelLoader", p.door.tag);
+        Assert.Equal(15f, p.door.transform.eulerAngles.z, 2);
+        Assert.False(p.leftrightMover.GetComponent<Collider>().enabled);
+        PressAt(1.40f, 5.40f);
+        Assert.False(p.greenLights[0].activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+    // A dragged lever (IcanBeDragged) that turns a small lock (rotateWithMyPosition).
+    static GameObject Lever(string name, bool left)
+    {
+        var go = WithCollider(name, 0, 2, 2);
+        var drag = go.AddComponent<IcanBeDragged>();
+        drag.minPosition = Go("min", 0, 1, 1);
+        drag.maxPosition = Go("max", 0, 3, 3);
+        var rot = go.AddComponent<rotateWithMyPosition>();
+        rot.leftController = left;
+        rot.topController = !left;
+        rot.litetLock = Go(name + " lock");
+        return go;
+    }
+
+    [Fact]
+    public void ButtonSequenceDoor_SixRightPressesOpenDoor()
+    {
+        DoorPuzzleParent p = null;
+        ButtonPressScriptAnimation[] b = null;
+        var rig = RoomRig.Build("Room_9", 0, r =>
+        {
+            p = Go("doorpuzzle").AddComponent<DoorPuzzleParent>();
+            p.myPuzzleID = 901;
+            p.correctSequence = new[] { 3, 1, 4, 1, 5, 2 };
+            p.door = Go("door");
+            Sound(p.door);
+            p.moveToThisObject = Go("look here", 0, 1, 3);
+            p.contLeft = Lever("left", true);
+            p.contTop = Lever("top", false);
+            b = Buttons(p.gameObject, 9);
+        });
+        rig.Run(4);
+        // mistake: 3, 1, 9 sends progress back to the start, so 4 next does not count
+        Press(b, 0.12f, 3, 1, 9, 4, 1, 5, 2);
+        Assert.False(rig.Script.deactiveateEverything);
+        Press(b, 0.12f, 3, 1, 4, 1, 5);
+        Assert.True(p.contLeft.GetComponent<IcanBeDragged>().enabled);
+        Press(b, 0.05f, 2);
+        Assert.False(p.contLeft.GetComponent<IcanBeDragged>().enabled);
+        Assert.False(p.contTop.GetComponent<IcanBeDragged>().enabled);
+        Assert.True(p.contTop.GetComponent<rotateWithMyPosition>().gameOver);
+        Assert.True(rig.Script.deactiveateEverything); // the camera is taken to the door
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_901"));
+        rig.Run(0.5f);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_901"));
+        Assert.True(p.door.GetComponent<AudioSource>().isPlaying);
+        rig.Run(4.6f);
+        Assert.InRange(p.door.transform.eulerAngles.z, 135f, 135.6f);
+        Assert.True(Vector3.Distance(new Vector3(0, 1, 3), rig.Cam.transform.position) < 0.05f);
+        Assert.False(rig.Script.deactiveateEverything);
+        Press(b, 0.12f, 3); // solved: presses change nothing
+        Assert.False(rig.Script.deactiveateEverything);
+
+        rig = RoomRig.Build("Room_9", 0, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_901", 1);
+            p = Go("doorpuzzle").AddComponent<DoorPuzzleParent>();
+            p.myPuzzleID = 901;
+            p.door = Go("door");
+        });
+        Assert.Equal(165f, p.door.transform.eulerAngles.z, 2);
+        Assert.Empty(Host.Errors);
+    }
 }
