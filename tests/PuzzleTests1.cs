@@ -609,4 +609,68 @@ public class PuzzleTests1
         Assert.Equal(165f, p.door.transform.eulerAngles.z, 2);
         Assert.Empty(Host.Errors);
     }
+    [Fact]
+    public void ArrowDialDoor_Room23_DialSequenceOpensDoor()
+    {
+        DoorPuzzleRoom_23 p = null;
+        var rig = RoomRig.Build("Room_23", 0, r =>
+        {
+            p = Go("dial").AddComponent<DoorPuzzleRoom_23>();
+            Sound(p.gameObject);
+            p.myPuzzleID = 2301;
+            p.arrow = WithCollider("arrow", 0, 1, 3);
+            p.arrow.tag = "Rotatable";
+            p.lights = new GameObject[12];
+            for (int i = 0; i < 12; i++) p.lights[i] = Go("light" + i);
+            p.correctSequence = new float[] { 30, 60, 90, 70, 50, 30, 60, 90, 120, 60, 40, 0 };
+            p.door = Go("door");
+            p.rotateToThis = Go("view", 0, 1, 2);
+            p.mover = Go("mover");
+            p.mover.SetActive(false);
+        });
+        rig.Run(4);
+        // the finger turns the arrow (CameraScript on a Rotatable); the dial reads its z angle each frame
+        void Turn(params float[] zs)
+        {
+            foreach (float z in zs) { p.arrow.transform.eulerAngles = new Vector3(0, 0, z); Host.Frame(); }
+        }
+        var lit = new System.Func<int>(() => System.Array.FindAll(p.lights, l => l.activeSelf).Length);
+        // mistake: turning back 30 below the last target turns the lights off and swings the arrow home
+        Turn(31, 61);
+        Assert.Equal(2, lit());
+        Turn(25);
+        Assert.Equal(0, lit());
+        Assert.False(p.arrow.GetComponent<Collider>().enabled);
+        rig.Run(0.4f);
+        Assert.Equal(0f, p.arrow.transform.eulerAngles.z);
+        Assert.True(p.arrow.GetComponent<Collider>().enabled);
+
+        Turn(31, 61, 91, 69, 49, 29, 61, 91, 121, 59, 39);
+        Assert.Equal(11, lit());
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_2301"));
+        Turn(340);
+        Assert.Equal(12, lit());
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_2301"));
+        Assert.True(p.mover.activeSelf);
+        Assert.True(rig.Script.deactiveateEverything);
+        Assert.Equal(2 + 12, p.GetComponent<AudioSource>().played.Count); // a click for each light, the failed try too
+        rig.Run(4.1f);
+        Assert.InRange(Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), -120.6f, -120f);
+        Assert.True(Vector3.Distance(new Vector3(0, 1, 2), rig.Cam.transform.position) < 0.05f);
+        Turn(25); // solved: the dial no longer reacts
+        Assert.Equal(12, lit());
+
+        rig = RoomRig.Build("Room_23", 0, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_2301", 1);
+            p = Go("dial").AddComponent<DoorPuzzleRoom_23>();
+            p.myPuzzleID = 2301;
+            p.arrow = WithCollider("arrow", 0, 1, 3);
+            p.lights = new GameObject[0];
+            p.correctSequence = new float[] { 30 };
+            p.door = Go("door");
+        });
+        Assert.Equal(-120f, Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), 2);
+        Assert.Empty(Host.Errors);
+    }
 }
