@@ -387,4 +387,71 @@ public class PuzzleTests1
         Assert.False(p.leadBall.GetComponent<Collider>().enabled);
         Assert.Empty(Host.Errors);
     }
+    [Fact]
+    public void PushButtons_TappedButtonMovesInReportsAndReturns()
+    {
+        DoorRoom10_Parent boss = null;
+        ButtonPressScriptAnimation button = null, instant = null;
+        BallLauncher launcher = null;
+        GameObject cannon = null;
+        var rig = RoomRig.Build("Room_10", 0, r =>
+        {
+            PlayerPrefs.SetInt("SFX", 1);
+            boss = Go("dials").AddComponent<DoorRoom10_Parent>();
+            boss.turn1 = Go("t1"); boss.turn2 = Go("t2"); boss.turn3 = Go("t3"); boss.turn4 = Go("t4");
+            boss.door = WithCollider("door", 0, 1, 20);
+            button = Button(boss.gameObject, 2);
+            button.transform.position = new Vector3(0, 1, 3);
+            button.pressDistance = 0.1f;
+            button.movingSpeed = 0.5f;
+            button.myAudioSource = button.gameObject.AddComponent<AudioSource>();
+            button.myAudioClip = new AudioClip { length = 1 };
+            instant = Button(boss.gameObject, 1);
+            instant.transform.position = new Vector3(-1, 1, 3);
+            instant.specialCase = true;
+            cannon = Go("cannon");
+            var hit = cannon.AddComponent<Hit>();
+            hit.DestroyedObject = Host.MakePrefab(Go("pieces"));
+            hit.VaseBottom = Host.MakePrefab(Go("bottom"));
+            launcher = WithCollider("launcher", 1, 1, 3).AddComponent<BallLauncher>();
+            launcher.tag = "Interactable";
+            launcher.boss = cannon;
+            launcher.endObject = Go("launcher end", 1, 1, 3.3f);
+        });
+        rig.Run(4);
+        rig.Tap(new Vector3(0, 1, 3));
+        Assert.True(button.startAnimation);
+        Assert.Single(button.myAudioSource.played);
+        Host.Run(0.1f);
+        Assert.InRange(button.transform.position.z, 2.91f, 2.98f); // on its way in
+        rig.Tap(new Vector3(0, 1, 2.95f)); // mistake: a tap while it moves is ignored (no second sound)
+        Host.Run(0.1f);
+        Assert.InRange(boss.turn1.transform.eulerAngles.z, 1f, 89f); // reported ID 2 at the bottom: dials 1 and 4 turn
+        Assert.Equal(0f, boss.turn2.transform.eulerAngles.z);
+        Host.Run(0.7f);
+        Assert.Equal(new Vector3(0, 1, 3), button.transform.position);
+        Assert.False(button.startAnimation);
+        Assert.Single(button.myAudioSource.played);
+        Assert.Equal(90f, boss.turn1.transform.eulerAngles.z, 2);
+        Assert.Equal(90f, boss.turn4.transform.eulerAngles.z, 2);
+
+        // a special-case button reports at once and does not move
+        rig.Tap(new Vector3(-1, 1, 3));
+        Assert.False(instant.startAnimation);
+        Assert.Equal(new Vector3(-1, 1, 3), instant.transform.position);
+        Host.Run(0.7f);
+        Assert.Equal(90f, boss.turn2.transform.eulerAngles.z, 2);
+
+        // the ball launcher passes the tap to its boss and slides out 0.3 units and back
+        rig.Tap(new Vector3(1, 1, 3));
+        Host.Frame();
+        Assert.True(cannon == null);
+        Assert.NotNull(GameObject.Find("pieces(Clone)"));
+        Assert.NotNull(GameObject.Find("bottom(Clone)"));
+        Host.Run(0.9f);
+        Assert.InRange(launcher.transform.position.z, 3.25f, 3.3f);
+        Host.Run(1.1f);
+        Assert.Equal(3f, launcher.transform.position.z, 3);
+        Assert.Empty(Host.Errors);
+    }
 }
