@@ -157,12 +157,13 @@ public class PuzzleTests1
         Assert.True(slot.GetComponent<MeshRenderer>().enabled);
         Assert.Empty(Host.Errors);
     }
-    BroScript Bridge(bool nr1)
+    static BroScript Bridge(int nr)
     {
         var b = Go("bridge").AddComponent<BroScript>();
         b.gameObject.AddComponent<BoxCollider>();
-        b.bridgenr1 = nr1;
-        b.bridgenr3 = !nr1;
+        b.bridgenr1 = nr == 1;
+        b.bridgenr3 = nr == 3;
+        b.bridgenr4 = nr == 4;
         b.broSpeed = 30;
         b.bro = WithCollider("bro");
         b.rep1 = Go("rep1", -1, 2, 0);
@@ -186,7 +187,7 @@ public class PuzzleTests1
     public void Bridges_ButtonLowersBridgeOnceAndSlotBridgeRestores()
     {
         Host.NewWorld("Room_16");
-        var bridge = Bridge(true);
+        var bridge = Bridge(1);
         var button = WithCollider("button", 0, 1, 0).AddComponent<ButtonPressScriptAnimation>();
         button.z_axis = true;
         button.pressDistance = 0.1f;
@@ -213,13 +214,13 @@ public class PuzzleTests1
 
         // bridge 3: the item on slot 1602 lowers it and changes the mover's view; at the next load it is down at once
         Host.NewWorld("Room_16");
-        bridge = Bridge(false);
+        bridge = Bridge(3);
         var slot = Slot(1602, bridge.gameObject);
         Host.Frame();
         slot.completed();
         Assert.Equal(new Vector3(0, 1, 9), bridge.moverToChange.GetComponent<cameraMoverScript>().positionToMoveTo);
         Host.NewWorld("Room_16");
-        bridge = Bridge(false);
+        bridge = Bridge(3);
         Slot(1602, bridge.gameObject);
         PlayerPrefs.SetInt("ThisGameIsDone_ID_1602", 1);
         Host.Frame();
@@ -452,6 +453,97 @@ public class PuzzleTests1
         Assert.InRange(launcher.transform.position.z, 3.25f, 3.3f);
         Host.Run(1.1f);
         Assert.Equal(3f, launcher.transform.position.z, 3);
+        Assert.Empty(Host.Errors);
+    }
+    // Room 16's dart cannon: the rings aim it, a button fires a dart prefab; three braziers with fire trails; bridge 4; the door.
+    static DartGame Darts(out ButtonPressScriptAnimation fire, out BrasDetector[] braziers)
+    {
+        var g = Go("dart game").AddComponent<DartGame>();
+        g.myPuzzleID = 1603;
+        g.staticRing = Go("static ring", 0, 1, 1);
+        g.movingRing = Go("moving ring", 0, 1, 0);
+        g.startPositionForDart = Go("dart start", 0, 1, 1.5f);
+        g.movingKolv = Go("plunger", 0, 1, 0.5f);
+        g.kolvendposition = Go("plunger end", 0, 1, 0.6f);
+        g.cannon = Go("cannon");
+        Sound(g.cannon).mySoundToPlay.length = 0.1f;
+        g.door = WithCollider("door", 0, 0, 30);
+        g.bridge = Bridge(4).gameObject;
+        var dart = WithCollider("dart");
+        dart.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+        dart.GetComponent<BoxCollider>().isTrigger = true;
+        dart.AddComponent<Rigidbody>().useGravity = false;
+        var fly = dart.AddComponent<DartFlyingScript>();
+        fly.fire = Host.MakePrefab(Go("fire"));
+        fly.dummyObjectForSound = Host.MakePrefab(Go("hit sound"));
+        g.rgDart = Host.MakePrefab(dart);
+        braziers = new BrasDetector[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var d = WithCollider("brazier" + i, 3 * i - 3, 1, 10).AddComponent<BrasDetector>();
+            d.tag = "BrasDetector";
+            d.brasa = Go("embers" + i);
+            var t = Go("trail" + i, 3 * i - 3, 0, 10).AddComponent<TrailerBrasa>();
+            t.goal1 = Go("goal1", 3 * i - 3, 0, 9.5f);
+            t.goal2 = Go("goal2", 3 * i - 3, 0, 9.4f);
+            t.goal3 = Go("goal3", 3 * i - 3, 0, 8.4f);
+            t.id = i + 1;
+            t.dartParent = g.gameObject;
+            d.trailer = t.gameObject;
+            braziers[i] = d;
+        }
+        fire = Button(g.gameObject, 1);
+        return g;
+    }
+
+    [Fact]
+    public void DartCannonAndBraziers_ThreeLitTrailsLowerBridgeAndUnlockDoor()
+    {
+        Host.NewWorld("Room_16");
+        var g = Darts(out var fire, out var braziers);
+        WithCollider("wall", 0, 1, 20).transform.localScale = new Vector3(20, 5, 1);
+        Host.Frame();
+        Assert.False(g.door.GetComponent<Collider>().enabled);
+        Assert.False(braziers[0].brasa.activeSelf);
+        bool Has(string name) => GameObject.Find(name) != null;
+        void AimAndFire(Vector3 target)
+        {
+            // the player turns the moving ring so that ring to ring points at the target
+            g.movingRing.transform.position = g.staticRing.transform.position - (target - g.startPositionForDart.transform.position).normalized;
+            fire.ClickedOnMe();
+            Host.Run(0.12f);
+        }
+        // mistake: a shot at the wall only starts a fire; a second shot while the plunger returns is not fired
+        AimAndFire(new Vector3(1.5f, 1, 20));
+        Assert.True(Has("dart(Clone)"));
+        AimAndFire(new Vector3(1.5f, 1, 20));
+        Host.Run(0.5f);
+        Assert.False(Has("dart(Clone)"));
+        Assert.True(Has("fire(Clone)"));
+        Assert.True(Has("hit sound(Clone)"));
+        Assert.Single(g.cannon.GetComponent<AudioSource>().played); // one shot only
+
+        for (int i = 0; i < 3; i++)
+        {
+            AimAndFire(braziers[i].transform.position);
+            Host.Run(0.4f);
+            Assert.True(braziers[i].brasa.activeSelf);
+        }
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_1603"));
+        Host.Run(0.6f); // the last trail reaches its second goal
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1603"));
+        Assert.True(g.door.GetComponent<Collider>().enabled);
+        Host.Run(1.6f);
+        var bridge = g.bridge.GetComponent<BroScript>();
+        Assert.Equal(45f, AngleX(bridge.bro), 1);
+        Assert.Equal(new Vector3(-3, 0, 8.4f), braziers[0].trailer.transform.position);
+
+        Host.NewWorld("Room_16");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1603", 1);
+        g = Darts(out fire, out braziers);
+        Host.Frame();
+        Assert.True(g.door.GetComponent<Collider>().enabled);
+        Assert.Equal(45f, AngleX(g.bridge.GetComponent<BroScript>().bro), 2);
         Assert.Empty(Host.Errors);
     }
 }
