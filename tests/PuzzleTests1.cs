@@ -69,6 +69,9 @@ static class PuzzleKit
         return all;
     }
 
+    internal static void Near(Vector3 want, Vector3 got, float tol = 0.001f) =>
+        Assert.True(Vector3.Distance(want, got) < tol, $"want {want} got {got}");
+
     internal static float AngleX(GameObject go) => Mathf.DeltaAngle(0, go.transform.eulerAngles.x);
 }
 
@@ -544,6 +547,86 @@ public class PuzzleTests1
         Host.Frame();
         Assert.True(g.door.GetComponent<Collider>().enabled);
         Assert.Equal(45f, AngleX(g.bridge.GetComponent<BroScript>().bro), 2);
+        Assert.Empty(Host.Errors);
+    }
+    // Room 21's centre piece: five trailers and a main trailer (each a TrailerCenterPieceScript), particles and sounds.
+    static CenterPieceScriptTrailer CenterPiece(RoomRig r, out WaitingForItem slot)
+    {
+        for (int i = 0; i < 3; i++) r.Mover(i, new Vector3(i - 1, 0, 6), new Vector3(i - 1, 1, 5), Vector3.zero);
+        var c = Go("centre piece").AddComponent<CenterPieceScriptTrailer>();
+        Sound(c.gameObject);
+        TrailerCenterPieceScript Trailer(string name, int legs)
+        {
+            var t = Go(name).AddComponent<TrailerCenterPieceScript>();
+            Sound(t.gameObject);
+            t.parent = c.gameObject;
+            t.speed = 2;
+            t.goals = new GameObject[4];
+            for (int i = 0; i < 4; i++) t.goals[i] = Go(name + " goal" + i, 0, 0, 0.5f * System.Math.Min(i + 1, legs));
+            return t;
+        }
+        c.trailer1 = Trailer("trailer1", 4).gameObject;
+        c.trailer2 = Trailer("trailer2", 4).gameObject;
+        c.trailer3 = Trailer("trailer3", 4).gameObject;
+        c.trailer4 = Trailer("trailer4", 4).gameObject;
+        c.trailer5 = Trailer("trailer5", 4).gameObject;
+        var main = Trailer("main trailer", 2);
+        main.mainTrailer = true;
+        main.goals[0].transform.position = new Vector3(0, 0, 1);
+        c.mainTrailer = main.gameObject;
+        c.particle = Go("particle");
+        c.particle2 = Go("embers");
+        c.particle2.SetActive(false);
+        c.loopSound = Go("loop sound");
+        Sound(c.particleSound = Go("particle sound"));
+        c.moveToThis = Go("view", 0, 1, 3);
+        slot = Slot(2101, c.gameObject);
+        return c;
+    }
+
+    [Fact]
+    public void FinaleTrailers_Room21_PlacedPieceRunsTrailersThenMainAndEmbers()
+    {
+        CenterPieceScriptTrailer c = null;
+        WaitingForItem slot = null;
+        var rig = RoomRig.Build("Room_21", 21, r => c = CenterPiece(r, out slot));
+        rig.Run(4);
+        Assert.False(c.particle.activeSelf);
+        Assert.False(c.loopSound.activeSelf);
+        slot.completed(); // the centre piece placed
+        Assert.Equal(1, PlayerPrefs.GetInt("FinalLaserActive"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_2101"));
+        Assert.True(c.GetComponent<AudioSource>().isPlaying);
+        Assert.True(c.trailer3.GetComponent<AudioSource>().isPlaying);
+        Host.Run(0.25f);
+        Assert.True(rig.Script.deactiveateEverything); // the camera is taken to the centre piece
+        Assert.False(rig.Movers.movers[1].activeSelf); // the movers as seen from mover 1 of room 21
+        Assert.True(rig.Movers.movers[2].activeSelf);
+        Host.Run(0.8f);
+        Near(new Vector3(0, 0, 2), c.trailer5.transform.position);
+        Assert.True(c.particle.activeSelf);
+        Assert.True(c.particleSound.GetComponent<AudioSource>().isPlaying);
+        Assert.False(c.loopSound.activeSelf);
+        Assert.Equal(Vector3.zero, c.mainTrailer.transform.position);
+        Host.Run(2f); // 2 s after the trailers arrive the main trailer starts
+        Assert.True(c.loopSound.activeSelf);
+        Assert.False(c.particle2.activeSelf);
+        Host.Run(0.5f);
+        Near(new Vector3(0, 0, 1), c.mainTrailer.transform.position);
+        Assert.True(c.particle2.activeSelf);
+        Near(new Vector3(0, 1, 3), rig.Cam.transform.position, 0.05f);
+
+        // restore: the finished state, the particle sound muted, no camera move
+        rig = RoomRig.Build("Room_21", 21, r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_2101", 1); c = CenterPiece(r, out slot); });
+        Assert.True(slot.GetComponent<MeshRenderer>().enabled);
+        Assert.True(c.particle.activeSelf);
+        Assert.True(c.particle2.activeSelf);
+        Assert.True(c.loopSound.activeSelf);
+        Assert.Equal(0f, c.particleSound.GetComponent<AudioSource>().volume);
+        Assert.False(c.trailer1.GetComponent<AudioSource>().isPlaying);
+        Host.Run(0.5f);
+        Near(new Vector3(0, 0, 1), c.mainTrailer.transform.position);
+        Assert.False(rig.Script.deactiveateEverything);
         Assert.Empty(Host.Errors);
     }
 }
