@@ -629,4 +629,141 @@ public class PuzzleTests1
         Assert.False(rig.Script.deactiveateEverything);
         Assert.Empty(Host.Errors);
     }
+    // Room 2's generator: the crank (Cable_Game_Spak without flags), the left and right motor levers, batteries,
+    // door lights and locks, the laser game it powers, the door button and the cable slot 220.
+    static Cable_Game_Spak Generator(out Cable_Game_Spak left, out Cable_Game_Spak right, out ButtonPressScriptAnimation button, out WaitingForItem slot)
+    {
+        var crank = Go("crank").AddComponent<Cable_Game_Spak>();
+        Sound(crank.gameObject);
+        crank.myPuzzleID = 202;
+        crank.motorRotor = Go("motor", 0, 0.6f, 0);
+        left = Go("left lever").AddComponent<Cable_Game_Spak>();
+        left.leftSpak = true;
+        right = Go("right lever").AddComponent<Cable_Game_Spak>();
+        right.rightSpak = true;
+        right.leftSpakObject = left.gameObject;
+        right.vevSpak = crank.gameObject;
+        GameObject rightLimit = Go("right", 0, 0, -1), leftLimit = Go("left", 0, 0, 1), bottom = Go("bottom", 0, 0, 0), top = Go("top", 0, 2, 0),
+            motorHeight = Go("motor height", 0, 0.5f, 0), motorRight = Go("motor right", 0, 0, -0.5f), motorLeft = Go("motor left", 0, 0, 0.5f),
+            holeRight = Go("hole right", 0, 0, -0.2f), holeLeft = Go("hole left", 0, 0, 0.2f);
+        foreach (var c in new[] { crank, left, right })
+        {
+            c.motorRotor = crank.motorRotor;
+            c.rightLimit = rightLimit; c.leftLimit = leftLimit; c.bottomLimit = bottom; c.heightLimit = top;
+            c.motorHeightLimit = motorHeight; c.motorRightLimit = motorRight; c.motorLeftLimit = motorLeft;
+            c.holeRightLimit = holeRight; c.holeLeftLimit = holeLeft;
+        }
+        crank.batt1 = Go("b1"); crank.batt2 = Go("b2"); crank.batt3 = Go("b3"); crank.batt4 = Go("b4");
+        crank.batt5 = Go("b5"); crank.batt6 = Go("b6"); crank.batt7 = Go("b7"); crank.batt8 = Go("b8");
+        crank.rot1 = WithCollider("rotor handle 1");
+        crank.rot2 = WithCollider("rotor handle 2");
+        crank.finalRotorPosition = Go("rotor in place", 0, 0.3f, 0);
+        crank.doneLigth = Go("done light");
+        crank.doneLightDoor1 = Go("door light 1");
+        crank.doneLightDoor2 = Go("door light 2");
+        crank.doneLightDoor1Red = Go("door light red");
+        crank.electricParticles = Go("sparks");
+        crank.lightOnLaserGame = Go("laser light");
+        var laser = Go("laser game").AddComponent<SecondLevel_Laser_LengthAndAngle>();
+        laser.superParent = true;
+        laser.myPuzzleID = 204;
+        laser.camPositionLock = Go("laser view");
+        var first = Go("first laser").AddComponent<SecondLevel_Laser_LengthAndAngle>();
+        first.startLaser = true;
+        first.childLaser = Go("beam");
+        laser.firstLaser = first.gameObject;
+        crank.laserParent = laser.gameObject;
+        var lock1 = Go("lock1").AddComponent<SecondLevel_LockOpener>();
+        lock1.openPosition = Go("lock1 open", 0, 0.1f, 0);
+        var lock2 = Go("lock2", 1, 0, 0).AddComponent<SecondLevel_LockOpener>();
+        lock2.openPosition = Go("lock2 open", 1, 0.1f, 0);
+        crank.lock1 = lock1.gameObject;
+        crank.lock2 = lock2.gameObject;
+        crank.doorLeft = WithCollider("door");
+        button = Button(crank.gameObject, 1);
+        slot = Slot(220, crank.gameObject);
+        slot.bigGameObject = Go("loose cable");
+        return crank;
+    }
+
+    [Fact]
+    public void GeneratorCrankLeversAndDoor_ChargedGeneratorAndCableOpenDoor()
+    {
+        Host.NewWorld("Second_MiddleRoom_Scene");
+        var crank = Generator(out var left, out var right, out var button, out var slot);
+        Host.Frame();
+        var batts = new[] { crank.batt1, crank.batt2, crank.batt3, crank.batt4, crank.batt5, crank.batt6, crank.batt7, crank.batt8 };
+        int Lit() => System.Array.FindAll(batts, b => b.activeSelf).Length;
+        Assert.Equal(0, Lit());
+        Assert.False(crank.doorLeft.GetComponent<Collider>().enabled);
+        Assert.False(crank.laserParent.GetComponent<SecondLevel_Laser_LengthAndAngle>().firstLaser.GetComponent<SecondLevel_Laser_LengthAndAngle>().childLaser.activeSelf);
+        float z = 0;
+        void Turn(Cable_Game_Spak lever, float step, int frames)
+        {
+            for (int i = 0; i < frames; i++) { lever.transform.eulerAngles = new Vector3(0, 0, z += step); Host.Frame(); }
+        }
+        // mistake: cranking with the motor out of its slot spins the rotor but charges nothing
+        Turn(crank, 1, 20);
+        Assert.NotEqual(0f, crank.motorRotor.transform.eulerAngles.z);
+        Assert.Equal(0, Lit());
+        // the right lever lowers the motor into its slot
+        z = 0;
+        Turn(right, 4, 35);
+        Assert.InRange(crank.motorRotor.transform.position.y, 0.45f, 0.5f);
+        z = 20;
+        Turn(crank, 1, 60);
+        Assert.InRange(Lit(), 2, 7);
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_202"));
+        Turn(crank, 1, 110);
+        Assert.Equal(8, Lit());
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_202"));
+        Assert.True(crank.doneLigth.activeSelf);
+        Assert.True(crank.doneLightDoor1Red.activeSelf);
+        Assert.True(crank.lightOnLaserGame.activeSelf);
+        Assert.True(GameObject.Find("beam") != null); // the laser game has power
+        Assert.False(crank.rot1.GetComponent<Collider>().enabled);
+        Assert.False(crank.rot2.GetComponent<Collider>().enabled);
+        float spin = crank.motorRotor.transform.eulerAngles.z;
+        Host.Frame();
+        Assert.Equal(25f, Mathf.DeltaAngle(spin, crank.motorRotor.transform.eulerAngles.z), 1);
+
+        // the door button (a zero-argument pressedAButton, reached by SendMessage) toggles the door lights and lock 1
+        button.ClickedOnMe();
+        Host.Run(0.12f);
+        Assert.True(crank.doneLightDoor1.activeSelf);
+        Assert.False(crank.doneLightDoor1Red.activeSelf);
+        Assert.True(crank.electricParticles.activeSelf);
+        Assert.InRange(crank.lock1.transform.position.y, 0.001f, 0.1f);
+        // the cable placed in its slot opens both locks, then the door
+        slot.completed();
+        Assert.False(slot.bigGameObject.activeSelf);
+        Assert.True(crank.doneLightDoor2.activeSelf);
+        Assert.False(crank.electricParticles.activeSelf);
+        button.ClickedOnMe(); // now the button does nothing
+        Host.Run(2.1f);
+        Assert.False(crank.electricParticles.activeSelf);
+        Assert.Equal(0.1f, crank.lock2.transform.position.y, 3);
+        Assert.True(crank.GetComponent<AudioSource>().isPlaying);
+        Assert.False(crank.doorLeft.GetComponent<Collider>().enabled);
+        Host.Run(2f);
+        Assert.InRange(crank.doorLeft.transform.eulerAngles.z, 10f, 10.2f);
+        Assert.True(crank.doorLeft.GetComponent<Collider>().enabled);
+        Assert.False(crank.GetComponent<AudioSource>().isPlaying);
+
+        // restore: charged and cable placed -> batteries lit, motor in place, door open, levers locked
+        Host.NewWorld("Second_MiddleRoom_Scene");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_202", 1);
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_220", 1);
+        crank = Generator(out left, out right, out button, out slot);
+        Host.Frame();
+        Assert.True(crank.batt8.activeSelf);
+        Assert.True(crank.doneLigth.activeSelf);
+        Near(new Vector3(0, 0.3f, 0), crank.motorRotor.transform.position);
+        Assert.Equal(10f, crank.doorLeft.transform.eulerAngles.z, 2);
+        Assert.True(crank.doorLeft.GetComponent<Collider>().enabled);
+        Assert.False(slot.bigGameObject.activeSelf);
+        Assert.True(left.gameOver);
+        Assert.True(right.gameOver);
+        Assert.Empty(Host.Errors);
+    }
 }
