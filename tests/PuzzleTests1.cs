@@ -766,4 +766,109 @@ public class PuzzleTests1
         Assert.True(right.gameOver);
         Assert.Empty(Host.Errors);
     }
+    // Room 13: the gear starter, four size rollers with buttons 1-4, button 5, and four cranes (hook as a child of
+    // the trolley) that fetch a block of the roller's size from the back and drop it on the conveyor.
+    static CraneControllerParent_Room13 Cranes13(out KuggStarterRoom_13 starter, out ButtonPressScriptAnimation[] buttons)
+    {
+        var ctrl = Go("crane controller").AddComponent<CraneControllerParent_Room13>();
+        ctrl.rollSpeed = 900;
+        ctrl.roll1 = Go("roll1"); ctrl.roll2 = Go("roll2"); ctrl.roll3 = Go("roll3"); ctrl.roll4 = Go("roll4");
+        var blocks = new GameObject[4];
+        for (int k = 0; k < 4; k++)
+        {
+            var b = WithCollider("block size " + (k + 1));
+            b.AddComponent<Rigidbody>().isKinematic = true;
+            b.AddComponent<DestroyIn>();
+            blocks[k] = Host.MakePrefab(b);
+        }
+        var cranes = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            float x = 3 * i;
+            var c = Go("crane" + (i + 1), x, 5, 0).AddComponent<CraneKrokFasteRoom_13>();
+            c.kran = Go("hook" + (i + 1), x, 4, 0);
+            c.kran.transform.SetParent(c.transform);
+            c.arm1 = Go("arm1"); c.arm1.transform.SetParent(c.kran.transform);
+            c.arm2 = Go("arm2"); c.arm2.transform.SetParent(c.kran.transform);
+            c.bakPosition = Go("back", x, 5, 3);
+            c.lowerBackPosition = Go("back low", x, 3, 3);
+            c.kranDropRullbandPosition = Go("conveyor drop", x, 3, 0);
+            c.kranFarBackPosition = Go("far back", x, 5, -3);
+            c.klossar = blocks;
+            c.id_ = i + 1;
+            c.controllerparent = ctrl.gameObject;
+            c.kranfasteSpeed = c.kranSpeed = 10;
+            c.openArmSpeed = 500;
+            cranes[i] = c.gameObject;
+        }
+        ctrl.kran1 = cranes[0]; ctrl.kran2 = cranes[1]; ctrl.kran3 = cranes[2]; ctrl.kran4 = cranes[3];
+        starter = Go("gear starter").AddComponent<KuggStarterRoom_13>();
+        starter.myPuzzleID = 1301;
+        starter.kugg1 = Go("kugg1"); starter.kugg2 = Go("kugg2"); starter.kugg3 = Go("kugg3");
+        foreach (var g in new[] { starter.kugg1, starter.kugg2, starter.kugg3 }) g.AddComponent<KuggScript>().speed = 40;
+        starter.craneController = ctrl.gameObject;
+        starter.kranWithSound = Go("crane sound");
+        starter.kranWithSound.AddComponent<AudioSource>();
+        buttons = Buttons(ctrl.gameObject, 5);
+        buttons[0] = Button(starter.gameObject, 1);
+        return ctrl;
+    }
+
+    [Fact]
+    public void BlockSizeRollersAndCranes_Room13_OrderSavedAndBlocksOnConveyor()
+    {
+        CraneControllerParent_Room13 ctrl = null;
+        KuggStarterRoom_13 starter = null;
+        ButtonPressScriptAnimation[] b = null;
+        var rig = RoomRig.Build("Room_13", 0, r => ctrl = Cranes13(out starter, out b));
+        rig.Run(0.5f);
+        Assert.False(starter.kugg1.GetComponent<KuggScript>().enabled);
+        Assert.False(starter.kranWithSound.GetComponent<AudioSource>().enabled);
+        // mistake: button 5 before the gears run does nothing
+        Press(b, 0.2f, 5);
+        Assert.Equal("", PlayerPrefs.GetString("KlossOrder"));
+        Press(b, 0.15f, 0);
+        Assert.True(starter.kugg3.GetComponent<KuggScript>().enabled);
+        Assert.True(starter.kranWithSound.GetComponent<AudioSource>().enabled);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1301"));
+        Press(b, 0.15f, 2, 3, 3, 4, 4, 4);
+        Assert.Equal(90f, AngleX(ctrl.roll2), 1);
+        Assert.Equal(0f, AngleX(ctrl.roll1), 1);
+        Press(b, 0.12f, 5);
+        Assert.Equal("4321", PlayerPrefs.GetString("KlossOrder"));
+        Host.Run(1.5f);
+        GameObject Block(GameObject crane) => crane.GetComponent<CraneKrokFasteRoom_13>().stone;
+        var cranes = new[] { ctrl.kran1, ctrl.kran2, ctrl.kran3, ctrl.kran4 };
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.Equal("block size " + (i + 1) + "(Clone)", Block(cranes[i]).name);
+            Near(new Vector3(3 * i, 1.6f, 0), Block(cranes[i]).transform.position); // on the conveyor under crane i
+            Assert.Null(Block(cranes[i]).transform.parent);
+        }
+        Assert.Equal("Great, now I just have to go to other room and start the conveyor belt", rig.Monolog.myText.text);
+        Near(new Vector3(0, 4, 0), GameObject.Find("hook1").transform.position);
+
+        // a second run: each crane takes its old block to the far back, drops it (gone 2 s later) and fetches a new one
+        Press(b, 0.15f, 1);
+        Press(b, 0.12f, 5);
+        Assert.Equal("4322", PlayerPrefs.GetString("KlossOrder"));
+        Host.Run(0.9f);
+        var old = GameObject.Find("block size 1(Clone)"); // the only size-1 block
+        Assert.False(old.GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(-3f, old.transform.position.z, 3); // dropped at the far back
+        float y = old.transform.position.y;
+        Host.Run(0.1f);
+        Assert.True(old.transform.position.y < y); // falling
+        Host.Run(2.5f);
+        Assert.Null(GameObject.Find("block size 1(Clone)"));
+        Assert.Equal("block size 2(Clone)", Block(ctrl.kran1).name);
+        Near(new Vector3(0, 1.6f, 0), Block(ctrl.kran1).transform.position);
+
+        // restore: the gears run at once and button 5 works
+        rig = RoomRig.Build("Room_13", 0, r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_1301", 1); ctrl = Cranes13(out starter, out b); });
+        Assert.True(starter.kugg1.GetComponent<KuggScript>().enabled);
+        Press(b, 0.12f, 5);
+        Assert.Equal("1111", PlayerPrefs.GetString("KlossOrder"));
+        Assert.Empty(Host.Errors);
+    }
 }
