@@ -871,4 +871,139 @@ public class PuzzleTests1
         Assert.Equal("1111", PlayerPrefs.GetString("KlossOrder"));
         Assert.Empty(Host.Errors);
     }
+    // Room 12's conveyor crane: blocks built from KlossOrder ride the conveyor (5 units a step) to the pickup spot,
+    // the crane carries them to the flap, steps sideways 0.51 a slot, lowers them until they touch the flap or a block.
+    static CraneParentScript Crane12(out ButtonPressScriptAnimation[] buttons)
+    {
+        var c = Go("crane parent").AddComponent<CraneParentScript>();
+        c.tag = "CraneParent";
+        c.myPuzzleID = 1202;
+        c.flusher = Go("flap hinge");
+        Sound(c.flusher);
+        c.flushSpeed = 600;
+        c.kranFaste = Go("trolley", 0, 3, 0);
+        c.kran = Go("hook", 0, 2, 0);
+        c.kran.transform.SetParent(c.kranFaste.transform);
+        c.kranArm1 = Go("arm1"); c.kranArm1.transform.SetParent(c.kran.transform);
+        c.kranArm2 = Go("arm2"); c.kranArm2.transform.SetParent(c.kran.transform);
+        c.positionVidFlusher = Go("over flap", 10, 3, 0);
+        c.kranPickuposition = Go("pickup", 0, 1, 0);
+        GameObject Block(int size)
+        {
+            var b = WithCollider("block" + size);
+            b.tag = "CraneStoneBorder";
+            b.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
+            b.AddComponent<Rigidbody>().isKinematic = true;
+            b.AddComponent<KlossCollisionScript>();
+            Sound(b).mySoundToPlay.length = 0.2f;
+            return Host.MakePrefab(b);
+        }
+        c.kloss1xType = Block(1); c.kloss2xType = Block(2); c.kloss3xType = Block(3); c.kloss4xType = Block(4);
+        c.klossPositions = new GameObject[4];
+        for (int i = 0; i < 4; i++) c.klossPositions[i] = Go("conveyor place" + i, -5 - 5 * i, 0, 0);
+        c.rullband = Go("conveyor");
+        Sound(c.rullbandSoundObject = Go("conveyor sound"));
+        c.rullbandSpeed = 5;
+        c.dropKranSpeed = 1;
+        c.openArmSpeed = 200;
+        c.angleToCloseTo = 20;
+        var flap = WithCollider("flap", 10, -1, 0);
+        flap.tag = "CraneFlap";
+        flap.GetComponent<BoxCollider>().size = new Vector3(6, 0.2f, 1);
+        c.moverForTrappa = Go("stairs mover");
+        c.moverForTrappa.SetActive(false);
+        c.textObject = Go("wrong text");
+        c.correctklossar = Go("solved blocks");
+        c.textKuggar = Go("gears text");
+        c.higher_TextObject = Go("higher text");
+        buttons = Buttons(c.gameObject, 5);
+        return c;
+    }
+
+    [Fact]
+    public void ConveyorCraneStacking_Room12_BlocksStackedBySizeSolve()
+    {
+        CraneParentScript c = null;
+        ButtonPressScriptAnimation[] b = null;
+        var rig = RoomRig.Build("Room_12", 0, r => { PlayerPrefs.SetString("KlossOrder", "4321"); c = Crane12(out b); });
+        Assert.False(c.textObject.activeSelf);
+        Assert.False(c.correctklossar.activeSelf);
+        Assert.Equal(new[] { 4, 3, 2, 1 }, System.Array.ConvertAll(new[] { 0, 1, 2, 3 }, i => c.rullband.transform.GetChild(i).GetComponent<KlossCollisionScript>().klossTypeID));
+        var trolley = c.kranFaste.transform;
+        Press(b, 3.2f, 5); // conveyor step, crane picks block 1 (size 4) and carries it over the flap
+        Near(new Vector3(10, 3, 0), trolley.position);
+        Assert.Equal(0, c.klossCounter);
+        Assert.Same(c.kran.transform, GameObject.Find("block4(Clone)").transform.parent);
+        for (int size = 4; size >= 1; size--)
+        {
+            if (size < 4) Host.Run(6.5f); // the crane comes back and fetches the next block by itself
+            // left one slot a step to slot `size`; mistake: one more step left than the block's wall allows is ignored
+            for (int step = 0; step <= 5 - size; step++) Press(b, 0.4f, 2);
+            Near(new Vector3(10 + 0.51f * (5 - size), 3, 0), trolley.position);
+            Assert.Equal(size, c.klossType);
+            Press(b, 2.2f, 4); // lower until the block touches the flap (or the stack)
+            var placed = GameObject.Find("block" + size + "(Clone)");
+            Assert.Same(c.transform, placed.transform.parent);
+            Assert.Equal(size, c.klossPositionOnFlusher[4 - size]);
+        }
+        Assert.Equal(new[] { 4, 3, 2, 1 }, c.klossOrderOnFlusher);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1202"));
+        Assert.True(c.moverForTrappa.activeSelf);
+        Assert.False(c.textKuggar.activeSelf);
+        Assert.False(c.textObject.activeSelf);
+        Assert.Equal(RigidbodyConstraints.FreezeAll, GameObject.Find("block1(Clone)").GetComponent<Rigidbody>().constraints);
+        Press(b, 0.5f, 1); // solved: the flap no longer flushes
+        Assert.Empty(c.flusher.GetComponent<AudioSource>().played);
+
+        rig = RoomRig.Build("Room_12", 0, r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_1202", 1); c = Crane12(out b); });
+        Assert.True(c.correctklossar.activeSelf);
+        Assert.False(c.textKuggar.activeSelf);
+        Assert.Equal(0, c.rullband.transform.childCount); // no KlossOrder saved: no blocks
+
+        // room 16's crane (KranScript): the item on slot 1601 drops it; once it has fallen it hands over its spinner
+        KranScript k = null;
+        WaitingForItem slot = null;
+        rig = RoomRig.Build("Room_16", 0, r =>
+        {
+            k = Go("crane16").AddComponent<KranScript>();
+            var snd = Sound(k.gameObject);
+            snd.myClips = new[] { new AudioClip { length = 0.3f }, new AudioClip { length = 0.3f }, new AudioClip { length = 0.3f } };
+            k.kranAnimator = k.gameObject.AddComponent<Animator>();
+            k.bottomRope = Go("rope"); k.basKran = Go("crane body", 0, 2, 0); k.brada = Go("plank"); k.kranBottom = Go("crane on floor");
+            k.snurra = Go("spinner");
+            k.snurra.AddComponent<CollectableScript>().ID = 30;
+            slot = Slot(1601, k.gameObject);
+            slot.finalRotationkran16 = Go("look at crane");
+            slot.finalRotationkran16.transform.eulerAngles = new Vector3(20, 90, 0);
+        });
+        Assert.False(k.kranAnimator.enabled);
+        Assert.False(k.kranBottom.activeSelf);
+        slot.completed();
+        Assert.True(rig.Script.deactiveateEverything); // the camera turns to the crane
+        rig.Run(1.05f);
+        Assert.True(k.kranAnimator.enabled);
+        Assert.False(k.bottomRope.activeSelf);
+        rig.Run(1.1f);
+        var clips = k.GetComponent<PlayThisSound>().myClips;
+        Assert.Equal(new[] { clips[0], clips[2], clips[1] }, k.GetComponent<AudioSource>().played);
+        k.basKran.transform.position = new Vector3(0, -4.8f, 0); // where the drop animation takes it
+        Host.Frame();
+        Assert.False(k.basKran.activeSelf);
+        Assert.False(k.brada.activeSelf);
+        Assert.True(k.kranBottom.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("Collected_ID_30"));
+        Assert.True(rig.Script.inventoryIsActive);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1601"));
+        rig = RoomRig.Build("Room_16", 0, r =>
+        {
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_1601", 1);
+            k = Go("crane16").AddComponent<KranScript>();
+            k.kranAnimator = k.gameObject.AddComponent<Animator>();
+            k.bottomRope = Go("rope"); k.basKran = Go("crane body"); k.brada = Go("plank"); k.kranBottom = Go("crane on floor");
+        });
+        Assert.False(k.basKran.activeSelf);
+        Assert.False(k.bottomRope.activeSelf);
+        Assert.True(k.kranBottom.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
 }
