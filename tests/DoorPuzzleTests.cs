@@ -124,11 +124,12 @@ public class DoorPuzzleTests
         Assert.Equal(-15f, Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), 2);
         Assert.Empty(Host.Errors);
     }
+
     // Room 7's brick door: 16 bricks, 8 tappable buttons in front of the camera (1-4 flip a column, 5-8 a row).
     static Door7Puzzle Door7(out ButtonPressScriptAnimation[] buttons)
     {
         var p = Go("door7").AddComponent<Door7Puzzle>();
-        p.myPuzzleID = 701;
+        p.myPuzzleID = 702;
         p.rotSpeed = 360;
         p.brickor = new GameObject[16];
         for (int i = 0; i < 16; i++) p.brickor[i] = Go("brick" + i);
@@ -161,22 +162,23 @@ public class DoorPuzzleTests
         Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, p.brickor[0].transform.rotation), 1);
         TapButton(4, 0.7f);
         TapButton(6, 0.7f);
-        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_701"));
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_702"));
         TapButton(7, 0.7f);
         Assert.All(p.statusBrickor, s => Assert.Equal(1, s));
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_701"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_702"));
         Assert.True(p.door.GetComponent<Collider>().enabled);
         Assert.All(p.buttons, g => Assert.False(g.GetComponent<Collider>().enabled));
         Host.Run(1);
         Assert.InRange(Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), -10.5f, -9.5f);
         Assert.False(p.door.GetComponent<AudioSource>().isPlaying);
 
-        rig = RoomRig.Build("Room_7", 0, r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_701", 1); p = Door7(out b); });
+        rig = RoomRig.Build("Room_7", 0, r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_702", 1); p = Door7(out b); });
         Assert.True(p.door.GetComponent<Collider>().enabled);
         Assert.False(p.buttons[0].GetComponent<Collider>().enabled);
         Assert.Equal(-15f, Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), 2);
         Assert.Empty(Host.Errors);
     }
+
     // Room 12's light-grid door: two dragged movers pick row (y) and column (z), a push-button toggles that light.
     static Door12Puzzle Door12(out ButtonPressScriptAnimation button)
     {
@@ -243,6 +245,7 @@ public class DoorPuzzleTests
         Assert.False(p.greenLights[0].activeSelf);
         Assert.Empty(Host.Errors);
     }
+
     // A dragged lever (IcanBeDragged) that turns a small lock (rotateWithMyPosition).
     static GameObject Lever(string name, bool left)
     {
@@ -306,6 +309,7 @@ public class DoorPuzzleTests
         Assert.Equal(165f, p.door.transform.eulerAngles.z, 2);
         Assert.Empty(Host.Errors);
     }
+
     [Fact]
     public void ArrowDialDoor_Room23_DialSequenceOpensDoor()
     {

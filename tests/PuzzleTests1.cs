@@ -160,6 +160,7 @@ public class PuzzleTests1
         Assert.True(slot.GetComponent<MeshRenderer>().enabled);
         Assert.Empty(Host.Errors);
     }
+
     static BroScript Bridge(int nr)
     {
         var b = Go("bridge").AddComponent<BroScript>();
@@ -232,6 +233,7 @@ public class PuzzleTests1
         Assert.False(bridge.bro.GetComponent<Collider>().enabled);
         Assert.Empty(Host.Errors);
     }
+
     // Room 15: the boiler (BoilerGame) with its pump, gears, belts and arm, the water wheel's gears and an indicator arrow.
     BoilerGame Boiler(out WaitingForItem slot, out VattenHjulScript wheel, out arrowScriptPipe arrow)
     {
@@ -313,6 +315,7 @@ public class PuzzleTests1
         Assert.InRange(Mathf.DeltaAngle(0, arrow.transform.eulerAngles.x), 1f, 10f);
         Assert.Empty(Host.Errors);
     }
+
     // Room 6's drill: a lid raised and lowered by buttons 0 and 1 onto the lead ball placed in slot 601.
     static BorrGame Drill(out WaitingForItem slot, out ButtonPressScriptAnimation up, out ButtonPressScriptAnimation down)
     {
@@ -388,6 +391,7 @@ public class PuzzleTests1
         Assert.False(p.leadBall.GetComponent<Collider>().enabled);
         Assert.Empty(Host.Errors);
     }
+
     [Fact]
     public void PushButtons_TappedButtonMovesInReportsAndReturns()
     {
@@ -455,6 +459,7 @@ public class PuzzleTests1
         Assert.Equal(3f, launcher.transform.position.z, 3);
         Assert.Empty(Host.Errors);
     }
+
     // Room 16's dart cannon: the rings aim it, a button fires a dart prefab; three braziers with fire trails; bridge 4; the door.
     static DartGame Darts(out ButtonPressScriptAnimation fire, out BrasDetector[] braziers)
     {
@@ -546,6 +551,7 @@ public class PuzzleTests1
         Assert.Equal(45f, AngleX(g.bridge.GetComponent<BroScript>().bro), 2);
         Assert.Empty(Host.Errors);
     }
+
     // Room 21's centre piece: five trailers and a main trailer (each a TrailerCenterPieceScript), particles and sounds.
     static CenterPieceScriptTrailer CenterPiece(RoomRig r, out WaitingForItem slot)
     {
@@ -626,6 +632,7 @@ public class PuzzleTests1
         Assert.False(rig.Script.deactiveateEverything);
         Assert.Empty(Host.Errors);
     }
+
     // Room 2's generator: the crank (Cable_Game_Spak without flags), the left and right motor levers, batteries,
     // door lights and locks, the laser game it powers, the door button and the cable slot 220.
     static Cable_Game_Spak Generator(out Cable_Game_Spak left, out Cable_Game_Spak right, out ButtonPressScriptAnimation button, out WaitingForItem slot)
@@ -755,6 +762,7 @@ public class PuzzleTests1
         Assert.True(left.gameOver && right.gameOver);
         Assert.Empty(Host.Errors);
     }
+
     // Room 13: the gear starter, four size rollers with buttons 1-4, button 5, and four cranes (hook as a child of
     // the trolley) that fetch a block of the roller's size from the back and drop it on the conveyor.
     static CraneControllerParent_Room13 Cranes13(out KuggStarterRoom_13 starter, out ButtonPressScriptAnimation[] buttons)
@@ -860,6 +868,7 @@ public class PuzzleTests1
         Assert.Equal("1111", PlayerPrefs.GetString("KlossOrder"));
         Assert.Empty(Host.Errors);
     }
+
     // Room 12's conveyor crane: blocks built from KlossOrder ride the conveyor (5 units a step) to the pickup spot,
     // the crane carries them to the flap, steps sideways 0.51 a slot, lowers them until they touch the flap or a block.
     static CraneParentScript Crane12(out ButtonPressScriptAnimation[] buttons)
