@@ -70,7 +70,7 @@ public class KlickerGameScriptParent : MonoBehaviour
     {
         if (!gameOver) 
         {
-            GetComponent<PlayThisSound>();
+            GetComponent<PlayThisSound>().playThisSound();
             numberClicks++;
             // A monolog hint plays on the 15th and 55th click.
             if (numberClicks == 15 || numberClicks == 55) 

@@ -38,6 +38,7 @@ public class LitenPelare_BossScript : MonoBehaviour
     void Start()
     {
         okToMove = true;
+        red = true;
 
         goalPositionBlocker = finalBlockerObject.transform.position;
 
@@ -173,8 +174,7 @@ public class LitenPelare_BossScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The colour methods advance the order; red is never set in the shown code, so the first
-    /// launch has no colour until one of these runs.
+    /// The colour methods advance the order; red is set in Start, so the first launch is red.
     /// </summary>
     public void redDone(){
         fakeBall.GetComponent<Renderer>().material.color = Color.blue;

@@ -527,7 +527,7 @@ public class MoveBlockerBossScrpt : MonoBehaviour
                     col3[moverY + 1] = 0;
                     col3[moverY + 2] = 0;
                     col3[moverY + 3] = 0;
-                    col3[moverY + 4] = 0;
+                    col3[moverY + 4] = 1;
                     col3[moverY + 5] = 0;
                     return (val - moverY - 5);
                 }

@@ -1,0 +1,257 @@
+using UnityEngine;
+using Xunit;
+
+// Puzzles, part 2 (issue 7): one test a puzzle job.
+public class PuzzleTests2
+{
+    static GameObject Go(string name, Vector3 pos = default(Vector3))
+    {
+        var go = new GameObject { name = name };
+        go.transform.position = pos;
+        return go;
+    }
+
+    // The main camera as a room holds it: CameraScript (idle) and MonologScript with its texts.
+    static GameObject Cam()
+    {
+        var text = Go("MonologText");
+        text.tag = "MonologText";
+        text.AddComponent<UnityEngine.UI.Text>();
+        Go("Bottom").tag = "BottomTextBackground";
+        var cam = Go("Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        cam.AddComponent<CameraScript>().enabled = false;
+        cam.AddComponent<MonologScript>().topTextObject = Go("TopText");
+        return cam;
+    }
+
+    static string Remark() => GameObject.FindGameObjectWithTag("MonologText").GetComponent<UnityEngine.UI.Text>().text;
+
+    static PlayThisSound Sound(GameObject go)
+    {
+        var s = go.AddComponent<PlayThisSound>();
+        s.mySource = go.AddComponent<AudioSource>();
+        s.mySoundToPlay = new AudioClip { length = 0.2f };
+        s.mySoundToPlay2nd = new AudioClip { length = 0.5f };
+        s.myClips = new[] { s.mySoundToPlay, s.mySoundToPlay2nd };
+        return s;
+    }
+
+    static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-4f, $"expected {expected} got {actual}");
+
+    static void Click(GameObject go) { go.SendMessage("ClickedOnMe"); Host.Frame(); }
+
+    // ---- 14. Click-sequence bridge ----
+    KlickerGameScriptParent BuildKlicker()
+    {
+        var parent = Go("Klicker");
+        parent.SetActive(false);
+        var k = parent.AddComponent<KlickerGameScriptParent>();
+        Sound(parent);
+        k.myPuzzleID = 1102;
+        k.correctSequence = new[] { 2, 0, 1, 3, 3, 1, 0, 2 };
+        k.bridge = Go("Bridge");
+        k.bridge.AddComponent<BoxCollider>();
+        k.broFinalPosition = Go("BridgeOpen", new Vector3(0, 0, 0.5f));
+        k.moveToThis = Go("LookHere");
+        k.moveToThis.transform.rotation = Quaternion.Euler(0, 90, 0);
+        k.pieces = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            var p = k.pieces[i] = Go("Piece" + i);
+            p.AddComponent<SpriteRenderer>().sprite = new Sprite();
+            var ki = p.AddComponent<KlickerIndividualGame>();
+            ki.ID = i; ki.parent = parent; ki.hintSprite = new Sprite(); ki.wrongSprite = new Sprite();
+        }
+        parent.SetActive(true);
+        Host.Run(0.2f);
+        return k;
+    }
+
+    [Fact]
+    public void ClickSequenceBridge_EightRightClicksOpenTheBridge()
+    {
+        Host.NewWorld("Room_11");
+        var cam = Cam();
+        var k = BuildKlicker();
+        var source = k.GetComponent<AudioSource>();
+        var piece = k.pieces[2].GetComponent<KlickerIndividualGame>();
+
+        // A click plays the click sound (the gap) and marks a right piece with the hint sprite.
+        Click(k.pieces[2]);
+        Assert.Equal(new[] { k.GetComponent<PlayThisSound>().mySoundToPlay }, source.played);
+        Assert.Same(piece.hintSprite, k.pieces[2].GetComponent<SpriteRenderer>().sprite);
+        // A wrong click clears the marks and shows this piece as wrong; the sequence starts over.
+        Click(k.pieces[3]);
+        Assert.Same(k.pieces[3].GetComponent<KlickerIndividualGame>().wrongSprite, k.pieces[3].GetComponent<SpriteRenderer>().sprite);
+        Assert.NotSame(piece.hintSprite, k.pieces[2].GetComponent<SpriteRenderer>().sprite);
+
+        foreach (int id in k.correctSequence) { Click(k.pieces[id]); Host.Run(0.3f); }
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1102"));
+        Assert.False(k.bridge.GetComponent<Collider>().enabled);
+        Assert.Contains(k.GetComponent<PlayThisSound>().mySoundToPlay2nd, source.played);
+        Host.Run(1f);
+        Assert.Equal(new Vector3(0, 0, 0.5f), k.bridge.transform.position);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: the bridge lies open at once.
+        Host.NewWorld("Room_11");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1102", 1);
+        Cam();
+        k = BuildKlicker();
+        Assert.Equal(new Vector3(0, 0, 0.5f), k.bridge.transform.position);
+        Assert.False(k.bridge.GetComponent<Collider>().enabled);
+    }
+
+    // ---- 17. Ball-launch pillar ----
+    [Fact]
+    public void BallPillar_RedThenBlueThroughMatchingCover()
+    {
+        Host.NewWorld("Room_20");
+        var bossGo = Go("Pillar");
+        bossGo.tag = "BallBoss";
+        bossGo.SetActive(false);
+        var boss = bossGo.AddComponent<LitenPelare_BossScript>();
+        boss.movingSpeed = 1;
+        var ball = Go("Ball");
+        ball.AddComponent<Rigidbody>().useGravity = false;
+        ball.AddComponent<MeshRenderer>();
+        ball.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+        ball.AddComponent<correctBallMovement>();
+        boss.ball = Host.MakePrefab(ball);
+        boss.ballPositionObject = Go("BallPos");
+        boss.ballRaiser = Go("Raiser", new Vector3(0, -0.1f, 0));
+        boss.ballRaiserStartObject = Go("RaiserStart", new Vector3(0, -0.1f, 0));
+        boss.ballRaiserEndObject = Go("RaiserEnd");
+        boss.fakeBall = Go("FakeBall");
+        boss.fakeBall.AddComponent<MeshRenderer>();
+        boss.blocker = Go("Blocker", new Vector3(1, 0, 0));
+        boss.finalBlockerObject = Go("BlockerEnd", new Vector3(1, 0.2f, 0));
+        boss.ballLauncer = Go("Launcher", new Vector3(0, 0, 0.1f));
+        boss.ballLauncherEndPosition = Go("LauncherEnd", new Vector3(0, 0, 0.05f));
+        bossGo.SetActive(true);
+        var button = Go("LaunchButton");
+        var launcher = button.AddComponent<BallLauncher>();
+        launcher.boss = bossGo; launcher.endObject = Go("ButtonEnd", new Vector3(0, 0, 0.02f));
+        var triangle = Go("Triangle").AddComponent<LitenPelare_Triangel>();
+        // The cover the ball sinks through, in its path along -z.
+        var coverGo = Go("Cover", new Vector3(0, 0.045f, -0.3f));
+        coverGo.tag = "Cover";
+        var box = coverGo.AddComponent<BoxCollider>();
+        box.size = new Vector3(0.2f, 0.02f, 0.05f); box.isTrigger = true;
+        var cover = coverGo.AddComponent<CoverScript>();
+        Host.Frame();
+
+        // A tap on a triangle turns it 45 degrees.
+        Click(triangle.gameObject);
+        Host.Run(0.2f);
+        Assert.Equal(45f, triangle.transform.eulerAngles.y, 2);
+
+        // A launch: the raiser lifts a red ball, hides the display ball and pushes the ball along -z.
+        cover.blue = true;
+        Click(button);
+        Host.Run(0.2f);
+        var shot = GameObject.Find("Ball(Clone)");
+        Assert.True(shot.GetComponent<correctBallMovement>().redball);
+        Assert.Equal(Color.red, shot.GetComponent<Renderer>().material.color);
+        Assert.False(boss.fakeBall.activeSelf);
+        Click(button); // a second tap while the ball is out is ignored
+        Host.Run(0.6f);
+        Assert.Equal(-0.2f, shot.GetComponent<Rigidbody>().velocity.z, 3);
+        // Mistake: the red ball sinks through a blue cover; the display ball comes back but the order stays at red.
+        Host.Run(2f);
+        Assert.False(shot);
+        Assert.True(boss.fakeBall.activeSelf);
+        Assert.Equal(Color.white, boss.fakeBall.GetComponent<Renderer>().material.color);
+
+        // Through the red cover: the order advances to blue and the next ball is blue.
+        cover.blue = false; cover.red = true;
+        Click(button);
+        Host.Run(3f);
+        Assert.Equal(Color.blue, boss.fakeBall.GetComponent<Renderer>().material.color);
+        Click(button);
+        Host.Run(0.2f);
+        Assert.True(GameObject.Find("Ball(Clone)").GetComponent<correctBallMovement>().blueball);
+        Assert.Empty(Host.Errors);
+    }
+
+    // ---- 19. Sliding-blocker maze ----
+    MoveBlockerBossScrpt BuildMaze()
+    {
+        var go = Go("Maze");
+        go.SetActive(false);
+        var m = go.AddComponent<MoveBlockerBossScrpt>();
+        m.myPuzzleID = 1601;
+        m.stepSizeVertical = 0.06f; m.stepSizeHorizontal = 0.1f; m.speed = 1;
+        m.offsetParent = Go("Board");
+        m.moverPiece = Go("Mover", new Vector3(0, 1.675f, 1.15f));
+        var b = new GameObject[6];
+        for (int i = 0; i < 6; i++) b[i] = Go("Blocker" + (i + 1), new Vector3(0, 1.7f, 1.25f + 0.1f * i));
+        m.blocker1 = b[0]; m.blocker2 = b[1]; m.blocker3 = b[2]; m.blocker4 = b[3]; m.blocker5 = b[4]; m.blocker6 = b[5];
+        m.door = Go("Door");
+        Sound(m.door);
+        m.green = Go("Green"); m.red = Go("Red");
+        go.SetActive(true);
+        Host.Run(0.2f);
+        return m;
+    }
+
+    // The buttons send their ids as ButtonPressScriptAnimation does: 0-3 right/left/up/down, 4-9 slide blockers 1-6.
+    static void Press(MoveBlockerBossScrpt m, params int[] ids)
+    {
+        foreach (int id in ids) { m.gameObject.SendMessage("pressedAButton", id); Host.Run(0.25f); }
+    }
+
+    static Vector3 Cell(int x, int row) => new Vector3(0, 1.675f + 0.06f * (3 - row), 1.15f + 0.1f * x);
+
+    [Fact]
+    public void SlidingBlockerMaze_PathOutOpensTheDoor()
+    {
+        Host.NewWorld("Room_16");
+        Cam();
+        var m = BuildMaze();
+        Assert.False(m.green.activeSelf);
+        // Mistake: down from outside the columns is not a move; the piece stays.
+        Press(m, 3);
+        Near(Cell(0, 3), m.moverPiece.transform.position);
+        Press(m, 0, 2, 5, 0, 2, 6, 0, 0, 0, 9, 0, 2);
+        Near(Cell(6, 0), m.moverPiece.transform.position);
+        Press(m, 8, 9, 1, 3, 8, 1, 3);
+        Assert.Equal("I should be able to solve this one", Remark()); // the 20th press
+        Press(m, 7, 3, 0, 0, 0);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1601"));
+        Assert.True(m.green.activeSelf);
+        Assert.False(m.red.activeSelf);
+        Assert.Single(m.door.GetComponent<AudioSource>().played);
+        Host.Run(4.5f);
+        Assert.InRange(m.door.transform.eulerAngles.y, 120f, 120.51f); // stops on the first frame past 120
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: the door stands open and presses are ignored.
+        Host.NewWorld("Room_16");
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_1601", 1);
+        Cam();
+        m = BuildMaze();
+        Assert.Equal(120f, m.door.transform.eulerAngles.y, 3);
+        Press(m, 0);
+        Near(Cell(0, 3), m.moverPiece.transform.position);
+    }
+
+    [Fact]
+    public void SlidingBlockerMaze_Column3KeepsItsGapWhenSlidDownPastTheMover()
+    {
+        Host.NewWorld("Room_16");
+        Cam();
+        var m = BuildMaze();
+        // Blockers 1, 3, 2 slide; the piece climbs column 1 to the top row and walks into column 3.
+        Press(m, 4, 6, 5, 0, 2, 2, 2, 0, 0);
+        Near(Cell(3, 0), m.moverPiece.transform.position);
+        // Blocker 3 slides to just below the piece (rows 1-5, its gap at row 4).
+        Press(m, 6);
+        // Back to column 1, down to row 4, blocker 2 out of the way, then right through column 3's gap.
+        Press(m, 1, 1, 3, 3, 3, 3, 5, 0, 0);
+        Near(Cell(3, 4), m.moverPiece.transform.position);
+        Assert.Empty(Host.Errors);
+    }
+}
