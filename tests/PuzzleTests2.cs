@@ -11,21 +11,6 @@ public class PuzzleTests2
         return go;
     }
 
-    // The main camera as a room holds it: CameraScript (idle) and MonologScript with its texts.
-    static GameObject Cam()
-    {
-        var text = Go("MonologText");
-        text.tag = "MonologText";
-        text.AddComponent<UnityEngine.UI.Text>();
-        Go("Bottom").tag = "BottomTextBackground";
-        var cam = Go("Camera");
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        cam.AddComponent<CameraScript>().enabled = false;
-        cam.AddComponent<MonologScript>().topTextObject = Go("TopText");
-        return cam;
-    }
-
     static string Remark() => GameObject.FindGameObjectWithTag("MonologText").GetComponent<UnityEngine.UI.Text>().text;
 
     static PlayThisSound Sound(GameObject go)
@@ -49,7 +34,7 @@ public class PuzzleTests2
         parent.SetActive(false);
         var k = parent.AddComponent<KlickerGameScriptParent>();
         Sound(parent);
-        k.myPuzzleID = 1102;
+        k.myPuzzleID = 2203;
         k.correctSequence = new[] { 2, 0, 1, 3, 3, 1, 0, 2 };
         k.bridge = Go("Bridge");
         k.bridge.AddComponent<BoxCollider>();
@@ -59,7 +44,7 @@ public class PuzzleTests2
         k.pieces = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
-            var p = k.pieces[i] = Go("Piece" + i);
+            var p = k.pieces[i] = RoomRig.Box("Piece" + i, "Interactable", new Vector3(i - 1.5f, 1, 4), new Vector3(0.8f, 0.8f, 0.1f));
             p.AddComponent<SpriteRenderer>().sprite = new Sprite();
             var ki = p.AddComponent<KlickerIndividualGame>();
             ki.ID = i; ki.parent = parent; ki.hintSprite = new Sprite(); ki.wrongSprite = new Sprite();
@@ -72,23 +57,22 @@ public class PuzzleTests2
     [Fact]
     public void ClickSequenceBridge_EightRightClicksOpenTheBridge()
     {
-        Host.NewWorld("Room_11");
-        var cam = Cam();
+        var rig = RoomRig.Build("Room_22");
         var k = BuildKlicker();
         var source = k.GetComponent<AudioSource>();
         var piece = k.pieces[2].GetComponent<KlickerIndividualGame>();
 
         // A click plays the click sound (the gap) and marks a right piece with the hint sprite.
-        Click(k.pieces[2]);
+        rig.Tap(k.pieces[2].transform.position);
         Assert.Equal(new[] { k.GetComponent<PlayThisSound>().mySoundToPlay }, source.played);
         Assert.Same(piece.hintSprite, k.pieces[2].GetComponent<SpriteRenderer>().sprite);
         // A wrong click clears the marks and shows this piece as wrong; the sequence starts over.
-        Click(k.pieces[3]);
+        rig.Tap(k.pieces[3].transform.position);
         Assert.Same(k.pieces[3].GetComponent<KlickerIndividualGame>().wrongSprite, k.pieces[3].GetComponent<SpriteRenderer>().sprite);
         Assert.NotSame(piece.hintSprite, k.pieces[2].GetComponent<SpriteRenderer>().sprite);
 
-        foreach (int id in k.correctSequence) { Click(k.pieces[id]); Host.Run(0.3f); }
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1102"));
+        foreach (int id in k.correctSequence) { rig.Tap(k.pieces[id].transform.position); Host.Run(0.3f); }
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_2203"));
         Assert.False(k.bridge.GetComponent<Collider>().enabled);
         Assert.Contains(k.GetComponent<PlayThisSound>().mySoundToPlay2nd, source.played);
         Host.Run(1f);
@@ -96,9 +80,7 @@ public class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the bridge lies open at once.
-        Host.NewWorld("Room_11");
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_1102", 1);
-        Cam();
+        RoomRig.Build("Room_22", 0, r => PlayerPrefs.SetInt("ThisGameIsDone_ID_2203", 1));
         k = BuildKlicker();
         Assert.Equal(new Vector3(0, 0, 0.5f), k.bridge.transform.position);
         Assert.False(k.bridge.GetComponent<Collider>().enabled);
@@ -108,7 +90,7 @@ public class PuzzleTests2
     [Fact]
     public void BallPillar_RedThenBlueThroughMatchingCover()
     {
-        Host.NewWorld("Room_20");
+        var rig = RoomRig.Build("Room_20");
         var bossGo = Go("Pillar");
         bossGo.tag = "BallBoss";
         bossGo.SetActive(false);
@@ -131,32 +113,32 @@ public class PuzzleTests2
         boss.ballLauncer = Go("Launcher", new Vector3(0, 0, 0.1f));
         boss.ballLauncherEndPosition = Go("LauncherEnd", new Vector3(0, 0, 0.05f));
         bossGo.SetActive(true);
-        var button = Go("LaunchButton");
+        var button = RoomRig.Box("LaunchButton", "Interactable", new Vector3(1, 1, 4), new Vector3(0.5f, 0.5f, 0.1f));
         var launcher = button.AddComponent<BallLauncher>();
-        launcher.boss = bossGo; launcher.endObject = Go("ButtonEnd", new Vector3(0, 0, 0.02f));
-        var triangle = Go("Triangle").AddComponent<LitenPelare_Triangel>();
+        launcher.boss = bossGo; launcher.endObject = Go("ButtonEnd", new Vector3(1, 1, 4.02f));
+        var triangle = RoomRig.Box("Triangle", "Interactable", new Vector3(-1, 1, 4), new Vector3(0.5f, 0.5f, 0.1f)).AddComponent<LitenPelare_Triangel>();
         // The cover the ball sinks through, in its path along -z.
         var coverGo = Go("Cover", new Vector3(0, 0.045f, -0.3f));
         coverGo.tag = "Cover";
         var box = coverGo.AddComponent<BoxCollider>();
         box.size = new Vector3(0.2f, 0.02f, 0.05f); box.isTrigger = true;
         var cover = coverGo.AddComponent<CoverScript>();
-        Host.Frame();
+        rig.Run(0.2f);
 
         // A tap on a triangle turns it 45 degrees.
-        Click(triangle.gameObject);
+        rig.Tap(triangle.transform.position);
         Host.Run(0.2f);
         Assert.Equal(45f, triangle.transform.eulerAngles.y, 2);
 
         // A launch: the raiser lifts a red ball, hides the display ball and pushes the ball along -z.
         cover.blue = true;
-        Click(button);
+        rig.Tap(button.transform.position);
         Host.Run(0.2f);
         var shot = GameObject.Find("Ball(Clone)");
         Assert.True(shot.GetComponent<correctBallMovement>().redball);
         Assert.Equal(Color.red, shot.GetComponent<Renderer>().material.color);
         Assert.False(boss.fakeBall.activeSelf);
-        Click(button); // a second tap while the ball is out is ignored
+        rig.Tap(button.transform.position); // a second tap while the ball is out is ignored
         Host.Run(0.6f);
         Assert.Equal(-0.2f, shot.GetComponent<Rigidbody>().velocity.z, 3);
         // Mistake: the red ball sinks through a blue cover; the display ball comes back but the order stays at red.
@@ -167,10 +149,10 @@ public class PuzzleTests2
 
         // Through the red cover: the order advances to blue and the next ball is blue.
         cover.blue = false; cover.red = true;
-        Click(button);
+        rig.Tap(button.transform.position);
         Host.Run(3f);
         Assert.Equal(Color.blue, boss.fakeBall.GetComponent<Renderer>().material.color);
-        Click(button);
+        rig.Tap(button.transform.position);
         Host.Run(0.2f);
         Assert.True(GameObject.Find("Ball(Clone)").GetComponent<correctBallMovement>().blueball);
         Assert.Empty(Host.Errors);
@@ -208,8 +190,7 @@ public class PuzzleTests2
     [Fact]
     public void SlidingBlockerMaze_PathOutOpensTheDoor()
     {
-        Host.NewWorld("Room_16");
-        Cam();
+        RoomRig.Build("Room_16");
         var m = BuildMaze();
         Assert.False(m.green.activeSelf);
         // Mistake: down from outside the columns is not a move; the piece stays.
@@ -229,9 +210,7 @@ public class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the door stands open and presses are ignored.
-        Host.NewWorld("Room_16");
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_1601", 1);
-        Cam();
+        RoomRig.Build("Room_16", 0, r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1601", 1));
         m = BuildMaze();
         Assert.Equal(120f, m.door.transform.eulerAngles.y, 3);
         Press(m, 0);
@@ -241,8 +220,7 @@ public class PuzzleTests2
     [Fact]
     public void SlidingBlockerMaze_Column3KeepsItsGapWhenSlidDownPastTheMover()
     {
-        Host.NewWorld("Room_16");
-        Cam();
+        RoomRig.Build("Room_16");
         var m = BuildMaze();
         // Blockers 1, 3, 2 slide; the piece climbs column 1 to the top row and walks into column 3.
         Press(m, 4, 6, 5, 0, 2, 2, 2, 0, 0);
