@@ -23,6 +23,10 @@ public class PuzzleTests2
         return s;
     }
 
+    // A room as a returning player finds it (no first-visit intro).
+    static RoomRig Room(string scene, System.Action<RoomRig> setup = null) =>
+        RoomRig.Build(scene, 0, r => { PlayerPrefs.SetInt("Visited_" + scene, 1); setup?.Invoke(r); });
+
     static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-4f, $"expected {expected} got {actual}");
 
     static void Click(GameObject go) { go.SendMessage("ClickedOnMe"); Host.Frame(); }
@@ -57,7 +61,7 @@ public class PuzzleTests2
     [Fact]
     public void ClickSequenceBridge_EightRightClicksOpenTheBridge()
     {
-        var rig = RoomRig.Build("Room_22");
+        var rig = Room("Room_22");
         var k = BuildKlicker();
         var source = k.GetComponent<AudioSource>();
         var piece = k.pieces[2].GetComponent<KlickerIndividualGame>();
@@ -80,7 +84,7 @@ public class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the bridge lies open at once.
-        RoomRig.Build("Room_22", 0, r => PlayerPrefs.SetInt("ThisGameIsDone_ID_2203", 1));
+        Room("Room_22", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_2203", 1));
         k = BuildKlicker();
         Assert.Equal(new Vector3(0, 0, 0.5f), k.bridge.transform.position);
         Assert.False(k.bridge.GetComponent<Collider>().enabled);
@@ -90,7 +94,7 @@ public class PuzzleTests2
     [Fact]
     public void BallPillar_RedThenBlueThroughMatchingCover()
     {
-        var rig = RoomRig.Build("Room_20");
+        var rig = Room("Room_20");
         var bossGo = Go("Pillar");
         bossGo.tag = "BallBoss";
         bossGo.SetActive(false);
@@ -190,7 +194,7 @@ public class PuzzleTests2
     [Fact]
     public void SlidingBlockerMaze_PathOutOpensTheDoor()
     {
-        RoomRig.Build("Room_16");
+        Room("Room_16");
         var m = BuildMaze();
         Assert.False(m.green.activeSelf);
         // Mistake: down from outside the columns is not a move; the piece stays.
@@ -210,7 +214,7 @@ public class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the door stands open and presses are ignored.
-        RoomRig.Build("Room_16", 0, r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1601", 1));
+        Room("Room_16", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1601", 1));
         m = BuildMaze();
         Assert.Equal(120f, m.door.transform.eulerAngles.y, 3);
         Press(m, 0);
@@ -220,7 +224,7 @@ public class PuzzleTests2
     [Fact]
     public void SlidingBlockerMaze_Column3KeepsItsGapWhenSlidDownPastTheMover()
     {
-        RoomRig.Build("Room_16");
+        Room("Room_16");
         var m = BuildMaze();
         // Blockers 1, 3, 2 slide; the piece climbs column 1 to the top row and walks into column 3.
         Press(m, 4, 6, 5, 0, 2, 2, 2, 0, 0);
@@ -231,5 +235,138 @@ public class PuzzleTests2
         Press(m, 1, 1, 3, 3, 3, 3, 5, 0, 0);
         Near(Cell(3, 4), m.moverPiece.transform.position);
         Assert.Empty(Host.Errors);
+    }
+
+    // ---- 13. Click-push ----
+    [Fact]
+    public void ClickPush_TapPushesTheBodyAndDropsIt()
+    {
+        var rig = Room("Room_6");
+        var body = RoomRig.Box("Crate", "Untagged", new Vector3(0, 1, 4), new Vector3(0.5f, 0.5f, 0.5f));
+        var rb = body.AddComponent<Rigidbody>();
+        rb.useGravity = false;
+        body.AddComponent<Force>();
+        rig.Run(0.2f);
+        Assert.Equal(Vector3.zero, rb.velocity);
+        rig.Tap(body.transform.position);
+        Assert.True(rb.useGravity);
+        Assert.True(rb.velocity.z < -11f); // 600 along -forward for one 0.02 s step, mass 1
+        Assert.True(rb.velocity.y < 0);
+        Assert.True(body.transform.position.z < 4);
+        Assert.Empty(Host.Errors);
+    }
+
+    // ---- 12. Flower ----
+    FlowerParent BuildFlower(out RotateFlower core, out GameObject gem)
+    {
+        var flower = Go("Flower").AddComponent<FlowerParent>();
+        gem = Go("Gem");
+        gem.AddComponent<MeshRenderer>();
+        var c = Go("Core");
+        c.SetActive(false);
+        core = c.AddComponent<RotateFlower>();
+        core.core = true; core.coreSpeed = 90; core.bladSpeed = 60; core.objectToGet = gem;
+        c.SetActive(true);
+        flower.core = c;
+        flower.blads = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var b = flower.blads[i] = Go("Petal" + i);
+            var rf = b.AddComponent<RotateFlower>();
+            rf.bladSpeed = 60; rf.enabled = false;
+        }
+        Host.Frame();
+        return flower;
+    }
+
+    [Fact]
+    public void Flower_PerfumeOpensThePetalsAndShowsTheGem()
+    {
+        Room("Room_8");
+        var flower = BuildFlower(out var core, out var gem);
+        Assert.False(gem.GetComponent<MeshRenderer>().enabled);
+        Assert.False(core.enabled);
+
+        // The perfume slot (WaitingForItem 807) calls placedParfume.
+        flower.placedParfume();
+        Host.Run(1f);
+        var petal = flower.blads[0].transform;
+        Assert.True(petal.eulerAngles.x > 50f);
+        Assert.False(gem.GetComponent<MeshRenderer>().enabled);
+        Host.Run(0.6f); // past 87 degrees: the gem shows and can be picked up; the petals pause
+        Assert.True(gem.GetComponent<MeshRenderer>().enabled);
+        Assert.Equal("Collectable", gem.tag);
+        Host.Run(6f); // back 87 degrees, then still
+        var rest = petal.eulerAngles;
+        Host.Run(1f);
+        Near(rest, petal.eulerAngles);
+        Assert.True(rest.x < 3f);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded after the flower opened (807 done) with the gem not yet taken: the gem is there.
+        Room("Room_8", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_807", 1));
+        BuildFlower(out core, out gem);
+        Assert.True(gem.GetComponent<MeshRenderer>().enabled);
+        Assert.Equal("Collectable", gem.tag);
+    }
+
+    // ---- 18. 3x3 sum puzzle ----
+    MathBox BuildSums()
+    {
+        var go = Go("MathBox");
+        var box = go.AddComponent<MathBox>();
+        Sound(go);
+        box.myPuzzleID = 1704;
+        box.numbersSprite = new Sprite[9];
+        for (int i = 0; i < 9; i++) box.numbersSprite[i] = new Sprite { name = (i + 1).ToString() };
+        box.numers_Int = new int[9];
+        box.rotateToThis = Go("LookAtRings");
+        box.rotateToThis.transform.eulerAngles = new Vector3(0, 90, 0);
+        var snurra = Go("Rings");
+        var ss = snurra.AddComponent<SnurraScript>();
+        ss.enabled = false; // the ring puzzle's own scene part is not needed here
+        ss.lucka1 = Go("Hatch1");
+        Sound(ss.lucka1);
+        box.snurra = snurra;
+        box.numbers = new GameObject[9];
+        for (int i = 0; i < 9; i++)
+        {
+            var cell = box.numbers[i] = RoomRig.Box("Cell" + i, "Interactable", new Vector3(-0.6f + 0.6f * (i % 3), 1.6f - 0.6f * (i / 3), 4), new Vector3(0.5f, 0.5f, 0.1f));
+            var n = cell.AddComponent<MathNumber>();
+            n.parent = go; n.myPosition = i;
+            n.myChild = Go("Digit" + i);
+            n.myChild.AddComponent<SpriteRenderer>();
+        }
+        Host.Run(0.2f);
+        return box;
+    }
+
+    static string Digit(MathBox box, int i) => box.numbers[i].GetComponent<MathNumber>().myChild.GetComponent<SpriteRenderer>().sprite?.name;
+
+    [Fact]
+    public void SumPuzzle_RightSumsOpenTheRingHatch()
+    {
+        var rig = Room("Room_17");
+        var box = BuildSums();
+        int[] grid = { 2, 2, 9, 2, 3, 3, 8, 8, 8 };
+        for (int i = 0; i < 9; i++)
+            for (int t = 0; t < grid[i] - (i == 8 ? 1 : 0); t++) rig.Tap(box.numbers[i].transform.position);
+        Assert.Equal("7", Digit(box, 8));
+        Assert.Equal("9", Digit(box, 2));
+        Assert.Contains(box.GetComponent<PlayThisSound>().mySoundToPlay, box.GetComponent<AudioSource>().played);
+        // Mistake: the last column sums to 19, so nothing opens yet.
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_1704"));
+        rig.Tap(box.numbers[8].transform.position);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1704"));
+        Assert.Single(box.snurra.GetComponent<SnurraScript>().lucka1.GetComponent<AudioSource>().played);
+        rig.Run(2f);
+        Assert.Equal(90f, rig.Cam.transform.eulerAngles.y, 0);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: taps change no digit.
+        rig = Room("Room_17", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1704", 1));
+        box = BuildSums();
+        rig.Tap(box.numbers[0].transform.position);
+        Assert.Null(Digit(box, 0));
     }
 }
