@@ -369,4 +369,112 @@ public class PuzzleTests2
         rig.Tap(box.numbers[0].transform.position);
         Assert.Null(Digit(box, 0));
     }
+
+    // ---- 3. Fishing pond ----
+    FiskeDammScript BuildPond(out GameObject handle)
+    {
+        var pondGo = Go("Pond");
+        pondGo.SetActive(false);
+        var pond = pondGo.AddComponent<FiskeDammScript>();
+        pond.line = Go("Line"); pond.shining = Go("Shining"); pond.omega = Go("Omega");
+        pond.lineSpeed = 1; pond.lineLimit = 2;
+        pondGo.SetActive(true);
+        handle = RoomRig.Box("Handle", "Dragable", new Vector3(0, 1, 4), new Vector3(0.3f, 0.3f, 0.1f));
+        handle.SetActive(false);
+        var drag = handle.AddComponent<IcanBeDragged>();
+        drag.direction = 1; drag.IGotClamped = true; drag.IneedToKnowIfYouLetGo = true; drag.dammGame = true;
+        drag.maxPosition = Go("HandleTop", new Vector3(0, 1, 4));
+        drag.minPosition = Go("HandleBottom", new Vector3(0, 0.4f, 4));
+        drag.myParent = pondGo;
+        handle.SetActive(true);
+        Host.Run(0.2f);
+        return pond;
+    }
+
+    [Fact]
+    public void FishingPond_PulledLineWithMagnetShowsOmega()
+    {
+        var rig = Room("Room_7");
+        var pond = BuildPond(out var handle);
+        Assert.False(pond.omega.activeSelf);
+        // The player pulls the handle down and lets go: it springs back and the line reels out and in.
+        rig.Drag(rig.ScreenPoint(new Vector3(0, 1, 4)), rig.ScreenPoint(new Vector3(0, 0.6f, 4)), 10);
+        Assert.True(handle.transform.position.y < 0.8f);
+        rig.Run(0.5f);
+        Assert.Equal(1f, handle.transform.position.y, 3);
+        rig.Run(0.8f);
+        Assert.True(pond.line.transform.localScale.z > 1.5f);
+        // Mistake: without the magnet the line comes back empty.
+        rig.Run(2f);
+        Assert.Equal(new Vector3(1, 1, 1), pond.line.transform.localScale);
+        Assert.False(pond.omega.activeSelf);
+        Assert.True(pond.shining.activeSelf);
+
+        // With the magnet (slot 701 calls CarryingMagnet) the line at full length brings up omega.
+        pond.CarryingMagnet();
+        rig.Drag(rig.ScreenPoint(new Vector3(0, 1, 4)), rig.ScreenPoint(new Vector3(0, 0.6f, 4)), 10);
+        rig.Run(2f);
+        Assert.True(pond.omega.activeSelf);
+        Assert.False(pond.shining.activeSelf);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded with the magnet used (701 done) and omega not yet taken: omega waits there.
+        Room("Room_7", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_701", 1));
+        pond = BuildPond(out handle);
+        Assert.True(pond.omega.activeSelf);
+        Assert.False(pond.shining.activeSelf);
+    }
+
+    // ---- 16. ThirdRoom lasers and lens ----
+    LaserParent3rd BuildLasers(out LaserRotater facing)
+    {
+        var lasers = Go("Lasers").AddComponent<LaserParent3rd>();
+        lasers.laserFirst = Go("LaserFirst", new Vector3(2, 1, 5));
+        lasers.laserSecond = Go("LaserSecond");
+        lasers.laserLongLasersUtanLins = Go("LaserLong");
+        lasers.lysandeGem = Go("GlowingGem");
+        foreach (var l in new[] { lasers.laserFirst, lasers.laserSecond, lasers.laserLongLasersUtanLins, lasers.lysandeGem }) l.SetActive(false);
+        lasers.klubbaObject = Go("Club");
+        lasers.klubbaObject.AddComponent<IcanRoll>().enabled = false;
+        facing = lasers.laserFirst.AddComponent<LaserRotater>();
+        facing.y = true;
+        return lasers;
+    }
+
+    [Fact]
+    public void ThirdRoomLasers_GemThenLensLightTheBeams()
+    {
+        var rig = Room("ThirdRoom");
+        var lasers = BuildLasers(out var facing);
+        var roll = lasers.klubbaObject.GetComponent<IcanRoll>();
+        // Mistake: before the gem (307) is placed, an update changes nothing.
+        lasers.updateLenseGame();
+        Assert.False(lasers.laserFirst.activeSelf || lasers.laserLongLasersUtanLins.activeSelf || lasers.lysandeGem.activeSelf);
+
+        // Gem placed (slot 307): the gem glows and the long lensless beam shows.
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_307", 1);
+        lasers.updateLenseGame();
+        Assert.True(lasers.lysandeGem.activeSelf);
+        Assert.True(lasers.laserLongLasersUtanLins.activeSelf);
+        Assert.False(lasers.laserFirst.activeSelf);
+
+        // Lens placed (slot 305): both short beams show, the long one goes, the club's laser is live.
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_305", 1);
+        lasers.updateLenseGame();
+        Assert.True(lasers.laserFirst.activeSelf && lasers.laserSecond.activeSelf);
+        Assert.False(lasers.laserLongLasersUtanLins.activeSelf);
+        Assert.True(roll.lenseInPlace && roll.laserActive);
+        // The beam quad turns about y to face the camera.
+        rig.Run(0.6f);
+        var n = facing.transform.position - new Vector3(rig.Cam.transform.position.x, 1, rig.Cam.transform.position.z);
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.LookRotation(n) * Quaternion.Euler(0, 90, 0), facing.transform.rotation), 1);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded with both saved: the room's slot calls the update on load and the same beams show.
+        rig = Room("ThirdRoom", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_307", 1); PlayerPrefs.SetInt("ThisGameIsDone_ID_305", 1); });
+        lasers = BuildLasers(out facing);
+        lasers.updateLenseGame();
+        Assert.True(lasers.laserSecond.activeSelf);
+        Assert.False(lasers.laserLongLasersUtanLins.activeSelf);
+    }
 }
