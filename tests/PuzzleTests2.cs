@@ -477,4 +477,56 @@ public class PuzzleTests2
         Assert.True(lasers.laserSecond.activeSelf);
         Assert.False(lasers.laserLongLasersUtanLins.activeSelf);
     }
+
+    // ---- 20. Jammed gear ----
+    GameObject BuildJammedGear(out JammedKuggScript leader, out JammedKuggScript partner, out HissRoom12 lift)
+    {
+        var liftGo = Go("LiftParent");
+        liftGo.SetActive(false);
+        lift = liftGo.AddComponent<HissRoom12>();
+        lift.hiss = Go("Lift", new Vector3(3, 2, 6));
+        Sound(lift.hiss).mySoundToPlay = new AudioClip { length = 5 };
+        lift.hissEndPosition = Go("LiftDown", new Vector3(3, 0, 6));
+        liftGo.SetActive(true);
+        partner = Go("Gear2", new Vector3(-1, 2, 5)).AddComponent<JammedKuggScript>();
+        partner.speed = -30;
+        leader = Go("Gear1", new Vector3(0, 2, 5)).AddComponent<JammedKuggScript>();
+        leader.speed = 30; leader.leader = true; leader.kugg2 = partner.gameObject; leader.hissparent = liftGo;
+        var stone = RoomRig.Box("Stone", "Interactable", new Vector3(0, 1, 4), new Vector3(0.4f, 0.4f, 0.4f));
+        stone.SetActive(false);
+        stone.AddComponent<stoneScript>().leaderKugg = leader.gameObject;
+        stone.SetActive(true);
+        Host.Run(0.2f);
+        return stone;
+    }
+
+    [Fact]
+    public void JammedGear_TappingTheStoneFreesGearsAndLowersLift()
+    {
+        var rig = Room("Room_12");
+        var stone = BuildJammedGear(out var leader, out var partner, out var lift);
+        // Jammed: the gear only rocks by 3 degrees back and forth.
+        rig.Run(1f);
+        Assert.InRange(Mathf.DeltaAngle(0, leader.transform.eulerAngles.z), -0.1f, 3.1f);
+        Assert.Equal(new Vector3(3, 2, 6), lift.hiss.transform.position);
+
+        rig.Tap(stone.transform.position);
+        Assert.False(stone.activeSelf);
+        Assert.False(leader.jammed || partner.jammed);
+        Assert.True(lift.hiss.GetComponent<AudioSource>().isPlaying);
+        float z = partner.transform.eulerAngles.z;
+        rig.Run(1f);
+        Assert.Equal(-30f, Mathf.DeltaAngle(z, partner.transform.eulerAngles.z), 0);
+        Near(new Vector3(3, 0, 6), lift.hiss.transform.position);
+        Assert.False(lift.hiss.GetComponent<AudioSource>().isPlaying); // stopped on arrival
+        Assert.Empty(Host.Errors);
+
+        // Reloaded with 1201 done: the stone is gone, the gears turn and the lift goes down by itself.
+        Room("Room_12", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1201", 1));
+        stone = BuildJammedGear(out leader, out partner, out lift);
+        Assert.False(stone.activeSelf);
+        Assert.False(leader.jammed || partner.jammed);
+        Host.Run(1.2f);
+        Near(new Vector3(3, 0, 6), lift.hiss.transform.position);
+    }
 }
