@@ -529,4 +529,70 @@ public class PuzzleTests2
         Host.Run(1.2f);
         Near(new Vector3(3, 0, 6), lift.hiss.transform.position);
     }
+
+    // ---- 10. Hammer ----
+    HammerScript BuildHammer(out GameObject button)
+    {
+        var go = Go("HammerMachine");
+        go.SetActive(false);
+        var h = go.AddComponent<HammerScript>();
+        h.myPuzzleID = 2303;
+        h.hammer = Go("Hammer", new Vector3(2, 2, 6));
+        h.goalRotationUtan = Go("DownEmpty");
+        h.goalRotationUtan.transform.eulerAngles = new Vector3(0, 0, 60);
+        h.goalRotationMed = Go("DownOnStone");
+        h.goalRotationMed.transform.eulerAngles = new Vector3(0, 0, 45);
+        h.stone = Go("Stone");
+        h.stone.SetActive(false);
+        h.crushedStone = Go("CrushedStone");
+        h.crushedStone.tag = "Collectable";
+        h.crushedStone.AddComponent<CollectableScript>().ID = 28;
+        h.crushedStone.SetActive(false);
+        h.hammerSound = Go("HammerSound");
+        Sound(h.hammerSound);
+        go.SetActive(true);
+        button = RoomRig.Box("HammerButton", "Interactable", new Vector3(0, 1, 4), new Vector3(0.3f, 0.3f, 0.1f));
+        var press = button.AddComponent<ButtonPressScriptAnimation>();
+        press.z_axis = true; press.pressDistance = 0.05f; press.movingSpeed = 1; press.Boss = go;
+        Host.Run(0.2f);
+        return h;
+    }
+
+    [Fact]
+    public void Hammer_SmashesThePlacedStone()
+    {
+        var rig = Room("Room_23");
+        var h = BuildHammer(out var button);
+        var sound = h.hammerSound.GetComponent<PlayThisSound>();
+        // Mistake: a swing with no stone hits the empty anvil, plays the plain knock and lifts back.
+        rig.Tap(button.transform.position);
+        rig.Run(1f);
+        Assert.Equal(new[] { sound.mySoundToPlay }, sound.mySource.played);
+        rig.Run(12f);
+        Assert.InRange(Mathf.DeltaAngle(0, h.hammer.transform.eulerAngles.z), -1f, 1f);
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_2303"));
+
+        // The stone is placed (slot 2302 shows it and calls stoneInPlace); the swing crushes it.
+        h.stone.SetActive(true);
+        h.stoneInPlace();
+        rig.Tap(button.transform.position);
+        rig.Run(1f);
+        Assert.False(h.stone.activeSelf);
+        Assert.True(h.crushedStone.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_2303"));
+        Assert.Equal(sound.mySoundToPlay2nd, sound.mySource.played[1]);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded: done but the crushed stone not taken shows it; only the stone placed (2302) sets it in place.
+        Room("Room_23", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_2303", 1));
+        h = BuildHammer(out button);
+        Assert.True(h.crushedStone.activeSelf);
+        Assert.False(h.stone.activeSelf);
+        Room("Room_23", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_2302", 1));
+        h = BuildHammer(out button);
+        Assert.True(h.stone.activeSelf);
+        h.pressedAButton(0);
+        Host.Run(1f);
+        Assert.True(h.crushedStone.activeSelf);
+    }
 }
