@@ -595,4 +595,80 @@ public class PuzzleTests2
         Host.Run(1f);
         Assert.True(h.crushedStone.activeSelf);
     }
+
+    // ---- 5. Folding-pyramid key ----
+    // The camera stands at x 1.5 looking along -x, so a drag to the right moves the controller along +z.
+    static RoomRig SideRoom(string scene, System.Action<RoomRig> setup = null) => Room(scene, r =>
+    {
+        var start = r.Controller.startObjectForCamera[0].transform;
+        start.position = new Vector3(1.5f, 1, -1.4f);
+        start.eulerAngles = new Vector3(0, -90, 0);
+        setup?.Invoke(r);
+    });
+
+    FoldingPyramidGame BuildFoldingPyramid(out GameObject piece)
+    {
+        var go = Go("FoldingPyramid");
+        go.SetActive(false);
+        var game = go.AddComponent<FoldingPyramidGame>();
+        game.key = RoomRig.Box("Key", "Collectable", new Vector3(0, 0.3f, -1.4f), new Vector3(0.1f, 0.1f, 0.1f));
+        game.key.AddComponent<MeshRenderer>();
+        game.controllerStartPosition = Go("ControllerStart", new Vector3(0, 1, -1.6f));
+        var c = game.controller = RoomRig.Box("Controller", "Dragable", new Vector3(0, 1, -1.6f), new Vector3(0.2f, 0.2f, 0.2f));
+        var drag = c.AddComponent<IcanBeDragged>();
+        drag.direction = 2; drag.IGotClamped = true;
+        drag.minPosition = game.controllerStartPosition;
+        drag.maxPosition = Go("ControllerEnd", new Vector3(0, 1, -1f));
+        piece = Go("PyramidSide", new Vector3(0, 0.5f, -2));
+        var fold = c.AddComponent<rotateWithMyPosition>();
+        fold.topController = true; fold.foldingPyramid4 = true; fold.pyramid = true; fold.foldDeactivate = true; fold.litetLock = piece;
+        go.SetActive(true);
+        Host.Run(0.2f);
+        return game;
+    }
+
+    [Fact]
+    public void FoldingPyramid_PlacedPyramidFoldsOpenAndFreesTheKey()
+    {
+        var rig = SideRoom("Room_17");
+        var game = BuildFoldingPyramid(out var piece);
+        Vector2 grab = rig.ScreenPoint(new Vector3(0.1f, 1, -1.6f)), push = rig.ScreenPoint(new Vector3(0.1f, 1, -1.15f));
+        Assert.False(game.key.GetComponent<MeshRenderer>().enabled);
+        // Mistake: before the pyramid is placed the controller slides but nothing folds.
+        rig.Drag(grab, push, 10);
+        Assert.True(game.controller.transform.position.z > -1.4f);
+        Assert.Equal(Quaternion.identity, piece.transform.rotation);
+
+        // Slot 1703 places the pyramid: the controller goes back to its start and the key shows.
+        game.pyramidIsPlaced();
+        Near(new Vector3(0, 1, -1.6f), game.controller.transform.position);
+        Assert.True(game.key.GetComponent<MeshRenderer>().enabled);
+        Assert.False(game.key.GetComponent<Collider>().enabled);
+        rig.Drag(grab, push, 10);
+        rig.Run(0.1f);
+        Assert.InRange(game.controller.transform.position.z, -1.25f, -1.01f);
+        Assert.True(Quaternion.Angle(Quaternion.identity, piece.transform.rotation) > 5f); // the side turned with the controller
+        Assert.True(game.key.GetComponent<Collider>().enabled);
+        Assert.False(game.controller.GetComponent<Collider>().enabled);
+
+        // The letter-wheel lock opens the pyramid: each piece turns about -x up to its limit.
+        var folder = Go("Pyramid").AddComponent<PyramidFolderParent>();
+        var leaf = Go("Leaf").AddComponent<FoldPyramidPiece>();
+        leaf.limit = 90; leaf.speed = 45;
+        folder.pieces = new[] { leaf.gameObject };
+        Host.Frame();
+        folder.openThePyramid();
+        rig.Run(1.5f);
+        Assert.InRange(leaf.transform.eulerAngles.x, 270f, 271f);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded done with the key not taken: placed again; with the key taken it stays hidden.
+        SideRoom("Room_17", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1703", 1));
+        game = BuildFoldingPyramid(out piece);
+        Assert.True(game.key.GetComponent<MeshRenderer>().enabled);
+        Assert.True(game.controller.GetComponent<rotateWithMyPosition>().enabled);
+        SideRoom("Room_17", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_1703", 1); PlayerPrefs.SetInt("Collected_ID_41", 1); });
+        game = BuildFoldingPyramid(out piece);
+        Assert.False(game.key.GetComponent<MeshRenderer>().enabled);
+    }
 }
