@@ -671,4 +671,66 @@ public class PuzzleTests2
         game = BuildFoldingPyramid(out piece);
         Assert.False(game.key.GetComponent<MeshRenderer>().enabled);
     }
+
+    // ---- 4. Fan grate ----
+    FlaktGameParent BuildFan(out GameObject handle)
+    {
+        var go = Go("FanGrate");
+        go.SetActive(false);
+        var game = go.AddComponent<FlaktGameParent>();
+        game.myPuzzleID = 1503;
+        game.galler = Go("Grate");
+        Sound(game.galler);
+        game.sparr = Go("Latch", new Vector3(2, 1, 5));
+        game.sparr.AddComponent<BoxCollider>();
+        game.textObject = Go("FanWarning");
+        game.textObject1 = Go("LatchHint");
+        game.flakt = Go("Fan", new Vector3(0, 2, 6));
+        game.flakt.transform.eulerAngles = new Vector3(0, 0, 90);
+        Sound(game.flakt);
+        handle = game.controller = RoomRig.Box("FanHandle", "Dragable", new Vector3(0, 0.5f, 4), new Vector3(0.2f, 0.2f, 0.1f));
+        var drag = handle.AddComponent<IcanBeDragged>();
+        drag.direction = 1; drag.IGotClamped = true;
+        drag.minPosition = Go("HandleLow", new Vector3(0, 0.5f, 4));
+        drag.maxPosition = Go("HandleHigh", new Vector3(0, 1.5f, 4));
+        var rw = handle.AddComponent<rotateWithMyPosition>();
+        rw.flakt = true; rw.litetLock = game.flakt;
+        go.SetActive(true);
+        Host.Run(0.2f);
+        return game;
+    }
+
+    [Fact]
+    public void FanGrate_StoppedFanLetsTheLatchOpenTheGrate()
+    {
+        var rig = Room("Room_15");
+        var game = BuildFan(out var handle);
+        Assert.True(game.sparr.GetComponent<BoxCollider>().enabled);
+        // Mistake: the handle pushed up spins the fan; the latch locks and the warning shows.
+        rig.Drag(rig.ScreenPoint(new Vector3(0, 0.5f, 4)), rig.ScreenPoint(new Vector3(0, 1.3f, 4)), 10);
+        rig.Run(0.3f);
+        Assert.True(game.textObject.activeSelf);
+        Assert.False(game.sparr.GetComponent<BoxCollider>().enabled);
+        // Pulled down again the fan stops (here with a blade in the 201-221 window that lets the grate pass).
+        rig.Drag(rig.ScreenPoint(new Vector3(0, 1.3f, 4)), rig.ScreenPoint(new Vector3(0, 0.4f, 4)), 10);
+        rig.Run(0.1f);
+        Assert.InRange(game.flakt.transform.eulerAngles.z, 201f, 221f);
+        Assert.False(game.textObject.activeSelf);
+        Assert.True(game.sparr.GetComponent<BoxCollider>().enabled);
+        // The latch turned past 304 degrees swings the grate open to 105 degrees and saves.
+        game.sparr.transform.eulerAngles = new Vector3(310, 0, 0);
+        rig.Run(2f);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1503"));
+        Assert.False(game.textObject1.activeSelf);
+        // The swing stops once its running sum (counted after each 10% speed-up) passes 105.
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, game.galler.transform.rotation), 100f, 105f);
+        Assert.False(game.controller.GetComponent<rotateWithMyPosition>().enabled);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: the grate stands open and the handle is dead.
+        Room("Room_15", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1503", 1));
+        game = BuildFan(out handle);
+        Assert.Equal(105f, Quaternion.Angle(Quaternion.identity, game.galler.transform.rotation), 1);
+        Assert.False(game.controller.GetComponent<rotateWithMyPosition>().enabled);
+    }
 }
