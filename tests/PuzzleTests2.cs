@@ -27,7 +27,7 @@ public class PuzzleTests2
     static RoomRig Room(string scene, System.Action<RoomRig> setup = null) =>
         RoomRig.Build(scene, 0, r => { PlayerPrefs.SetInt("Visited_" + scene, 1); setup?.Invoke(r); });
 
-    static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-4f, $"expected {expected} got {actual}");
+    static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-4f) => Assert.True(Vector3.Distance(expected, actual) < tolerance, $"expected {expected} got {actual}");
 
     static void Click(GameObject go) { go.SendMessage("ClickedOnMe"); Host.Frame(); }
 
@@ -732,5 +732,71 @@ public class PuzzleTests2
         game = BuildFan(out handle);
         Assert.Equal(105f, Quaternion.Angle(Quaternion.identity, game.galler.transform.rotation), 1);
         Assert.False(game.controller.GetComponent<rotateWithMyPosition>().enabled);
+    }
+
+    // ---- 9. Gem eye-door ----
+    static void Viewpoints(RoomRig r, int count)
+    {
+        for (int i = 0; i < count; i++) r.Mover(i, new Vector3(i, 5, 20), new Vector3(i, 1, 10), Vector3.zero);
+    }
+
+    GemGame BuildGemDoor()
+    {
+        var go = Go("GemDoor");
+        go.SetActive(false);
+        var gem = go.AddComponent<GemGame>();
+        Sound(go);
+        gem.myPuzzleID = 302;
+        gem.gloria1 = Go("Glow1"); gem.gloria1.SetActive(false);
+        gem.gloariasSpeciaL = Go("GlowGem"); gem.gloariasSpeciaL.SetActive(false);
+        gem.eyeDoor = Go("EyeDoor", new Vector3(0, 1, 8));
+        gem.eyeEye = Go("Eye", new Vector3(0, 2, 8));
+        gem.blocker = Go("DoorBlocker");
+        gem.blocker.AddComponent<BoxCollider>();
+        gem.camPos = new Vector3(0, 1, 5);
+        gem.camRot = new Vector3(0, 0, 0);
+        go.SetActive(true);
+        Host.Run(0.2f);
+        return gem;
+    }
+
+    [Fact]
+    public void GemEyeDoor_LaserAndGemRaiseTheDoor()
+    {
+        var rig = Room("ThirdRoom", r => Viewpoints(r, 14));
+        var gem = BuildGemDoor();
+        var floater = Go("MachinePyramid", new Vector3(1, 1, 8)).AddComponent<GemMachinePyramidFloater>();
+        floater.rotSpeed = 90; floater.floatStrength = 0.1f;
+        // Mistake: the gem alone (slot 302) lights nothing.
+        gem.gemInPlace = true;
+        rig.Run(0.5f);
+        Assert.False(gem.gloria1.activeSelf || gem.gloariasSpeciaL.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_302"));
+        // The lens turned into the laser (IcanRoll sets laserIn) with the gem in: both glows, saved, camera sent, door rises.
+        gem.laserIn = true;
+        rig.Run(0.1f);
+        Assert.True(gem.gloria1.activeSelf && gem.gloariasSpeciaL.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_302"));
+        Assert.False(gem.blocker.GetComponent<Collider>().enabled);
+        Assert.True(rig.Movers.movers[5].activeSelf); // the viewpoints seen from mover 4
+        Assert.False(rig.Movers.movers[4].activeSelf);
+        rig.Run(2f);
+        Near(new Vector3(0, 1, 5), rig.Cam.transform.position, 0.05f);
+        Assert.True(gem.GetComponent<AudioSource>().isPlaying);
+        rig.Run(8f);
+        Assert.InRange(gem.eyeDoor.transform.position.y, 3.99f, 4.02f);
+        Assert.InRange(gem.eyeEye.transform.position.y, 4.99f, 5.02f);
+        Assert.False(gem.GetComponent<AudioSource>().isPlaying);
+        // The pyramid in the gem machine spins and bobs.
+        Assert.True(Quaternion.Angle(Quaternion.identity, floater.transform.rotation) > 1f);
+        Assert.InRange(floater.transform.position.y, 0.9f, 1.1f);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: door and eye already 3 units up, both glows on, the blocker open.
+        Room("ThirdRoom", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_302", 1); Viewpoints(r, 14); });
+        gem = BuildGemDoor();
+        Near(new Vector3(0, 4, 8), gem.eyeDoor.transform.position);
+        Assert.True(gem.gloariasSpeciaL.activeSelf);
+        Assert.False(gem.blocker.GetComponent<Collider>().enabled);
     }
 }
