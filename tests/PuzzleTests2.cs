@@ -799,4 +799,141 @@ public class PuzzleTests2
         Assert.True(gem.gloariasSpeciaL.activeSelf);
         Assert.False(gem.blocker.GetComponent<Collider>().enabled);
     }
+
+    // ---- 6. Gear machine ----
+    FourthRedPyramidGame BuildGearMachine()
+    {
+        var go = Go("GearMachine");
+        go.SetActive(false);
+        var m = go.AddComponent<FourthRedPyramidGame>();
+        m.halo = Go("Halo");
+        GameObject Gear(string name) { var g = Go(name); var k = g.AddComponent<KuggScript>(); k.speed = 40; k.enabled = false; return g; }
+        GameObject Belt(string name) { var b = Go(name); b.AddComponent<MeshRenderer>(); var r = b.AddComponent<KuggRemScript>(); r.speed = 0.1f; r.enabled = false; return b; }
+        m.kuggtop = Gear("GearTop"); m.kuggright = Gear("GearRight"); m.kuggdown = Gear("GearDown"); m.kuggfarleft = Gear("GearFarLeft");
+        m.rem = Belt("Belt"); m.rem2 = Belt("Belt2");
+        m.hylla = Go("Shelf", new Vector3(3, 0, 6));
+        m.hyllapos = Go("ShelfUp", new Vector3(3, 1, 6));
+        m.nyckel = Go("Key", new Vector3(3, 0.2f, 6));
+        m.nyckelpos = Go("KeyUp", new Vector3(3, 1.2f, 6));
+        m.wallAxel = Go("WallAxle");
+        go.SetActive(true);
+        return m;
+    }
+
+    static bool Runs(GameObject gear) => gear.GetComponent<KuggScript>().enabled;
+
+    [Fact]
+    public void GearMachine_PyramidAndGearStartTheMachine()
+    {
+        Room("FourthScene");
+        var m = BuildGearMachine();
+        Host.Run(0.2f);
+        Assert.False(m.halo.activeSelf);
+        // Mistake: the gear connected before the pyramid is placed starts nothing.
+        m.connectedCear();
+        Assert.False(Runs(m.kuggtop) || Runs(m.kuggright));
+        Assert.Equal("Untagged", m.nyckel.tag);
+        // Slot 401 saves and places the pyramid: the halo lights and the top gear turns, the rest waits for 402.
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_401", 1);
+        m.placedPyramid();
+        Assert.True(m.halo.activeSelf && Runs(m.kuggtop));
+        Assert.False(Runs(m.kuggright));
+        // The harp connects the gear (402): all gears and belts run, the key becomes collectable, shelf and key rise.
+        PlayerPrefs.SetInt("ThisGameIsDone_ID_402", 1);
+        m.connectedCear();
+        Assert.True(Runs(m.kuggright) && Runs(m.kuggdown) && Runs(m.kuggfarleft));
+        Assert.True(m.rem.GetComponent<KuggRemScript>().enabled && m.rem2.GetComponent<KuggRemScript>().enabled);
+        Assert.Equal("Collectable", m.nyckel.tag);
+        Assert.Equal(1, PlayerPrefs.GetInt("HissMachineStarted"));
+        Host.Run(2.5f);
+        Near(new Vector3(3, 1, 6), m.hylla.transform.position);
+        Near(new Vector3(3, 1.2f, 6), m.nyckel.transform.position);
+        Assert.True(Quaternion.Angle(Quaternion.identity, m.wallAxel.transform.rotation) > 10f);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded with both done: shelf and key snap up, everything runs.
+        Room("FourthScene", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_401", 1); PlayerPrefs.SetInt("ThisGameIsDone_ID_402", 1); });
+        m = BuildGearMachine();
+        Host.Frame();
+        Near(new Vector3(3, 1, 6), m.hylla.transform.position);
+        Assert.True(m.halo.activeSelf && Runs(m.kuggfarleft));
+        Assert.Equal("Collectable", m.nyckel.tag);
+    }
+
+    // ---- 7. Harp ----
+    static readonly float[] StringX = { -1f, -0.5f, 0f, 0.5f, 1f };
+
+    HarpScript BuildHarp(FourthRedPyramidGame machine)
+    {
+        var go = RoomRig.Box("Harp", "Interactable", new Vector3(0, 1, 4), new Vector3(3, 1.5f, 0.1f));
+        go.SetActive(false);
+        var harp = go.AddComponent<HarpScript>();
+        harp.myPuzzleID = 402;
+        harp.correctSeq = new[] { 1, 2, 3, 4, 5, 4, 3, 2, 1, 2, 3, 4 };
+        var strings = new GameObject[5];
+        for (int i = 0; i < 5; i++)
+        {
+            var st = strings[i] = Go("String" + (i + 1), new Vector3(StringX[i], 1, 4));
+            st.SetActive(false);
+            st.AddComponent<AudioSource>();
+            var ss = st.AddComponent<StringScript>();
+            ss.id = i + 1; ss.Puzzleparent = go; ss.clip = new AudioClip { length = 0.4f };
+            ss.vibrate1 = Go("Vibration" + (i + 1));
+            st.SetActive(true);
+        }
+        harp.s1 = strings[0]; harp.s2 = strings[1]; harp.s3 = strings[2]; harp.s4 = strings[3]; harp.s5 = strings[4];
+        harp.axel = Go("Axle", new Vector3(-3, 1, 6));
+        harp.axelFinalPositionObject = Go("AxleIn", new Vector3(-3, 1, 6.1f));
+        harp.kuggeKolv = Go("GearOnAxle", new Vector3(-3, 1.5f, 6));
+        harp.textForKolv = Go("GearHint");
+        harp.gemController = machine.gameObject;
+        harp.moveToThis = Go("LookAtMachine", new Vector3(0, 1, 2));
+        go.SetActive(true);
+        Host.Run(0.2f);
+        return harp;
+    }
+
+    // A short sideways stroke across one string (the finger lands on the harp, moves 25 px, lifts).
+    static void Pluck(RoomRig rig, int id)
+    {
+        var at = rig.ScreenPoint(new Vector3(StringX[id - 1], 1, 4));
+        Host.Touch(0, at - new Vector2(12, 0));
+        Host.Frame();
+        Host.Touch(0, at + new Vector2(13, 0));
+        Host.Frame();
+        Host.Release(0);
+        Host.Frame();
+        Host.Run(0.3f);
+    }
+
+    [Fact]
+    public void Harp_TwelveRightStringsConnectTheGear()
+    {
+        var rig = Room("FourthScene", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_401", 1); Viewpoints(r, 9); });
+        var machine = BuildGearMachine();
+        var harp = BuildHarp(machine);
+        Pluck(rig, 1);
+        Assert.Single(harp.s1.GetComponent<AudioSource>().played);
+        // Mistake: five right strings, then a wrong one: a remark and the count starts over.
+        foreach (int id in new[] { 2, 3, 4, 5, 1 }) Pluck(rig, id);
+        Assert.Equal("It sounds absolutely dreadful", Remark());
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_402"));
+
+        rig.Run(0.3f); // a string rests half a second after each stroke
+        foreach (int id in harp.correctSeq) Pluck(rig, id);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_402"));
+        Assert.False(harp.textForKolv.activeSelf);
+        Assert.True(Runs(machine.kuggfarleft)); // connectedCear started the machine
+        rig.Run(2.5f);
+        Near(new Vector3(0, 1, 2), rig.Cam.transform.position, 0.05f);
+        Assert.True(rig.Movers.movers[8].activeSelf);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: the axle and its gear are pushed in, the harp no longer listens.
+        Room("FourthScene", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_402", 1); Viewpoints(r, 9); });
+        harp = BuildHarp(BuildGearMachine());
+        Near(new Vector3(-3, 1, 6.1f), harp.axel.transform.position);
+        Near(new Vector3(-3, 1.5f, 6.1f), harp.kuggeKolv.transform.position);
+        Assert.False(harp.textForKolv.activeSelf);
+    }
 }
