@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Puzzles, part 2 (issue 7): one test a puzzle job.
-public class PuzzleTests2
+public partial class PuzzleTests2
 {
     static GameObject Go(string name, Vector3 pos = default(Vector3))
     {
