@@ -103,4 +103,115 @@ public partial class PuzzleTests2
         Assert.True(g.wallsWithExplosion.activeSelf);
         Assert.False(g.walls.activeSelf || g.gameObject.activeSelf);
     }
+
+    // ---- 11. Cannon ----
+    KanonGame3rd BuildCannon(out GameObject fire)
+    {
+        var go = Go("CannonGame");
+        go.tag = "KannonGame";
+        go.SetActive(false);
+        var k = go.AddComponent<KanonGame3rd>();
+        Sound(go);
+        k.myPuzzleID = 308;
+        k.maxAngle = 10; k.force = 500;
+        k.kontrollKnapp = RoomRig.Box("Knob", "Dragable", new Vector3(-0.5f, 0.5f, 4), new Vector3(0.2f, 0.2f, 0.1f));
+        var drag = k.kontrollKnapp.AddComponent<IcanBeDragged>();
+        drag.direction = 0; drag.IGotClamped = true;
+        drag.minPosition = Go("KnobMin", new Vector3(-0.5f, 0.5f, 4)); drag.maxPosition = Go("KnobMax", new Vector3(0.5f, 0.5f, 4));
+        drag.minPos = -0.5f; drag.maxPos = 0.5f;
+        k.cannon = Go("Barrel", new Vector3(5, 1, 5));
+        k.ballStart = Go("BallStart", new Vector3(5, 1, 5));
+        k.ballMynning = Go("Muzzle", new Vector3(5, 1, 5.5f));
+        k.ballStart.transform.SetParent(k.cannon.transform);
+        k.ballMynning.transform.SetParent(k.cannon.transform);
+        k.kolv = Go("Piston", new Vector3(5, 1, 4.8f));
+        k.kolvmin = Go("PistonIn", new Vector3(5, 1, 4.8f));
+        k.kolvmax = Go("PistonOut", new Vector3(5, 1, 5f));
+        k.skapdorr = Go("CupboardDoor", new Vector3(-3, 1, 6));
+        Sound(k.skapdorr);
+        k.dorrPivot = Go("DoorHinge", new Vector3(-3, 1.5f, 6));
+        k.vas = RoomRig.Box("Vase", "CannonVase", new Vector3(5, 0.97f, 8), new Vector3(0.3f, 0.3f, 0.3f));
+        k.stentavla = Go("StoneTablet"); k.stentavla.SetActive(false);
+        k.blocker1 = Go("Blocker1", new Vector3(6, 1, 7));
+        k.blocker2 = k.blocker3 = k.blocker4 = k.blocker5 = Go("OtherBlocker", new Vector3(7, 1, 7));
+        k.redLight = Go("Lamp").AddComponent<Light>();
+        k.redLight.color = Color.red;
+        var ball = Go("CannonBall");
+        ball.AddComponent<Rigidbody>();
+        ball.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+        ball.AddComponent<cannonballScript>();
+        k.cannonBall = Host.MakePrefab(ball);
+        go.SetActive(true);
+        fire = RoomRig.Box("FireButton", "Interactable", new Vector3(1, 1, 4), new Vector3(0.3f, 0.3f, 0.1f));
+        var press = fire.AddComponent<ButtonPressScriptAnimation>();
+        press.z_axis = true; press.pressDistance = 0.05f; press.movingSpeed = 1; press.Boss = go;
+        Host.Run(0.2f);
+        return k;
+    }
+
+    [Fact]
+    public void Cannon_AimedBallHitsTheVase()
+    {
+        var rig = Room("ThirdRoom");
+        var k = BuildCannon(out var fire);
+        var sound = k.GetComponent<PlayThisSound>();
+        // Mistake: fired flat, the ball drops below the vase and nothing opens.
+        rig.Tap(fire.transform.position);
+        rig.Run(0.2f);
+        Assert.Contains(sound.myClips[0], sound.mySource.played);
+        var shot = GameObject.Find("CannonBall(Clone)");
+        Assert.True(shot.GetComponent<Rigidbody>().velocity.z > 9f);
+        rig.Run(1.5f);
+        Assert.True(shot.transform.position.y < 0);
+        shot.name = "Missed"; // (still falling; renamed so the next ball can be told apart)
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_308"));
+
+        // A blocker button lifts blocker 1 by a quarter unit.
+        k.pressedAButton(1);
+        rig.Run(0.1f);
+        Near(new Vector3(6, 1.25f, 7), k.blocker1.transform.position);
+
+        // The knob slid to 40 %: the barrel lifts 8 degrees with a click; the next shot hits the vase.
+        rig.Drag(rig.ScreenPoint(new Vector3(-0.5f, 0.5f, 4)), rig.ScreenPoint(new Vector3(-0.1f, 0.5f, 4)), 10);
+        Assert.Equal(352f, k.cannon.transform.eulerAngles.x, 1);
+        Assert.Contains(sound.myClips[1], sound.mySource.played);
+        rig.Tap(fire.transform.position);
+        rig.Run(1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_308"));
+        Assert.Null(GameObject.Find("CannonBall(Clone)"));
+        Assert.Equal(Color.green, k.redLight.color);
+        Assert.True(k.stentavla.activeSelf);
+        rig.Run(2f);
+        Assert.InRange(k.angleCum, 120f, 121.01f); // stops on the first frame past 120
+        Assert.True(k.vas.transform.position.y < 0.9f);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: door open, light green, the knob no longer aims.
+        Room("ThirdRoom", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_308", 1));
+        k = BuildCannon(out fire);
+        Assert.Equal(Color.green, k.redLight.color);
+        Assert.NotEqual(new Vector3(-3, 1, 6), k.skapdorr.transform.position);
+    }
+
+    [Fact]
+    public void CannonByHand_DragOnTheCannonAimsWithinItsWindow()
+    {
+        var rig = Room("Room_16");
+        var cannon = RoomRig.Box("HandCannon", "Interactable", new Vector3(-6, 1.3f, 8), new Vector3(0.4f, 0.4f, 0.4f));
+        cannon.transform.eulerAngles = new Vector3(0, 0, 90);
+        var aim = cannon.AddComponent<RotateKannonByHand>();
+        aim.backPosition = Go("Breech", new Vector3(-6, 1.3f, 7.8f));
+        aim.backPosition.transform.SetParent(cannon.transform);
+        rig.Run(0.2f);
+        // Mistake: a drag that starts beside the cannon does not turn it.
+        rig.Drag(rig.ScreenPoint(new Vector3(-4, 0, 8)), rig.ScreenPoint(new Vector3(-4, 0.3f, 8)), 5);
+        Assert.Equal(Quaternion.Euler(0, 0, 90), cannon.transform.rotation);
+        // A drag that starts on the cannon turns it; z stays pinned at 90.
+        var from = rig.ScreenPoint(cannon.transform.position);
+        rig.Drag(from, from + new Vector2(0, 60), 5);
+        Assert.True(Quaternion.Angle(Quaternion.Euler(0, 0, 90), cannon.transform.rotation) > 0.5f);
+        Assert.Equal(90f, cannon.transform.eulerAngles.z, 2);
+        Assert.InRange(aim.backPosition.transform.position.y, 1.152f, 1.512f);
+        Assert.Empty(Host.Errors);
+    }
 }
