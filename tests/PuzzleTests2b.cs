@@ -214,4 +214,118 @@ public partial class PuzzleTests2
         Assert.InRange(aim.backPosition.transform.position.y, 1.152f, 1.512f);
         Assert.Empty(Host.Errors);
     }
+
+    // ---- 1. Drum and mallet sequence ----
+    FibonacciParent BuildDrums(out GameObject[] buttons)
+    {
+        var go = Go("Drums");
+        go.SetActive(false);
+        var d = go.AddComponent<FibonacciParent>();
+        var pts = Sound(go);
+        d.myPuzzleID = 804;
+        d.correctSequence = new[] { 1, 1, 2, 3, 5, 8 };
+        GameObject Lamp(string n, bool on) { var l = Go(n); l.SetActive(on); return l; }
+        d.green1 = Lamp("G1", false); d.green2 = Lamp("G2", false); d.green3 = Lamp("G3", false);
+        d.green4 = Lamp("G4", false); d.green5 = Lamp("G5", false); d.green6 = Lamp("G6", false);
+        d.red1 = Lamp("R1", true); d.red2 = Lamp("R2", true); d.red3 = Lamp("R3", true);
+        d.red4 = Lamp("R4", true); d.red5 = Lamp("R5", true); d.red6 = Lamp("R6", true);
+        d.mallet1 = Go("Mallet1"); d.mallet2 = Go("Mallet2");
+        d.mallet1Animation = d.mallet1.AddComponent<Animation>();
+        d.mallet2Animation = d.mallet2.AddComponent<Animation>();
+        d.mallet1Clip = new AnimationClip { length = 0.2f };
+        d.mallet2Clip = new AnimationClip { length = 0.2f };
+        d.trumma = Go("Drum");
+        Sound(d.trumma);
+        d.skapDoor = Go("CabinetDoor");
+        Sound(d.skapDoor);
+        d.dummyAudioForExplosion = Go("BlastSound");
+        Sound(d.dummyAudioForExplosion);
+        d.malletOnGround = Lamp("MalletOnFloor", false);
+        d.malletRight = Go("MalletInCabinet");
+        d.malletRight.AddComponent<BoxCollider>();
+        d.bentAxel = Go("BentAxle");
+        d.bentAxel.AddComponent<MeshRenderer>();
+        d.leadball = Go("LeadBall");
+        d.leadball.AddComponent<MeshRenderer>();
+        d.straightAxel = Go("StraightAxle");
+        d.moveToThisObject = Go("LookAtWall", new Vector3(0, 1, 6));
+        d.wallsWithoutHole = Go("Wall", new Vector3(0, 0, 12));
+        d.wallsWithHole = Go("WallWithHole", new Vector3(0, -20, 12));
+        go.SetActive(true);
+        // The drum buttons carry the strike counts 1, 2, 3, 5 and 8.
+        int[] ids = { 1, 2, 3, 5, 8 };
+        buttons = new GameObject[9];
+        for (int i = 0; i < ids.Length; i++)
+        {
+            var b = buttons[ids[i]] = RoomRig.Box("DrumButton" + ids[i], "Interactable", new Vector3(-1 + 0.5f * i, 0.6f, 4), new Vector3(0.3f, 0.3f, 0.1f));
+            var press = b.AddComponent<ButtonPressScriptAnimation>();
+            press.z_axis = true; press.pressDistance = 0.05f; press.movingSpeed = 1; press.Boss = go; press.ID = ids[i];
+        }
+        Host.Run(0.2f);
+        return d;
+    }
+
+    static void Strikes(RoomRig rig, GameObject[] buttons, params int[] counts)
+    {
+        foreach (int c in counts) { rig.Tap(buttons[c].transform.position); rig.Run(0.15f); }
+    }
+
+    [Fact]
+    public void Drums_FibonacciStrikesOpenTheCabinetThenBreakTheWall()
+    {
+        var rig = Room("Room_8", r => Viewpoints(r, 10));
+        var d = BuildDrums(out var buttons);
+        var drum = d.trumma.GetComponent<AudioSource>();
+        // Mistake: a wrong sixth count: after a second the red lamps are back and the buttons listen again.
+        Strikes(rig, buttons, 1, 1, 2, 3, 5);
+        Assert.True(d.green5.activeSelf);
+        Assert.False(d.red1.activeSelf);
+        Strikes(rig, buttons, 5);
+        rig.Run(1f);
+        Assert.True(d.red1.activeSelf && d.red6.activeSelf);
+        Assert.False(d.green1.activeSelf);
+        Assert.Empty(drum.played);
+
+        // The mallet placed (slot 802): the right counts are saved, the mallets strike 20 times and the cabinet opens.
+        d.placedMallet();
+        Strikes(rig, buttons, d.correctSequence);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_804"));
+        rig.Run(6f);
+        Assert.Equal(20, drum.played.Count);
+        Assert.Single(d.skapDoor.GetComponent<AudioSource>().played);
+        Assert.False(d.green6.activeSelf);
+        Assert.False(d.malletRight.GetComponent<Collider>().enabled);
+        rig.Run(3f);
+        Assert.False(d.malletRight.activeSelf);
+        Assert.True(d.malletOnGround.activeSelf);
+        rig.Run(6.5f);
+        Assert.Equal(270f, d.skapDoor.transform.eulerAngles.z, 0);
+
+        // The lead ball placed (slot 805): the same counts with hard strokes break the wall.
+        d.placedBigLeadBall();
+        Assert.True(d.bentAxel.activeSelf && d.leadball.activeSelf);
+        Assert.False(d.straightAxel.activeSelf);
+        Strikes(rig, buttons, d.correctSequence);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_806"));
+        rig.Run(1.5f);
+        Assert.Equal("I better be careful", Remark());
+        rig.Run(5f);
+        Assert.False(d.wallsWithoutHole.activeSelf);
+        Assert.True(d.wallsWithHole.activeSelf);
+        Near(new Vector3(0, 0, 12), d.wallsWithHole.transform.position);
+        Assert.Single(d.dummyAudioForExplosion.GetComponent<AudioSource>().played);
+        Assert.False(d.gameObject.activeSelf);
+        Assert.Empty(Host.Errors);
+
+        // Reloaded: the cabinet stands open with the mallet on the floor; after 806 the wall has its hole.
+        Room("Room_8", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_804", 1); Viewpoints(r, 10); });
+        d = BuildDrums(out buttons);
+        Assert.Equal(270f, d.skapDoor.transform.eulerAngles.z, 1);
+        Assert.True(d.malletOnGround.activeSelf);
+        Assert.True(d.gameObject.activeSelf);
+        Room("Room_8", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_806", 1); Viewpoints(r, 10); });
+        d = BuildDrums(out buttons);
+        Assert.True(d.wallsWithHole.activeSelf);
+        Assert.False(d.gameObject.activeSelf);
+    }
 }
