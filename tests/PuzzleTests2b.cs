@@ -328,4 +328,95 @@ public partial class PuzzleTests2
         Assert.True(d.wallsWithHole.activeSelf);
         Assert.False(d.gameObject.activeSelf);
     }
+
+    // ---- 15. Sliding-block door ----
+    KlossGameParent BuildBlocks(out GameObject upDown, out GameObject sideways)
+    {
+        var go = Go("BlockDoor");
+        go.SetActive(false);
+        var k = go.AddComponent<KlossGameParent>();
+        k.myPuzzleID = 1302;
+        for (int i = 0; i < 6; i++)
+        {
+            k.rowsObjects[i] = Go("Row" + i, new Vector3(-1, 2.5f - 0.3f * i, 0));
+            k.columnsObjects[i] = Go("Column" + i, new Vector3(-1, 0, -2.2f + 0.3f * i));
+        }
+        GameObject Block(int n) { var b = Go("Block" + n, new Vector3(-1, 0, 0)); b.AddComponent<KlossGameBricka>(); return b; }
+        k.kloss1 = Block(1); k.kloss2 = Block(2); k.kloss3 = Block(3); k.kloss4 = Block(4);
+        k.door = Go("Door");
+        Sound(k.door);
+        k.mover = Go("DoorwayViewpoint");
+        k.rotationCamera = new Vector3(0, -60, 0);
+        go.SetActive(true);
+        GameObject Handle(string n, Vector3 at, Vector3 min, Vector3 max, bool vertical)
+        {
+            var h = RoomRig.Box(n, "Dragable", at, new Vector3(0.2f, 0.15f, 0.15f));
+            Sound(h);
+            var d = h.AddComponent<IcanBeDragged>();
+            d.direction = vertical ? 1 : 2; d.IGotClamped = true; d.IneedToKnowIfYouLetGo = true; d.kloss5thGame = true;
+            d.minPosition = Go(n + "Min", min); d.maxPosition = Go(n + "Max", max);
+            var f = h.AddComponent<Fifth_Controller>();
+            f.vertical = vertical; f.horizontal = !vertical; f.klossparent = go;
+            return h;
+        }
+        upDown = Handle("UpDownHandle", new Vector3(0, 1, -1f), new Vector3(0, 0.8f, -1f), new Vector3(0, 1.2f, -1f), true);
+        sideways = Handle("SideHandle", new Vector3(0, 1, -1.8f), new Vector3(0, 1, -2f), new Vector3(0, 1, -1.6f), false);
+        Host.Run(0.2f);
+        return k;
+    }
+
+    // Pushes a handle 0.15 along its track and lets go; the handle springs back and reports the direction.
+    static void Push(RoomRig rig, GameObject handle, Vector3 way)
+    {
+        var at = handle.transform.position + new Vector3(0.1f, 0, 0);
+        rig.Drag(rig.ScreenPoint(at), rig.ScreenPoint(at + way * 0.15f), 8);
+    }
+
+    static void Slide(RoomRig rig, GameObject upDown, GameObject sideways, string moves)
+    {
+        foreach (char m in moves)
+        {
+            if (m == 'U' || m == 'D') Push(rig, upDown, m == 'U' ? Vector3.up : Vector3.down);
+            else Push(rig, sideways, m == 'R' ? Vector3.forward : Vector3.back);
+            rig.Run(3.5f);
+        }
+    }
+
+    static Vector3 Cell(KlossGameParent k, int row, int col) => new Vector3(-1, k.rowsObjects[row].transform.position.y, k.columnsObjects[col].transform.position.z);
+
+    [Fact]
+    public void SlidingBlocks_FourCornersOpenTheDoor()
+    {
+        var rig = SideRoom("Room_13");
+        var k = BuildBlocks(out var upDown, out var sideways);
+        Near(Cell(k, 2, 2), k.kloss1.transform.position);
+        Assert.False(k.mover.activeSelf);
+        // Down: every block slides down as far as it can (blocks 4 and 2 to the floor of their column).
+        Push(rig, upDown, Vector3.down);
+        Assert.Single(upDown.GetComponent<AudioSource>().played);
+        // Mistake: a push while the blocks still slide is ignored.
+        Push(rig, sideways, Vector3.forward);
+        rig.Run(3.5f);
+        Near(Cell(k, 4, 3), k.kloss2.transform.position);
+        Near(Cell(k, 5, 3), k.kloss4.transform.position);
+        Near(Cell(k, 3, 2), k.kloss1.transform.position);
+        Near(new Vector3(0, 1, -1.8f), sideways.transform.position);
+        // The rest of the shortest way: right, up, right, down, left, up, down.
+        Slide(rig, upDown, sideways, "RURDLUD");
+        Near(Cell(k, 0, 5), k.kloss1.transform.position);
+        Near(Cell(k, 5, 0), k.kloss4.transform.position);
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1302"));
+        Assert.True(k.mover.activeSelf);
+        Assert.Single(k.door.GetComponent<AudioSource>().played);
+        rig.Run(3f);
+        Assert.InRange(Mathf.DeltaAngle(0, k.door.transform.eulerAngles.y), -106f, -104.9f);
+        Assert.Equal(300f, rig.Cam.transform.eulerAngles.y, 0); // turned to face the doorway
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: the door stands open and the doorway viewpoint is on.
+        SideRoom("Room_13", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1302", 1));
+        k = BuildBlocks(out upDown, out sideways);
+        Assert.Equal(-105f, Mathf.DeltaAngle(0, k.door.transform.eulerAngles.y), 2);
+        Assert.True(k.mover.activeSelf);
+    }
 }
