@@ -419,4 +419,84 @@ public partial class PuzzleTests2
         Assert.Equal(-105f, Mathf.DeltaAngle(0, k.door.transform.eulerAngles.y), 2);
         Assert.True(k.mover.activeSelf);
     }
+
+    // ---- 2. Ball paths ----
+    FillerGame BuildBallPaths(out GameObject button)
+    {
+        var go = Go("BallPaths");
+        go.SetActive(false);
+        var g = go.AddComponent<FillerGame>();
+        Sound(go);
+        g.myPuzzleID = 1401;
+        g.ballSpeed = 0.5f;
+        g.ball = Host.MakePrefab(Go("PathBall"));
+        g.door = Go("Door");
+        Sound(g.door);
+        var board = Go("Board", new Vector3(0, 1, 4.05f));
+        g.goal = new GameObject[2];
+        Vector3[] goalAt = { new Vector3(-0.1f, 1, 4), new Vector3(0.1f, 1.1f, 4) };
+        for (int i = 0; i < 2; i++)
+        {
+            var goal = g.goal[i] = RoomRig.Box("Goal" + i, "FillerGoal", goalAt[i], new Vector3(0.04f, 0.04f, 0.04f));
+            var fg = goal.AddComponent<FillerGoal>();
+            fg.green1 = Go("Green" + i); fg.green2 = Go("GreenB" + i); fg.red1 = Go("Red" + i); fg.red2 = Go("RedB" + i);
+        }
+        g.spelare = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+            g.spelare[i] = RoomRig.Box("Marker" + i, "Interactable", new Vector3(-0.2f + 0.2f * i, 1, 4), new Vector3(0.04f, 0.04f, 0.04f));
+        for (int i = 0; i < 3; i++)
+        {
+            var m = g.spelare[i].AddComponent<Filler_MoverSpelare>();
+            m.xIsHorisont = true; m.Tavla = board; m.allowedDistanceFromObjet = 0.05f; m.goals = g.goal;
+            m.otherSpelare = System.Array.FindAll(g.spelare, o => o != g.spelare[i]);
+            m.orderSprite = i + 1; m.allSprites = new[] { new Sprite(), new Sprite(), new Sprite() };
+            m.spriteObject = Go("Number" + i);
+            m.spriteObject.AddComponent<SpriteRenderer>();
+        }
+        go.SetActive(true);
+        button = RoomRig.Box("StartButton", "Interactable", new Vector3(1, 0.5f, 4), new Vector3(0.3f, 0.3f, 0.1f));
+        var press = button.AddComponent<ButtonPressScriptAnimation>();
+        press.z_axis = true; press.pressDistance = 0.05f; press.movingSpeed = 1; press.Boss = go;
+        Host.Run(0.3f);
+        return g;
+    }
+
+    static bool Green(GameObject goal) => goal.GetComponent<FillerGoal>().green1.activeSelf;
+
+    [Fact]
+    public void BallPaths_PathThroughEveryGoalOpensTheDoor()
+    {
+        var rig = Room("Room_14");
+        var g = BuildBallPaths(out var button);
+        Assert.False(Green(g.goal[0]) || Green(g.goal[1]));
+        // Mistake: the straight path misses the upper goal; the ball runs, then reds, and the ball is gone.
+        rig.Tap(button.transform.position);
+        rig.Run(0.5f);
+        Assert.True(Green(g.goal[0]));
+        Assert.False(g.spelare[0].GetComponent<Collider>().enabled); // markers locked while the ball runs
+        rig.Run(1f);
+        Assert.False(Green(g.goal[0]));
+        Assert.Null(GameObject.Find("PathBall(Clone)"));
+        Assert.True(g.spelare[0].GetComponent<Collider>().enabled);
+        Assert.Equal("FillerGoal", g.goal[1].tag);
+
+        // The last marker dragged up so the second leg crosses the upper goal.
+        var m2 = g.spelare[2];
+        rig.Drag(rig.ScreenPoint(m2.transform.position), rig.ScreenPoint(new Vector3(0.2f, 1.2f, 4)), 40);
+        Near(new Vector3(0.2f, 1.2f, 4), m2.transform.position, 0.01f);
+        rig.Tap(button.transform.position);
+        rig.Run(1.5f);
+        Assert.True(Green(g.goal[0]) && Green(g.goal[1]));
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1401"));
+        Assert.Equal(2, g.GetComponent<AudioSource>().played.Count - 1); // one click a goal, after the first run's one
+        rig.Run(4f);
+        Assert.InRange(g.door.transform.eulerAngles.y, 140f, 140.67f); // stops on the first frame past 140
+        Assert.Empty(Host.Errors);
+
+        // Reloaded solved: all goals green and the door open.
+        Room("Room_14", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1401", 1));
+        g = BuildBallPaths(out button);
+        Assert.True(Green(g.goal[0]) && Green(g.goal[1]));
+        Assert.Equal(140f, g.door.transform.eulerAngles.y, 1);
+    }
 }
