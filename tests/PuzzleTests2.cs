@@ -27,33 +27,55 @@ public partial class PuzzleTests2
     static RoomRig Room(string scene, System.Action<RoomRig> setup = null) =>
         RoomRig.Build(scene, 0, r => { PlayerPrefs.SetInt("Visited_" + scene, 1); setup?.Invoke(r); });
 
-    static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-4f) => Assert.True(Vector3.Distance(expected, actual) < tolerance, $"expected {expected} got {actual}");
+    static Vector3 P(GameObject g) => g.transform.position;
+    static Vector3 P(Component c) => c.transform.position;
+    static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
+    static void Done(int id) => PlayerPrefs.SetInt("ThisGameIsDone_ID_" + id, 1);
+    static bool IsDone(int id) => PlayerPrefs.GetInt("ThisGameIsDone_ID_" + id) == 1;
 
-    static void Click(GameObject go) { go.SendMessage("ClickedOnMe"); Host.Frame(); }
+    static GameObject Off(string name, Vector3 pos = default(Vector3)) { var go = Go(name, pos); go.SetActive(false); return go; }
+
+    // A press button: tapped, it moves in and out, then sends pressedAButton(id) to its boss.
+    static GameObject PressButton(string name, Vector3 at, GameObject boss, int id = 0)
+    {
+        var b = RoomRig.Box(name, "Interactable", at, V(0.3f, 0.3f, 0.1f));
+        var p = b.AddComponent<ButtonPressScriptAnimation>();
+        p.z_axis = true; p.pressDistance = 0.05f; p.movingSpeed = 1; p.Boss = boss; p.ID = id;
+        return b;
+    }
+
+    // A handle dragged along one axis (0 x, 1 y, 2 z) between two ends.
+    static IcanBeDragged Handle(string name, Vector3 at, Vector3 size, int axis, Vector3 min, Vector3 max)
+    {
+        var d = RoomRig.Box(name, "Dragable", at, size).AddComponent<IcanBeDragged>();
+        d.direction = axis; d.IGotClamped = true;
+        d.minPosition = Go(name + "Min", min); d.maxPosition = Go(name + "Max", max);
+        return d;
+    }
+
+    static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-4f) => Assert.True(Vector3.Distance(expected, actual) < tolerance, $"expected {expected} got {actual}");
 
     // ---- 14. Click-sequence bridge ----
     KlickerGameScriptParent BuildKlicker()
     {
         var parent = Go("Klicker");
-        parent.SetActive(false);
         var k = parent.AddComponent<KlickerGameScriptParent>();
         Sound(parent);
         k.myPuzzleID = 2203;
         k.correctSequence = new[] { 2, 0, 1, 3, 3, 1, 0, 2 };
         k.bridge = Go("Bridge");
         k.bridge.AddComponent<BoxCollider>();
-        k.broFinalPosition = Go("BridgeOpen", new Vector3(0, 0, 0.5f));
+        k.broFinalPosition = Go("BridgeOpen", V(0, 0, 0.5f));
         k.moveToThis = Go("LookHere");
         k.moveToThis.transform.rotation = Quaternion.Euler(0, 90, 0);
         k.pieces = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
-            var p = k.pieces[i] = RoomRig.Box("Piece" + i, "Interactable", new Vector3(i - 1.5f, 1, 4), new Vector3(0.8f, 0.8f, 0.1f));
+            var p = k.pieces[i] = RoomRig.Box("Piece" + i, "Interactable", V(i - 1.5f, 1, 4), V(0.8f, 0.8f, 0.1f));
             p.AddComponent<SpriteRenderer>().sprite = new Sprite();
             var ki = p.AddComponent<KlickerIndividualGame>();
             ki.ID = i; ki.parent = parent; ki.hintSprite = new Sprite(); ki.wrongSprite = new Sprite();
         }
-        parent.SetActive(true);
         Host.Run(0.2f);
         return k;
     }
@@ -67,26 +89,26 @@ public partial class PuzzleTests2
         var piece = k.pieces[2].GetComponent<KlickerIndividualGame>();
 
         // A click plays the click sound (the gap) and marks a right piece with the hint sprite.
-        rig.Tap(k.pieces[2].transform.position);
+        rig.Tap(P(k.pieces[2]));
         Assert.Equal(new[] { k.GetComponent<PlayThisSound>().mySoundToPlay }, source.played);
         Assert.Same(piece.hintSprite, k.pieces[2].GetComponent<SpriteRenderer>().sprite);
         // A wrong click clears the marks and shows this piece as wrong; the sequence starts over.
-        rig.Tap(k.pieces[3].transform.position);
+        rig.Tap(P(k.pieces[3]));
         Assert.Same(k.pieces[3].GetComponent<KlickerIndividualGame>().wrongSprite, k.pieces[3].GetComponent<SpriteRenderer>().sprite);
         Assert.NotSame(piece.hintSprite, k.pieces[2].GetComponent<SpriteRenderer>().sprite);
 
-        foreach (int id in k.correctSequence) { rig.Tap(k.pieces[id].transform.position); Host.Run(0.3f); }
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_2203"));
+        foreach (int id in k.correctSequence) { rig.Tap(P(k.pieces[id])); Host.Run(0.3f); }
+        Assert.True(IsDone(2203));
         Assert.False(k.bridge.GetComponent<Collider>().enabled);
         Assert.Contains(k.GetComponent<PlayThisSound>().mySoundToPlay2nd, source.played);
         Host.Run(1f);
-        Assert.Equal(new Vector3(0, 0, 0.5f), k.bridge.transform.position);
+        Assert.Equal(V(0, 0, 0.5f), P(k.bridge));
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the bridge lies open at once.
-        Room("Room_22", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_2203", 1));
+        Room("Room_22", r => Done(2203));
         k = BuildKlicker();
-        Assert.Equal(new Vector3(0, 0, 0.5f), k.bridge.transform.position);
+        Assert.Equal(V(0, 0, 0.5f), P(k.bridge));
         Assert.False(k.bridge.GetComponent<Collider>().enabled);
     }
 
@@ -97,52 +119,50 @@ public partial class PuzzleTests2
         var rig = Room("Room_20");
         var bossGo = Go("Pillar");
         bossGo.tag = "BallBoss";
-        bossGo.SetActive(false);
         var boss = bossGo.AddComponent<LitenPelare_BossScript>();
         boss.movingSpeed = 1;
         var ball = Go("Ball");
         ball.AddComponent<Rigidbody>().useGravity = false;
         ball.AddComponent<MeshRenderer>();
-        ball.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+        ball.AddComponent<BoxCollider>().size = V(0.1f, 0.1f, 0.1f);
         ball.AddComponent<correctBallMovement>();
         boss.ball = Host.MakePrefab(ball);
         boss.ballPositionObject = Go("BallPos");
-        boss.ballRaiser = Go("Raiser", new Vector3(0, -0.1f, 0));
-        boss.ballRaiserStartObject = Go("RaiserStart", new Vector3(0, -0.1f, 0));
+        boss.ballRaiser = Go("Raiser", V(0, -0.1f, 0));
+        boss.ballRaiserStartObject = Go("RaiserStart", V(0, -0.1f, 0));
         boss.ballRaiserEndObject = Go("RaiserEnd");
         boss.fakeBall = Go("FakeBall");
         boss.fakeBall.AddComponent<MeshRenderer>();
-        boss.blocker = Go("Blocker", new Vector3(1, 0, 0));
-        boss.finalBlockerObject = Go("BlockerEnd", new Vector3(1, 0.2f, 0));
-        boss.ballLauncer = Go("Launcher", new Vector3(0, 0, 0.1f));
-        boss.ballLauncherEndPosition = Go("LauncherEnd", new Vector3(0, 0, 0.05f));
-        bossGo.SetActive(true);
-        var button = RoomRig.Box("LaunchButton", "Interactable", new Vector3(1, 1, 4), new Vector3(0.5f, 0.5f, 0.1f));
+        boss.blocker = Go("Blocker", V(1, 0, 0));
+        boss.finalBlockerObject = Go("BlockerEnd", V(1, 0.2f, 0));
+        boss.ballLauncer = Go("Launcher", V(0, 0, 0.1f));
+        boss.ballLauncherEndPosition = Go("LauncherEnd", V(0, 0, 0.05f));
+        var button = RoomRig.Box("LaunchButton", "Interactable", V(1, 1, 4), V(0.5f, 0.5f, 0.1f));
         var launcher = button.AddComponent<BallLauncher>();
-        launcher.boss = bossGo; launcher.endObject = Go("ButtonEnd", new Vector3(1, 1, 4.02f));
-        var triangle = RoomRig.Box("Triangle", "Interactable", new Vector3(-1, 1, 4), new Vector3(0.5f, 0.5f, 0.1f)).AddComponent<LitenPelare_Triangel>();
+        launcher.boss = bossGo; launcher.endObject = Go("ButtonEnd", V(1, 1, 4.02f));
+        var triangle = RoomRig.Box("Triangle", "Interactable", V(-1, 1, 4), V(0.5f, 0.5f, 0.1f)).AddComponent<LitenPelare_Triangel>();
         // The cover the ball sinks through, in its path along -z.
-        var coverGo = Go("Cover", new Vector3(0, 0.045f, -0.3f));
+        var coverGo = Go("Cover", V(0, 0.045f, -0.3f));
         coverGo.tag = "Cover";
         var box = coverGo.AddComponent<BoxCollider>();
-        box.size = new Vector3(0.2f, 0.02f, 0.05f); box.isTrigger = true;
+        box.size = V(0.2f, 0.02f, 0.05f); box.isTrigger = true;
         var cover = coverGo.AddComponent<CoverScript>();
         rig.Run(0.2f);
 
         // A tap on a triangle turns it 45 degrees.
-        rig.Tap(triangle.transform.position);
+        rig.Tap(P(triangle));
         Host.Run(0.2f);
         Assert.Equal(45f, triangle.transform.eulerAngles.y, 2);
 
         // A launch: the raiser lifts a red ball, hides the display ball and pushes the ball along -z.
         cover.blue = true;
-        rig.Tap(button.transform.position);
+        rig.Tap(P(button));
         Host.Run(0.2f);
         var shot = GameObject.Find("Ball(Clone)");
         Assert.True(shot.GetComponent<correctBallMovement>().redball);
         Assert.Equal(Color.red, shot.GetComponent<Renderer>().material.color);
         Assert.False(boss.fakeBall.activeSelf);
-        rig.Tap(button.transform.position); // a second tap while the ball is out is ignored
+        rig.Tap(P(button)); // a second tap while the ball is out is ignored
         Host.Run(0.6f);
         Assert.Equal(-0.2f, shot.GetComponent<Rigidbody>().velocity.z, 3);
         // Mistake: the red ball sinks through a blue cover; the display ball comes back but the order stays at red.
@@ -153,10 +173,10 @@ public partial class PuzzleTests2
 
         // Through the red cover: the order advances to blue and the next ball is blue.
         cover.blue = false; cover.red = true;
-        rig.Tap(button.transform.position);
+        rig.Tap(P(button));
         Host.Run(3f);
         Assert.Equal(Color.blue, boss.fakeBall.GetComponent<Renderer>().material.color);
-        rig.Tap(button.transform.position);
+        rig.Tap(P(button));
         Host.Run(0.2f);
         Assert.True(GameObject.Find("Ball(Clone)").GetComponent<correctBallMovement>().blueball);
         Assert.Empty(Host.Errors);
@@ -166,46 +186,48 @@ public partial class PuzzleTests2
     MoveBlockerBossScrpt BuildMaze()
     {
         var go = Go("Maze");
-        go.SetActive(false);
         var m = go.AddComponent<MoveBlockerBossScrpt>();
         m.myPuzzleID = 1601;
         m.stepSizeVertical = 0.06f; m.stepSizeHorizontal = 0.1f; m.speed = 1;
         m.offsetParent = Go("Board");
-        m.moverPiece = Go("Mover", new Vector3(0, 1.675f, 1.15f));
+        m.moverPiece = Go("Mover", V(0, 1.675f, 1.15f));
         var b = new GameObject[6];
-        for (int i = 0; i < 6; i++) b[i] = Go("Blocker" + (i + 1), new Vector3(0, 1.7f, 1.25f + 0.1f * i));
+        for (int i = 0; i < 6; i++) b[i] = Go("Blocker" + (i + 1), V(0, 1.7f, 1.25f + 0.1f * i));
         m.blocker1 = b[0]; m.blocker2 = b[1]; m.blocker3 = b[2]; m.blocker4 = b[3]; m.blocker5 = b[4]; m.blocker6 = b[5];
         m.door = Go("Door");
         Sound(m.door);
         m.green = Go("Green"); m.red = Go("Red");
-        go.SetActive(true);
+        // Ten buttons: 0-3 move the piece right/left/up/down, 4-9 slide blockers 1-6.
+        mazeButtons = new GameObject[10];
+        for (int i = 0; i < 10; i++) mazeButtons[i] = PressButton("MazeButton" + i, V(-1.35f + 0.3f * i, 0.4f, 4), go, i);
         Host.Run(0.2f);
         return m;
     }
 
-    // The buttons send their ids as ButtonPressScriptAnimation does: 0-3 right/left/up/down, 4-9 slide blockers 1-6.
-    static void Press(MoveBlockerBossScrpt m, params int[] ids)
+    GameObject[] mazeButtons;
+
+    void Press(RoomRig rig, params int[] ids)
     {
-        foreach (int id in ids) { m.gameObject.SendMessage("pressedAButton", id); Host.Run(0.25f); }
+        foreach (int id in ids) { rig.Tap(P(mazeButtons[id])); rig.Run(0.25f); }
     }
 
-    static Vector3 Cell(int x, int row) => new Vector3(0, 1.675f + 0.06f * (3 - row), 1.15f + 0.1f * x);
+    static Vector3 Cell(int x, int row) => V(0, 1.675f + 0.06f * (3 - row), 1.15f + 0.1f * x);
 
     [Fact]
     public void SlidingBlockerMaze_PathOutOpensTheDoor()
     {
-        Room("Room_16");
+        var rig = Room("Room_16");
         var m = BuildMaze();
         Assert.False(m.green.activeSelf);
         // Mistake: down from outside the columns is not a move; the piece stays.
-        Press(m, 3);
-        Near(Cell(0, 3), m.moverPiece.transform.position);
-        Press(m, 0, 2, 5, 0, 2, 6, 0, 0, 0, 9, 0, 2);
-        Near(Cell(6, 0), m.moverPiece.transform.position);
-        Press(m, 8, 9, 1, 3, 8, 1, 3);
+        Press(rig, 3);
+        Near(Cell(0, 3), P(m.moverPiece));
+        Press(rig, 0, 2, 5, 0, 2, 6, 0, 0, 0, 9, 0, 2);
+        Near(Cell(6, 0), P(m.moverPiece));
+        Press(rig, 8, 9, 1, 3, 8, 1, 3);
         Assert.Equal("I should be able to solve this one", Remark()); // the 20th press
-        Press(m, 7, 3, 0, 0, 0);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1601"));
+        Press(rig, 7, 3, 0, 0, 0);
+        Assert.True(IsDone(1601));
         Assert.True(m.green.activeSelf);
         Assert.False(m.red.activeSelf);
         Assert.Single(m.door.GetComponent<AudioSource>().played);
@@ -214,26 +236,26 @@ public partial class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the door stands open and presses are ignored.
-        Room("Room_16", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1601", 1));
+        rig = Room("Room_16", r => Done(1601));
         m = BuildMaze();
         Assert.Equal(120f, m.door.transform.eulerAngles.y, 3);
-        Press(m, 0);
-        Near(Cell(0, 3), m.moverPiece.transform.position);
+        Press(rig, 0);
+        Near(Cell(0, 3), P(m.moverPiece));
     }
 
     [Fact]
     public void SlidingBlockerMaze_Column3KeepsItsGapWhenSlidDownPastTheMover()
     {
-        Room("Room_16");
+        var rig = Room("Room_16");
         var m = BuildMaze();
         // Blockers 1, 3, 2 slide; the piece climbs column 1 to the top row and walks into column 3.
-        Press(m, 4, 6, 5, 0, 2, 2, 2, 0, 0);
-        Near(Cell(3, 0), m.moverPiece.transform.position);
+        Press(rig, 4, 6, 5, 0, 2, 2, 2, 0, 0);
+        Near(Cell(3, 0), P(m.moverPiece));
         // Blocker 3 slides to just below the piece (rows 1-5, its gap at row 4).
-        Press(m, 6);
+        Press(rig, 6);
         // Back to column 1, down to row 4, blocker 2 out of the way, then right through column 3's gap.
-        Press(m, 1, 1, 3, 3, 3, 3, 5, 0, 0);
-        Near(Cell(3, 4), m.moverPiece.transform.position);
+        Press(rig, 1, 1, 3, 3, 3, 3, 5, 0, 0);
+        Near(Cell(3, 4), P(m.moverPiece));
         Assert.Empty(Host.Errors);
     }
 
@@ -242,17 +264,17 @@ public partial class PuzzleTests2
     public void ClickPush_TapPushesTheBodyAndDropsIt()
     {
         var rig = Room("Room_6");
-        var body = RoomRig.Box("Crate", "Untagged", new Vector3(0, 1, 4), new Vector3(0.5f, 0.5f, 0.5f));
+        var body = RoomRig.Box("Crate", "Untagged", V(0, 1, 4), V(0.5f, 0.5f, 0.5f));
         var rb = body.AddComponent<Rigidbody>();
         rb.useGravity = false;
         body.AddComponent<Force>();
         rig.Run(0.2f);
         Assert.Equal(Vector3.zero, rb.velocity);
-        rig.Tap(body.transform.position);
+        rig.Tap(P(body));
         Assert.True(rb.useGravity);
         Assert.True(rb.velocity.z < -11f); // 600 along -forward for one 0.02 s step, mass 1
         Assert.True(rb.velocity.y < 0);
-        Assert.True(body.transform.position.z < 4);
+        Assert.True(P(body).z < 4);
         Assert.Empty(Host.Errors);
     }
 
@@ -263,10 +285,8 @@ public partial class PuzzleTests2
         gem = Go("Gem");
         gem.AddComponent<MeshRenderer>();
         var c = Go("Core");
-        c.SetActive(false);
         core = c.AddComponent<RotateFlower>();
         core.core = true; core.coreSpeed = 90; core.bladSpeed = 60; core.objectToGet = gem;
-        c.SetActive(true);
         flower.core = c;
         flower.blads = new GameObject[3];
         for (int i = 0; i < 3; i++)
@@ -304,7 +324,7 @@ public partial class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded after the flower opened (807 done) with the gem not yet taken: the gem is there.
-        Room("Room_8", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_807", 1));
+        Room("Room_8", r => Done(807));
         BuildFlower(out core, out gem);
         Assert.True(gem.GetComponent<MeshRenderer>().enabled);
         Assert.Equal("Collectable", gem.tag);
@@ -321,7 +341,7 @@ public partial class PuzzleTests2
         for (int i = 0; i < 9; i++) box.numbersSprite[i] = new Sprite { name = (i + 1).ToString() };
         box.numers_Int = new int[9];
         box.rotateToThis = Go("LookAtRings");
-        box.rotateToThis.transform.eulerAngles = new Vector3(0, 90, 0);
+        box.rotateToThis.transform.eulerAngles = V(0, 90, 0);
         var snurra = Go("Rings");
         var ss = snurra.AddComponent<SnurraScript>();
         ss.enabled = false; // the ring puzzle's own scene part is not needed here
@@ -331,7 +351,7 @@ public partial class PuzzleTests2
         box.numbers = new GameObject[9];
         for (int i = 0; i < 9; i++)
         {
-            var cell = box.numbers[i] = RoomRig.Box("Cell" + i, "Interactable", new Vector3(-0.6f + 0.6f * (i % 3), 1.6f - 0.6f * (i / 3), 4), new Vector3(0.5f, 0.5f, 0.1f));
+            var cell = box.numbers[i] = RoomRig.Box("Cell" + i, "Interactable", V(-0.6f + 0.6f * (i % 3), 1.6f - 0.6f * (i / 3), 4), V(0.5f, 0.5f, 0.1f));
             var n = cell.AddComponent<MathNumber>();
             n.parent = go; n.myPosition = i;
             n.myChild = Go("Digit" + i);
@@ -350,23 +370,23 @@ public partial class PuzzleTests2
         var box = BuildSums();
         int[] grid = { 2, 2, 9, 2, 3, 3, 8, 8, 8 };
         for (int i = 0; i < 9; i++)
-            for (int t = 0; t < grid[i] - (i == 8 ? 1 : 0); t++) rig.Tap(box.numbers[i].transform.position);
+            for (int t = 0; t < grid[i] - (i == 8 ? 1 : 0); t++) rig.Tap(P(box.numbers[i]));
         Assert.Equal("7", Digit(box, 8));
         Assert.Equal("9", Digit(box, 2));
         Assert.Contains(box.GetComponent<PlayThisSound>().mySoundToPlay, box.GetComponent<AudioSource>().played);
         // Mistake: the last column sums to 19, so nothing opens yet.
-        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_1704"));
-        rig.Tap(box.numbers[8].transform.position);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1704"));
+        Assert.False(IsDone(1704));
+        rig.Tap(P(box.numbers[8]));
+        Assert.True(IsDone(1704));
         Assert.Single(box.snurra.GetComponent<SnurraScript>().lucka1.GetComponent<AudioSource>().played);
         rig.Run(2f);
         Assert.Equal(90f, rig.Cam.transform.eulerAngles.y, 0);
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: taps change no digit.
-        rig = Room("Room_17", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1704", 1));
+        rig = Room("Room_17", r => Done(1704));
         box = BuildSums();
-        rig.Tap(box.numbers[0].transform.position);
+        rig.Tap(P(box.numbers[0]));
         Assert.Null(Digit(box, 0));
     }
 
@@ -374,19 +394,12 @@ public partial class PuzzleTests2
     FiskeDammScript BuildPond(out GameObject handle)
     {
         var pondGo = Go("Pond");
-        pondGo.SetActive(false);
         var pond = pondGo.AddComponent<FiskeDammScript>();
         pond.line = Go("Line"); pond.shining = Go("Shining"); pond.omega = Go("Omega");
         pond.lineSpeed = 1; pond.lineLimit = 2;
-        pondGo.SetActive(true);
-        handle = RoomRig.Box("Handle", "Dragable", new Vector3(0, 1, 4), new Vector3(0.3f, 0.3f, 0.1f));
-        handle.SetActive(false);
-        var drag = handle.AddComponent<IcanBeDragged>();
-        drag.direction = 1; drag.IGotClamped = true; drag.IneedToKnowIfYouLetGo = true; drag.dammGame = true;
-        drag.maxPosition = Go("HandleTop", new Vector3(0, 1, 4));
-        drag.minPosition = Go("HandleBottom", new Vector3(0, 0.4f, 4));
-        drag.myParent = pondGo;
-        handle.SetActive(true);
+        var drag = Handle("Handle", V(0, 1, 4), V(0.3f, 0.3f, 0.1f), 1, V(0, 0.4f, 4), V(0, 1, 4));
+        drag.IneedToKnowIfYouLetGo = true; drag.dammGame = true; drag.myParent = pondGo;
+        handle = drag.gameObject;
         Host.Run(0.2f);
         return pond;
     }
@@ -398,28 +411,28 @@ public partial class PuzzleTests2
         var pond = BuildPond(out var handle);
         Assert.False(pond.omega.activeSelf);
         // The player pulls the handle down and lets go: it springs back and the line reels out and in.
-        rig.Drag(rig.ScreenPoint(new Vector3(0, 1, 4)), rig.ScreenPoint(new Vector3(0, 0.6f, 4)), 10);
-        Assert.True(handle.transform.position.y < 0.8f);
+        rig.Drag(rig.ScreenPoint(V(0, 1, 4)), rig.ScreenPoint(V(0, 0.6f, 4)), 10);
+        Assert.True(P(handle).y < 0.8f);
         rig.Run(0.5f);
-        Assert.Equal(1f, handle.transform.position.y, 3);
+        Assert.Equal(1f, P(handle).y, 3);
         rig.Run(0.8f);
         Assert.True(pond.line.transform.localScale.z > 1.5f);
         // Mistake: without the magnet the line comes back empty.
         rig.Run(2f);
-        Assert.Equal(new Vector3(1, 1, 1), pond.line.transform.localScale);
+        Assert.Equal(V(1, 1, 1), pond.line.transform.localScale);
         Assert.False(pond.omega.activeSelf);
         Assert.True(pond.shining.activeSelf);
 
         // With the magnet (slot 701 calls CarryingMagnet) the line at full length brings up omega.
         pond.CarryingMagnet();
-        rig.Drag(rig.ScreenPoint(new Vector3(0, 1, 4)), rig.ScreenPoint(new Vector3(0, 0.6f, 4)), 10);
+        rig.Drag(rig.ScreenPoint(V(0, 1, 4)), rig.ScreenPoint(V(0, 0.6f, 4)), 10);
         rig.Run(2f);
         Assert.True(pond.omega.activeSelf);
         Assert.False(pond.shining.activeSelf);
         Assert.Empty(Host.Errors);
 
         // Reloaded with the magnet used (701 done) and omega not yet taken: omega waits there.
-        Room("Room_7", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_701", 1));
+        Room("Room_7", r => Done(701));
         pond = BuildPond(out handle);
         Assert.True(pond.omega.activeSelf);
         Assert.False(pond.shining.activeSelf);
@@ -429,7 +442,7 @@ public partial class PuzzleTests2
     LaserParent3rd BuildLasers(out LaserRotater facing)
     {
         var lasers = Go("Lasers").AddComponent<LaserParent3rd>();
-        lasers.laserFirst = Go("LaserFirst", new Vector3(2, 1, 5));
+        lasers.laserFirst = Go("LaserFirst", V(2, 1, 5));
         lasers.laserSecond = Go("LaserSecond");
         lasers.laserLongLasersUtanLins = Go("LaserLong");
         lasers.lysandeGem = Go("GlowingGem");
@@ -452,26 +465,26 @@ public partial class PuzzleTests2
         Assert.False(lasers.laserFirst.activeSelf || lasers.laserLongLasersUtanLins.activeSelf || lasers.lysandeGem.activeSelf);
 
         // Gem placed (slot 307): the gem glows and the long lensless beam shows.
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_307", 1);
+        Done(307);
         lasers.updateLenseGame();
         Assert.True(lasers.lysandeGem.activeSelf);
         Assert.True(lasers.laserLongLasersUtanLins.activeSelf);
         Assert.False(lasers.laserFirst.activeSelf);
 
         // Lens placed (slot 305): both short beams show, the long one goes, the club's laser is live.
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_305", 1);
+        Done(305);
         lasers.updateLenseGame();
         Assert.True(lasers.laserFirst.activeSelf && lasers.laserSecond.activeSelf);
         Assert.False(lasers.laserLongLasersUtanLins.activeSelf);
         Assert.True(roll.lenseInPlace && roll.laserActive);
         // The beam quad turns about y to face the camera.
         rig.Run(0.6f);
-        var n = facing.transform.position - new Vector3(rig.Cam.transform.position.x, 1, rig.Cam.transform.position.z);
+        var n = P(facing) - V(P(rig.Cam).x, 1, P(rig.Cam).z);
         Assert.Equal(0f, Quaternion.Angle(Quaternion.LookRotation(n) * Quaternion.Euler(0, 90, 0), facing.transform.rotation), 1);
         Assert.Empty(Host.Errors);
 
         // Reloaded with both saved: the room's slot calls the update on load and the same beams show.
-        rig = Room("ThirdRoom", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_307", 1); PlayerPrefs.SetInt("ThisGameIsDone_ID_305", 1); });
+        rig = Room("ThirdRoom", r => { Done(307); Done(305); });
         lasers = BuildLasers(out facing);
         lasers.updateLenseGame();
         Assert.True(lasers.laserSecond.activeSelf);
@@ -482,20 +495,16 @@ public partial class PuzzleTests2
     GameObject BuildJammedGear(out JammedKuggScript leader, out JammedKuggScript partner, out HissRoom12 lift)
     {
         var liftGo = Go("LiftParent");
-        liftGo.SetActive(false);
         lift = liftGo.AddComponent<HissRoom12>();
-        lift.hiss = Go("Lift", new Vector3(3, 2, 6));
+        lift.hiss = Go("Lift", V(3, 2, 6));
         Sound(lift.hiss).mySoundToPlay = new AudioClip { length = 5 };
-        lift.hissEndPosition = Go("LiftDown", new Vector3(3, 0, 6));
-        liftGo.SetActive(true);
-        partner = Go("Gear2", new Vector3(-1, 2, 5)).AddComponent<JammedKuggScript>();
+        lift.hissEndPosition = Go("LiftDown", V(3, 0, 6));
+        partner = Go("Gear2", V(-1, 2, 5)).AddComponent<JammedKuggScript>();
         partner.speed = -30;
-        leader = Go("Gear1", new Vector3(0, 2, 5)).AddComponent<JammedKuggScript>();
+        leader = Go("Gear1", V(0, 2, 5)).AddComponent<JammedKuggScript>();
         leader.speed = 30; leader.leader = true; leader.kugg2 = partner.gameObject; leader.hissparent = liftGo;
-        var stone = RoomRig.Box("Stone", "Interactable", new Vector3(0, 1, 4), new Vector3(0.4f, 0.4f, 0.4f));
-        stone.SetActive(false);
+        var stone = RoomRig.Box("Stone", "Interactable", V(0, 1, 4), V(0.4f, 0.4f, 0.4f));
         stone.AddComponent<stoneScript>().leaderKugg = leader.gameObject;
-        stone.SetActive(true);
         Host.Run(0.2f);
         return stone;
     }
@@ -508,40 +517,39 @@ public partial class PuzzleTests2
         // Jammed: the gear only rocks by 3 degrees back and forth.
         rig.Run(1f);
         Assert.InRange(Mathf.DeltaAngle(0, leader.transform.eulerAngles.z), -0.1f, 3.1f);
-        Assert.Equal(new Vector3(3, 2, 6), lift.hiss.transform.position);
+        Assert.Equal(V(3, 2, 6), P(lift.hiss));
 
-        rig.Tap(stone.transform.position);
+        rig.Tap(P(stone));
         Assert.False(stone.activeSelf);
         Assert.False(leader.jammed || partner.jammed);
         Assert.True(lift.hiss.GetComponent<AudioSource>().isPlaying);
         float z = partner.transform.eulerAngles.z;
         rig.Run(1f);
         Assert.Equal(-30f, Mathf.DeltaAngle(z, partner.transform.eulerAngles.z), 0);
-        Near(new Vector3(3, 0, 6), lift.hiss.transform.position);
+        Near(V(3, 0, 6), P(lift.hiss));
         Assert.False(lift.hiss.GetComponent<AudioSource>().isPlaying); // stopped on arrival
         Assert.Empty(Host.Errors);
 
         // Reloaded with 1201 done: the stone is gone, the gears turn and the lift goes down by itself.
-        Room("Room_12", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1201", 1));
+        Room("Room_12", r => Done(1201));
         stone = BuildJammedGear(out leader, out partner, out lift);
         Assert.False(stone.activeSelf);
         Assert.False(leader.jammed || partner.jammed);
         Host.Run(1.2f);
-        Near(new Vector3(3, 0, 6), lift.hiss.transform.position);
+        Near(V(3, 0, 6), P(lift.hiss));
     }
 
     // ---- 10. Hammer ----
     HammerScript BuildHammer(out GameObject button)
     {
         var go = Go("HammerMachine");
-        go.SetActive(false);
         var h = go.AddComponent<HammerScript>();
         h.myPuzzleID = 2303;
-        h.hammer = Go("Hammer", new Vector3(2, 2, 6));
+        h.hammer = Go("Hammer", V(2, 2, 6));
         h.goalRotationUtan = Go("DownEmpty");
-        h.goalRotationUtan.transform.eulerAngles = new Vector3(0, 0, 60);
+        h.goalRotationUtan.transform.eulerAngles = V(0, 0, 60);
         h.goalRotationMed = Go("DownOnStone");
-        h.goalRotationMed.transform.eulerAngles = new Vector3(0, 0, 45);
+        h.goalRotationMed.transform.eulerAngles = V(0, 0, 45);
         h.stone = Go("Stone");
         h.stone.SetActive(false);
         h.crushedStone = Go("CrushedStone");
@@ -550,10 +558,7 @@ public partial class PuzzleTests2
         h.crushedStone.SetActive(false);
         h.hammerSound = Go("HammerSound");
         Sound(h.hammerSound);
-        go.SetActive(true);
-        button = RoomRig.Box("HammerButton", "Interactable", new Vector3(0, 1, 4), new Vector3(0.3f, 0.3f, 0.1f));
-        var press = button.AddComponent<ButtonPressScriptAnimation>();
-        press.z_axis = true; press.pressDistance = 0.05f; press.movingSpeed = 1; press.Boss = go;
+        button = PressButton("HammerButton", V(0, 1, 4), go);
         Host.Run(0.2f);
         return h;
     }
@@ -565,30 +570,30 @@ public partial class PuzzleTests2
         var h = BuildHammer(out var button);
         var sound = h.hammerSound.GetComponent<PlayThisSound>();
         // Mistake: a swing with no stone hits the empty anvil, plays the plain knock and lifts back.
-        rig.Tap(button.transform.position);
+        rig.Tap(P(button));
         rig.Run(1f);
         Assert.Equal(new[] { sound.mySoundToPlay }, sound.mySource.played);
         rig.Run(12f);
         Assert.InRange(Mathf.DeltaAngle(0, h.hammer.transform.eulerAngles.z), -1f, 1f);
-        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_2303"));
+        Assert.False(IsDone(2303));
 
         // The stone is placed (slot 2302 shows it and calls stoneInPlace); the swing crushes it.
         h.stone.SetActive(true);
         h.stoneInPlace();
-        rig.Tap(button.transform.position);
+        rig.Tap(P(button));
         rig.Run(1f);
         Assert.False(h.stone.activeSelf);
         Assert.True(h.crushedStone.activeSelf);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_2303"));
+        Assert.True(IsDone(2303));
         Assert.Equal(sound.mySoundToPlay2nd, sound.mySource.played[1]);
         Assert.Empty(Host.Errors);
 
         // Reloaded: done but the crushed stone not taken shows it; only the stone placed (2302) sets it in place.
-        Room("Room_23", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_2303", 1));
+        Room("Room_23", r => Done(2303));
         h = BuildHammer(out button);
         Assert.True(h.crushedStone.activeSelf);
         Assert.False(h.stone.activeSelf);
-        Room("Room_23", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_2302", 1));
+        Room("Room_23", r => Done(2302));
         h = BuildHammer(out button);
         Assert.True(h.stone.activeSelf);
         h.pressedAButton(0);
@@ -601,28 +606,22 @@ public partial class PuzzleTests2
     static RoomRig SideRoom(string scene, System.Action<RoomRig> setup = null) => Room(scene, r =>
     {
         var start = r.Controller.startObjectForCamera[0].transform;
-        start.position = new Vector3(1.5f, 1, -1.4f);
-        start.eulerAngles = new Vector3(0, -90, 0);
+        start.position = V(1.5f, 1, -1.4f);
+        start.eulerAngles = V(0, -90, 0);
         setup?.Invoke(r);
     });
 
     FoldingPyramidGame BuildFoldingPyramid(out GameObject piece)
     {
         var go = Go("FoldingPyramid");
-        go.SetActive(false);
         var game = go.AddComponent<FoldingPyramidGame>();
-        game.key = RoomRig.Box("Key", "Collectable", new Vector3(0, 0.3f, -1.4f), new Vector3(0.1f, 0.1f, 0.1f));
+        game.key = RoomRig.Box("Key", "Collectable", V(0, 0.3f, -1.4f), V(0.1f, 0.1f, 0.1f));
         game.key.AddComponent<MeshRenderer>();
-        game.controllerStartPosition = Go("ControllerStart", new Vector3(0, 1, -1.6f));
-        var c = game.controller = RoomRig.Box("Controller", "Dragable", new Vector3(0, 1, -1.6f), new Vector3(0.2f, 0.2f, 0.2f));
-        var drag = c.AddComponent<IcanBeDragged>();
-        drag.direction = 2; drag.IGotClamped = true;
-        drag.minPosition = game.controllerStartPosition;
-        drag.maxPosition = Go("ControllerEnd", new Vector3(0, 1, -1f));
-        piece = Go("PyramidSide", new Vector3(0, 0.5f, -2));
+        game.controllerStartPosition = Go("ControllerStart", V(0, 1, -1.6f));
+        var c = game.controller = Handle("Controller", V(0, 1, -1.6f), V(0.2f, 0.2f, 0.2f), 2, V(0, 1, -1.6f), V(0, 1, -1f)).gameObject;
+        piece = Go("PyramidSide", V(0, 0.5f, -2));
         var fold = c.AddComponent<rotateWithMyPosition>();
         fold.topController = true; fold.foldingPyramid4 = true; fold.pyramid = true; fold.foldDeactivate = true; fold.litetLock = piece;
-        go.SetActive(true);
         Host.Run(0.2f);
         return game;
     }
@@ -632,21 +631,21 @@ public partial class PuzzleTests2
     {
         var rig = SideRoom("Room_17");
         var game = BuildFoldingPyramid(out var piece);
-        Vector2 grab = rig.ScreenPoint(new Vector3(0.1f, 1, -1.6f)), push = rig.ScreenPoint(new Vector3(0.1f, 1, -1.15f));
+        Vector2 grab = rig.ScreenPoint(V(0.1f, 1, -1.6f)), push = rig.ScreenPoint(V(0.1f, 1, -1.15f));
         Assert.False(game.key.GetComponent<MeshRenderer>().enabled);
         // Mistake: before the pyramid is placed the controller slides but nothing folds.
         rig.Drag(grab, push, 10);
-        Assert.True(game.controller.transform.position.z > -1.4f);
+        Assert.True(P(game.controller).z > -1.4f);
         Assert.Equal(Quaternion.identity, piece.transform.rotation);
 
         // Slot 1703 places the pyramid: the controller goes back to its start and the key shows.
         game.pyramidIsPlaced();
-        Near(new Vector3(0, 1, -1.6f), game.controller.transform.position);
+        Near(V(0, 1, -1.6f), P(game.controller));
         Assert.True(game.key.GetComponent<MeshRenderer>().enabled);
         Assert.False(game.key.GetComponent<Collider>().enabled);
         rig.Drag(grab, push, 10);
         rig.Run(0.1f);
-        Assert.InRange(game.controller.transform.position.z, -1.25f, -1.01f);
+        Assert.InRange(P(game.controller).z, -1.25f, -1.01f);
         Assert.True(Quaternion.Angle(Quaternion.identity, piece.transform.rotation) > 5f); // the side turned with the controller
         Assert.True(game.key.GetComponent<Collider>().enabled);
         Assert.False(game.controller.GetComponent<Collider>().enabled);
@@ -663,11 +662,11 @@ public partial class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded done with the key not taken: placed again; with the key taken it stays hidden.
-        SideRoom("Room_17", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1703", 1));
+        SideRoom("Room_17", r => Done(1703));
         game = BuildFoldingPyramid(out piece);
         Assert.True(game.key.GetComponent<MeshRenderer>().enabled);
         Assert.True(game.controller.GetComponent<rotateWithMyPosition>().enabled);
-        SideRoom("Room_17", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_1703", 1); PlayerPrefs.SetInt("Collected_ID_41", 1); });
+        SideRoom("Room_17", r => { Done(1703); PlayerPrefs.SetInt("Collected_ID_41", 1); });
         game = BuildFoldingPyramid(out piece);
         Assert.False(game.key.GetComponent<MeshRenderer>().enabled);
     }
@@ -676,26 +675,20 @@ public partial class PuzzleTests2
     FlaktGameParent BuildFan(out GameObject handle)
     {
         var go = Go("FanGrate");
-        go.SetActive(false);
         var game = go.AddComponent<FlaktGameParent>();
         game.myPuzzleID = 1503;
         game.galler = Go("Grate");
         Sound(game.galler);
-        game.sparr = Go("Latch", new Vector3(2, 1, 5));
+        game.sparr = Go("Latch", V(2, 1, 5));
         game.sparr.AddComponent<BoxCollider>();
         game.textObject = Go("FanWarning");
         game.textObject1 = Go("LatchHint");
-        game.flakt = Go("Fan", new Vector3(0, 2, 6));
-        game.flakt.transform.eulerAngles = new Vector3(0, 0, 90);
+        game.flakt = Go("Fan", V(0, 2, 6));
+        game.flakt.transform.eulerAngles = V(0, 0, 90);
         Sound(game.flakt);
-        handle = game.controller = RoomRig.Box("FanHandle", "Dragable", new Vector3(0, 0.5f, 4), new Vector3(0.2f, 0.2f, 0.1f));
-        var drag = handle.AddComponent<IcanBeDragged>();
-        drag.direction = 1; drag.IGotClamped = true;
-        drag.minPosition = Go("HandleLow", new Vector3(0, 0.5f, 4));
-        drag.maxPosition = Go("HandleHigh", new Vector3(0, 1.5f, 4));
+        handle = game.controller = Handle("FanHandle", V(0, 0.5f, 4), V(0.2f, 0.2f, 0.1f), 1, V(0, 0.5f, 4), V(0, 1.5f, 4)).gameObject;
         var rw = handle.AddComponent<rotateWithMyPosition>();
         rw.flakt = true; rw.litetLock = game.flakt;
-        go.SetActive(true);
         Host.Run(0.2f);
         return game;
     }
@@ -707,20 +700,20 @@ public partial class PuzzleTests2
         var game = BuildFan(out var handle);
         Assert.True(game.sparr.GetComponent<BoxCollider>().enabled);
         // Mistake: the handle pushed up spins the fan; the latch locks and the warning shows.
-        rig.Drag(rig.ScreenPoint(new Vector3(0, 0.5f, 4)), rig.ScreenPoint(new Vector3(0, 1.3f, 4)), 10);
+        rig.Drag(rig.ScreenPoint(V(0, 0.5f, 4)), rig.ScreenPoint(V(0, 1.3f, 4)), 10);
         rig.Run(0.3f);
         Assert.True(game.textObject.activeSelf);
         Assert.False(game.sparr.GetComponent<BoxCollider>().enabled);
         // Pulled down again the fan stops (here with a blade in the 201-221 window that lets the grate pass).
-        rig.Drag(rig.ScreenPoint(new Vector3(0, 1.3f, 4)), rig.ScreenPoint(new Vector3(0, 0.4f, 4)), 10);
+        rig.Drag(rig.ScreenPoint(V(0, 1.3f, 4)), rig.ScreenPoint(V(0, 0.4f, 4)), 10);
         rig.Run(0.1f);
         Assert.InRange(game.flakt.transform.eulerAngles.z, 201f, 221f);
         Assert.False(game.textObject.activeSelf);
         Assert.True(game.sparr.GetComponent<BoxCollider>().enabled);
         // The latch turned past 304 degrees swings the grate open to 105 degrees and saves.
-        game.sparr.transform.eulerAngles = new Vector3(310, 0, 0);
+        game.sparr.transform.eulerAngles = V(310, 0, 0);
         rig.Run(2f);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1503"));
+        Assert.True(IsDone(1503));
         Assert.False(game.textObject1.activeSelf);
         // The swing stops once its running sum (counted after each 10% speed-up) passes 105.
         Assert.InRange(Quaternion.Angle(Quaternion.identity, game.galler.transform.rotation), 100f, 105f);
@@ -728,7 +721,7 @@ public partial class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the grate stands open and the handle is dead.
-        Room("Room_15", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1503", 1));
+        Room("Room_15", r => Done(1503));
         game = BuildFan(out handle);
         Assert.Equal(105f, Quaternion.Angle(Quaternion.identity, game.galler.transform.rotation), 1);
         Assert.False(game.controller.GetComponent<rotateWithMyPosition>().enabled);
@@ -737,25 +730,23 @@ public partial class PuzzleTests2
     // ---- 9. Gem eye-door ----
     static void Viewpoints(RoomRig r, int count)
     {
-        for (int i = 0; i < count; i++) r.Mover(i, new Vector3(i, 5, 20), new Vector3(i, 1, 10), Vector3.zero);
+        for (int i = 0; i < count; i++) r.Mover(i, V(i, 5, 20), V(i, 1, 10), Vector3.zero);
     }
 
     GemGame BuildGemDoor()
     {
         var go = Go("GemDoor");
-        go.SetActive(false);
         var gem = go.AddComponent<GemGame>();
         Sound(go);
         gem.myPuzzleID = 302;
-        gem.gloria1 = Go("Glow1"); gem.gloria1.SetActive(false);
-        gem.gloariasSpeciaL = Go("GlowGem"); gem.gloariasSpeciaL.SetActive(false);
-        gem.eyeDoor = Go("EyeDoor", new Vector3(0, 1, 8));
-        gem.eyeEye = Go("Eye", new Vector3(0, 2, 8));
+        gem.gloria1 = Off("Glow1");
+        gem.gloariasSpeciaL = Off("GlowGem");
+        gem.eyeDoor = Go("EyeDoor", V(0, 1, 8));
+        gem.eyeEye = Go("Eye", V(0, 2, 8));
         gem.blocker = Go("DoorBlocker");
         gem.blocker.AddComponent<BoxCollider>();
-        gem.camPos = new Vector3(0, 1, 5);
-        gem.camRot = new Vector3(0, 0, 0);
-        go.SetActive(true);
+        gem.camPos = V(0, 1, 5);
+        gem.camRot = V(0, 0, 0);
         Host.Run(0.2f);
         return gem;
     }
@@ -765,37 +756,37 @@ public partial class PuzzleTests2
     {
         var rig = Room("ThirdRoom", r => Viewpoints(r, 14));
         var gem = BuildGemDoor();
-        var floater = Go("MachinePyramid", new Vector3(1, 1, 8)).AddComponent<GemMachinePyramidFloater>();
+        var floater = Go("MachinePyramid", V(1, 1, 8)).AddComponent<GemMachinePyramidFloater>();
         floater.rotSpeed = 90; floater.floatStrength = 0.1f;
         // Mistake: the gem alone (slot 302) lights nothing.
         gem.gemInPlace = true;
         rig.Run(0.5f);
         Assert.False(gem.gloria1.activeSelf || gem.gloariasSpeciaL.activeSelf);
-        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_302"));
+        Assert.False(IsDone(302));
         // The lens turned into the laser (IcanRoll sets laserIn) with the gem in: both glows, saved, camera sent, door rises.
         gem.laserIn = true;
         rig.Run(0.1f);
         Assert.True(gem.gloria1.activeSelf && gem.gloariasSpeciaL.activeSelf);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_302"));
+        Assert.True(IsDone(302));
         Assert.False(gem.blocker.GetComponent<Collider>().enabled);
         Assert.True(rig.Movers.movers[5].activeSelf); // the viewpoints seen from mover 4
         Assert.False(rig.Movers.movers[4].activeSelf);
         rig.Run(2f);
-        Near(new Vector3(0, 1, 5), rig.Cam.transform.position, 0.05f);
+        Near(V(0, 1, 5), P(rig.Cam), 0.05f);
         Assert.True(gem.GetComponent<AudioSource>().isPlaying);
         rig.Run(8f);
-        Assert.InRange(gem.eyeDoor.transform.position.y, 3.99f, 4.02f);
-        Assert.InRange(gem.eyeEye.transform.position.y, 4.99f, 5.02f);
+        Assert.InRange(P(gem.eyeDoor).y, 3.99f, 4.02f);
+        Assert.InRange(P(gem.eyeEye).y, 4.99f, 5.02f);
         Assert.False(gem.GetComponent<AudioSource>().isPlaying);
         // The pyramid in the gem machine spins and bobs.
         Assert.True(Quaternion.Angle(Quaternion.identity, floater.transform.rotation) > 1f);
-        Assert.InRange(floater.transform.position.y, 0.9f, 1.1f);
+        Assert.InRange(P(floater).y, 0.9f, 1.1f);
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: door and eye already 3 units up, both glows on, the blocker open.
-        Room("ThirdRoom", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_302", 1); Viewpoints(r, 14); });
+        Room("ThirdRoom", r => { Done(302); Viewpoints(r, 14); });
         gem = BuildGemDoor();
-        Near(new Vector3(0, 4, 8), gem.eyeDoor.transform.position);
+        Near(V(0, 4, 8), P(gem.eyeDoor));
         Assert.True(gem.gloariasSpeciaL.activeSelf);
         Assert.False(gem.blocker.GetComponent<Collider>().enabled);
     }
@@ -804,19 +795,17 @@ public partial class PuzzleTests2
     FourthRedPyramidGame BuildGearMachine()
     {
         var go = Go("GearMachine");
-        go.SetActive(false);
         var m = go.AddComponent<FourthRedPyramidGame>();
         m.halo = Go("Halo");
         GameObject Gear(string name) { var g = Go(name); var k = g.AddComponent<KuggScript>(); k.speed = 40; k.enabled = false; return g; }
         GameObject Belt(string name) { var b = Go(name); b.AddComponent<MeshRenderer>(); var r = b.AddComponent<KuggRemScript>(); r.speed = 0.1f; r.enabled = false; return b; }
         m.kuggtop = Gear("GearTop"); m.kuggright = Gear("GearRight"); m.kuggdown = Gear("GearDown"); m.kuggfarleft = Gear("GearFarLeft");
         m.rem = Belt("Belt"); m.rem2 = Belt("Belt2");
-        m.hylla = Go("Shelf", new Vector3(3, 0, 6));
-        m.hyllapos = Go("ShelfUp", new Vector3(3, 1, 6));
-        m.nyckel = Go("Key", new Vector3(3, 0.2f, 6));
-        m.nyckelpos = Go("KeyUp", new Vector3(3, 1.2f, 6));
+        m.hylla = Go("Shelf", V(3, 0, 6));
+        m.hyllapos = Go("ShelfUp", V(3, 1, 6));
+        m.nyckel = Go("Key", V(3, 0.2f, 6));
+        m.nyckelpos = Go("KeyUp", V(3, 1.2f, 6));
         m.wallAxel = Go("WallAxle");
-        go.SetActive(true);
         return m;
     }
 
@@ -834,28 +823,28 @@ public partial class PuzzleTests2
         Assert.False(Runs(m.kuggtop) || Runs(m.kuggright));
         Assert.Equal("Untagged", m.nyckel.tag);
         // Slot 401 saves and places the pyramid: the halo lights and the top gear turns, the rest waits for 402.
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_401", 1);
+        Done(401);
         m.placedPyramid();
         Assert.True(m.halo.activeSelf && Runs(m.kuggtop));
         Assert.False(Runs(m.kuggright));
         // The harp connects the gear (402): all gears and belts run, the key becomes collectable, shelf and key rise.
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_402", 1);
+        Done(402);
         m.connectedCear();
         Assert.True(Runs(m.kuggright) && Runs(m.kuggdown) && Runs(m.kuggfarleft));
         Assert.True(m.rem.GetComponent<KuggRemScript>().enabled && m.rem2.GetComponent<KuggRemScript>().enabled);
         Assert.Equal("Collectable", m.nyckel.tag);
         Assert.Equal(1, PlayerPrefs.GetInt("HissMachineStarted"));
         Host.Run(2.5f);
-        Near(new Vector3(3, 1, 6), m.hylla.transform.position);
-        Near(new Vector3(3, 1.2f, 6), m.nyckel.transform.position);
+        Near(V(3, 1, 6), P(m.hylla));
+        Near(V(3, 1.2f, 6), P(m.nyckel));
         Assert.True(Quaternion.Angle(Quaternion.identity, m.wallAxel.transform.rotation) > 10f);
         Assert.Empty(Host.Errors);
 
         // Reloaded with both done: shelf and key snap up, everything runs.
-        Room("FourthScene", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_401", 1); PlayerPrefs.SetInt("ThisGameIsDone_ID_402", 1); });
+        Room("FourthScene", r => { Done(401); Done(402); });
         m = BuildGearMachine();
         Host.Frame();
-        Near(new Vector3(3, 1, 6), m.hylla.transform.position);
+        Near(V(3, 1, 6), P(m.hylla));
         Assert.True(m.halo.activeSelf && Runs(m.kuggfarleft));
         Assert.Equal("Collectable", m.nyckel.tag);
     }
@@ -865,30 +854,26 @@ public partial class PuzzleTests2
 
     HarpScript BuildHarp(FourthRedPyramidGame machine)
     {
-        var go = RoomRig.Box("Harp", "Interactable", new Vector3(0, 1, 4), new Vector3(3, 1.5f, 0.1f));
-        go.SetActive(false);
+        var go = RoomRig.Box("Harp", "Interactable", V(0, 1, 4), V(3, 1.5f, 0.1f));
         var harp = go.AddComponent<HarpScript>();
         harp.myPuzzleID = 402;
         harp.correctSeq = new[] { 1, 2, 3, 4, 5, 4, 3, 2, 1, 2, 3, 4 };
         var strings = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
-            var st = strings[i] = Go("String" + (i + 1), new Vector3(StringX[i], 1, 4));
-            st.SetActive(false);
+            var st = strings[i] = Go("String" + (i + 1), V(StringX[i], 1, 4));
             st.AddComponent<AudioSource>();
             var ss = st.AddComponent<StringScript>();
             ss.id = i + 1; ss.Puzzleparent = go; ss.clip = new AudioClip { length = 0.4f };
             ss.vibrate1 = Go("Vibration" + (i + 1));
-            st.SetActive(true);
         }
         harp.s1 = strings[0]; harp.s2 = strings[1]; harp.s3 = strings[2]; harp.s4 = strings[3]; harp.s5 = strings[4];
-        harp.axel = Go("Axle", new Vector3(-3, 1, 6));
-        harp.axelFinalPositionObject = Go("AxleIn", new Vector3(-3, 1, 6.1f));
-        harp.kuggeKolv = Go("GearOnAxle", new Vector3(-3, 1.5f, 6));
+        harp.axel = Go("Axle", V(-3, 1, 6));
+        harp.axelFinalPositionObject = Go("AxleIn", V(-3, 1, 6.1f));
+        harp.kuggeKolv = Go("GearOnAxle", V(-3, 1.5f, 6));
         harp.textForKolv = Go("GearHint");
         harp.gemController = machine.gameObject;
-        harp.moveToThis = Go("LookAtMachine", new Vector3(0, 1, 2));
-        go.SetActive(true);
+        harp.moveToThis = Go("LookAtMachine", V(0, 1, 2));
         Host.Run(0.2f);
         return harp;
     }
@@ -896,7 +881,7 @@ public partial class PuzzleTests2
     // A short sideways stroke across one string (the finger lands on the harp, moves 25 px, lifts).
     static void Pluck(RoomRig rig, int id)
     {
-        var at = rig.ScreenPoint(new Vector3(StringX[id - 1], 1, 4));
+        var at = rig.ScreenPoint(V(StringX[id - 1], 1, 4));
         Host.Touch(0, at - new Vector2(12, 0));
         Host.Frame();
         Host.Touch(0, at + new Vector2(13, 0));
@@ -909,7 +894,7 @@ public partial class PuzzleTests2
     [Fact]
     public void Harp_TwelveRightStringsConnectTheGear()
     {
-        var rig = Room("FourthScene", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_401", 1); Viewpoints(r, 9); });
+        var rig = Room("FourthScene", r => { Done(401); Viewpoints(r, 9); });
         var machine = BuildGearMachine();
         var harp = BuildHarp(machine);
         Pluck(rig, 1);
@@ -917,23 +902,23 @@ public partial class PuzzleTests2
         // Mistake: five right strings, then a wrong one: a remark and the count starts over.
         foreach (int id in new[] { 2, 3, 4, 5, 1 }) Pluck(rig, id);
         Assert.Equal("It sounds absolutely dreadful", Remark());
-        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_402"));
+        Assert.False(IsDone(402));
 
         rig.Run(0.3f); // a string rests half a second after each stroke
         foreach (int id in harp.correctSeq) Pluck(rig, id);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_402"));
+        Assert.True(IsDone(402));
         Assert.False(harp.textForKolv.activeSelf);
         Assert.True(Runs(machine.kuggfarleft)); // connectedCear started the machine
         rig.Run(2.5f);
-        Near(new Vector3(0, 1, 2), rig.Cam.transform.position, 0.05f);
+        Near(V(0, 1, 2), P(rig.Cam), 0.05f);
         Assert.True(rig.Movers.movers[8].activeSelf);
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the axle and its gear are pushed in, the harp no longer listens.
-        Room("FourthScene", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_402", 1); Viewpoints(r, 9); });
+        Room("FourthScene", r => { Done(402); Viewpoints(r, 9); });
         harp = BuildHarp(BuildGearMachine());
-        Near(new Vector3(-3, 1, 6.1f), harp.axel.transform.position);
-        Near(new Vector3(-3, 1.5f, 6.1f), harp.kuggeKolv.transform.position);
+        Near(V(-3, 1, 6.1f), P(harp.axel));
+        Near(V(-3, 1.5f, 6.1f), P(harp.kuggeKolv));
         Assert.False(harp.textForKolv.activeSelf);
     }
 }

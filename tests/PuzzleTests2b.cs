@@ -8,7 +8,6 @@ public partial class PuzzleTests2
     GasifikationGame BuildGasification()
     {
         var go = Go("Gasifier");
-        go.SetActive(false);
         var g = go.AddComponent<GasifikationGame>();
         Sound(go);
         g.myPuzzleID = 311;
@@ -17,23 +16,22 @@ public partial class PuzzleTests2
         drop.GetComponent<DroppeScript>().death = 1;
         Sound(drop);
         g.drop = Host.MakePrefab(drop);
-        g.dropPosition = Go("DropStart", new Vector3(2, 2, 6));
-        g.drippingPositionCamera = new Vector3(1, 1, 3);
-        g.explosionCameraPosition = new Vector3(-1, 1, 2);
-        g.afterExplosionPositionCamera = new Vector3(-2, 1, 1);
-        g.walls = Go("Wall", new Vector3(0, 0, 10));
-        g.wallsWithExplosion = Go("BrokenWall", new Vector3(0, -20, 10));
+        g.dropPosition = Go("DropStart", V(2, 2, 6));
+        g.drippingPositionCamera = V(1, 1, 3);
+        g.explosionCameraPosition = V(-1, 1, 2);
+        g.afterExplosionPositionCamera = V(-2, 1, 1);
+        g.walls = Go("Wall", V(0, 0, 10));
+        g.wallsWithExplosion = Go("BrokenWall", V(0, -20, 10));
         g.wallsWithExplosion.SetActive(false);
         var smoke = Go("Smoke");
         smoke.SetActive(false);
         g.particles = smoke.AddComponent<ParticleSystem>();
         g.table = Go("Table"); g.bottle = Go("Flask");
-        g.smallGlasContainer = RoomRig.Box("SmallGlass", "Collectable", new Vector3(2, 1.5f, 6), new Vector3(0.1f, 0.1f, 0.1f));
+        g.smallGlasContainer = RoomRig.Box("SmallGlass", "Collectable", V(2, 1.5f, 6), V(0.1f, 0.1f, 0.1f));
         g.smallGlasContainer.AddComponent<CollectableScript>();
         g.lenseGame = Go("LensLever");
         var lever = g.lenseGame.AddComponent<IcanRoll>();
         lever.lenseLevel3 = Go("Lens"); lever.biglaser = Go("BigLaser");
-        go.SetActive(true);
         Host.Run(0.2f);
         return g;
     }
@@ -62,7 +60,7 @@ public partial class PuzzleTests2
         Assert.False(g.smallGlasContainer.GetComponent<Collider>().enabled);
         Assert.NotNull(GameObject.Find("Drop(Clone)"));
         rig.Run(7.5f); // 26 drops, then the glass can be taken
-        Near(new Vector3(1, 1, 3), rig.Cam.transform.position, 0.05f);
+        Near(V(1, 1, 3), P(rig.Cam), 0.05f);
         Assert.True(g.smallGlasContainer.GetComponent<Collider>().enabled);
         rig.Run(1f);
         Assert.Null(GameObject.Find("Drop(Clone)")); // each drop is gone a second after it fell
@@ -90,15 +88,15 @@ public partial class PuzzleTests2
         Assert.Single(g.GetComponent<AudioSource>().played);
         rig.Run(4f);
         Assert.False(g.walls.activeSelf);
-        Near(new Vector3(0, 0, 10), g.wallsWithExplosion.transform.position);
+        Near(V(0, 0, 10), P(g.wallsWithExplosion));
         Assert.True(g.wallsWithExplosion.activeSelf);
         Assert.False(g.table.activeSelf || g.bottle.activeSelf || g.gameObject.activeSelf);
         Assert.Equal("Dummy", g.lenseGame.tag);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_311"));
+        Assert.True(IsDone(311));
         Assert.Empty(Host.Errors);
 
         // Reloaded after the blast: the broken wall stands in place and the machine is gone.
-        Room("ThirdRoom", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_311", 1); Viewpoints(r, 14); });
+        Room("ThirdRoom", r => { Done(311); Viewpoints(r, 14); });
         g = BuildGasification();
         Assert.True(g.wallsWithExplosion.activeSelf);
         Assert.False(g.walls.activeSelf || g.gameObject.activeSelf);
@@ -109,42 +107,36 @@ public partial class PuzzleTests2
     {
         var go = Go("CannonGame");
         go.tag = "KannonGame";
-        go.SetActive(false);
         var k = go.AddComponent<KanonGame3rd>();
         Sound(go);
         k.myPuzzleID = 308;
         k.maxAngle = 10; k.force = 500;
-        k.kontrollKnapp = RoomRig.Box("Knob", "Dragable", new Vector3(-0.5f, 0.5f, 4), new Vector3(0.2f, 0.2f, 0.1f));
-        var drag = k.kontrollKnapp.AddComponent<IcanBeDragged>();
-        drag.direction = 0; drag.IGotClamped = true;
-        drag.minPosition = Go("KnobMin", new Vector3(-0.5f, 0.5f, 4)); drag.maxPosition = Go("KnobMax", new Vector3(0.5f, 0.5f, 4));
-        drag.minPos = -0.5f; drag.maxPos = 0.5f;
-        k.cannon = Go("Barrel", new Vector3(5, 1, 5));
-        k.ballStart = Go("BallStart", new Vector3(5, 1, 5));
-        k.ballMynning = Go("Muzzle", new Vector3(5, 1, 5.5f));
+        var knob = Handle("Knob", V(-0.5f, 0.5f, 4), V(0.2f, 0.2f, 0.1f), 0, V(-0.5f, 0.5f, 4), V(0.5f, 0.5f, 4));
+        knob.minPos = -0.5f; knob.maxPos = 0.5f;
+        k.kontrollKnapp = knob.gameObject;
+        k.cannon = Go("Barrel", V(5, 1, 5));
+        k.ballStart = Go("BallStart", V(5, 1, 5));
+        k.ballMynning = Go("Muzzle", V(5, 1, 5.5f));
         k.ballStart.transform.SetParent(k.cannon.transform);
         k.ballMynning.transform.SetParent(k.cannon.transform);
-        k.kolv = Go("Piston", new Vector3(5, 1, 4.8f));
-        k.kolvmin = Go("PistonIn", new Vector3(5, 1, 4.8f));
-        k.kolvmax = Go("PistonOut", new Vector3(5, 1, 5f));
-        k.skapdorr = Go("CupboardDoor", new Vector3(-3, 1, 6));
+        k.kolv = Go("Piston", V(5, 1, 4.8f));
+        k.kolvmin = Go("PistonIn", V(5, 1, 4.8f));
+        k.kolvmax = Go("PistonOut", V(5, 1, 5f));
+        k.skapdorr = Go("CupboardDoor", V(-3, 1, 6));
         Sound(k.skapdorr);
-        k.dorrPivot = Go("DoorHinge", new Vector3(-3, 1.5f, 6));
-        k.vas = RoomRig.Box("Vase", "CannonVase", new Vector3(5, 0.97f, 8), new Vector3(0.3f, 0.3f, 0.3f));
-        k.stentavla = Go("StoneTablet"); k.stentavla.SetActive(false);
-        k.blocker1 = Go("Blocker1", new Vector3(6, 1, 7));
-        k.blocker2 = k.blocker3 = k.blocker4 = k.blocker5 = Go("OtherBlocker", new Vector3(7, 1, 7));
+        k.dorrPivot = Go("DoorHinge", V(-3, 1.5f, 6));
+        k.vas = RoomRig.Box("Vase", "CannonVase", V(5, 0.97f, 8), V(0.3f, 0.3f, 0.3f));
+        k.stentavla = Off("StoneTablet");
+        k.blocker1 = Go("Blocker1", V(6, 1, 7));
+        k.blocker2 = k.blocker3 = k.blocker4 = k.blocker5 = Go("OtherBlocker", V(7, 1, 7));
         k.redLight = Go("Lamp").AddComponent<Light>();
         k.redLight.color = Color.red;
         var ball = Go("CannonBall");
         ball.AddComponent<Rigidbody>();
-        ball.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+        ball.AddComponent<BoxCollider>().size = V(0.1f, 0.1f, 0.1f);
         ball.AddComponent<cannonballScript>();
         k.cannonBall = Host.MakePrefab(ball);
-        go.SetActive(true);
-        fire = RoomRig.Box("FireButton", "Interactable", new Vector3(1, 1, 4), new Vector3(0.3f, 0.3f, 0.1f));
-        var press = fire.AddComponent<ButtonPressScriptAnimation>();
-        press.z_axis = true; press.pressDistance = 0.05f; press.movingSpeed = 1; press.Boss = go;
+        fire = PressButton("FireButton", V(1, 1, 4), go);
         Host.Run(0.2f);
         return k;
     }
@@ -156,62 +148,62 @@ public partial class PuzzleTests2
         var k = BuildCannon(out var fire);
         var sound = k.GetComponent<PlayThisSound>();
         // Mistake: fired flat, the ball drops below the vase and nothing opens.
-        rig.Tap(fire.transform.position);
+        rig.Tap(P(fire));
         rig.Run(0.2f);
         Assert.Contains(sound.myClips[0], sound.mySource.played);
         var shot = GameObject.Find("CannonBall(Clone)");
         Assert.True(shot.GetComponent<Rigidbody>().velocity.z > 9f);
         rig.Run(1.5f);
-        Assert.True(shot.transform.position.y < 0);
+        Assert.True(P(shot).y < 0);
         shot.name = "Missed"; // (still falling; renamed so the next ball can be told apart)
-        Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_308"));
+        Assert.False(IsDone(308));
 
         // A blocker button lifts blocker 1 by a quarter unit.
         k.pressedAButton(1);
         rig.Run(0.1f);
-        Near(new Vector3(6, 1.25f, 7), k.blocker1.transform.position);
+        Near(V(6, 1.25f, 7), P(k.blocker1));
 
         // The knob slid to 40 %: the barrel lifts 8 degrees with a click; the next shot hits the vase.
-        rig.Drag(rig.ScreenPoint(new Vector3(-0.5f, 0.5f, 4)), rig.ScreenPoint(new Vector3(-0.1f, 0.5f, 4)), 10);
+        rig.Drag(rig.ScreenPoint(V(-0.5f, 0.5f, 4)), rig.ScreenPoint(V(-0.1f, 0.5f, 4)), 10);
         Assert.Equal(352f, k.cannon.transform.eulerAngles.x, 1);
         Assert.Contains(sound.myClips[1], sound.mySource.played);
-        rig.Tap(fire.transform.position);
+        rig.Tap(P(fire));
         rig.Run(1f);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_308"));
+        Assert.True(IsDone(308));
         Assert.Null(GameObject.Find("CannonBall(Clone)"));
         Assert.Equal(Color.green, k.redLight.color);
         Assert.True(k.stentavla.activeSelf);
         rig.Run(2f);
         Assert.InRange(k.angleCum, 120f, 121.01f); // stops on the first frame past 120
-        Assert.True(k.vas.transform.position.y < 0.9f);
+        Assert.True(P(k.vas).y < 0.9f);
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: door open, light green, the knob no longer aims.
-        Room("ThirdRoom", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_308", 1));
+        Room("ThirdRoom", r => Done(308));
         k = BuildCannon(out fire);
         Assert.Equal(Color.green, k.redLight.color);
-        Assert.NotEqual(new Vector3(-3, 1, 6), k.skapdorr.transform.position);
+        Assert.NotEqual(V(-3, 1, 6), P(k.skapdorr));
     }
 
     [Fact]
     public void CannonByHand_DragOnTheCannonAimsWithinItsWindow()
     {
         var rig = Room("Room_16");
-        var cannon = RoomRig.Box("HandCannon", "Interactable", new Vector3(-6, 1.3f, 8), new Vector3(0.4f, 0.4f, 0.4f));
-        cannon.transform.eulerAngles = new Vector3(0, 0, 90);
+        var cannon = RoomRig.Box("HandCannon", "Interactable", V(-6, 1.3f, 8), V(0.4f, 0.4f, 0.4f));
+        cannon.transform.eulerAngles = V(0, 0, 90);
         var aim = cannon.AddComponent<RotateKannonByHand>();
-        aim.backPosition = Go("Breech", new Vector3(-6, 1.3f, 7.8f));
+        aim.backPosition = Go("Breech", V(-6, 1.3f, 7.8f));
         aim.backPosition.transform.SetParent(cannon.transform);
         rig.Run(0.2f);
         // Mistake: a drag that starts beside the cannon does not turn it.
-        rig.Drag(rig.ScreenPoint(new Vector3(-4, 0, 8)), rig.ScreenPoint(new Vector3(-4, 0.3f, 8)), 5);
+        rig.Drag(rig.ScreenPoint(V(-4, 0, 8)), rig.ScreenPoint(V(-4, 0.3f, 8)), 5);
         Assert.Equal(Quaternion.Euler(0, 0, 90), cannon.transform.rotation);
         // A drag that starts on the cannon turns it; z stays pinned at 90.
-        var from = rig.ScreenPoint(cannon.transform.position);
+        var from = rig.ScreenPoint(P(cannon));
         rig.Drag(from, from + new Vector2(0, 60), 5);
         Assert.True(Quaternion.Angle(Quaternion.Euler(0, 0, 90), cannon.transform.rotation) > 0.5f);
         Assert.Equal(90f, cannon.transform.eulerAngles.z, 2);
-        Assert.InRange(aim.backPosition.transform.position.y, 1.152f, 1.512f);
+        Assert.InRange(P(aim.backPosition).y, 1.152f, 1.512f);
         Assert.Empty(Host.Errors);
     }
 
@@ -219,7 +211,6 @@ public partial class PuzzleTests2
     FibonacciParent BuildDrums(out GameObject[] buttons)
     {
         var go = Go("Drums");
-        go.SetActive(false);
         var d = go.AddComponent<FibonacciParent>();
         var pts = Sound(go);
         d.myPuzzleID = 804;
@@ -248,26 +239,20 @@ public partial class PuzzleTests2
         d.leadball = Go("LeadBall");
         d.leadball.AddComponent<MeshRenderer>();
         d.straightAxel = Go("StraightAxle");
-        d.moveToThisObject = Go("LookAtWall", new Vector3(0, 1, 6));
-        d.wallsWithoutHole = Go("Wall", new Vector3(0, 0, 12));
-        d.wallsWithHole = Go("WallWithHole", new Vector3(0, -20, 12));
-        go.SetActive(true);
+        d.moveToThisObject = Go("LookAtWall", V(0, 1, 6));
+        d.wallsWithoutHole = Go("Wall", V(0, 0, 12));
+        d.wallsWithHole = Go("WallWithHole", V(0, -20, 12));
         // The drum buttons carry the strike counts 1, 2, 3, 5 and 8.
         int[] ids = { 1, 2, 3, 5, 8 };
         buttons = new GameObject[9];
-        for (int i = 0; i < ids.Length; i++)
-        {
-            var b = buttons[ids[i]] = RoomRig.Box("DrumButton" + ids[i], "Interactable", new Vector3(-1 + 0.5f * i, 0.6f, 4), new Vector3(0.3f, 0.3f, 0.1f));
-            var press = b.AddComponent<ButtonPressScriptAnimation>();
-            press.z_axis = true; press.pressDistance = 0.05f; press.movingSpeed = 1; press.Boss = go; press.ID = ids[i];
-        }
+        for (int i = 0; i < ids.Length; i++) buttons[ids[i]] = PressButton("DrumButton" + ids[i], V(-1 + 0.5f * i, 0.6f, 4), go, ids[i]);
         Host.Run(0.2f);
         return d;
     }
 
     static void Strikes(RoomRig rig, GameObject[] buttons, params int[] counts)
     {
-        foreach (int c in counts) { rig.Tap(buttons[c].transform.position); rig.Run(0.15f); }
+        foreach (int c in counts) { rig.Tap(P(buttons[c])); rig.Run(0.15f); }
     }
 
     [Fact]
@@ -289,7 +274,7 @@ public partial class PuzzleTests2
         // The mallet placed (slot 802): the right counts are saved, the mallets strike 20 times and the cabinet opens.
         d.placedMallet();
         Strikes(rig, buttons, d.correctSequence);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_804"));
+        Assert.True(IsDone(804));
         rig.Run(6f);
         Assert.Equal(20, drum.played.Count);
         Assert.Single(d.skapDoor.GetComponent<AudioSource>().played);
@@ -306,24 +291,24 @@ public partial class PuzzleTests2
         Assert.True(d.bentAxel.activeSelf && d.leadball.activeSelf);
         Assert.False(d.straightAxel.activeSelf);
         Strikes(rig, buttons, d.correctSequence);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_806"));
+        Assert.True(IsDone(806));
         rig.Run(1.5f);
         Assert.Equal("I better be careful", Remark());
         rig.Run(5f);
         Assert.False(d.wallsWithoutHole.activeSelf);
         Assert.True(d.wallsWithHole.activeSelf);
-        Near(new Vector3(0, 0, 12), d.wallsWithHole.transform.position);
+        Near(V(0, 0, 12), P(d.wallsWithHole));
         Assert.Single(d.dummyAudioForExplosion.GetComponent<AudioSource>().played);
         Assert.False(d.gameObject.activeSelf);
         Assert.Empty(Host.Errors);
 
         // Reloaded: the cabinet stands open with the mallet on the floor; after 806 the wall has its hole.
-        Room("Room_8", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_804", 1); Viewpoints(r, 10); });
+        Room("Room_8", r => { Done(804); Viewpoints(r, 10); });
         d = BuildDrums(out buttons);
         Assert.Equal(270f, d.skapDoor.transform.eulerAngles.z, 1);
         Assert.True(d.malletOnGround.activeSelf);
         Assert.True(d.gameObject.activeSelf);
-        Room("Room_8", r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_806", 1); Viewpoints(r, 10); });
+        Room("Room_8", r => { Done(806); Viewpoints(r, 10); });
         d = BuildDrums(out buttons);
         Assert.True(d.wallsWithHole.activeSelf);
         Assert.False(d.gameObject.activeSelf);
@@ -333,34 +318,30 @@ public partial class PuzzleTests2
     KlossGameParent BuildBlocks(out GameObject upDown, out GameObject sideways)
     {
         var go = Go("BlockDoor");
-        go.SetActive(false);
         var k = go.AddComponent<KlossGameParent>();
         k.myPuzzleID = 1302;
         for (int i = 0; i < 6; i++)
         {
-            k.rowsObjects[i] = Go("Row" + i, new Vector3(-1, 2.5f - 0.3f * i, 0));
-            k.columnsObjects[i] = Go("Column" + i, new Vector3(-1, 0, -2.2f + 0.3f * i));
+            k.rowsObjects[i] = Go("Row" + i, V(-1, 2.5f - 0.3f * i, 0));
+            k.columnsObjects[i] = Go("Column" + i, V(-1, 0, -2.2f + 0.3f * i));
         }
-        GameObject Block(int n) { var b = Go("Block" + n, new Vector3(-1, 0, 0)); b.AddComponent<KlossGameBricka>(); return b; }
+        GameObject Block(int n) { var b = Go("Block" + n, V(-1, 0, 0)); b.AddComponent<KlossGameBricka>(); return b; }
         k.kloss1 = Block(1); k.kloss2 = Block(2); k.kloss3 = Block(3); k.kloss4 = Block(4);
         k.door = Go("Door");
         Sound(k.door);
         k.mover = Go("DoorwayViewpoint");
-        k.rotationCamera = new Vector3(0, -60, 0);
-        go.SetActive(true);
-        GameObject Handle(string n, Vector3 at, Vector3 min, Vector3 max, bool vertical)
+        k.rotationCamera = V(0, -60, 0);
+        GameObject Pusher(string n, Vector3 at, Vector3 min, Vector3 max, bool vertical)
         {
-            var h = RoomRig.Box(n, "Dragable", at, new Vector3(0.2f, 0.15f, 0.15f));
-            Sound(h);
-            var d = h.AddComponent<IcanBeDragged>();
-            d.direction = vertical ? 1 : 2; d.IGotClamped = true; d.IneedToKnowIfYouLetGo = true; d.kloss5thGame = true;
-            d.minPosition = Go(n + "Min", min); d.maxPosition = Go(n + "Max", max);
-            var f = h.AddComponent<Fifth_Controller>();
+            var d = Handle(n, at, V(0.2f, 0.15f, 0.15f), vertical ? 1 : 2, min, max);
+            d.IneedToKnowIfYouLetGo = true; d.kloss5thGame = true;
+            Sound(d.gameObject);
+            var f = d.gameObject.AddComponent<Fifth_Controller>();
             f.vertical = vertical; f.horizontal = !vertical; f.klossparent = go;
-            return h;
+            return d.gameObject;
         }
-        upDown = Handle("UpDownHandle", new Vector3(0, 1, -1f), new Vector3(0, 0.8f, -1f), new Vector3(0, 1.2f, -1f), true);
-        sideways = Handle("SideHandle", new Vector3(0, 1, -1.8f), new Vector3(0, 1, -2f), new Vector3(0, 1, -1.6f), false);
+        upDown = Pusher("UpDownHandle", V(0, 1, -1f), V(0, 0.8f, -1f), V(0, 1.2f, -1f), true);
+        sideways = Pusher("SideHandle", V(0, 1, -1.8f), V(0, 1, -2f), V(0, 1, -1.6f), false);
         Host.Run(0.2f);
         return k;
     }
@@ -368,7 +349,7 @@ public partial class PuzzleTests2
     // Pushes a handle 0.15 along its track and lets go; the handle springs back and reports the direction.
     static void Push(RoomRig rig, GameObject handle, Vector3 way)
     {
-        var at = handle.transform.position + new Vector3(0.1f, 0, 0);
+        var at = P(handle) + V(0.1f, 0, 0);
         rig.Drag(rig.ScreenPoint(at), rig.ScreenPoint(at + way * 0.15f), 8);
     }
 
@@ -382,14 +363,14 @@ public partial class PuzzleTests2
         }
     }
 
-    static Vector3 Cell(KlossGameParent k, int row, int col) => new Vector3(-1, k.rowsObjects[row].transform.position.y, k.columnsObjects[col].transform.position.z);
+    static Vector3 Cell(KlossGameParent k, int row, int col) => V(-1, P(k.rowsObjects[row]).y, P(k.columnsObjects[col]).z);
 
     [Fact]
     public void SlidingBlocks_FourCornersOpenTheDoor()
     {
         var rig = SideRoom("Room_13");
         var k = BuildBlocks(out var upDown, out var sideways);
-        Near(Cell(k, 2, 2), k.kloss1.transform.position);
+        Near(Cell(k, 2, 2), P(k.kloss1));
         Assert.False(k.mover.activeSelf);
         // Down: every block slides down as far as it can (blocks 4 and 2 to the floor of their column).
         Push(rig, upDown, Vector3.down);
@@ -397,15 +378,15 @@ public partial class PuzzleTests2
         // Mistake: a push while the blocks still slide is ignored.
         Push(rig, sideways, Vector3.forward);
         rig.Run(3.5f);
-        Near(Cell(k, 4, 3), k.kloss2.transform.position);
-        Near(Cell(k, 5, 3), k.kloss4.transform.position);
-        Near(Cell(k, 3, 2), k.kloss1.transform.position);
-        Near(new Vector3(0, 1, -1.8f), sideways.transform.position);
+        Near(Cell(k, 4, 3), P(k.kloss2));
+        Near(Cell(k, 5, 3), P(k.kloss4));
+        Near(Cell(k, 3, 2), P(k.kloss1));
+        Near(V(0, 1, -1.8f), P(sideways));
         // The rest of the shortest way: right, up, right, down, left, up, down.
         Slide(rig, upDown, sideways, "RURDLUD");
-        Near(Cell(k, 0, 5), k.kloss1.transform.position);
-        Near(Cell(k, 5, 0), k.kloss4.transform.position);
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1302"));
+        Near(Cell(k, 0, 5), P(k.kloss1));
+        Near(Cell(k, 5, 0), P(k.kloss4));
+        Assert.True(IsDone(1302));
         Assert.True(k.mover.activeSelf);
         Assert.Single(k.door.GetComponent<AudioSource>().played);
         rig.Run(3f);
@@ -414,7 +395,7 @@ public partial class PuzzleTests2
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: the door stands open and the doorway viewpoint is on.
-        SideRoom("Room_13", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1302", 1));
+        SideRoom("Room_13", r => Done(1302));
         k = BuildBlocks(out upDown, out sideways);
         Assert.Equal(-105f, Mathf.DeltaAngle(0, k.door.transform.eulerAngles.y), 2);
         Assert.True(k.mover.activeSelf);
@@ -424,7 +405,6 @@ public partial class PuzzleTests2
     FillerGame BuildBallPaths(out GameObject button)
     {
         var go = Go("BallPaths");
-        go.SetActive(false);
         var g = go.AddComponent<FillerGame>();
         Sound(go);
         g.myPuzzleID = 1401;
@@ -432,18 +412,18 @@ public partial class PuzzleTests2
         g.ball = Host.MakePrefab(Go("PathBall"));
         g.door = Go("Door");
         Sound(g.door);
-        var board = Go("Board", new Vector3(0, 1, 4.05f));
+        var board = Go("Board", V(0, 1, 4.05f));
         g.goal = new GameObject[2];
-        Vector3[] goalAt = { new Vector3(-0.1f, 1, 4), new Vector3(0.1f, 1.1f, 4) };
+        Vector3[] goalAt = { V(-0.1f, 1, 4), V(0.1f, 1.1f, 4) };
         for (int i = 0; i < 2; i++)
         {
-            var goal = g.goal[i] = RoomRig.Box("Goal" + i, "FillerGoal", goalAt[i], new Vector3(0.04f, 0.04f, 0.04f));
+            var goal = g.goal[i] = RoomRig.Box("Goal" + i, "FillerGoal", goalAt[i], V(0.04f, 0.04f, 0.04f));
             var fg = goal.AddComponent<FillerGoal>();
             fg.green1 = Go("Green" + i); fg.green2 = Go("GreenB" + i); fg.red1 = Go("Red" + i); fg.red2 = Go("RedB" + i);
         }
         g.spelare = new GameObject[3];
         for (int i = 0; i < 3; i++)
-            g.spelare[i] = RoomRig.Box("Marker" + i, "Interactable", new Vector3(-0.2f + 0.2f * i, 1, 4), new Vector3(0.04f, 0.04f, 0.04f));
+            g.spelare[i] = RoomRig.Box("Marker" + i, "Interactable", V(-0.2f + 0.2f * i, 1, 4), V(0.04f, 0.04f, 0.04f));
         for (int i = 0; i < 3; i++)
         {
             var m = g.spelare[i].AddComponent<Filler_MoverSpelare>();
@@ -453,10 +433,7 @@ public partial class PuzzleTests2
             m.spriteObject = Go("Number" + i);
             m.spriteObject.AddComponent<SpriteRenderer>();
         }
-        go.SetActive(true);
-        button = RoomRig.Box("StartButton", "Interactable", new Vector3(1, 0.5f, 4), new Vector3(0.3f, 0.3f, 0.1f));
-        var press = button.AddComponent<ButtonPressScriptAnimation>();
-        press.z_axis = true; press.pressDistance = 0.05f; press.movingSpeed = 1; press.Boss = go;
+        button = PressButton("StartButton", V(1, 0.5f, 4), go);
         Host.Run(0.3f);
         return g;
     }
@@ -470,7 +447,7 @@ public partial class PuzzleTests2
         var g = BuildBallPaths(out var button);
         Assert.False(Green(g.goal[0]) || Green(g.goal[1]));
         // Mistake: the straight path misses the upper goal; the ball runs, then reds, and the ball is gone.
-        rig.Tap(button.transform.position);
+        rig.Tap(P(button));
         rig.Run(0.5f);
         Assert.True(Green(g.goal[0]));
         Assert.False(g.spelare[0].GetComponent<Collider>().enabled); // markers locked while the ball runs
@@ -482,19 +459,19 @@ public partial class PuzzleTests2
 
         // The last marker dragged up so the second leg crosses the upper goal.
         var m2 = g.spelare[2];
-        rig.Drag(rig.ScreenPoint(m2.transform.position), rig.ScreenPoint(new Vector3(0.2f, 1.2f, 4)), 40);
-        Near(new Vector3(0.2f, 1.2f, 4), m2.transform.position, 0.01f);
-        rig.Tap(button.transform.position);
+        rig.Drag(rig.ScreenPoint(P(m2)), rig.ScreenPoint(V(0.2f, 1.2f, 4)), 40);
+        Near(V(0.2f, 1.2f, 4), P(m2), 0.01f);
+        rig.Tap(P(button));
         rig.Run(1.5f);
         Assert.True(Green(g.goal[0]) && Green(g.goal[1]));
-        Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_1401"));
+        Assert.True(IsDone(1401));
         Assert.Equal(2, g.GetComponent<AudioSource>().played.Count - 1); // one click a goal, after the first run's one
         rig.Run(4f);
         Assert.InRange(g.door.transform.eulerAngles.y, 140f, 140.67f); // stops on the first frame past 140
         Assert.Empty(Host.Errors);
 
         // Reloaded solved: all goals green and the door open.
-        Room("Room_14", r => PlayerPrefs.SetInt("ThisGameIsDone_ID_1401", 1));
+        Room("Room_14", r => Done(1401));
         g = BuildBallPaths(out button);
         Assert.True(Green(g.goal[0]) && Green(g.goal[1]));
         Assert.Equal(140f, g.door.transform.eulerAngles.y, 1);
