@@ -33,6 +33,11 @@ public partial class PuzzleTests2
     static void Done(int id) => PlayerPrefs.SetInt("ThisGameIsDone_ID_" + id, 1);
     static bool IsDone(int id) => PlayerPrefs.GetInt("ThisGameIsDone_ID_" + id) == 1;
 
+    static bool Shown(GameObject g) => g.GetComponent<MeshRenderer>().enabled;
+    static bool Solid(GameObject g) => g.GetComponent<Collider>().enabled;
+    static System.Collections.Generic.List<AudioClip> Played(Component c) => c.GetComponent<AudioSource>().played;
+    static System.Collections.Generic.List<AudioClip> Played(GameObject g) => g.GetComponent<AudioSource>().played;
+
     static GameObject Off(string name, Vector3 pos = default(Vector3)) { var go = Go(name, pos); go.SetActive(false); return go; }
 
     // A press button: tapped, it moves in and out, then sends pressedAButton(id) to its boss.
@@ -63,8 +68,7 @@ public partial class PuzzleTests2
         Sound(parent);
         k.myPuzzleID = 2203;
         k.correctSequence = new[] { 2, 0, 1, 3, 3, 1, 0, 2 };
-        k.bridge = Go("Bridge");
-        k.bridge.AddComponent<BoxCollider>();
+        (k.bridge = Go("Bridge")).AddComponent<BoxCollider>();
         k.broFinalPosition = Go("BridgeOpen", V(0, 0, 0.5f));
         k.moveToThis = Go("LookHere");
         k.moveToThis.transform.rotation = Quaternion.Euler(0, 90, 0);
@@ -99,7 +103,7 @@ public partial class PuzzleTests2
 
         foreach (int id in k.correctSequence) { rig.Tap(P(k.pieces[id])); Host.Run(0.3f); }
         Assert.True(IsDone(2203));
-        Assert.False(k.bridge.GetComponent<Collider>().enabled);
+        Assert.False(Solid(k.bridge));
         Assert.Contains(k.GetComponent<PlayThisSound>().mySoundToPlay2nd, source.played);
         Host.Run(1f);
         Assert.Equal(V(0, 0, 0.5f), P(k.bridge));
@@ -109,7 +113,7 @@ public partial class PuzzleTests2
         Room("Room_22", r => Done(2203));
         k = BuildKlicker();
         Assert.Equal(V(0, 0, 0.5f), P(k.bridge));
-        Assert.False(k.bridge.GetComponent<Collider>().enabled);
+        Assert.False(Solid(k.bridge));
     }
 
     // ---- 17. Ball-launch pillar ----
@@ -131,8 +135,7 @@ public partial class PuzzleTests2
         boss.ballRaiser = Go("Raiser", V(0, -0.1f, 0));
         boss.ballRaiserStartObject = Go("RaiserStart", V(0, -0.1f, 0));
         boss.ballRaiserEndObject = Go("RaiserEnd");
-        boss.fakeBall = Go("FakeBall");
-        boss.fakeBall.AddComponent<MeshRenderer>();
+        (boss.fakeBall = Go("FakeBall")).AddComponent<MeshRenderer>();
         boss.blocker = Go("Blocker", V(1, 0, 0));
         boss.finalBlockerObject = Go("BlockerEnd", V(1, 0.2f, 0));
         boss.ballLauncer = Go("Launcher", V(0, 0, 0.1f));
@@ -194,8 +197,7 @@ public partial class PuzzleTests2
         var b = new GameObject[6];
         for (int i = 0; i < 6; i++) b[i] = Go("Blocker" + (i + 1), V(0, 1.7f, 1.25f + 0.1f * i));
         m.blocker1 = b[0]; m.blocker2 = b[1]; m.blocker3 = b[2]; m.blocker4 = b[3]; m.blocker5 = b[4]; m.blocker6 = b[5];
-        m.door = Go("Door");
-        Sound(m.door);
+        Sound(m.door = Go("Door"));
         m.green = Go("Green"); m.red = Go("Red");
         // Ten buttons: 0-3 move the piece right/left/up/down, 4-9 slide blockers 1-6.
         mazeButtons = new GameObject[10];
@@ -230,7 +232,7 @@ public partial class PuzzleTests2
         Assert.True(IsDone(1601));
         Assert.True(m.green.activeSelf);
         Assert.False(m.red.activeSelf);
-        Assert.Single(m.door.GetComponent<AudioSource>().played);
+        Assert.Single(Played(m.door));
         Host.Run(4.5f);
         Assert.InRange(m.door.transform.eulerAngles.y, 120f, 120.51f); // stops on the first frame past 120
         Assert.Empty(Host.Errors);
@@ -282,8 +284,7 @@ public partial class PuzzleTests2
     FlowerParent BuildFlower(out RotateFlower core, out GameObject gem)
     {
         var flower = Go("Flower").AddComponent<FlowerParent>();
-        gem = Go("Gem");
-        gem.AddComponent<MeshRenderer>();
+        (gem = Go("Gem")).AddComponent<MeshRenderer>();
         var c = Go("Core");
         core = c.AddComponent<RotateFlower>();
         core.core = true; core.coreSpeed = 90; core.bladSpeed = 60; core.objectToGet = gem;
@@ -304,7 +305,7 @@ public partial class PuzzleTests2
     {
         Room("Room_8");
         var flower = BuildFlower(out var core, out var gem);
-        Assert.False(gem.GetComponent<MeshRenderer>().enabled);
+        Assert.False(Shown(gem));
         Assert.False(core.enabled);
 
         // The perfume slot (WaitingForItem 807) calls placedParfume.
@@ -312,9 +313,9 @@ public partial class PuzzleTests2
         Host.Run(1f);
         var petal = flower.blads[0].transform;
         Assert.True(petal.eulerAngles.x > 50f);
-        Assert.False(gem.GetComponent<MeshRenderer>().enabled);
+        Assert.False(Shown(gem));
         Host.Run(0.6f); // past 87 degrees: the gem shows and can be picked up; the petals pause
-        Assert.True(gem.GetComponent<MeshRenderer>().enabled);
+        Assert.True(Shown(gem));
         Assert.Equal("Collectable", gem.tag);
         Host.Run(6f); // back 87 degrees, then still
         var rest = petal.eulerAngles;
@@ -326,7 +327,7 @@ public partial class PuzzleTests2
         // Reloaded after the flower opened (807 done) with the gem not yet taken: the gem is there.
         Room("Room_8", r => Done(807));
         BuildFlower(out core, out gem);
-        Assert.True(gem.GetComponent<MeshRenderer>().enabled);
+        Assert.True(Shown(gem));
         Assert.Equal("Collectable", gem.tag);
     }
 
@@ -345,8 +346,7 @@ public partial class PuzzleTests2
         var snurra = Go("Rings");
         var ss = snurra.AddComponent<SnurraScript>();
         ss.enabled = false; // the ring puzzle's own scene part is not needed here
-        ss.lucka1 = Go("Hatch1");
-        Sound(ss.lucka1);
+        Sound(ss.lucka1 = Go("Hatch1"));
         box.snurra = snurra;
         box.numbers = new GameObject[9];
         for (int i = 0; i < 9; i++)
@@ -354,8 +354,7 @@ public partial class PuzzleTests2
             var cell = box.numbers[i] = RoomRig.Box("Cell" + i, "Interactable", V(-0.6f + 0.6f * (i % 3), 1.6f - 0.6f * (i / 3), 4), V(0.5f, 0.5f, 0.1f));
             var n = cell.AddComponent<MathNumber>();
             n.parent = go; n.myPosition = i;
-            n.myChild = Go("Digit" + i);
-            n.myChild.AddComponent<SpriteRenderer>();
+            (n.myChild = Go("Digit" + i)).AddComponent<SpriteRenderer>();
         }
         Host.Run(0.2f);
         return box;
@@ -373,12 +372,12 @@ public partial class PuzzleTests2
             for (int t = 0; t < grid[i] - (i == 8 ? 1 : 0); t++) rig.Tap(P(box.numbers[i]));
         Assert.Equal("7", Digit(box, 8));
         Assert.Equal("9", Digit(box, 2));
-        Assert.Contains(box.GetComponent<PlayThisSound>().mySoundToPlay, box.GetComponent<AudioSource>().played);
+        Assert.Contains(box.GetComponent<PlayThisSound>().mySoundToPlay, Played(box));
         // Mistake: the last column sums to 19, so nothing opens yet.
         Assert.False(IsDone(1704));
         rig.Tap(P(box.numbers[8]));
         Assert.True(IsDone(1704));
-        Assert.Single(box.snurra.GetComponent<SnurraScript>().lucka1.GetComponent<AudioSource>().played);
+        Assert.Single(Played(box.snurra.GetComponent<SnurraScript>().lucka1));
         rig.Run(2f);
         Assert.Equal(90f, rig.Cam.transform.eulerAngles.y, 0);
         Assert.Empty(Host.Errors);
@@ -550,14 +549,12 @@ public partial class PuzzleTests2
         h.goalRotationUtan.transform.eulerAngles = V(0, 0, 60);
         h.goalRotationMed = Go("DownOnStone");
         h.goalRotationMed.transform.eulerAngles = V(0, 0, 45);
-        h.stone = Go("Stone");
-        h.stone.SetActive(false);
+        h.stone = Off("Stone");
         h.crushedStone = Go("CrushedStone");
         h.crushedStone.tag = "Collectable";
         h.crushedStone.AddComponent<CollectableScript>().ID = 28;
         h.crushedStone.SetActive(false);
-        h.hammerSound = Go("HammerSound");
-        Sound(h.hammerSound);
+        Sound(h.hammerSound = Go("HammerSound"));
         button = PressButton("HammerButton", V(0, 1, 4), go);
         Host.Run(0.2f);
         return h;
@@ -632,7 +629,7 @@ public partial class PuzzleTests2
         var rig = SideRoom("Room_17");
         var game = BuildFoldingPyramid(out var piece);
         Vector2 grab = rig.ScreenPoint(V(0.1f, 1, -1.6f)), push = rig.ScreenPoint(V(0.1f, 1, -1.15f));
-        Assert.False(game.key.GetComponent<MeshRenderer>().enabled);
+        Assert.False(Shown(game.key));
         // Mistake: before the pyramid is placed the controller slides but nothing folds.
         rig.Drag(grab, push, 10);
         Assert.True(P(game.controller).z > -1.4f);
@@ -641,14 +638,14 @@ public partial class PuzzleTests2
         // Slot 1703 places the pyramid: the controller goes back to its start and the key shows.
         game.pyramidIsPlaced();
         Near(V(0, 1, -1.6f), P(game.controller));
-        Assert.True(game.key.GetComponent<MeshRenderer>().enabled);
-        Assert.False(game.key.GetComponent<Collider>().enabled);
+        Assert.True(Shown(game.key));
+        Assert.False(Solid(game.key));
         rig.Drag(grab, push, 10);
         rig.Run(0.1f);
         Assert.InRange(P(game.controller).z, -1.25f, -1.01f);
         Assert.True(Quaternion.Angle(Quaternion.identity, piece.transform.rotation) > 5f); // the side turned with the controller
-        Assert.True(game.key.GetComponent<Collider>().enabled);
-        Assert.False(game.controller.GetComponent<Collider>().enabled);
+        Assert.True(Solid(game.key));
+        Assert.False(Solid(game.controller));
 
         // The letter-wheel lock opens the pyramid: each piece turns about -x up to its limit.
         var folder = Go("Pyramid").AddComponent<PyramidFolderParent>();
@@ -664,11 +661,11 @@ public partial class PuzzleTests2
         // Reloaded done with the key not taken: placed again; with the key taken it stays hidden.
         SideRoom("Room_17", r => Done(1703));
         game = BuildFoldingPyramid(out piece);
-        Assert.True(game.key.GetComponent<MeshRenderer>().enabled);
+        Assert.True(Shown(game.key));
         Assert.True(game.controller.GetComponent<rotateWithMyPosition>().enabled);
         SideRoom("Room_17", r => { Done(1703); PlayerPrefs.SetInt("Collected_ID_41", 1); });
         game = BuildFoldingPyramid(out piece);
-        Assert.False(game.key.GetComponent<MeshRenderer>().enabled);
+        Assert.False(Shown(game.key));
     }
 
     // ---- 4. Fan grate ----
@@ -677,10 +674,8 @@ public partial class PuzzleTests2
         var go = Go("FanGrate");
         var game = go.AddComponent<FlaktGameParent>();
         game.myPuzzleID = 1503;
-        game.galler = Go("Grate");
-        Sound(game.galler);
-        game.sparr = Go("Latch", V(2, 1, 5));
-        game.sparr.AddComponent<BoxCollider>();
+        Sound(game.galler = Go("Grate"));
+        (game.sparr = Go("Latch", V(2, 1, 5))).AddComponent<BoxCollider>();
         game.textObject = Go("FanWarning");
         game.textObject1 = Go("LatchHint");
         game.flakt = Go("Fan", V(0, 2, 6));
@@ -743,8 +738,7 @@ public partial class PuzzleTests2
         gem.gloariasSpeciaL = Off("GlowGem");
         gem.eyeDoor = Go("EyeDoor", V(0, 1, 8));
         gem.eyeEye = Go("Eye", V(0, 2, 8));
-        gem.blocker = Go("DoorBlocker");
-        gem.blocker.AddComponent<BoxCollider>();
+        (gem.blocker = Go("DoorBlocker")).AddComponent<BoxCollider>();
         gem.camPos = V(0, 1, 5);
         gem.camRot = V(0, 0, 0);
         Host.Run(0.2f);
@@ -768,7 +762,7 @@ public partial class PuzzleTests2
         rig.Run(0.1f);
         Assert.True(gem.gloria1.activeSelf && gem.gloariasSpeciaL.activeSelf);
         Assert.True(IsDone(302));
-        Assert.False(gem.blocker.GetComponent<Collider>().enabled);
+        Assert.False(Solid(gem.blocker));
         Assert.True(rig.Movers.movers[5].activeSelf); // the viewpoints seen from mover 4
         Assert.False(rig.Movers.movers[4].activeSelf);
         rig.Run(2f);
@@ -788,7 +782,7 @@ public partial class PuzzleTests2
         gem = BuildGemDoor();
         Near(V(0, 4, 8), P(gem.eyeDoor));
         Assert.True(gem.gloariasSpeciaL.activeSelf);
-        Assert.False(gem.blocker.GetComponent<Collider>().enabled);
+        Assert.False(Solid(gem.blocker));
     }
 
     // ---- 6. Gear machine ----
@@ -898,7 +892,7 @@ public partial class PuzzleTests2
         var machine = BuildGearMachine();
         var harp = BuildHarp(machine);
         Pluck(rig, 1);
-        Assert.Single(harp.s1.GetComponent<AudioSource>().played);
+        Assert.Single(Played(harp.s1));
         // Mistake: five right strings, then a wrong one: a remark and the count starts over.
         foreach (int id in new[] { 2, 3, 4, 5, 1 }) Pluck(rig, id);
         Assert.Equal("It sounds absolutely dreadful", Remark());

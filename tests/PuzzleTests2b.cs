@@ -12,8 +12,8 @@ public partial class PuzzleTests2
         Sound(go);
         g.myPuzzleID = 311;
         var drop = Go("Drop");
-        drop.AddComponent<DroppeScript>().speed = 10;
-        drop.GetComponent<DroppeScript>().death = 1;
+        var fall = drop.AddComponent<DroppeScript>();
+        fall.speed = 10; fall.death = 1;
         Sound(drop);
         g.drop = Host.MakePrefab(drop);
         g.dropPosition = Go("DropStart", V(2, 2, 6));
@@ -21,11 +21,8 @@ public partial class PuzzleTests2
         g.explosionCameraPosition = V(-1, 1, 2);
         g.afterExplosionPositionCamera = V(-2, 1, 1);
         g.walls = Go("Wall", V(0, 0, 10));
-        g.wallsWithExplosion = Go("BrokenWall", V(0, -20, 10));
-        g.wallsWithExplosion.SetActive(false);
-        var smoke = Go("Smoke");
-        smoke.SetActive(false);
-        g.particles = smoke.AddComponent<ParticleSystem>();
+        g.wallsWithExplosion = Off("BrokenWall", V(0, -20, 10));
+        g.particles = Off("Smoke").AddComponent<ParticleSystem>();
         g.table = Go("Table"); g.bottle = Go("Flask");
         g.smallGlasContainer = RoomRig.Box("SmallGlass", "Collectable", V(2, 1.5f, 6), V(0.1f, 0.1f, 0.1f));
         g.smallGlasContainer.AddComponent<CollectableScript>();
@@ -57,11 +54,11 @@ public partial class PuzzleTests2
         Assert.Equal(1, PlayerPrefs.GetInt("GlasIsEmpty"));
         Assert.Equal("1000000", PlayerPrefs.GetString("IngredientsInGasifikation"));
         rig.Run(1f);
-        Assert.False(g.smallGlasContainer.GetComponent<Collider>().enabled);
+        Assert.False(Solid(g.smallGlasContainer));
         Assert.NotNull(GameObject.Find("Drop(Clone)"));
         rig.Run(7.5f); // 26 drops, then the glass can be taken
         Near(V(1, 1, 3), P(rig.Cam), 0.05f);
-        Assert.True(g.smallGlasContainer.GetComponent<Collider>().enabled);
+        Assert.True(Solid(g.smallGlasContainer));
         rig.Run(1f);
         Assert.Null(GameObject.Find("Drop(Clone)")); // each drop is gone a second after it fell
 
@@ -85,7 +82,7 @@ public partial class PuzzleTests2
         rig.Run(5.1f);
         Assert.True(g.particles.playing);
         rig.Run(1f);
-        Assert.Single(g.GetComponent<AudioSource>().played);
+        Assert.Single(Played(g));
         rig.Run(4f);
         Assert.False(g.walls.activeSelf);
         Near(V(0, 0, 10), P(g.wallsWithExplosion));
@@ -122,8 +119,7 @@ public partial class PuzzleTests2
         k.kolv = Go("Piston", V(5, 1, 4.8f));
         k.kolvmin = Go("PistonIn", V(5, 1, 4.8f));
         k.kolvmax = Go("PistonOut", V(5, 1, 5f));
-        k.skapdorr = Go("CupboardDoor", V(-3, 1, 6));
-        Sound(k.skapdorr);
+        Sound(k.skapdorr = Go("CupboardDoor", V(-3, 1, 6)));
         k.dorrPivot = Go("DoorHinge", V(-3, 1.5f, 6));
         k.vas = RoomRig.Box("Vase", "CannonVase", V(5, 0.97f, 8), V(0.3f, 0.3f, 0.3f));
         k.stentavla = Off("StoneTablet");
@@ -212,32 +208,22 @@ public partial class PuzzleTests2
     {
         var go = Go("Drums");
         var d = go.AddComponent<FibonacciParent>();
-        var pts = Sound(go);
+        Sound(go);
         d.myPuzzleID = 804;
         d.correctSequence = new[] { 1, 1, 2, 3, 5, 8 };
-        GameObject Lamp(string n, bool on) { var l = Go(n); l.SetActive(on); return l; }
-        d.green1 = Lamp("G1", false); d.green2 = Lamp("G2", false); d.green3 = Lamp("G3", false);
-        d.green4 = Lamp("G4", false); d.green5 = Lamp("G5", false); d.green6 = Lamp("G6", false);
-        d.red1 = Lamp("R1", true); d.red2 = Lamp("R2", true); d.red3 = Lamp("R3", true);
-        d.red4 = Lamp("R4", true); d.red5 = Lamp("R5", true); d.red6 = Lamp("R6", true);
-        d.mallet1 = Go("Mallet1"); d.mallet2 = Go("Mallet2");
-        d.mallet1Animation = d.mallet1.AddComponent<Animation>();
-        d.mallet2Animation = d.mallet2.AddComponent<Animation>();
+        d.green1 = Off("G1"); d.green2 = Off("G2"); d.green3 = Off("G3"); d.green4 = Off("G4"); d.green5 = Off("G5"); d.green6 = Off("G6");
+        d.red1 = Go("R1"); d.red2 = Go("R2"); d.red3 = Go("R3"); d.red4 = Go("R4"); d.red5 = Go("R5"); d.red6 = Go("R6");
+        d.mallet1Animation = (d.mallet1 = Go("Mallet1")).AddComponent<Animation>();
+        d.mallet2Animation = (d.mallet2 = Go("Mallet2")).AddComponent<Animation>();
         d.mallet1Clip = new AnimationClip { length = 0.2f };
         d.mallet2Clip = new AnimationClip { length = 0.2f };
-        d.trumma = Go("Drum");
-        Sound(d.trumma);
-        d.skapDoor = Go("CabinetDoor");
-        Sound(d.skapDoor);
-        d.dummyAudioForExplosion = Go("BlastSound");
-        Sound(d.dummyAudioForExplosion);
-        d.malletOnGround = Lamp("MalletOnFloor", false);
-        d.malletRight = Go("MalletInCabinet");
-        d.malletRight.AddComponent<BoxCollider>();
-        d.bentAxel = Go("BentAxle");
-        d.bentAxel.AddComponent<MeshRenderer>();
-        d.leadball = Go("LeadBall");
-        d.leadball.AddComponent<MeshRenderer>();
+        Sound(d.trumma = Go("Drum"));
+        Sound(d.skapDoor = Go("CabinetDoor"));
+        Sound(d.dummyAudioForExplosion = Go("BlastSound"));
+        d.malletOnGround = Off("MalletOnFloor");
+        (d.malletRight = Go("MalletInCabinet")).AddComponent<BoxCollider>();
+        (d.bentAxel = Go("BentAxle")).AddComponent<MeshRenderer>();
+        (d.leadball = Go("LeadBall")).AddComponent<MeshRenderer>();
         d.straightAxel = Go("StraightAxle");
         d.moveToThisObject = Go("LookAtWall", V(0, 1, 6));
         d.wallsWithoutHole = Go("Wall", V(0, 0, 12));
@@ -277,9 +263,9 @@ public partial class PuzzleTests2
         Assert.True(IsDone(804));
         rig.Run(6f);
         Assert.Equal(20, drum.played.Count);
-        Assert.Single(d.skapDoor.GetComponent<AudioSource>().played);
+        Assert.Single(Played(d.skapDoor));
         Assert.False(d.green6.activeSelf);
-        Assert.False(d.malletRight.GetComponent<Collider>().enabled);
+        Assert.False(Solid(d.malletRight));
         rig.Run(3f);
         Assert.False(d.malletRight.activeSelf);
         Assert.True(d.malletOnGround.activeSelf);
@@ -298,7 +284,7 @@ public partial class PuzzleTests2
         Assert.False(d.wallsWithoutHole.activeSelf);
         Assert.True(d.wallsWithHole.activeSelf);
         Near(V(0, 0, 12), P(d.wallsWithHole));
-        Assert.Single(d.dummyAudioForExplosion.GetComponent<AudioSource>().played);
+        Assert.Single(Played(d.dummyAudioForExplosion));
         Assert.False(d.gameObject.activeSelf);
         Assert.Empty(Host.Errors);
 
@@ -327,8 +313,7 @@ public partial class PuzzleTests2
         }
         GameObject Block(int n) { var b = Go("Block" + n, V(-1, 0, 0)); b.AddComponent<KlossGameBricka>(); return b; }
         k.kloss1 = Block(1); k.kloss2 = Block(2); k.kloss3 = Block(3); k.kloss4 = Block(4);
-        k.door = Go("Door");
-        Sound(k.door);
+        Sound(k.door = Go("Door"));
         k.mover = Go("DoorwayViewpoint");
         k.rotationCamera = V(0, -60, 0);
         GameObject Pusher(string n, Vector3 at, Vector3 min, Vector3 max, bool vertical)
@@ -374,7 +359,7 @@ public partial class PuzzleTests2
         Assert.False(k.mover.activeSelf);
         // Down: every block slides down as far as it can (blocks 4 and 2 to the floor of their column).
         Push(rig, upDown, Vector3.down);
-        Assert.Single(upDown.GetComponent<AudioSource>().played);
+        Assert.Single(Played(upDown));
         // Mistake: a push while the blocks still slide is ignored.
         Push(rig, sideways, Vector3.forward);
         rig.Run(3.5f);
@@ -388,7 +373,7 @@ public partial class PuzzleTests2
         Near(Cell(k, 5, 0), P(k.kloss4));
         Assert.True(IsDone(1302));
         Assert.True(k.mover.activeSelf);
-        Assert.Single(k.door.GetComponent<AudioSource>().played);
+        Assert.Single(Played(k.door));
         rig.Run(3f);
         Assert.InRange(Mathf.DeltaAngle(0, k.door.transform.eulerAngles.y), -106f, -104.9f);
         Assert.Equal(300f, rig.Cam.transform.eulerAngles.y, 0); // turned to face the doorway
@@ -410,8 +395,7 @@ public partial class PuzzleTests2
         g.myPuzzleID = 1401;
         g.ballSpeed = 0.5f;
         g.ball = Host.MakePrefab(Go("PathBall"));
-        g.door = Go("Door");
-        Sound(g.door);
+        Sound(g.door = Go("Door"));
         var board = Go("Board", V(0, 1, 4.05f));
         g.goal = new GameObject[2];
         Vector3[] goalAt = { V(-0.1f, 1, 4), V(0.1f, 1.1f, 4) };
@@ -430,8 +414,7 @@ public partial class PuzzleTests2
             m.xIsHorisont = true; m.Tavla = board; m.allowedDistanceFromObjet = 0.05f; m.goals = g.goal;
             m.otherSpelare = System.Array.FindAll(g.spelare, o => o != g.spelare[i]);
             m.orderSprite = i + 1; m.allSprites = new[] { new Sprite(), new Sprite(), new Sprite() };
-            m.spriteObject = Go("Number" + i);
-            m.spriteObject.AddComponent<SpriteRenderer>();
+            (m.spriteObject = Go("Number" + i)).AddComponent<SpriteRenderer>();
         }
         button = PressButton("StartButton", V(1, 0.5f, 4), go);
         Host.Run(0.3f);
@@ -450,11 +433,11 @@ public partial class PuzzleTests2
         rig.Tap(P(button));
         rig.Run(0.5f);
         Assert.True(Green(g.goal[0]));
-        Assert.False(g.spelare[0].GetComponent<Collider>().enabled); // markers locked while the ball runs
+        Assert.False(Solid(g.spelare[0])); // markers locked while the ball runs
         rig.Run(1f);
         Assert.False(Green(g.goal[0]));
         Assert.Null(GameObject.Find("PathBall(Clone)"));
-        Assert.True(g.spelare[0].GetComponent<Collider>().enabled);
+        Assert.True(Solid(g.spelare[0]));
         Assert.Equal("FillerGoal", g.goal[1].tag);
 
         // The last marker dragged up so the second leg crosses the upper goal.
@@ -465,7 +448,7 @@ public partial class PuzzleTests2
         rig.Run(1.5f);
         Assert.True(Green(g.goal[0]) && Green(g.goal[1]));
         Assert.True(IsDone(1401));
-        Assert.Equal(2, g.GetComponent<AudioSource>().played.Count - 1); // one click a goal, after the first run's one
+        Assert.Equal(2, Played(g).Count - 1); // one click a goal, after the first run's one
         rig.Run(4f);
         Assert.InRange(g.door.transform.eulerAngles.y, 140f, 140.67f); // stops on the first frame past 140
         Assert.Empty(Host.Errors);
