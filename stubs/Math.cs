@@ -29,13 +29,13 @@ namespace UnityEngine
         internal static Vector3 back => new Vector3(0, 0, -1);
 
         public float magnitude => (float)System.Math.Sqrt(x * x + y * y + z * z);
-        public float sqrMagnitude => x * x + y * y + z * z;
+        internal float sqrMagnitude => x * x + y * y + z * z;
         public Vector3 normalized => Normalize(this);
 
         public static float Magnitude(Vector3 v) => v.magnitude;
         public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-        public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+        internal static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
         public static Vector3 Cross(Vector3 a, Vector3 b) =>
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
@@ -151,7 +151,7 @@ namespace UnityEngine
                 (float)(aw * cz - az * sz));
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        internal static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             float m = axis.magnitude;
             if (m < 1e-6f) return identity;
@@ -196,7 +196,7 @@ namespace UnityEngine
             return (float)deg;
         }
 
-        public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+        internal static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
         public static float Angle(Quaternion a, Quaternion b)
         {
@@ -228,7 +228,7 @@ namespace UnityEngine
             return new Quaternion((float)(rx / n), (float)(ry / n), (float)(rz / n), (float)(rw / n));
         }
 
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             float n = Dot(q, q);
             if (n < 1e-12f) return identity;
@@ -237,7 +237,7 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
-        public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+        internal static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {
             if (forward.sqrMagnitude < 1e-12f) return identity;
             Vector3 zA = forward.normalized;
@@ -280,27 +280,27 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = 3.14159274f;
+        internal const float PI = 3.14159274f;
         public const float Infinity = float.PositiveInfinity;
         public const float Rad2Deg = 57.29578f;
-        public const float Deg2Rad = PI / 180f;
+        internal const float Deg2Rad = PI / 180f;
 
         public static float Abs(float f) => System.Math.Abs(f);
         public static float Atan2(float y, float x) => (float)System.Math.Atan2(y, x);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static float Clamp01(float value) => Clamp(value, 0f, 1f);
+        internal static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Cos(float f) => (float)System.Math.Cos(f);
         public static float Sin(float f) => (float)System.Math.Sin(f);
-        public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
-        public static float Acos(float f) => (float)System.Math.Acos(f);
-        public static float Repeat(float t, float length) => Clamp(t - (float)System.Math.Floor(t / length) * length, 0f, length);
+        internal static float Sqrt(float f) => (float)System.Math.Sqrt(f);
+        internal static float Acos(float f) => (float)System.Math.Acos(f);
+        internal static float Repeat(float t, float length) => Clamp(t - (float)System.Math.Floor(t / length) * length, 0f, length);
         public static float DeltaAngle(float current, float target)
         {
             float num = Repeat(target - current, 360f);
             if (num > 180f) num -= 360f;
             return num;
         }
-        public static float Min(float a, float b) => a < b ? a : b;
+        internal static float Min(float a, float b) => a < b ? a : b;
         public static float Min(params float[] values)
         {
             if (values == null || values.Length == 0) return 0f;
@@ -308,14 +308,11 @@ namespace UnityEngine
             for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
             return m;
         }
-        public static float Max(float a, float b) => a > b ? a : b;
+        internal static float Max(float a, float b) => a > b ? a : b;
         public static float Round(float f) => (float)System.Math.Round(f, System.MidpointRounding.ToEven);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
-        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float MoveTowards(float current, float target, float maxDelta) =>
+        internal static float MoveTowards(float current, float target, float maxDelta) =>
             System.Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-        public static bool Approximately(float a, float b) =>
-            System.Math.Abs(b - a) < System.Math.Max(1e-6f * System.Math.Max(System.Math.Abs(a), System.Math.Abs(b)), float.Epsilon * 8f);
     }
 
     public struct Color
@@ -329,12 +326,8 @@ namespace UnityEngine
         public static Color blue => new Color(0, 0, 1, 1);
         public static Color white => new Color(1, 1, 1, 1);
         public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
-        public static Color black => new Color(0, 0, 0, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
 
-        public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-        public static bool operator !=(Color x, Color y) => !(x == y);
-        public override bool Equals(object other) => other is Color c && this == c;
+        public override bool Equals(object other) => other is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
         public override int GetHashCode() => r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
         public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
@@ -357,9 +350,9 @@ namespace UnityEngine
     {
         Vector3 m_Origin, m_Direction;
         public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
-        public Vector3 origin { get => m_Origin; set => m_Origin = value; }
-        public Vector3 direction { get => m_Direction; set => m_Direction = value.normalized; }
-        public Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
+        public Vector3 origin => m_Origin;
+        public Vector3 direction => m_Direction;
+        internal Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
     }
 
     public static class Random
@@ -368,7 +361,6 @@ namespace UnityEngine
         internal static void Seed(int seed) { s_Rng = new System.Random(seed); }
         public static float Range(float min, float max) => min + (max - min) * (float)s_Rng.NextDouble();
         public static int Range(int min, int max) => max <= min ? min : s_Rng.Next(min, max);
-        public static float value => (float)s_Rng.NextDouble();
         public static Vector3 insideUnitSphere
         {
             get

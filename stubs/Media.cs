@@ -147,7 +147,7 @@ namespace UnityEngine
         public Material material { get; } = new Material();
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleCenter = 4 }
 
     public class TextMesh : Component
     {
