@@ -9,6 +9,7 @@ using Xunit;
 public class FinaleTests
 {
     GameObject cam, standardCanvas, dialogCanvas, vignette;
+    CanvasController canvases;
     DialogController dialog;
     FinalPandoras lasers;
     FinalDoorScript doorTrailer;
@@ -61,25 +62,30 @@ public class FinaleTests
         return orb;
     }
 
-    // What Room_24 holds for the finale. The main camera's CameraScript is not run (another helper builds
-    // the full camera rig): the tests make the calls its taps make (ClickedOnMe, pressedAButton).
-    void BuildRoom24()
+    // What Room_24 holds for the finale, on the room rig (its camera starts at (0,0,-5) looking +z). The door is
+    // tapped through CameraScript; the reflector buttons' calls (pressedAButton) are made directly.
+    RoomRig BuildRoom24(params string[] keys)
     {
-        cam = Obj("Main Camera", new Vector3(0, 0, -5));
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        var camScript = cam.AddComponent<CameraScript>();
-        camScript.enabled = false;
-        camScript.myAudioSource = cam.AddComponent<AudioSource>();
-        camScript.myCanvas = standardCanvas = Obj("Canvas");
+        var rig = RoomRig.Build("Room_24", 0, r => Room24(r, keys));
+        cam = rig.Cam;
+        canvases.standardCanvas = standardCanvas = rig.Script.myCanvas;
+        canvases.camera = cam;
+        dialog.field1.onClick.AddListener(dialog.justPressedMe_Field_1);
+        dialog.field2.onClick.AddListener(dialog.justPressedMe_Field_2);
+        return rig;
+    }
+
+    void Room24(RoomRig r, string[] keys)
+    {
+        foreach (var k in keys) PlayerPrefs.SetInt(k, 1);
+        r.Controller.startObjectForCamera[0].transform.position = new Vector3(0, 0, -5);
+        var camScript = r.Prefab.GetComponent<CameraScript>();
         vignette = Obj("Vignette", Vector3.zero, false);
         vignette.AddComponent<Image>();
         vignette.AddComponent<FadeInVignette>();
         camScript.fadeVigniette = vignette;
-        var canvases = Obj("CanvasController").AddComponent<CanvasController>();
-        canvases.standardCanvas = standardCanvas;
+        canvases = Obj("CanvasController").AddComponent<CanvasController>();
         canvases.dialogCanvas = dialogCanvas = Obj("DialogCanvas", Vector3.zero, false);
-        canvases.camera = cam;
         camScript.canvasControllerObject = canvases.gameObject;
         var d = Obj("Dialog");
         d.tag = "DialogController";
@@ -92,11 +98,8 @@ public class FinaleTests
         dialog.chooseAnswerObject = Obj("answers");
         dialog.chooseAnswerObject.AddComponent<RectTransform>();
         dialog.canvasControllerObject = canvases.gameObject;
-        var played = Obj("Played");
-        played.tag = "HowMuchPlayed";
-        played.AddComponent<HowMuchPlayed>();
 
-        var doorGo = Obj("FinalDoor", new Vector3(0, 0, 10));
+        var doorGo = RoomRig.Box("FinalDoor", "Interactable", new Vector3(0, 0, 10));
         doorGo.AddComponent<AudioSource>();
         doorTrailer = doorGo.AddComponent<FinalDoorScript>();
         doorTrailer.trailer = Obj("BlueTrailer");
@@ -106,6 +109,7 @@ public class FinaleTests
         door.door1 = Obj("door1"); door.door2 = Obj("door2");
         door.absolutBlack = Obj("Black");
         door.rotToThis = Obj("LookAtHarley");
+        door.rotToThis.transform.eulerAngles = new Vector3(0, -10, 0);
         door.apophis_SpriteAnimation = Obj("ApophisSprite", Vector3.zero, false);
         door.harley_SpriteAnimation = Obj("HarleySprite", Vector3.zero, false);
         door.camPositionInCorridor = Obj("Corridor", new Vector3(0, 0, 5));
@@ -153,7 +157,6 @@ public class FinaleTests
         lasers.moveToThis = Obj("LightningView", new Vector3(0, 1, 0));
         lasers.finalLight = light;
         lightning.finalPandora = fp;
-        Host.Frame();
     }
 
     Vector3 Beam => lasers.trailerGame.GetComponent<LineRenderer>().positions[3];
@@ -173,15 +176,11 @@ public class FinaleTests
     public void FinalLaserRoomAndDoor_GoodAndBadEnd()
     {
         // Good end: Apophis is trapped. The saved laser shows the pandoras line at load.
-        Host.NewWorld("Room_24");
-        PlayerPrefs.SetInt("FinalLaserActive", 1);
-        PlayerPrefs.SetInt("ApophisTrapped", 1);
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_2101", 1);
-        BuildRoom24();
+        var rig = BuildRoom24("FinalLaserActive", "ApophisTrapped", "ThisGameIsDone_ID_2101");
         Assert.True(lasers.pandoraLine.activeSelf);
         Assert.False(lasers.doorLine.activeSelf);
         Assert.False(doorTrailer.trailer.activeSelf);
-        door.ClickedOnMe(); // a tap before the trailer has reached the door does nothing
+        rig.Tap(door.transform.position); // a tap before the trailer has reached the door does nothing
         Assert.Equal(-1, PlayerPrefs.GetFloat("BadEnd", -1));
         Assert.True(standardCanvas.activeSelf);
 
@@ -191,9 +190,10 @@ public class FinaleTests
         Assert.Equal(300f, lasers.reflectorBase.transform.eulerAngles.y, 2);
         Assert.Equal(120f, lasers.reflectorLense.transform.eulerAngles.y, 2);
         Near(doorTrailer.trailerGoal.transform.position, doorTrailer.trailer.transform.position);
-        door.ClickedOnMe();
+        rig.Tap(door.transform.position);
         Assert.Equal(0, PlayerPrefs.GetInt("BadEnd"));
         Assert.False(standardCanvas.activeSelf);
+        Assert.False(rig.Script.enabled);
         Assert.False(doorTrailer.trailer.activeSelf);
         Near(Vector3.zero, doorTrailer.trailer.transform.position);
         Assert.Equal(2, doorTrailer.trailer.GetComponent<TrailRenderer>().clears);
@@ -208,7 +208,7 @@ public class FinaleTests
         Assert.True(dialogCanvas.activeSelf);
         Assert.Equal("You did it, I can finally be free. Thank you sister.", dialog.HarleyApophisText.text);
         Assert.InRange(door.door1.transform.eulerAngles.z, 105f, 105.5f);
-        dialog.justPressedMe_Field_1(); // "You go ahead, I'll come after you." sends Harley to the exit
+        dialog.field1.onClick.Invoke(); // "You go ahead, I'll come after you." sends Harley to the exit
         RunTo(Host.time + 0.6);
         Assert.False(dialogCanvas.activeSelf);
         Assert.False(harley.gameObject.activeSelf);
@@ -223,34 +223,32 @@ public class FinaleTests
         Assert.Empty(Host.Errors);
 
         // Bad end: Apophis is free. Tapping the door turns the camera to Harley, who warns 1.4 s later.
-        Host.NewWorld("Room_24");
-        PlayerPrefs.SetInt("FinalLaserActive", 1);
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_2101", 1);
-        BuildRoom24();
+        rig = BuildRoom24("FinalLaserActive", "ThisGameIsDone_ID_2101");
         SendTrailerToDoor();
-        door.ClickedOnMe();
+        rig.Tap(door.transform.position);
         double tapped = Host.time;
         RunTo(tapped + 1.3);
         Assert.False(dialogCanvas.activeSelf);
+        Assert.Equal(350f, cam.transform.eulerAngles.y, 0);
         RunTo(tapped + 1.5);
         Assert.True(dialogCanvas.activeSelf);
         Assert.StartsWith("What are you doing!?", dialog.HarleyApophisText.text);
         Assert.Equal(-1, PlayerPrefs.GetFloat("BadEnd", -1));
         Assert.Equal(0f, door.door1.transform.eulerAngles.z);
-        // The player chooses to open the door for Apophis, then taps the door (in the same frame, since the
-        // camera script that the canvas switch turns back on is not run here).
-        dialog.justPressedMe_Field_2();
+        // The player chooses to open the door for Apophis (the room comes back), then taps the door again.
+        dialog.field2.onClick.Invoke();
         Assert.Equal(1, PlayerPrefs.GetInt("ChooseBadEnding"));
-        door.ClickedOnMe();
+        Assert.True(rig.Script.enabled);
+        rig.Tap(door.transform.position);
         Assert.Equal(1, PlayerPrefs.GetInt("BadEnd"));
-        Assert.False(cam.GetComponent<CameraScript>().enabled);
+        Assert.False(rig.Script.enabled);
         opened = Host.time;
         RunTo(opened + 6);
         Assert.False(apophis.GetComponent<Collider>().enabled);
         Assert.True(harley.GetComponent<Collider>().enabled);
         Assert.StartsWith("Thank you human", dialog.HarleyApophisText.text);
-        dialog.justPressedMe_Field_1();
-        dialog.justPressedMe_Field_1(); // 1101, then 2666 sends Apophis out
+        dialog.field1.onClick.Invoke();
+        dialog.field1.onClick.Invoke(); // 1101, then 2666 sends Apophis out
         RunTo(Host.time + 0.6);
         Assert.True(door.apophis_SpriteAnimation.activeSelf);
         double sprite = Host.time;
@@ -274,10 +272,7 @@ public class FinaleTests
     [Fact]
     public void FinalLightning_StrikesAndTrapsApophis()
     {
-        Host.NewWorld("Room_24");
-        PlayerPrefs.SetInt("FinalLaserActive", 1);
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_2101", 1);
-        BuildRoom24();
+        var rig = BuildRoom24("FinalLaserActive", "ThisGameIsDone_ID_2101");
         Assert.False(lightning.big1.activeSelf);
         Assert.False(lightning.electricityAmbient.activeSelf);
 
@@ -314,12 +309,15 @@ public class FinaleTests
         RunTo(pressed + 10.2);
         Assert.True(dialogCanvas.activeSelf);
         Assert.StartsWith("Foolish human", dialog.HarleyApophisText.text);
+        Assert.False(rig.Script.enabled);
         Assert.False(lightning.big1.activeSelf);
 
-        // The answer "goodbye" (667) brings him in: the next burst turns on the five big bolts; 3 s later
-        // their ends move to him (2 units at 4.1/s) and hold him, and he is pulled into the urn (1 unit at 1/s).
-        lightning.startBringinApophisIn();
+        // The answer "goodbye" (667) brings him in and gives the room back: the next burst turns on the five big
+        // bolts; 3 s later their ends move to him (2 units at 4.1/s) and hold him; he is pulled into the urn (1 unit at 1/s).
+        dialog.field1.onClick.Invoke();
         Assert.Equal(new[] { clips[1] }, lightning.GetComponent<AudioSource>().played);
+        Assert.False(dialogCanvas.activeSelf);
+        Assert.True(rig.Script.enabled);
         double bring = Host.time;
         RunTo(bring + 0.1);
         Assert.True(lightning.big5.activeSelf);
@@ -421,7 +419,6 @@ public class FinaleTests
         Assert.Equal(1 + 0.1f * Mathf.Sin((float)Host.time - Host.FrameTime), orb.transform.position.y, 4);
 
         // Room_24 before its pyramid game is done: neither orb is there.
-        Host.NewWorld("Room_24");
         BuildRoom24();
         Assert.False(harley.gameObject.activeSelf);
         Assert.False(apophis.gameObject.activeSelf);
