@@ -46,8 +46,10 @@ public class DialogTests
         cs.canvasControllerObject = cc;
         canvas.SetActive(false);
 
-        RoomRig.Box("HarleyOrb", "DialogForcer", new Vector3(0, 1, 3), new Vector3(0.5f, 0.5f, 0.5f))
-            .AddComponent<FloatingOrbScript>().harley = true;
+        var orb = RoomRig.Box("HarleyOrb", "DialogForcer", new Vector3(0, 1, 3), new Vector3(0.5f, 0.5f, 0.5f))
+            .AddComponent<FloatingOrbScript>();
+        orb.harley = true;
+        orb.doorToDeactivateCollider = RoomRig.Box("Door", "Untagged", new Vector3(0, 1, 8)); // shut in Room_19 while he is there
     }
 
     // The live dialog, its answer buttons wired as the scene wires them.
@@ -109,6 +111,25 @@ public class DialogTests
         Assert.Equal("You did it sister! Now open the door and we can leave!", talk.Said.text);
         Assert.Equal("Let's get going", talk.Dialog.field1Text.text);
         Assert.False(talk.Fields[1].gameObject.activeSelf);
+
+        // In Room_19 a visit to Room_24 changes what Harley is asked: answers 1, 2, 3, 35, 11 lead to 13, which
+        // offers "How do I find the main door?" only before that visit.
+        foreach (var visited in new[] { 0, 1 })
+        {
+            rig = RoomRig.Build("Room_19", 0, r =>
+            {
+                PlayerPrefs.SetInt("MetHarley", 1);
+                PlayerPrefs.SetInt("Visited_Room_24", visited);
+                Dialog(r);
+            });
+            talk = Live(rig);
+            rig.Tap(new Vector3(0, 1, 3));
+            foreach (int f in new[] { 0, 1, 2, 0, 2 }) talk.Fields[f].onClick.Invoke();
+            Assert.Equal("You have to open the main door, but first you have to replace the Heart of the Pyramid", talk.Said.text);
+            Assert.Equal(visited == 0, talk.Fields[2].gameObject.activeSelf);
+            if (visited == 0) Assert.Equal("How do I find the main door?", talk.Dialog.field3Text.text);
+        }
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
