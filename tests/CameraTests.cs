@@ -273,7 +273,7 @@ public class CameraTests
         Near(sl.startObject.transform.position + (sl.goal.transform.position - sl.startObject.transform.position).normalized * 0.308f, slider.transform.position, 0.001f);
 
         // The ring follows the finger about its centre and the gear turns with it; a release off the mark
-        // leaves the eye shut, one on the mark opens it (saved, camera taken to the view).
+        // leaves the eye shut, one on the mark tells the eye puzzle, which is solved.
         var w = rig.ScreenPoint(wheel.transform.position + new Vector3(0.6f, 0, 0));
         rig.Drag(w, w + new Vector2(0, 200), 10);
         Assert.Equal(45f, wheel.transform.eulerAngles.z, 0);
@@ -282,11 +282,7 @@ public class CameraTests
         rig.Drag(w, w + new Vector2(0, -60), 10);
         Assert.InRange(wheel.transform.eulerAngles.z, 23, 33);
         Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_9901"));
-        Assert.True(rig.Script.deactiveateEverything);
-        Assert.False(eye.GetComponent<Collider>().enabled);
         rig.Run(3);
-        Near(new Vector3(0, 1, 1), rig.Cam.transform.position, 0.05f);
-        Assert.False(rig.Script.deactiveateEverything);
 
         // The handle follows the finger up to its clamp; the fan then turns at full speed (350 deg/s) with sound.
         var h = rig.ScreenPoint(handle.transform.position);

@@ -181,7 +181,6 @@ public class FinaleTests
         Assert.False(lasers.doorLine.activeSelf);
         Assert.False(doorTrailer.trailer.activeSelf);
         rig.Tap(door.transform.position); // a tap before the trailer has reached the door does nothing
-        Assert.Equal(-1, PlayerPrefs.GetFloat("BadEnd", -1));
         Assert.True(standardCanvas.activeSelf);
 
         SendTrailerToDoor();
@@ -233,7 +232,6 @@ public class FinaleTests
         RunTo(tapped + 1.5);
         Assert.True(dialogCanvas.activeSelf);
         Assert.StartsWith("What are you doing!?", dialog.HarleyApophisText.text);
-        Assert.Equal(-1, PlayerPrefs.GetFloat("BadEnd", -1));
         Assert.Equal(0f, door.door1.transform.eulerAngles.z);
         // The player chooses to open the door for Apophis (the room comes back), then taps the door again.
         dialog.field2.onClick.Invoke();

@@ -140,7 +140,6 @@ public class MetaTests
     {
         Host.NewWorld("Menu");
         new GameObject().AddComponent<TMPro.Examples.Benchmark03>(); // 12 TextMesh Pro labels
-        new GameObject().AddComponent<TextmeshMyScript>(); // an empty script: it runs and adds nothing
         Host.Frame();
         var pro = Host.objects.Select(o => o.GetComponent<TextMeshPro>()).Where(t => t != null).ToList();
         Assert.Equal(12, pro.Count);

@@ -485,7 +485,10 @@ public partial class PuzzleTests2
         // Reloaded with both saved: the room's slot calls the update on load and the same beams show.
         rig = Room("ThirdRoom", r => { Done(307); Done(305); });
         lasers = BuildLasers(out facing);
-        lasers.updateLenseGame();
+        var slot = RoomRig.Box("GemSlot", "Untagged", V(0, 1, 3)).AddComponent<WaitingForItem>();
+        slot.myPuzzleID = 307;
+        slot.bigGameObject = lasers.gameObject;
+        rig.Run(0.1f);
         Assert.True(lasers.laserSecond.activeSelf);
         Assert.False(lasers.laserLongLasersUtanLins.activeSelf);
     }

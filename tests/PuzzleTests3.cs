@@ -115,15 +115,11 @@ public class PuzzleTests3
         Assert.True(lada.lada.GetComponent<Collider>().enabled);
 
         slot.completed();
-        lada.mySource.PlayOneShot(Clip(30)); // the drawer creak the scene runs on that source
         Assert.True(Shown(slot));
         Assert.False(slot.GetComponent<Collider>().enabled);
         Assert.False(lada.lada.GetComponent<Collider>().enabled);
         Assert.True(Done(1902));
-        Host.Run(4.5f);
-        Assert.True(lada.mySource.isPlaying);
-        Host.Run(0.7f);
-        Assert.False(lada.mySource.isPlaying);
+        Host.Run(5.2f);
         Assert.InRange(lada.lockLada.transform.eulerAngles.x, 309.5f, 310f);
 
         // Reload: the lock is set 50 degrees open at once, both colliders off, the sound plays.

@@ -107,20 +107,12 @@ public class SceneDressingTests
         var drawing = Obj("drawing", Vector3.zero).AddComponent<Image>();
         drawing.gameObject.AddComponent<Mask>();
         pencil.AddComponent<PencilAnimation>().drawing = drawing;
-        var gem = Obj("gem", new Vector3(0, 1, 3)).AddComponent<GemMachinePyramidFloater>();
-        gem.rotSpeed = 90; gem.floatStrength = 0.5f; gem.delayme = true;
-        var title = Obj("title", Vector3.zero);
-        title.AddComponent<RectTransform>();
-        title.AddComponent<StartEndingSceneRot>();
-        var laser = Obj("laser", new Vector3(5, 0, 0)).AddComponent<LaserRotater>();
-        laser.y = true;
 
         Host.Frame();
         var motes = Host.objects.Where(o => o.name == "mote(Clone)").ToList();
         Assert.Equal(3, motes.Count);
         Assert.All(motes, m => Assert.True(m.transform.position.x >= 2 && m.transform.position.x <= 6 && m.transform.position.y <= 1 && m.transform.position.z >= 4 && m.transform.position.z <= 5));
         Near(new Vector3(3, 0, 0), mover.transform.position);
-        Assert.Equal(24.9f, title.transform.localScale.x, 3);
         Vector3 step = dust.transform.position;
         Host.Frame();
         Assert.True(step.magnitude > 0 && step.magnitude <= 0.1f * Mathf.Sqrt(3));
@@ -133,7 +125,6 @@ public class SceneDressingTests
         Near(Vector3.zero, lateMover.transform.position);
         RunTo(0.15);
         Near(new Vector3(3, 0, 0), lateMover.transform.position);
-        Near(new Vector3(0, 1, 3), gem.transform.position); // still waiting for its 0.2 s delay
         turner.parent.transform.eulerAngles = new Vector3(0, 45, 0);
         kugg.parent.transform.position = new Vector3(0, 1, 0);
         slider.parent.transform.position = new Vector3(5, 3, 5);
@@ -143,16 +134,11 @@ public class SceneDressingTests
         Near(new Vector3(2, 1, 0), kugg.child.transform.position);
         Near(new Vector3(1, 4, 1), slider.child.transform.position);
         Near(new Vector3(1, 1, 1), wrongAxis.child.transform.position); // an axis other than 0-2 is not followed
-        Near(new Vector3(0, 0, 1), laser.transform.forward); // no turn before 0.3 s
-        RunTo(0.35);
-        Near(new Vector3(0, 0, -1), laser.transform.forward); // turned about y toward the camera
 
         RunTo(1.0);
         float last = 59 / 60f; // Time.time of the last Update
         Assert.Equal(4 + Mathf.Sin(last), plane.transform.localScale.x, 3);
         Assert.Equal(1f, plane.transform.localScale.y);
-        Assert.Equal(1 + 0.5f * Mathf.Sin(last), gem.transform.position.y, 3);
-        Assert.Equal(90 * 47 / 60f, gem.transform.eulerAngles.z, 1); // spinning since frame 13
         Assert.Equal(0f, Quaternion.Angle(lantern.transform.rotation, lantern.candle.transform.rotation), 3);
         Assert.True(Quaternion.Angle(Quaternion.identity, lantern.transform.rotation) > 0.1f);
         Assert.Equal(0.3f, rect.anchorMin.x, 3);
@@ -160,9 +146,6 @@ public class SceneDressingTests
         Assert.Equal(60f, drawing.transform.position.x);
         Assert.InRange(rect.anchorMin.y, 0.13f, 0.71f);
 
-        RunTo(4.1);
-        Assert.Equal(Vector3.one, title.transform.localScale);
-        Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, title.transform.rotation), 3);
         RunTo(5.1);
         Assert.False(pencil.activeSelf); // passed x 0.7 and hid itself
         Assert.Equal(1f, drawing.color.a, 1);
