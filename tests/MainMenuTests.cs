@@ -106,11 +106,8 @@ public class MainMenuTests
         Assert.Null(Host.LoadedScene);
         Host.Run(0.2f);
         Assert.Equal("Room_1", Host.LoadedScene);
-    }
 
-    [Fact]
-    public void MainMenu_ResumeLoadsSavedBuildIndex()
-    {
+        // Resume, with a game saved in a room, loads that room's build index.
         Host.NewWorld("Menu");
         PlayerPrefs.SetInt("GameExists", 1);
         PlayerPrefs.SetInt("SaveInstance_StartRoom", 2);
