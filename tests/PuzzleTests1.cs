@@ -73,6 +73,30 @@ static class PuzzleKit
         Assert.True(Vector3.Distance(want, got) < tol, $"want {want} got {got}");
 
     internal static float AngleX(GameObject go) => Mathf.DeltaAngle(0, go.transform.eulerAngles.x);
+
+    // A part the player turns about z with one finger ("Rotatable" with IcanRotate, facing the camera).
+    internal static GameObject Turnable(string name, float x, float y, float z)
+    {
+        var go = RoomRig.Box(name, "Rotatable", new Vector3(x, y, z), new Vector3(0.6f, 0.6f, 0.02f));
+        var r = go.AddComponent<IcanRotate>();
+        r.axisToRotate = 2;
+        r.yx = true;
+        return go;
+    }
+
+    // The finger put on a turnable part at clock angle `from` (degrees from 12 o'clock, clockwise on screen),
+    // circled to `to` in `frames` moves and lifted: CameraScript turns the part's z by about from - to.
+    internal static void Circle(RoomRig rig, GameObject part, float from, float to, int frames, float radius = 0.25f)
+    {
+        var c = rig.ScreenPoint(part.transform.position);
+        float px = (rig.ScreenPoint(part.transform.position + Vector3.up * radius) - c).magnitude;
+        Vector2 At(float a, float r) => c + new Vector2(Mathf.Sin(a * Mathf.Deg2Rad), Mathf.Cos(a * Mathf.Deg2Rad)) * r;
+        Host.Touch(0, At(from, px));
+        Host.Frame();
+        for (int i = 0; i <= frames; i++) { Host.Touch(0, At(from + (to - from) * i / frames, px + 2)); Host.Frame(); }
+        Host.Release(0);
+        Host.Frame();
+    }
 }
 
 public class PuzzleTests1
@@ -637,13 +661,13 @@ public class PuzzleTests1
     // door lights and locks, the laser game it powers, the door button and the cable slot 220.
     static Cable_Game_Spak Generator(out Cable_Game_Spak left, out Cable_Game_Spak right, out ButtonPressScriptAnimation button, out WaitingForItem slot)
     {
-        var crank = Go("crank").AddComponent<Cable_Game_Spak>();
+        var crank = Turnable("crank", -1, 1, 3).AddComponent<Cable_Game_Spak>();
         Sound(crank.gameObject);
         crank.myPuzzleID = 202;
         crank.motorRotor = Go("motor", 0, 0.6f, 0);
-        left = Go("left lever").AddComponent<Cable_Game_Spak>();
+        left = Turnable("left lever", 1, 2, 3).AddComponent<Cable_Game_Spak>();
         left.leftSpak = true;
-        right = Go("right lever").AddComponent<Cable_Game_Spak>();
+        right = Turnable("right lever", 1, 1, 3).AddComponent<Cable_Game_Spak>();
         right.rightSpak = true;
         right.leftSpakObject = left.gameObject;
         right.vevSpak = crank.gameObject;
@@ -693,32 +717,28 @@ public class PuzzleTests1
     [Fact]
     public void GeneratorCrankLeversAndDoor_ChargedGeneratorAndCableOpenDoor()
     {
-        Host.NewWorld("Second_MiddleRoom_Scene");
-        var crank = Generator(out var left, out var right, out var button, out var slot);
-        Host.Frame();
+        Cable_Game_Spak crank = null, left = null, right = null;
+        ButtonPressScriptAnimation button = null;
+        WaitingForItem slot = null;
+        var rig = RoomRig.Build("Second_MiddleRoom_Scene", 0, r => crank = Generator(out left, out right, out button, out slot));
+        rig.Run(0.2f);
         var batts = new[] { crank.batt1, crank.batt2, crank.batt3, crank.batt4, crank.batt5, crank.batt6, crank.batt7, crank.batt8 };
         int Lit() => System.Array.FindAll(batts, b => b.activeSelf).Length;
         Assert.Equal(0, Lit());
         Assert.False(crank.doorLeft.GetComponent<Collider>().enabled);
         Assert.Null(GameObject.Find("beam")); // the laser game has no power yet
-        float z = 0;
-        void Turn(Cable_Game_Spak lever, float step, int frames)
-        {
-            for (int i = 0; i < frames; i++) { lever.transform.eulerAngles = new Vector3(0, 0, z += step); Host.Frame(); }
-        }
+        // the player's finger turns the crank and the levers (z up about 1 degree a frame for the crank, 5 for the lever)
         // mistake: cranking with the motor out of its slot spins the rotor but charges nothing
-        Turn(crank, 1, 20);
+        Circle(rig, crank.gameObject, 0, -20, 20);
         Assert.NotEqual(0f, crank.motorRotor.transform.eulerAngles.z);
         Assert.Equal(0, Lit());
         // the right lever lowers the motor into its slot
-        z = 0;
-        Turn(right, 4, 35);
+        Circle(rig, right.gameObject, 0, -175, 35);
         Assert.InRange(crank.motorRotor.transform.position.y, 0.45f, 0.5f);
-        z = 20;
-        Turn(crank, 1, 60);
+        Circle(rig, crank.gameObject, -20, -80, 60);
         Assert.InRange(Lit(), 2, 7);
         Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_202"));
-        Turn(crank, 1, 110);
+        Circle(rig, crank.gameObject, -80, -190, 110);
         Assert.Equal(8, Lit());
         Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_202"));
         Assert.True(crank.doneLigth.activeSelf && crank.doneLightDoor1Red.activeSelf && crank.lightOnLaserGame.activeSelf);
