@@ -319,8 +319,7 @@ public class DoorPuzzleTests
             p = Go("dial").AddComponent<DoorPuzzleRoom_23>();
             Sound(p.gameObject);
             p.myPuzzleID = 2301;
-            p.arrow = WithCollider("arrow", 0, 1, 3);
-            p.arrow.tag = "Rotatable";
+            p.arrow = Turnable("arrow", 0, 1, 3);
             p.lights = new GameObject[12];
             for (int i = 0; i < 12; i++) p.lights[i] = Go("light" + i);
             p.correctSequence = new float[] { 30, 60, 90, 70, 50, 30, 60, 90, 120, 60, 40, 0 };
@@ -330,26 +329,27 @@ public class DoorPuzzleTests
             p.mover.SetActive(false);
         });
         rig.Run(4);
-        // the finger turns the arrow (CameraScript on a Rotatable); the dial reads its z angle each frame
-        void Turn(params float[] zs)
-        {
-            foreach (float z in zs) { p.arrow.transform.eulerAngles = new Vector3(0, 0, z); Host.Frame(); }
-        }
+        // the player's finger turns the arrow (CameraScript on a Rotatable) by to - from (from z `from` to `to`),
+        // 3 degrees a frame; the dial reads its z angle each frame
+        void Turn(float from, float to) => Circle(rig, p.arrow, -from, -to, (int)Mathf.Abs(to - from) / 3 + 1);
         var lit = new System.Func<int>(() => System.Array.FindAll(p.lights, l => l.activeSelf).Length);
         // mistake: turning back 30 below the last target turns the lights off and swings the arrow home
-        Turn(31, 61);
+        Turn(0, 61);
         Assert.Equal(2, lit());
-        Turn(25);
+        Turn(61, 25);
         Assert.Equal(0, lit());
         Assert.False(p.arrow.GetComponent<Collider>().enabled);
         rig.Run(0.4f);
         Assert.Equal(0f, p.arrow.transform.eulerAngles.z);
         Assert.True(p.arrow.GetComponent<Collider>().enabled);
 
-        Turn(31, 61, 91, 69, 49, 29, 61, 91, 121, 59, 39);
+        Turn(0, 95); // up past 30, 60, 90
+        Turn(95, 25); // down past 70, 50, 30
+        Turn(25, 125); // up past 60, 90, 120
+        Turn(125, 35); // down past 60, 40
         Assert.Equal(11, lit());
         Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_2301"));
-        Turn(340);
+        Turn(35, -20); // down through 0 into 330..360
         Assert.Equal(12, lit());
         Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_2301"));
         Assert.True(p.mover.activeSelf);
@@ -358,7 +358,7 @@ public class DoorPuzzleTests
         rig.Run(4.1f);
         Assert.InRange(Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), -120.6f, -120f);
         Assert.True(Vector3.Distance(new Vector3(0, 1, 2), rig.Cam.transform.position) < 0.05f);
-        Turn(25); // solved: the dial no longer reacts
+        Turn(0, -35); // solved: turned back 35, the dial no longer reacts
         Assert.Equal(12, lit());
 
         rig = RoomRig.Build("Room_23", 0, r =>
