@@ -179,36 +179,60 @@ public class DoorPuzzleTests
         Assert.Empty(Host.Errors);
     }
 
-    // Room 12's light-grid door: two dragged movers pick row (y) and column (z), a push-button toggles that light.
-    static Door12Puzzle Door12(out ButtonPressScriptAnimation button)
+    // Room 12's light-grid door, faced by the camera looking along +x: two movers the player drags (IcanBeDragged),
+    // one up and down (y picks the row) and one sideways (z picks the column), and a push-button that toggles that light.
+    static Door12Puzzle Door12(RoomRig r, out ButtonPressScriptAnimation button)
     {
+        var start = r.Controller.startObjectForCamera[0].transform;
+        start.position = new Vector3(0, 1.26f, 5.54f);
+        start.eulerAngles = new Vector3(0, 90, 0);
         var p = Go("door12").AddComponent<Door12Puzzle>();
         p.myPuzzleID = 1201;
         p.greenLights = new GameObject[9];
         for (int i = 0; i < 9; i++) p.greenLights[i] = Go("light" + i);
-        p.updownMover = WithCollider("updown");
-        p.leftrightMover = WithCollider("leftright");
+        p.updownMover = Handle("updown", 1, new Vector3(1, 1.45f, 5.25f), new Vector3(1, 1.05f, 5.25f), new Vector3(1, 1.45f, 5.25f));
+        p.leftrightMover = Handle("leftright", 2, new Vector3(1, 1, 5.3f), new Vector3(1, 1, 5.3f), new Vector3(1, 1, 5.75f));
         p.door = WithCollider("door");
         p.door.AddComponent<GotText>();
         Sound(p.door);
         button = Button(p.gameObject, 1);
+        button.transform.position = new Vector3(1, 1.55f, 5.54f);
+        button.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.05f);
         p.button = button.gameObject;
         return p;
+    }
+
+    // A small "Dragable" handle at `at`, moved by the finger along one axis (0 x, 1 y, 2 z) between min and max.
+    static GameObject Handle(string name, int axis, Vector3 at, Vector3 min, Vector3 max)
+    {
+        var go = RoomRig.Box(name, "Dragable", at, new Vector3(0.05f, 0.05f, 0.05f));
+        var d = go.AddComponent<IcanBeDragged>();
+        d.direction = axis;
+        d.IGotClamped = true;
+        d.minPosition = Go(name + " min", min.x, min.y, min.z);
+        d.maxPosition = Go(name + " max", max.x, max.y, max.z);
+        return go;
     }
 
     [Fact]
     public void LightGridDoor_Room12_FourLightsOpenDoor()
     {
-        Host.NewWorld("Room_12");
-        var p = Door12(out var button);
-        Host.Frame();
+        Door12Puzzle p = null;
+        ButtonPressScriptAnimation button = null;
+        var rig = RoomRig.Build("Room_12", 0, r => p = Door12(r, out button));
+        rig.Run(0.2f);
         Assert.All(p.greenLights, g => Assert.False(g.activeSelf));
+        // the player drags the movers to a row and a column, then taps the button
+        void Slide(GameObject m, Vector3 to)
+        {
+            if (Vector3.Distance(m.transform.position, to) > 0.02f) rig.Drag(rig.ScreenPoint(m.transform.position), rig.ScreenPoint(to), 40);
+        }
         void PressAt(float y, float z)
         {
-            p.updownMover.transform.position = new Vector3(0, y, 0);
-            p.leftrightMover.transform.position = new Vector3(0, 0, z);
-            button.ClickedOnMe();
-            Host.Run(0.12f);
+            Slide(p.updownMover, new Vector3(1, y, 5.25f));
+            Slide(p.leftrightMover, new Vector3(1, 1, z));
+            rig.Tap(button.transform.position);
+            rig.Run(0.12f);
         }
         // mistakes: a row between the bands toggles nothing; a second press on a lit cell turns it off
         PressAt(1.35f, 5.40f);
@@ -234,14 +258,11 @@ public class DoorPuzzleTests
         Assert.InRange(p.door.transform.eulerAngles.z, 15f, 15.2f);
         Assert.False(p.door.GetComponent<AudioSource>().isPlaying);
 
-        Host.NewWorld("Room_12");
-        PlayerPrefs.SetInt("ThisGameIsDone_ID_1201", 1);
-        p = Door12(out button);
-        Host.Frame();
+        rig = RoomRig.Build("Room_12", 0, r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_1201", 1); p = Door12(r, out button); });
         Assert.Equal("LevelLoader", p.door.tag);
         Assert.Equal(15f, p.door.transform.eulerAngles.z, 2);
         Assert.False(p.leftrightMover.GetComponent<Collider>().enabled);
-        PressAt(1.40f, 5.40f);
+        PressAt(1.40f, 5.40f); // the movers and the button no longer take the finger
         Assert.False(p.greenLights[0].activeSelf);
         Assert.Empty(Host.Errors);
     }
