@@ -675,7 +675,10 @@ public partial class PuzzleTests2
         var game = go.AddComponent<FlaktGameParent>();
         game.myPuzzleID = 1503;
         Sound(game.galler = Go("Grate"));
-        (game.sparr = Go("Latch", V(2, 1, 5))).AddComponent<BoxCollider>();
+        // The latch turns about x as the finger drags it up or down ("Rollable" with IcanRoll).
+        game.sparr = RoomRig.Box("Latch", "Rollable", V(2, 1, 5), V(0.3f, 0.3f, 0.3f));
+        var roll = game.sparr.AddComponent<IcanRoll>();
+        roll.axisToRoll = 0; roll.axisToDragToRollForUpDown = 1;
         game.textObject = Go("FanWarning");
         game.textObject1 = Go("LatchHint");
         game.flakt = Go("Fan", V(0, 2, 6));
@@ -705,8 +708,9 @@ public partial class PuzzleTests2
         Assert.InRange(game.flakt.transform.eulerAngles.z, 201f, 221f);
         Assert.False(game.textObject.activeSelf);
         Assert.True(game.sparr.GetComponent<BoxCollider>().enabled);
-        // The latch turned past 304 degrees swings the grate open to 105 degrees and saves.
-        game.sparr.transform.eulerAngles = V(310, 0, 0);
+        // The latch dragged down turns past 304 degrees (to about 316) and swings the grate open to 105 degrees and saves.
+        rig.Drag(rig.ScreenPoint(P(game.sparr)), rig.ScreenPoint(P(game.sparr) + V(0, -1, 0)), 10);
+        Assert.InRange(game.sparr.transform.eulerAngles.x, 305f, 330f);
         rig.Run(2f);
         Assert.True(IsDone(1503));
         Assert.False(game.textObject1.activeSelf);
