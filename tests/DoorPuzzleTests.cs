@@ -352,7 +352,7 @@ public class DoorPuzzleTests
         rig.Run(4);
         // the player's finger turns the arrow (CameraScript on a Rotatable) by to - from (from z `from` to `to`),
         // 3 degrees a frame; the dial reads its z angle each frame
-        void Turn(float from, float to) => Circle(rig, p.arrow, -from, -to, (int)Mathf.Abs(to - from) / 3 + 1);
+        void Turn(float from, float to) => rig.Circle(p.arrow, 0.25f, -from, -to, (int)Mathf.Abs(to - from) / 3 + 1);
         var lit = new System.Func<int>(() => System.Array.FindAll(p.lights, l => l.activeSelf).Length);
         // mistake: turning back 30 below the last target turns the lights off and swings the arrow home
         Turn(0, 61);

@@ -83,20 +83,6 @@ static class PuzzleKit
         r.yx = true;
         return go;
     }
-
-    // The finger put on a turnable part at clock angle `from` (degrees from 12 o'clock, clockwise on screen),
-    // circled to `to` in `frames` moves and lifted: CameraScript turns the part's z by about from - to.
-    internal static void Circle(RoomRig rig, GameObject part, float from, float to, int frames, float radius = 0.25f)
-    {
-        var c = rig.ScreenPoint(part.transform.position);
-        float px = (rig.ScreenPoint(part.transform.position + Vector3.up * radius) - c).magnitude;
-        Vector2 At(float a, float r) => c + new Vector2(Mathf.Sin(a * Mathf.Deg2Rad), Mathf.Cos(a * Mathf.Deg2Rad)) * r;
-        Host.Touch(0, At(from, px));
-        Host.Frame();
-        for (int i = 0; i <= frames; i++) { Host.Touch(0, At(from + (to - from) * i / frames, px + 2)); Host.Frame(); }
-        Host.Release(0);
-        Host.Frame();
-    }
 }
 
 public class PuzzleTests1
@@ -729,16 +715,16 @@ public class PuzzleTests1
         Assert.Null(GameObject.Find("beam")); // the laser game has no power yet
         // the player's finger turns the crank and the levers (z up about 1 degree a frame for the crank, 5 for the lever)
         // mistake: cranking with the motor out of its slot spins the rotor but charges nothing
-        Circle(rig, crank.gameObject, 0, -20, 20);
+        rig.Circle(crank.gameObject, 0.25f, 0, -20, 20);
         Assert.NotEqual(0f, crank.motorRotor.transform.eulerAngles.z);
         Assert.Equal(0, Lit());
         // the right lever lowers the motor into its slot
-        Circle(rig, right.gameObject, 0, -175, 35);
+        rig.Circle(right.gameObject, 0.25f, 0, -175, 35);
         Assert.InRange(crank.motorRotor.transform.position.y, 0.45f, 0.5f);
-        Circle(rig, crank.gameObject, -20, -80, 60);
+        rig.Circle(crank.gameObject, 0.25f, -20, -80, 60);
         Assert.InRange(Lit(), 2, 7);
         Assert.Equal(0, PlayerPrefs.GetInt("ThisGameIsDone_ID_202"));
-        Circle(rig, crank.gameObject, -80, -190, 110);
+        rig.Circle(crank.gameObject, 0.25f, -80, -190, 110);
         Assert.Equal(8, Lit());
         Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_202"));
         Assert.True(crank.doneLigth.activeSelf && crank.doneLightDoor1Red.activeSelf && crank.lightOnLaserGame.activeSelf);

@@ -301,21 +301,6 @@ public class PuzzleTests4
         return r;
     }
 
-    // The player puts a finger on the disc at `radius` from its centre, at clock angle `from` (degrees from
-    // 12 o'clock, clockwise), circles to `to` and lifts: a disc facing a camera that looks along +z turns its z by
-    // from - to (CameraScript sets z from the finger's angle about the disc's pivot).
-    static void Circle(RoomRig rig, GameObject disc, float radius, float from, float to, int frames = 20)
-    {
-        var c = rig.ScreenPoint(disc.transform.position);
-        float px = (rig.ScreenPoint(disc.transform.position + Vector3.up * radius) - c).magnitude;
-        Vector2 At(float a, float r) => c + new Vector2(Mathf.Sin(a * Mathf.Deg2Rad), Mathf.Cos(a * Mathf.Deg2Rad)) * r;
-        Host.Touch(0, At(from, px));
-        Host.Frame();
-        for (int i = 0; i <= frames; i++) { Host.Touch(0, At(from + (to - from) * i / frames, px + 2)); Host.Frame(); }
-        Host.Release(0);
-        Host.Frame();
-    }
-
     static TurningEyeParent BuildEye(out IcanRotate[] rings)
     {
         var eye = Solid("TurningEye", new Vector3(5, 0, 5));
@@ -352,7 +337,7 @@ public class PuzzleTests4
         rig.Run(0.5f);
 
         // Outer ring let go at 40 deg (12 off, tolerance 2): nothing opens.
-        Circle(rig, rings[0].gameObject, 0.7f, 30, 50);
+        rig.Circle(rings[0].gameObject, 0.7f, 30, 50);
         Assert.Equal(40f, Z(rings[0].gameObject), 1);
         rig.Run(1.5f);
         Assert.Equal(0, Done(2201));
@@ -360,7 +345,7 @@ public class PuzzleTests4
 
         // Turned on to 28 and let go: saved, collider off, camera flown to its target,
         // the sound at 0.5 s and the spears rise 0.5 from 1 s.
-        Circle(rig, rings[0].gameObject, 0.7f, -20, -8);
+        rig.Circle(rings[0].gameObject, 0.7f, -20, -8);
         Assert.Equal(28f, Z(rings[0].gameObject), 1);
         Assert.Equal(1, Done(2201));
         Assert.False(eye.GetComponent<Collider>().enabled);
@@ -446,7 +431,7 @@ public class PuzzleTests4
         var star = t.kartGame.GetComponent<StarGamePuzzle>();
 
         // Wheel let go at 290 (10 off, tolerance 4), fit placed: nothing starts.
-        Circle(rig, t.wheel, 0.6f, 30, -10);
+        rig.Circle(t.wheel, 0.6f, 30, -10);
         Assert.Equal(290f, Z(t.wheel), 1);
         slot.completed();
         rig.Run(0.5f);
@@ -455,7 +440,7 @@ public class PuzzleTests4
         Assert.Equal(0f, t.fit.transform.position.y);
 
         // Let go at 302: the wheel snaps to 300, is locked and the machine is saved.
-        Circle(rig, t.wheel, 0.6f, 30, 18);
+        rig.Circle(t.wheel, 0.6f, 30, 18);
         Assert.Equal(300f, Z(t.wheel), 3);
         Assert.False(t.wheel.GetComponent<Collider>().enabled);
         Assert.Equal(1, Done(1004));
@@ -546,8 +531,8 @@ public class PuzzleTests4
         Assert.Equal(0.8f, s.transform.position.z, 4);
 
         // Locks 1 and 3 turned open: the shaft now stops at lock 2; lock 1, passed, loses its collider.
-        Circle(rig, locks[0].gameObject, 0.15f, 0, -40);
-        Circle(rig, locks[2].gameObject, 0.15f, 0, -40);
+        rig.Circle(locks[0].gameObject, 0.15f, 0, -40);
+        rig.Circle(locks[2].gameObject, 0.15f, 0, -40);
         Assert.True(locks[0].iAmOpen);
         Assert.False(locks[1].iAmOpen);
         PullShaft(rig, s, 700);
@@ -557,7 +542,7 @@ public class PuzzleTests4
         Assert.Equal(0, Done(906));
 
         // Lock 2 opened too: the shaft passes the game-over border.
-        Circle(rig, locks[1].gameObject, 0.15f, 0, -40);
+        rig.Circle(locks[1].gameObject, 0.15f, 0, -40);
         PullShaft(rig, s, 700);
         Assert.True(s.transform.position.z < -0.25f);
         Assert.Equal(1, Done(906));
@@ -961,7 +946,7 @@ public class PuzzleTests4
         var gear = j.kuggeObject;
 
         // Without the lock the gear, turned 500 deg (counter-clockwise), spins back within 1 s.
-        Circle(rig, gear, 0.2f, 0, -500, 40);
+        rig.Circle(gear, 0.2f, 0, -500, 40);
         Assert.Equal("I need to stop the cog from spinning back", rig.Monolog.myText.text);
         rig.Run(1.2f);
         Assert.InRange(Mathf.DeltaAngle(0, gear.transform.eulerAngles.z), -10f, 0f);
@@ -969,9 +954,9 @@ public class PuzzleTests4
         // Lock placed (slot 504): too few turns, then four in all are enough; each let-go snaps the gear to
         // 30 deg steps and closes the latch.
         lockSlot.completed();
-        Circle(rig, gear, 0.2f, 0, -400, 30);
+        rig.Circle(gear, 0.2f, 0, -400, 30);
         Assert.Equal("I probably need to turn it some more", rig.Monolog.myText.text);
-        Circle(rig, gear, 0.2f, 0, -1100, 60);
+        rig.Circle(gear, 0.2f, 0, -1100, 60);
         Assert.Equal("That should do it", rig.Monolog.myText.text);
         float gz = gear.transform.eulerAngles.z;
         Assert.Equal(0f, Mathf.DeltaAngle(gz, Mathf.Round(gz / 30) * 30), 2);

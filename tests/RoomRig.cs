@@ -251,5 +251,19 @@ public class RoomRig
         Host.Frame();
     }
 
+    // A finger put on a turnable part at `radius` from its centre, at clock angle `from` (degrees from 12 o'clock,
+    // clockwise on screen), circled to `to` in `frames` moves and lifted: CameraScript turns the part's z by about from - to.
+    public void Circle(GameObject part, float radius, float from, float to, int frames = 20)
+    {
+        var c = ScreenPoint(part.transform.position);
+        float px = (ScreenPoint(part.transform.position + Vector3.up * radius) - c).magnitude;
+        Vector2 At(float a, float r) => c + new Vector2(Mathf.Sin(a * Mathf.Deg2Rad), Mathf.Cos(a * Mathf.Deg2Rad)) * r;
+        Host.Touch(0, At(from, px));
+        Host.Frame();
+        for (int i = 0; i <= frames; i++) { Host.Touch(0, At(from + (to - from) * i / frames, px + 2)); Host.Frame(); }
+        Host.Release(0);
+        Host.Frame();
+    }
+
     public void Run(float seconds) => Host.Run(seconds);
 }
