@@ -2028,8 +2028,8 @@ public class CameraScript : MonoBehaviour
 					distanceMoved = 0;
 
 					// Only the object with IneedToKnowIfYouLetGo gets the callback, checked in the
-					// order roll, drag, rotate. These references are not cleared, so a stale
-					// earlier object can receive it.
+					// order roll, drag, rotate. The references are cleared after each release, so
+					// only the object grabbed for this release can receive it.
 					if (needToTellObjectThatILetGo)
 					{
 						if (objectToRoll)
@@ -2045,6 +2045,10 @@ public class CameraScript : MonoBehaviour
 							objectToRotate.GetComponent<IcanRotate>().IJustLetGo();
 						}
 					}
+
+					objectToRoll = null;
+					objectToDrag = null;
+					objectToRotate = null;
 
 					startRotatingObject = false;
 					startDragginObject = false;

@@ -369,6 +369,32 @@ public class PuzzleTests4
         Assert.InRange(eye.spears[0].transform.position.y, 0.5f, 0.52f);
     }
 
+    [Fact]
+    public void TurningEye_SolvedAfterALeverWasRolledAndLetGo()
+    {
+        // Issue 12: a lever's release (IcanRoll telling its let-go) is not told again on the ring's release.
+        TurningEyeParent eye = null;
+        IcanRotate[] rings = null;
+        GameObject lever = null;
+        var rig = RoomRig.Build("Room_22", 0, _ =>
+        {
+            eye = BuildEye(out rings);
+            lever = RoomRig.Box("Lever", "Rollable", new Vector3(-2, 1, 3), new Vector3(0.4f, 0.4f, 0.4f));
+            var roll = lever.AddComponent<IcanRoll>();
+            roll.axisToDragToRollForUpDown = 1; roll.IneedToKnowIfYouLetGo = true;
+            roll.lenseLevel3 = Obj("lens", Vector3.zero);
+        });
+        rig.Run(0.5f);
+        var l = rig.ScreenPoint(lever.transform.position);
+        rig.Drag(l, l + new Vector2(0, 100), 10);
+        Assert.NotEqual(Quaternion.identity, lever.transform.rotation);
+
+        rig.Circle(rings[0].gameObject, 0.7f, -20, 12);
+        Assert.Equal(28f, Z(rings[0].gameObject), 1);
+        Assert.Equal(1, Done(2201));
+        Assert.Empty(Host.Errors);
+    }
+
     // The star board's pin mechanism that the wheel machine switches on, with its pin button.
     static StarGamePuzzle BuildStarPins(out GameObject button)
     {
