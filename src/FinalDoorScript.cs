@@ -31,6 +31,7 @@ public class FinalDoorScript : MonoBehaviour
             trailer.transform.transform.position = trailerStart;
             trailer.GetComponent<TrailRenderer>().Clear();
             canOpenDoor = false;
+            startTrailer = false;
         }
     // Update is called once per frame
     void Update()

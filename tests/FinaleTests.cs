@@ -265,6 +265,24 @@ public class FinaleTests
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void FinalDoor_ButtonOneStopsTheTrailerThatButtonTwoStarted()
+    {
+        // Issue 13: button 1 pressed before the trailer arrives hides it at its start, and there it stays.
+        var rig = BuildRoom24("FinalLaserActive", "ApophisTrapped", "ThisGameIsDone_ID_2101");
+        lasers.pressedAButton(2);
+        RunTo(Host.time + 1);
+        lasers.pressedAButton(1);
+        RunTo(Host.time + 3);
+        Assert.False(doorTrailer.trailer.activeSelf);
+        Near(Vector3.zero, doorTrailer.trailer.transform.position);
+        Assert.False(doorTrailer.canOpenDoor);
+        rig.Tap(door.transform.position);
+        Assert.True(standardCanvas.activeSelf);
+        Assert.True(rig.Script.enabled);
+        Assert.Empty(Host.Errors);
+    }
+
     int Strikes() => lightning.smalls.Sum(s => s.GetComponent<LightningBoltScript>().Strikes);
 
     [Fact]
