@@ -126,8 +126,8 @@ public class ButtonPressScriptAnimation : MonoBehaviour
                     }
                 }
             }
-            //if we are at the start position we are done
-            else if (gameObject.transform.position == goalPosition && goalPosition == startPosition)
+            //if we are at the start position we are done (at once when the button does not move)
+            if (gameObject.transform.position == goalPosition && goalPosition == startPosition)
             {
                 // Resetting the goal here re-arms the next press to move inward first.
                 startAnimation = false;

@@ -406,7 +406,7 @@ public class PuzzleTests1
     public void PushButtons_TappedButtonMovesInReportsAndReturns()
     {
         DoorRoom10_Parent boss = null;
-        ButtonPressScriptAnimation button = null, instant = null;
+        ButtonPressScriptAnimation button = null, instant = null, flat = null;
         BallLauncher launcher = null;
         GameObject cannon = null;
         var rig = RoomRig.Build("Room_10", 0, r =>
@@ -424,6 +424,9 @@ public class PuzzleTests1
             instant = Button(boss.gameObject, 1);
             instant.transform.position = new Vector3(-1, 1, 3);
             instant.specialCase = true;
+            flat = Button(boss.gameObject, 4); // set with no direction flag: it does not move
+            flat.transform.position = new Vector3(-2, 1, 3);
+            flat.z_axis = false;
             cannon = Go("cannon");
             var hit = cannon.AddComponent<Hit>();
             hit.DestroyedObject = Host.MakePrefab(Go("pieces"));
@@ -456,6 +459,13 @@ public class PuzzleTests1
         Assert.Equal(new Vector3(-1, 1, 3), instant.transform.position);
         Host.Run(0.7f);
         Assert.Equal(90f, boss.turn2.transform.eulerAngles.z, 2);
+
+        // a button that does not move reports once per tap and is done: dials 2 and 4 turn once
+        rig.Tap(new Vector3(-2, 1, 3));
+        Host.Run(2f);
+        Assert.False(flat.startAnimation);
+        Assert.Equal(180f, boss.turn2.transform.eulerAngles.z, 2);
+        Assert.Equal(180f, boss.turn4.transform.eulerAngles.z, 2);
 
         // the ball launcher passes the tap to its boss and slides out 0.3 units and back
         rig.Tap(new Vector3(1, 1, 3));
