@@ -159,8 +159,8 @@ public class IcanRoll : MonoBehaviour
         {
             if (moveKlubba)
             {
-                transform.eulerAngles = Vector3.MoveTowards(transform.eulerAngles, new Vector3(oldx, newAngle, oldz), 20f * Time.deltaTime);
-                if (transform.eulerAngles.y == newAngle)
+                transform.eulerAngles = Vector3.MoveTowards(transform.eulerAngles, new Vector3(oldx, transform.eulerAngles.y + Mathf.DeltaAngle(transform.eulerAngles.y, newAngle), oldz), 20f * Time.deltaTime);
+                if (Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.y, newAngle)) < 0.01f)
                 {
                     moveKlubba = false;
 

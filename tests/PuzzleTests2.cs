@@ -493,6 +493,44 @@ public partial class PuzzleTests2
         Assert.False(lasers.laserLongLasersUtanLins.activeSelf);
     }
 
+    [Fact]
+    public void LensLever_RolledAndLetGoSnapsClicksAndTurnsTheLens()
+    {
+        GameObject lever = null;
+        IcanRoll roll = null;
+        var rig = Room("ThirdRoom", r =>
+        {
+            lever = RoomRig.Box("LensLever", "Rollable", V(0, 1, 4), V(0.4f, 0.4f, 0.4f));
+            lever.transform.eulerAngles = V(0, 330, 0);
+            roll = lever.AddComponent<IcanRoll>();
+            roll.lenseGame = roll.IneedToKnowIfYouLetGo = roll.laserActive = roll.lenseInPlace = true;
+            roll.axisToRoll = 1; roll.axisToDragToRollForUpDown = 0;
+            roll.lenseLevel3 = Go("Lens");
+            roll.lenseLevel3.transform.eulerAngles = V(0, 101, 0);
+            roll.lasermirror1 = Go("Mirror1"); roll.lasermirror2 = Go("Mirror2"); roll.biglaser = Go("BigLaser");
+            roll.gemGameParent = Off("GemGame").AddComponent<GemGame>();
+            roll.gasifikationObject = Off("Gasifier");
+            roll.gasifikationObject.AddComponent<GasifikationGame>();
+            roll.myAudioSource = lever.AddComponent<AudioSource>();
+            roll.myAudioClip = new AudioClip { length = 0.2f };
+        });
+        rig.Run(0.2f);
+        // A sideways swipe rolls the lever about y by more than 67.5 degrees: let go, it snaps a quarter
+        // turn on from its start (330 + 90, past 360), clicks, and the lens turns 20 degrees to send the beam on.
+        var p = rig.ScreenPoint(P(lever));
+        rig.Drag(p, p + new Vector2(450, 0), 10);
+        Assert.InRange(Quaternion.Angle(Quaternion.Euler(0, 330, 0), lever.transform.rotation), 67.5f, 112.5f);
+        rig.Run(3f);
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0, 60, 0), lever.transform.rotation), 1);
+        Assert.Equal(new[] { roll.myAudioClip }, Played(lever));
+        Assert.Equal(121f, roll.lenseLevel3.transform.eulerAngles.y, 1);
+        Assert.True(roll.lasermirror1.activeSelf && roll.gemGameParent.laserIn);
+        Assert.Equal(100f, roll.biglaser.transform.localScale.x);
+        rig.Run(2f); // at rest: it is driven no further
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.Euler(0, 60, 0), lever.transform.rotation), 1);
+        Assert.Empty(Host.Errors);
+    }
+
     // ---- 20. Jammed gear ----
     GameObject BuildJammedGear(out JammedKuggScript leader, out JammedKuggScript partner, out HissRoom12 lift)
     {
