@@ -26,8 +26,8 @@ public class KuggRemScript : MonoBehaviour
         {
             speed = speedATM;
         }
-        // dir is fixed here, so speed changes made later, including the ramp, do not change the
-        // scroll rate.
+        // dir is fixed here and refreshed only by the ramp, so other speed changes made later do
+        // not change the scroll rate.
         dir = new Vector2(speed, 0);
         if (yDiff)
         {
@@ -45,9 +45,10 @@ public class KuggRemScript : MonoBehaviour
             speed = speedATM;
             if (Mathf.Abs(speed) > speedGoal)
             {
-                speed = speedGoal;
+                speed = speedGoal * Mathf.Sign(stepSize);
                 increasingSpeed = false;
             }
+            dir = yDiff ? new Vector2(0, speed) : new Vector2(speed, 0);
         }
     }
 }

@@ -20,7 +20,7 @@ public class KuggScript : MonoBehaviour
         speedATM = 0;
         speedGoal = Mathf.Abs(speed);
         // The ramp takes about 400 frames, so its length depends on frame rate. speedGoal is the
-        // absolute value, so a negative speed ends positive.
+        // absolute value; the ramp ends on it with the sign of speed.
         stepSize = speed / 400;
         if (increasingSpeed)
         {
@@ -51,7 +51,7 @@ public class KuggScript : MonoBehaviour
             speed = speedATM;
             if (Mathf.Abs(speed) > speedGoal)
             {
-                speed = speedGoal;
+                speed = speedGoal * Mathf.Sign(stepSize);
                 increasingSpeed = false;
             }
         }

@@ -29,11 +29,11 @@ public class PumpScript : MonoBehaviour {
     void Update () {
         if (moveShaft){
             rotatingShaft.transform.Rotate(new Vector3(0,0,1) * Time.deltaTime * rotatingShaftSpeed * direction);
-            cumCount += Time.deltaTime * rotatingShaftSpeed; 
+            cumCount += Time.deltaTime * Mathf.Abs(rotatingShaftSpeed); 
             // After more than 20 degrees of travel, the overshoot is undone and the direction
             // flips, so the shaft swings back and forth in 20-degree strokes.
             if (cumCount > 20){
-                rotatingShaft.transform.Rotate(new Vector3(0,0,-1) * (cumCount-20) * direction );
+                rotatingShaft.transform.Rotate(new Vector3(0,0,-1) * (cumCount-20) * direction * Mathf.Sign(rotatingShaftSpeed));
                 direction = direction * -1;
                 cumCount = 0;            
             }
@@ -43,7 +43,7 @@ public class PumpScript : MonoBehaviour {
                 // speedGoal is an absolute value, so the comparison uses Abs to work with negative
                 // speeds too.
                 if (Mathf.Abs(rotatingShaftSpeed) > speedGoal){
-                    rotatingShaftSpeed = speedGoal;
+                    rotatingShaftSpeed = speedGoal * Mathf.Sign(stepSize);
                     increasingSpeed = false;
                 }
             }

@@ -323,6 +323,33 @@ public class PuzzleTests1
         Assert.True(arrow.on);
         Assert.Equal(200f, arrow.transform.eulerAngles.y, 2);
         Assert.InRange(Mathf.DeltaAngle(0, arrow.transform.eulerAngles.x), 1f, 10f);
+
+        // a pump and a belt set to run the other way and ramp up: the shaft swings in 20-degree strokes
+        // and keeps its way after the ramp, and the belt scrolls its way
+        Host.NewWorld("Room_15");
+        var pump = Go("pump").AddComponent<PumpScript>();
+        pump.rotatingShaft = Go("shaft");
+        pump.rotatingShaftSpeed = -60;
+        pump.increasingSpeed = true;
+        var belt = Go("belt");
+        belt.AddComponent<MeshRenderer>();
+        var ramp = belt.AddComponent<KuggRemScript>();
+        ramp.speed = -0.5f;
+        ramp.increasingSpeed = true;
+        Host.Frame();
+        pump.startPump();
+        float low = 0, high = -90;
+        for (int i = 0; i < 900; i++) // 15 s: the pump's 10 s ramp and after
+        {
+            Host.Frame();
+            float z = Mathf.DeltaAngle(0, pump.rotatingShaft.transform.eulerAngles.z);
+            low = Mathf.Min(low, z);
+            high = Mathf.Max(high, z);
+        }
+        Assert.Equal(-60f, pump.rotatingShaftSpeed);
+        Assert.Equal(-20f, low, 1);
+        Assert.Equal(0f, high, 1);
+        Assert.True(belt.GetComponent<Renderer>().material.mainTextureOffset.x < -1);
         Assert.Empty(Host.Errors);
     }
 
