@@ -92,15 +92,15 @@ public class rotateWithMyPosition : MonoBehaviour {
                 if (!kanonroom16)
                 {
                     // The step is relative to the previous position, so a move from 2.0 to 2.1
-                    // gives 0.05 and turns 25 degrees; a previous value of 0 divides by zero.
-                    factor = (transform.position.y - oldY) / oldY;
+                    // gives 0.05 and turns 25 degrees; from a previous value of 0 it does not turn.
+                    factor = oldY == 0 ? 0 : (transform.position.y - oldY) / oldY;
                     oldY = transform.position.y;
 
                     litetLock.transform.Rotate(new Vector3(500 * factor, 0, 0));
                 }
                 else
                 {
-                    factor = (transform.position.y - oldY) / oldY;
+                    factor = oldY == 0 ? 0 : (transform.position.y - oldY) / oldY;
                     oldY = transform.position.y;
 
                     litetLock.transform.Rotate(new Vector3(0, 100 * factor, 0));
@@ -115,7 +115,7 @@ public class rotateWithMyPosition : MonoBehaviour {
             {
                 // Same relative step along Z, scaled by 1500 and the multiplier; each
                 // foldingPyramid flag picks the axis and sign.
-                factor = (transform.position.z - oldZ) / oldZ;
+                factor = oldZ == 0 ? 0 : (transform.position.z - oldZ) / oldZ;
                 oldZ = transform.position.z;
                 if (foldingPyramid1)
                 {
@@ -154,7 +154,7 @@ public class rotateWithMyPosition : MonoBehaviour {
             {
                 if (!kanonroom16)
                 {
-                    factor = (transform.position.x - oldX) / oldX;
+                    factor = oldX == 0 ? 0 : (transform.position.x - oldX) / oldX;
                     oldX = transform.position.x;
 
                     litetLock.transform.Rotate(new Vector3(500 * multiplier * factor, 0, 0));
@@ -162,7 +162,7 @@ public class rotateWithMyPosition : MonoBehaviour {
                 }
                 else
                 {
-                    factor = (transform.position.x - oldX) / oldX;
+                    factor = oldX == 0 ? 0 : (transform.position.x - oldX) / oldX;
                     oldX = transform.position.x;
 
                     litetLock.transform.Rotate(new Vector3(-500 * multiplier * factor, 0, 0));

@@ -295,10 +295,13 @@ public class DoorPuzzleTests
             Sound(p.door);
             p.moveToThisObject = Go("look here", 0, 1, 3);
             p.contLeft = Lever("left", true);
+            p.contLeft.transform.position = new Vector3(0, 0, 2); // resting at height 0
             p.contTop = Lever("top", false);
             b = Buttons(p.gameObject, 9);
         });
         rig.Run(4);
+        var leftLock = p.contLeft.GetComponent<rotateWithMyPosition>().litetLock.transform;
+        Assert.True(Quaternion.Angle(Quaternion.identity, leftLock.rotation) < 0.01f, $"left lock {leftLock.rotation}"); // a lever at rest leaves its lock be
         // mistake: 3, 1, 9 sends progress back to the start, so 4 next does not count
         Press(b, 0.12f, 3, 1, 9, 4, 1, 5, 2);
         Assert.False(rig.Script.deactiveateEverything);
