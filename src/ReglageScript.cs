@@ -3,7 +3,7 @@ using UnityEngine;
 public class ReglageScript : MonoBehaviour {
     private bool listen;
     private float olddeltax;
-    private bool firstTouch;
+    private bool firstTouch = true;
     private bool startBro;
     private Vector3 directionOfMovement;
     private Vector3 startPosition;

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 public class SnurraRings : MonoBehaviour {
 
     bool listen;
-    bool firstTouch;
+    bool firstTouch = true;
     float olddeltax;
     public GameObject parent;
 

@@ -202,10 +202,11 @@ public class PuzzleTests4
         rig.Drag(new Vector2(1500, 300), new Vector2(1500, 800), 10);
         Assert.Equal(new Vector3(0, 1, 3), r.transform.position);
 
-        // Swipes on the lever slide it 500/1920 a swipe along its rail, up to the goal.
+        // Swipes on the lever slide it along its rail, up to the goal: 500/1920 a swipe, less the first moving
+        // frame of each touch (50 px), damped to a twentieth so the lever does not jump.
         SwipeLever(rig, r);
-        Assert.Equal(1 + 500f / 1920 * 0.7071f, r.transform.position.y, 3);
-        for (int i = 0; i < 5; i++) SwipeLever(rig, r);
+        Assert.Equal(1 + 452.5f / 1920 * 0.7071f, r.transform.position.y, 3);
+        for (int i = 0; i < 6; i++) SwipeLever(rig, r);
         Assert.Equal(new Vector3(0, 2, 2), r.transform.position);
         Assert.Equal(1, Done(905));
         Assert.False(r.GetComponent<Collider>().enabled);
