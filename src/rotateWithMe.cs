@@ -46,8 +46,8 @@ public class rotateWithMe : MonoBehaviour
         y = kugge.transform.eulerAngles.y;
         z = kugge.transform.eulerAngles.z;
         // For the reversed direction the start term is added, because in Update this object's
-        // angle is negated before offset is applied.
-        if (otherWay) { direction = -1;  offset = kugge.transform.eulerAngles.z + start*speed; } else { direction = 1;  }
+        // angle is negated before offset is applied; the X-following case keeps its offset.
+        if (otherWay) { direction = -1;  if (!xAxis) { offset = kugge.transform.eulerAngles.z + start*speed; } } else { direction = 1;  }
 
     }
 
