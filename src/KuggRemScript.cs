@@ -26,8 +26,8 @@ public class KuggRemScript : MonoBehaviour
         {
             speed = speedATM;
         }
-        // dir is fixed here and refreshed only by the ramp, so other speed changes made later do
-        // not change the scroll rate.
+        // dir is set here and again each frame from speed, so later speed changes, including the
+        // ramp, change the scroll rate.
         dir = new Vector2(speed, 0);
         if (yDiff)
         {
@@ -38,6 +38,7 @@ public class KuggRemScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        dir = yDiff ? new Vector2(0, speed) : new Vector2(speed, 0);
         rend.material.mainTextureOffset += dir * Time.deltaTime;
         if (increasingSpeed)
         {
@@ -48,7 +49,6 @@ public class KuggRemScript : MonoBehaviour
                 speed = speedGoal * Mathf.Sign(stepSize);
                 increasingSpeed = false;
             }
-            dir = yDiff ? new Vector2(0, speed) : new Vector2(speed, 0);
         }
     }
 }

@@ -506,6 +506,7 @@ public class CameraTests
         game.startSmallKugg();
         Assert.Equal(-80f, game.kuggToElevator.GetComponent<KuggScript>().speed);
         rig.Run(1);
+        Assert.True(game.kuggrem.GetComponent<Renderer>().material.mainTextureOffset.x > 0.05f); // the belt runs with them
         Assert.Equal(0f, hiss.transform.position.y, 1);
         rig.Run(1.1f);
         Assert.True(hiss.transform.position == new Vector3(0, 1, 6));
