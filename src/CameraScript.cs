@@ -3162,8 +3162,7 @@ public class CameraScript : MonoBehaviour
 			}
 		}
 
-		// The explosion move keeps re-checking after arrival and calls Invoke every frame.
-		// fadeInSoon then clears forceExplosion.
+		// The explosion move: on arrival forceExplosion is cleared so fadeInSoon is queued once.
 		if (deactiveateEverything && forceExplosion)
 		{
 			Vector3 velocity = Vector3.zero;
@@ -3199,6 +3198,7 @@ public class CameraScript : MonoBehaviour
 			{
 				fadeInBlack = false;
 				fadeOutBlack = true;
+				forceExplosion = false;
 
 				Invoke("fadeInSoon", 5f);
 			}

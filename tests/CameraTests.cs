@@ -345,6 +345,9 @@ public class CameraTests
         rig.Run(3);
         Assert.True(rig.Fader.activeSelf);
         Assert.InRange(fader.alpha, 0.9f, 1);
+        // It fades in once: the glide back ends and input returns soon after, not re-locked by repeats.
+        rig.Run(7);
+        Assert.False(rig.Script.deactiveateEverything);
         rig.Run(13);
         Near(new Vector3(-1.588f, 1.72f, -3.47f), rig.Cam.transform.position, 0.05f);
         Assert.Equal(180f, rig.Cam.transform.eulerAngles.y, 0);
