@@ -1590,6 +1590,8 @@ public class CameraScript : MonoBehaviour
 									directionIndexToDrag = objectToDrag.GetComponent<IcanBeDragged>().direction;
 									needToTellObjectThatILetGo = objectToDrag.GetComponent<IcanBeDragged>()
 										.IneedToKnowIfYouLetGo;
+									xMinDraggingClamp = yMinDraggingClamp = zMinDraggingClamp = -Mathf.Infinity;
+									xMaxDraggingClamp = yMaxDraggingClamp = zMaxDraggingClamp = Mathf.Infinity;
 
 									if (directionIndexToDrag == 0)
 									{
@@ -2546,8 +2548,7 @@ public class CameraScript : MonoBehaviour
 
 						// Drag keeps the object's offset from the first grab point. The result is
 						// clamped to the object's min/max on the drag axis. Clamps for an axis are
-						// only loaded when IGotClamped is set; otherwise the previous values
-						// remain, and both start at 0.
+						// only loaded when IGotClamped is set; otherwise the axis is unbounded.
 						if (directionIndexToDrag == 0)
 						{
 							if (firstOffsetDrag == 0)

@@ -213,7 +213,7 @@ public class CameraTests
     [Fact]
     public void DragRollAndTurn_ObjectsFollowTheFingerAndTellOnRelease()
     {
-        GameObject slider = null, handle = null, fan = null, block = null, roller = null, flap = null, wheel = null, eye = null, gear = null;
+        GameObject slider = null, handle = null, fan = null, block = null, crate = null, roller = null, flap = null, wheel = null, eye = null, gear = null;
         var rig = RoomRig.Build("Room_6", 0, r =>
         {
             // A slider on a line up and back from its start, armed by a tap (ClickedOnMe).
@@ -239,6 +239,9 @@ public class CameraTests
             d.minPosition = At("min", new Vector3(1.5f, 1, 4)); d.maxPosition = At("max", new Vector3(2.5f, 1, 4));
             block.AddComponent<Fifth_Controller>();
             Sound(block);
+            // A crate dragged along x with no clamp.
+            crate = RoomRig.Box("Crate", "Dragable", new Vector3(1.5f, 2.2f, 4), new Vector3(0.3f, 0.3f, 0.3f));
+            crate.AddComponent<IcanBeDragged>();
             // A roller turned about z by sideways drags, with a flap that turns with it.
             roller = RoomRig.Box("Roller", "Rollable", new Vector3(0, 2.5f, 6));
             var roll = roller.AddComponent<IcanRoll>();
@@ -300,6 +303,11 @@ public class CameraTests
         Assert.NotEmpty(block.GetComponent<AudioSource>().played);
         rig.Run(1.1f);
         Near(new Vector3(1.5f, 1, 4), block.transform.position);
+
+        // The unclamped crate follows the finger past the block's clamp.
+        var c = rig.ScreenPoint(crate.transform.position);
+        rig.Drag(c, c - new Vector2(300, 0), 10);
+        Assert.InRange(crate.transform.position.x, 0.3f, 1.2f);
 
         // A sideways drag rolls the roller about z; the flap turns by a sixth of each step, the other way.
         var p = rig.ScreenPoint(roller.transform.position);
