@@ -2529,13 +2529,11 @@ public class CameraScript : MonoBehaviour
 
 						lastRollPoint = pos;
 
-						// Objects flagged stopRoll undo the roll they just received. The undo does
-						// not apply directionOfRoll, so it cancels exactly only when the roll
-						// direction is 1.
+						// Objects flagged stopRoll undo the roll they just received.
 						if (objectToRoll.GetComponent<IcanRoll>().stopRoll)
 						{
 							objectToRoll.transform.RotateAround(rollAxis,
-								-howMuchToRoll * roll_dragginSpeed * Time.deltaTime);
+								-howMuchToRoll * roll_dragginSpeed * Time.deltaTime * directionOfRoll);
 						}
 					}
 
@@ -2728,15 +2726,17 @@ public class CameraScript : MonoBehaviour
 								}
 							}
 
-							if (clampedCamY <
-							    (rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMin))
+							// The yaw is compared as a signed angle from the base yaw, so a view across
+							// 0/360 degrees is not taken as far outside the limits.
+							if (Mathf.DeltaAngle(rotateCameraToThisRotation.y, clampedCamY) <
+							    rotation_deltaAllowedToDragYMin)
 							{
 								clampedCamY = rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMin;
 								transform.RotateAround(pivotPoint,
 									gameObject.transform.up, YMovementForThisFrame);
 							}
-							else if (clampedCamY >
-							         (rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMax))
+							else if (Mathf.DeltaAngle(rotateCameraToThisRotation.y, clampedCamY) >
+							         rotation_deltaAllowedToDragYMax)
 							{
 								clampedCamY = rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMax;
 								transform.RotateAround(pivotPoint,
@@ -2918,15 +2918,15 @@ public class CameraScript : MonoBehaviour
 					}
 				}
 
-				if (clampedCamY <
-				    (rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMin))
+				if (Mathf.DeltaAngle(rotateCameraToThisRotation.y, clampedCamY) <
+				    rotation_deltaAllowedToDragYMin)
 				{
 					clampedCamY = rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMin;
 					transform.RotateAround(pivotPoint,
 						gameObject.transform.up, YMovementForThisFrame);
 				}
-				else if (clampedCamY >
-				         (rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMax))
+				else if (Mathf.DeltaAngle(rotateCameraToThisRotation.y, clampedCamY) >
+				         rotation_deltaAllowedToDragYMax)
 				{
 					clampedCamY = rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMax;
 					transform.RotateAround(pivotPoint,
