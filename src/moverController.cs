@@ -776,7 +776,7 @@ public class moverController : MonoBehaviour {
             } else if (moverID == 8) {
 
                 if (PlayerPrefs.GetInt("ThisGameIsDone_ID_702") == 1) {
-                    activateThese(new int[] { 10, 1, 3, 5, 6, 7, 13, 15 });
+                    activateThese(new int[] { 10, 1, 3, 5, 6, 7, 11, 13, 15 });
                 } else {
                     activateThese(new int[] { 10, 1, 3, 5, 6, 11, 13, 15 });
                 }
@@ -1427,7 +1427,7 @@ public class moverController : MonoBehaviour {
             }
 
             else if (moverID == 17) {
-                activateThese(new int[] { 7, 8, 9, 17 });
+                activateThese(new int[] { 7, 8, 9, 10 });
             }
         }
         else if (myRoom == 21) { //kamer 21 Onderweg naar li'l sebastiaan
