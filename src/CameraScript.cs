@@ -1590,6 +1590,8 @@ public class CameraScript : MonoBehaviour
 									directionIndexToDrag = objectToDrag.GetComponent<IcanBeDragged>().direction;
 									needToTellObjectThatILetGo = objectToDrag.GetComponent<IcanBeDragged>()
 										.IneedToKnowIfYouLetGo;
+									xMinDraggingClamp = yMinDraggingClamp = zMinDraggingClamp = -Mathf.Infinity;
+									xMaxDraggingClamp = yMaxDraggingClamp = zMaxDraggingClamp = Mathf.Infinity;
 
 									if (directionIndexToDrag == 0)
 									{
@@ -2527,13 +2529,11 @@ public class CameraScript : MonoBehaviour
 
 						lastRollPoint = pos;
 
-						// Objects flagged stopRoll undo the roll they just received. The undo does
-						// not apply directionOfRoll, so it cancels exactly only when the roll
-						// direction is 1.
+						// Objects flagged stopRoll undo the roll they just received.
 						if (objectToRoll.GetComponent<IcanRoll>().stopRoll)
 						{
 							objectToRoll.transform.RotateAround(rollAxis,
-								-howMuchToRoll * roll_dragginSpeed * Time.deltaTime);
+								-howMuchToRoll * roll_dragginSpeed * Time.deltaTime * directionOfRoll);
 						}
 					}
 
@@ -2546,8 +2546,7 @@ public class CameraScript : MonoBehaviour
 
 						// Drag keeps the object's offset from the first grab point. The result is
 						// clamped to the object's min/max on the drag axis. Clamps for an axis are
-						// only loaded when IGotClamped is set; otherwise the previous values
-						// remain, and both start at 0.
+						// only loaded when IGotClamped is set; otherwise the axis is unbounded.
 						if (directionIndexToDrag == 0)
 						{
 							if (firstOffsetDrag == 0)
@@ -2727,15 +2726,17 @@ public class CameraScript : MonoBehaviour
 								}
 							}
 
-							if (clampedCamY <
-							    (rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMin))
+							// The yaw is compared as a signed angle from the base yaw, so a view across
+							// 0/360 degrees is not taken as far outside the limits.
+							if (Mathf.DeltaAngle(rotateCameraToThisRotation.y, clampedCamY) <
+							    rotation_deltaAllowedToDragYMin)
 							{
 								clampedCamY = rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMin;
 								transform.RotateAround(pivotPoint,
 									gameObject.transform.up, YMovementForThisFrame);
 							}
-							else if (clampedCamY >
-							         (rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMax))
+							else if (Mathf.DeltaAngle(rotateCameraToThisRotation.y, clampedCamY) >
+							         rotation_deltaAllowedToDragYMax)
 							{
 								clampedCamY = rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMax;
 								transform.RotateAround(pivotPoint,
@@ -2917,15 +2918,15 @@ public class CameraScript : MonoBehaviour
 					}
 				}
 
-				if (clampedCamY <
-				    (rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMin))
+				if (Mathf.DeltaAngle(rotateCameraToThisRotation.y, clampedCamY) <
+				    rotation_deltaAllowedToDragYMin)
 				{
 					clampedCamY = rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMin;
 					transform.RotateAround(pivotPoint,
 						gameObject.transform.up, YMovementForThisFrame);
 				}
-				else if (clampedCamY >
-				         (rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMax))
+				else if (Mathf.DeltaAngle(rotateCameraToThisRotation.y, clampedCamY) >
+				         rotation_deltaAllowedToDragYMax)
 				{
 					clampedCamY = rotateCameraToThisRotation.y + rotation_deltaAllowedToDragYMax;
 					transform.RotateAround(pivotPoint,
@@ -3162,8 +3163,7 @@ public class CameraScript : MonoBehaviour
 			}
 		}
 
-		// The explosion move keeps re-checking after arrival and calls Invoke every frame.
-		// fadeInSoon then clears forceExplosion.
+		// The explosion move: on arrival forceExplosion is cleared so fadeInSoon is queued once.
 		if (deactiveateEverything && forceExplosion)
 		{
 			Vector3 velocity = Vector3.zero;
@@ -3199,6 +3199,7 @@ public class CameraScript : MonoBehaviour
 			{
 				fadeInBlack = false;
 				fadeOutBlack = true;
+				forceExplosion = false;
 
 				Invoke("fadeInSoon", 5f);
 			}
