@@ -21,7 +21,7 @@ public class NotepadScript : MonoBehaviour {
         if (PlayerPrefs.GetInt ("Reset") == 1) {
             // Index 0 of the string is never read as a note, so a fresh save marks only note 1 as
             // collected.
-            collectedNotes = "X10000000000";
+            collectedNotes = "X10000000000000";
         } else {
             collectedNotes = PlayerPrefs.GetString ("collectedNotes");
         }

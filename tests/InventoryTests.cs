@@ -133,6 +133,21 @@ public class InventoryTests
         // The next load leaves the picked-up note away.
         RoomRig.Build("Room_6", 0, r => { PlayerPrefs.SetInt("NoteGotPicked_3", 1); Notepad(r); });
         Assert.Null(GameObject.Find("Note3"));
+
+        // Issue 18: after a reset (the notepad, placed ahead of the inventory, starts before that clears the flag)
+        // a late note is saved and shown too.
+        rig = RoomRig.Build("Room_6", 0, r =>
+        {
+            PlayerPrefs.SetInt("Reset", 1);
+            Notepad(r);
+            PrefabInventory(r).noteParent.transform.SetParent(r.Prefab.GetComponent<CameraScript>().myCanvas.transform.GetChild(1));
+        });
+        pad = rig.Inventory.noteParent.GetComponent<NotepadScript>();
+        GameObject.Find("Note3").GetComponent<NotepadCollectable>().noteID = 12;
+        rig.Tap(new Vector3(0, 1, 3));
+        Assert.Equal("X10000000000100", PlayerPrefs.GetString("collectedNotes"));
+        Assert.Same(pad.allNotes[11], pad.noteImage.sprite);
+        Assert.Empty(Host.Errors);
     }
 
     // The letter reader on the camera canvas (InventoryScript.letterParent), and letter 3 lying in the room.
