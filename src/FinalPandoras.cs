@@ -100,6 +100,7 @@ public class FinalPandoras : MonoBehaviour
                     {
                         pandoras.GetComponent<Collider>().enabled = true;
                       inc = 1.02f;
+                      speed = 1;
                                 
                       
                       roteraMiddle = false;

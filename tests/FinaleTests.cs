@@ -303,9 +303,13 @@ public class FinaleTests
 
         // Pandoras placed: from 7.5 s the beam lifts, the laser sounds once and the pandoras drift up; at 8 s
         // the small bolts start and Apophis comes to the player.
+        // Issue 18: the second spin starts as slowly as the first (under 2 degrees in its first second).
         lasers.pandoraInPlace();
+        var before = lasers.roterarePandoras.transform.rotation;
         lasers.pressedAButton(3);
         double pressed = Host.time;
+        RunTo(pressed + 1);
+        Assert.InRange(Quaternion.Angle(before, lasers.roterarePandoras.transform.rotation), 1f, 2f);
         RunTo(pressed + 7.6);
         Near(new Vector3(7.02f, 1.5f, 5), Beam);
         Assert.Single(lasers.GetComponent<AudioSource>().played);
