@@ -171,6 +171,7 @@ public class StartFinalLightning : MonoBehaviour {
             if(!b1 && !b2 && !b3 && !b4 && !b5) {
                 apophis.GetComponent<FloatingOrbScript>().moveApophisIntoAsk();
                 startBig = false;
+                dialogOver = false;
             }
         }
     }

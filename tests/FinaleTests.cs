@@ -367,6 +367,27 @@ public class FinaleTests
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void FinalLightning_BigBoltsStayOffOnceApophisIsBoxed()
+    {
+        // Issue 18: the big bolts start once. With the urn 3.9 units off, the bolt ends would catch him again
+        // just after he is boxed, while the small bursts still run; the big bolts must not come back.
+        BuildRoom24("FinalLaserActive", "ThisGameIsDone_ID_2101");
+        apophis.ask.transform.position = new Vector3(2, 1, 0.1f);
+        lasers.pandoraInPlace();
+        lasers.pressedAButton(3);
+        RunTo(Host.time + 10.2);
+        dialog.field1.onClick.Invoke();
+        double bring = Host.time;
+        RunTo(bring + 3.7);
+        Assert.True(lightning.big1.activeSelf);
+        RunTo(bring + 7.6);
+        Assert.False(apophis.gameObject.activeSelf);
+        RunTo(bring + 9);
+        Assert.False(lightning.big1.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
     FloatingOrbScript RoomOrb()
     {
         var go = Obj("Orb", new Vector3(0, 1, 0));
