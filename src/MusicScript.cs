@@ -70,6 +70,7 @@ public class MusicScript : MonoBehaviour {
 
     public void fadeOut()
     {
+        fadeInTheMusic = false;
         fadeOutTheMusic = true;
     }
 

@@ -118,6 +118,14 @@ public class MenuAndSoundTests
         Assert.False(next);
         Assert.Empty(Host.Errors);
 
+        // Issue 18: a clip shorter than the fade-in fades out from where it got and plays again after the pause.
+        Host.NewWorld("Menu");
+        music = Music(0.02f, 2);
+        Host.Run(5);
+        Assert.Equal(0f, music.mySource.volume);
+        Host.Run(80);
+        Assert.Equal(2, music.mySource.played.Count);
+
         // Music saved OFF: nothing plays.
         Host.NewWorld("Menu");
         PlayerPrefs.SetInt("FirstStarted", 1);
