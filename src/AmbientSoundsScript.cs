@@ -53,12 +53,10 @@ public class AmbientSoundsScript : MonoBehaviour {
 			startPlaying();
 		}
 
-		// This object survives scene loads, so any copy that is not the tagged one destroys
+		// This object survives scene loads, so a copy that finds another tagged one destroys
 		// itself.
-		GameObject tempA = GameObject.FindGameObjectWithTag("Ambient");
-		if(tempA != null)
+		if(GameObject.FindGameObjectsWithTag("Ambient").Length > 1)
 		{
-			if(tempA.transform != transform)
 			Destroy(gameObject);
 		}
 

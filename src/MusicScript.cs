@@ -43,10 +43,9 @@ public class MusicScript : MonoBehaviour {
             activate();
         }
 
-        // Removes this copy when another Music-tagged object is found first, so only one player
+        // Removes this copy when another Music-tagged object already exists, so only one player
         // keeps running after scene changes.
-        GameObject existing = GameObject.FindGameObjectWithTag("Music");
-        if (existing != null && existing.transform != transform) Destroy(gameObject);
+        if (GameObject.FindGameObjectsWithTag("Music").Length > 1) Destroy(gameObject);
     }
 
     private void Awake()

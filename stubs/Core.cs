@@ -141,6 +141,13 @@ namespace UnityEngine
             return null;
         }
 
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var list = new List<GameObject>();
+            foreach (var go in Host.objects) if (go.InScene && go.tag == tag) list.Add(go);
+            return list.ToArray();
+        }
+
         public void SendMessage(string methodName) => Host.Send(this, methodName, null);
         public void SendMessage(string methodName, object value) => Host.Send(this, methodName, value);
 

@@ -5,8 +5,8 @@ using Xunit;
 
 public class MenuAndSoundTests
 {
-    // The music player kept from an earlier scene: created first, so FindGameObjectWithTag finds it
-    // and the Menu scene's own copy removes itself.
+    // The music player kept from an earlier scene: started a frame before the Menu scene, whose own
+    // copy then finds it and removes itself.
     static MusicScript Music(float volume, float length)
     {
         var go = new GameObject { name = "Music kept", tag = "Music" };
@@ -85,6 +85,7 @@ public class MenuAndSoundTests
         Host.NewWorld("Menu");
         var music = Music(0.02f, 60);
         var src = music.mySource;
+        Host.Frame();
         var menu = MainMenuTests.BuildMenuScene(); // t = 0.5
         Assert.Single(Host.objects, o => o.tag == "Music");
         Assert.Empty(src.played);
@@ -131,6 +132,7 @@ public class MenuAndSoundTests
         PlayerPrefs.SetInt("FirstStarted", 1);
         PlayerPrefs.SetInt("Music", 0);
         music = Music(0.02f, 60);
+        Host.Frame();
         menu = MainMenuTests.BuildMenuScene();
         Host.Run(5);
         Assert.Empty(music.mySource.played);
@@ -143,6 +145,7 @@ public class MenuAndSoundTests
         Host.NewWorld("Menu");
         var a = Ambient();
         var src = a.GetComponent<AudioSource>();
+        Host.Frame();
         var menu = MainMenuTests.BuildMenuScene(); // t = 0.5; the menu's own copy removes itself
         Assert.Single(Host.objects, o => o.tag == "Ambient");
         Assert.Equal(new[] { a.ambientSound[0] }, src.played);
@@ -171,6 +174,7 @@ public class MenuAndSoundTests
         PlayerPrefs.SetInt("FirstStarted", 1);
         PlayerPrefs.SetInt("Ambient", 0);
         a = Ambient();
+        Host.Frame();
         menu = MainMenuTests.BuildMenuScene();
         Host.Run(5);
         Assert.Empty(a.GetComponent<AudioSource>().played);
