@@ -13,6 +13,7 @@ public class LoadSceneReview : MonoBehaviour
     {
         int posN = PlayerPrefs.GetInt("SaveInstance_StartPosition");
         int loadLevel = PlayerPrefs.GetInt("SaveInstance_StartRoom");
+        PlayerPrefs.SetInt("WhatPosition", posN);
         // Treated as a build index. A key that was never saved gives 0, the first scene in the
         // build.
         SceneManager.LoadScene(loadLevel);

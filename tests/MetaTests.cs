@@ -71,15 +71,19 @@ public class MetaTests
         Host.Run(0.2f);
         Assert.Equal("Room_24", Host.LoadedScene);
 
-        // The review scene: the store page, then resume at the saved build index.
+        // The review scene: the store page, then resume at the saved build index and start point (issue 18: the
+        // room saved start point 2 though it was entered at 1).
         Host.NewWorld("ReviewGame");
         PlayerPrefs.SetInt("SaveInstance_StartRoom", 2);
+        PlayerPrefs.SetInt("SaveInstance_StartPosition", 2);
+        PlayerPrefs.SetInt("WhatPosition", 1);
         var review = new GameObject().AddComponent<LoadSceneReview>();
         review.pressedReview();
         Assert.StartsWith(StorePage, Assert.Single(Host.OpenedUrls));
         review.pressedResume();
         Host.Frame();
         Assert.Equal("ThirdRoom", Host.LoadedScene);
+        Assert.Equal(2, PlayerPrefs.GetInt("WhatPosition"));
         // No save yet: build index 0, the menu.
         Host.NewWorld("ReviewGame");
         new GameObject().AddComponent<LoadSceneReview>().pressedResume();
