@@ -215,6 +215,7 @@ public class FloatingOrbScript : MonoBehaviour
             doorToDeactivateCollider.GetComponent<Collider>().enabled = true;
             moverToDeactivate.SetActive(true);
             moveBack = true;
+            floating = false;
             if(SceneManager.GetActiveScene().name == "Room_11")
                 {
                     doorToDeactivateCollider2.GetComponent<Collider>().enabled = false;

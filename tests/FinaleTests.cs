@@ -435,7 +435,8 @@ public class FinaleTests
         Assert.True(orb.GetComponent<Collider>().enabled);
         Assert.Equal(1f, orb.transform.position.x, 4);
         Assert.Equal(1 + 0.1f * Mathf.Sin((float)Host.time - Host.FrameTime), orb.transform.position.y, 4);
-        // The talk over, the room comes back (in Room_11 the second door stays shut) and he drifts home.
+        // The talk over, the room comes back (in Room_11 the second door stays shut) and he drifts home, where he
+        // rests at his start height (issue 18).
         orb.activateEverythingAgain();
         Assert.False(orb.GetComponent<Collider>().enabled);
         Assert.True(orb.doorToDeactivateCollider.GetComponent<Collider>().enabled);
@@ -443,6 +444,7 @@ public class FinaleTests
         Assert.True(orb.moverToDeactivate.activeSelf);
         RunTo(called + 8);
         Assert.Equal(0f, orb.transform.position.x, 4);
+        Assert.Equal(1f, orb.transform.position.y, 4);
 
         // Room_19: Harley shows only once met; then he floats in place, tappable, and the door collider is off.
         Host.NewWorld("Room_19");
