@@ -103,6 +103,7 @@ public class FloatingOrbScript : MonoBehaviour
                 if(transform.position == finalDoorPosition.transform.position)
                     {
                         moveToDoor = false;
+                        orignalY = transform.position.y;
                         floating = true;
                         if(apophis)
                             {
