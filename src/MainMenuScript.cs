@@ -105,7 +105,7 @@ public class MainMenuScript : MonoBehaviour {
     public void closePressedCredits()
     {
         startNewButton.SetActive(true);
-        resumeButton.SetActive(true);
+        if (gameStatus == 1) resumeButton.SetActive(true);
         optionsButton.SetActive(true);
     }
 
