@@ -116,6 +116,11 @@ public class VaseController : MonoBehaviour {
 				}
 				vas3broken = true;
 			}
+
+			if (vas1broken && vas2broken && vas3broken)
+			{
+				gameDone = true;
+			}
 		}
 	}
 
