@@ -103,6 +103,7 @@ public class FloatingOrbScript : MonoBehaviour
                 if(transform.position == finalDoorPosition.transform.position)
                     {
                         moveToDoor = false;
+                        orignalY = transform.position.y;
                         floating = true;
                         if(apophis)
                             {
@@ -215,6 +216,7 @@ public class FloatingOrbScript : MonoBehaviour
             doorToDeactivateCollider.GetComponent<Collider>().enabled = true;
             moverToDeactivate.SetActive(true);
             moveBack = true;
+            floating = false;
             if(SceneManager.GetActiveScene().name == "Room_11")
                 {
                     doorToDeactivateCollider2.GetComponent<Collider>().enabled = false;

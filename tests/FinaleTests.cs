@@ -303,9 +303,13 @@ public class FinaleTests
 
         // Pandoras placed: from 7.5 s the beam lifts, the laser sounds once and the pandoras drift up; at 8 s
         // the small bolts start and Apophis comes to the player.
+        // Issue 18: the second spin starts as slowly as the first (under 2 degrees in its first second).
         lasers.pandoraInPlace();
+        var before = lasers.roterarePandoras.transform.rotation;
         lasers.pressedAButton(3);
         double pressed = Host.time;
+        RunTo(pressed + 1);
+        Assert.InRange(Quaternion.Angle(before, lasers.roterarePandoras.transform.rotation), 1f, 2f);
         RunTo(pressed + 7.6);
         Near(new Vector3(7.02f, 1.5f, 5), Beam);
         Assert.Single(lasers.GetComponent<AudioSource>().played);
@@ -363,6 +367,27 @@ public class FinaleTests
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void FinalLightning_BigBoltsStayOffOnceApophisIsBoxed()
+    {
+        // Issue 18: the big bolts start once. With the urn 3.9 units off, the bolt ends would catch him again
+        // just after he is boxed, while the small bursts still run; the big bolts must not come back.
+        BuildRoom24("FinalLaserActive", "ThisGameIsDone_ID_2101");
+        apophis.ask.transform.position = new Vector3(2, 1, 0.1f);
+        lasers.pandoraInPlace();
+        lasers.pressedAButton(3);
+        RunTo(Host.time + 10.2);
+        dialog.field1.onClick.Invoke();
+        double bring = Host.time;
+        RunTo(bring + 3.7);
+        Assert.True(lightning.big1.activeSelf);
+        RunTo(bring + 7.6);
+        Assert.False(apophis.gameObject.activeSelf);
+        RunTo(bring + 9);
+        Assert.False(lightning.big1.activeSelf);
+        Assert.Empty(Host.Errors);
+    }
+
     FloatingOrbScript RoomOrb()
     {
         var go = Obj("Orb", new Vector3(0, 1, 0));
@@ -410,7 +435,8 @@ public class FinaleTests
         Assert.True(orb.GetComponent<Collider>().enabled);
         Assert.Equal(1f, orb.transform.position.x, 4);
         Assert.Equal(1 + 0.1f * Mathf.Sin((float)Host.time - Host.FrameTime), orb.transform.position.y, 4);
-        // The talk over, the room comes back (in Room_11 the second door stays shut) and he drifts home.
+        // The talk over, the room comes back (in Room_11 the second door stays shut) and he drifts home, where he
+        // rests at his start height (issue 18).
         orb.activateEverythingAgain();
         Assert.False(orb.GetComponent<Collider>().enabled);
         Assert.True(orb.doorToDeactivateCollider.GetComponent<Collider>().enabled);
@@ -418,6 +444,7 @@ public class FinaleTests
         Assert.True(orb.moverToDeactivate.activeSelf);
         RunTo(called + 8);
         Assert.Equal(0f, orb.transform.position.x, 4);
+        Assert.Equal(1f, orb.transform.position.y, 4);
 
         // Room_19: Harley shows only once met; then he floats in place, tappable, and the door collider is off.
         Host.NewWorld("Room_19");
