@@ -94,7 +94,9 @@ public class FillerGame : MonoBehaviour
 
                       // Goals are checked by distance and not by collider, because
                       // checkGoalCollisions turns goal colliders off before the ball starts.
-                      if(dist < 0.03f)
+                      // The allowance grows by the ball's step this frame, so a goal lying between
+                      // two frames' positions of a fast ball is still reached.
+                      if(dist < 0.03f + ballSpeed*Time.deltaTime)
                       {                                
                         currentGoalBallIsGoingToPass.GetComponent<FillerGoal>().ballPassedMethod();
                         goalhitCounter++;

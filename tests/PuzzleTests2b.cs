@@ -459,4 +459,17 @@ public partial class PuzzleTests2
         Assert.True(Green(g.goal[0]) && Green(g.goal[1]));
         Assert.Equal(140f, g.door.transform.eulerAngles.y, 1);
     }
+
+    [Fact]
+    public void BallPaths_FastBallStillPassesEveryGoal()
+    {
+        var rig = Room("Room_14");
+        var g = BuildBallPaths(out var button);
+        g.ballSpeed = 4; // steps of 1/15 a frame: no frame ends within 0.03 of the lower goal
+        rig.Drag(rig.ScreenPoint(P(g.spelare[2])), rig.ScreenPoint(V(0.2f, 1.2f, 4)), 40);
+        rig.Tap(P(button));
+        rig.Run(0.5f);
+        Assert.True(Green(g.goal[0]) && Green(g.goal[1]));
+        Assert.True(IsDone(1401));
+    }
 }
