@@ -70,9 +70,9 @@ public class HammerScript : MonoBehaviour
             // Each frame speeds the swing by 10%, so the blow accelerates until the goal angle is
             // reached.
             incSpeed = incSpeed * 1.1f;
-            // Exact equality works because MoveTowards lands exactly on the target when within one
-            // step.
-            if (hammer.transform.eulerAngles == goal) 
+            // MoveTowards lands on the target when within one step, but the angles read back
+            // through the rotation can differ from it by a hair, so a small tolerance is used.
+            if (Vector3.Distance(hammer.transform.eulerAngles, goal) < 0.01f) 
             {
                 smashHammer = false;
                 studsa = true;

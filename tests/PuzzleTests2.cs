@@ -542,16 +542,20 @@ public partial class PuzzleTests2
     }
 
     // ---- 10. Hammer ----
-    HammerScript BuildHammer(out GameObject button)
+    // The hammer hangs in the machine, which may stand turned by `turn` degrees about y.
+    HammerScript BuildHammer(out GameObject button, float turn = 0, float downEmpty = 60)
     {
         var go = Go("HammerMachine");
+        go.transform.eulerAngles = V(0, turn, 0);
         var h = go.AddComponent<HammerScript>();
         h.myPuzzleID = 2303;
         h.hammer = Go("Hammer", V(2, 2, 6));
+        h.hammer.transform.SetParent(go.transform);
+        h.hammer.transform.eulerAngles = V(0, turn, 0);
         h.goalRotationUtan = Go("DownEmpty");
-        h.goalRotationUtan.transform.eulerAngles = V(0, 0, 60);
+        h.goalRotationUtan.transform.eulerAngles = V(0, turn, downEmpty);
         h.goalRotationMed = Go("DownOnStone");
-        h.goalRotationMed.transform.eulerAngles = V(0, 0, 45);
+        h.goalRotationMed.transform.eulerAngles = V(0, turn, 45);
         h.stone = Off("Stone");
         h.crushedStone = Go("CrushedStone");
         h.crushedStone.tag = "Collectable";
@@ -599,6 +603,20 @@ public partial class PuzzleTests2
         h.pressedAButton(0);
         Host.Run(1f);
         Assert.True(h.crushedStone.activeSelf);
+    }
+
+    [Fact]
+    public void Hammer_SwingInATurnedMachineEndsOnItsGoal()
+    {
+        var rig = Room("Room_23");
+        // Turned 70 degrees, the hammer's angles read back through the machine a hair off the goal's.
+        var h = BuildHammer(out var button, 70, 65);
+        rig.Tap(P(button));
+        rig.Run(1f);
+        Assert.Single(Played(h.hammerSound)); // the knock: the swing ended on the anvil
+        rig.Run(12f);
+        Assert.InRange(Mathf.DeltaAngle(0, h.hammer.transform.eulerAngles.z), -1f, 1f); // lifted back
+        Assert.Empty(Host.Errors);
     }
 
     // ---- 5. Folding-pyramid key ----
