@@ -90,7 +90,7 @@ public class MoveBlockerBossScrpt : MonoBehaviour
         col3 = new int[] { 0, 0, 0, 1, 0, 1, 1 };
         col4 = new int[] { 0, 1, 1, 0, 1, 0, 1 };
         col5 = new int[] { 0, 1, 0, 0, 1, 1, 1 };
-        col6 = new int[] { 0, 1, 1, 0, 1, 1, 1 };
+        col6 = new int[] { 0, 0, 1, 0, 1, 1, 1 };
         moverX = 0;
         moverY = 3;
         // The Reset flag clears saved completion before it is read, so a reset always starts the
@@ -102,6 +102,8 @@ public class MoveBlockerBossScrpt : MonoBehaviour
         if (PlayerPrefs.GetInt("ThisGameIsDone_ID_" + myPuzzleID.ToString()) == 1)
         {
             CompletedGame = true;
+            green.SetActive(true);
+            red.SetActive(false);
             // An already-solved puzzle jumps the door straight to its open angle instead of
             // animating it.
             door.transform.Rotate(new Vector3(0, 120, 0));
@@ -804,6 +806,12 @@ public class MoveBlockerBossScrpt : MonoBehaviour
             }
             if(id <= 3)
             {
+                // A piece still moving is first set on its target, so every step starts on the
+                // grid.
+                if (moveThePiece)
+                {
+                    moverPiece.transform.position = moveToPosition;
+                }
                 //Höger
                 if (id == 0)
                 {
@@ -907,12 +915,18 @@ public class MoveBlockerBossScrpt : MonoBehaviour
             }
             else if(id > 3)
             {
+                // A blocker still sliding is first set on its target, so its height agrees with
+                // its array before another slide starts.
+                if (moveABlocker)
+                {
+                    blockerToMove.position = new Vector3(blockerToMove.position.x, yTarget, blockerToMove.position.z);
+                }
                 if (id == 4)
                 {
                     blockerToMove = blocker1.transform;
                     int howmany = howManyStepsMove(1);
-                    // yTarget is computed from the blocker's current height, so a press during an
-                    // unfinished slide adds to the position reached mid-motion.
+                    // yTarget is computed from the blocker's current height; a slide still running
+                    // was set on its target above.
                     yTarget = (blocker1.transform.position.y) + stepSizeVertical * howmany;
                     
                 }

@@ -261,6 +261,31 @@ public partial class PuzzleTests2
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void SlidingBlockerMaze_Column6StartsClosedAtRow1()
+    {
+        var rig = Room("Room_16");
+        var m = BuildMaze();
+        // Along row 1 to column 5; blocker 6 still covers rows 0-1 and 3 of its column.
+        Press(rig, 0, 2, 5, 0, 2, 6, 0, 0, 0, 0);
+        Near(Cell(5, 1), P(m.moverPiece));
+    }
+
+    [Fact]
+    public void SlidingBlockerMaze_QuickPressesEndOnTheGrid()
+    {
+        var rig = Room("Room_16");
+        var m = BuildMaze();
+        // Right, then up at once while the piece still moves.
+        rig.Tap(P(mazeButtons[0])); rig.Tap(P(mazeButtons[2]));
+        rig.Run(0.5f);
+        Near(Cell(1, 2), P(m.moverPiece));
+        // Blocker 2 slides 3 rows down; blocker 3 is pressed before it gets there.
+        rig.Tap(P(mazeButtons[5])); rig.Tap(P(mazeButtons[6]));
+        rig.Run(0.5f);
+        Assert.Equal(1.7f - 3 * 0.06f, m.blocker2.transform.position.y, 4);
+    }
+
     // ---- 13. Click-push ----
     [Fact]
     public void ClickPush_TapPushesTheBodyAndDropsIt()
