@@ -21,8 +21,8 @@ public class Filler_MoverSpelare : MonoBehaviour
         // Start is called before the first frame update
         void Start()
         {
-            // The camera lookup runs 0.2 s after Start. Dragging reads cam, so the drag can only
-            // begin once that has run.
+            // The camera lookup runs 0.2 s after Start. Dragging measures from Camera.main, so
+            // a drag begun before then works too.
             Invoke("soon", 0.2f);
             // orderSprite counts from 1, so a value of 1 shows allSprites[0].
             spriteObject.GetComponent<SpriteRenderer>().sprite = allSprites[orderSprite-1];
@@ -86,7 +86,7 @@ public class Filler_MoverSpelare : MonoBehaviour
                     {
                         // The touch ray is cast out to the marker's current distance from the
                         // camera, so the drag point lies about in the marker's plane.
-                        compensationDistance = Vector3.Distance(cam.transform.position, transform.position);
+                        compensationDistance = Vector3.Distance(Camera.main.transform.position, transform.position);
                         
                         var ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
                         Vector3 point = ray.origin + (ray.direction * compensationDistance);

@@ -125,6 +125,7 @@ public class GasifikationGame : MonoBehaviour
         {
             startDripping = true;
             tid = Time.time;
+            counterDrops = 0;
             cam.GetComponent<CameraScript>().forceMoveAndRotationAndNothingElse(drippingPositionCamera, drippingRotationCamera);
 
             GameObject.FindGameObjectWithTag("MoverController").GetComponent<moverController>().justClickedThis(3, 4);

@@ -204,6 +204,11 @@ public class HarpScript : MonoBehaviour
                 }
                 
                 counter = 0;
+                // A wrong string that is the sequence's first note starts it again.
+                if (id_ == correctSeq[0])
+                {
+                    counter = 1;
+                }
             }
         }
     }

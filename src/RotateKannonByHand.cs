@@ -51,14 +51,14 @@ public class RotateKannonByHand : MonoBehaviour {
                 xpos = backPosition.transform.position.x;
                 ypos = backPosition.transform.position.y;
                 // If the turn carried backPosition out of a window, the whole turn on both axes is
-                // reversed.
+                // reversed, once even if it left both windows.
                 if (ypos < 1.512f && ypos > 1.152f){
                 }else{
                     this.transform.Rotate(new Vector3(kob,-koby,0));
                     this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x,this.transform.eulerAngles.y,90);
                 }
   
-                if (xpos < -5.769f && xpos >  -6.19f){
+                if ((xpos < -5.769f && xpos >  -6.19f) || !(ypos < 1.512f && ypos > 1.152f)){
                 }else{
                     this.transform.Rotate(new Vector3(kob,-koby,0));
                     this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x,this.transform.eulerAngles.y,90);
