@@ -261,6 +261,31 @@ public partial class PuzzleTests2
         Assert.Empty(Host.Errors);
     }
 
+    [Fact]
+    public void SlidingBlockerMaze_Column6StartsClosedAtRow1()
+    {
+        var rig = Room("Room_16");
+        var m = BuildMaze();
+        // Along row 1 to column 5; blocker 6 still covers rows 0-1 and 3 of its column.
+        Press(rig, 0, 2, 5, 0, 2, 6, 0, 0, 0, 0);
+        Near(Cell(5, 1), P(m.moverPiece));
+    }
+
+    [Fact]
+    public void SlidingBlockerMaze_QuickPressesEndOnTheGrid()
+    {
+        var rig = Room("Room_16");
+        var m = BuildMaze();
+        // Right, then up at once while the piece still moves.
+        rig.Tap(P(mazeButtons[0])); rig.Tap(P(mazeButtons[2]));
+        rig.Run(0.5f);
+        Near(Cell(1, 2), P(m.moverPiece));
+        // Blocker 2 slides 3 rows down; blocker 3 is pressed before it gets there.
+        rig.Tap(P(mazeButtons[5])); rig.Tap(P(mazeButtons[6]));
+        rig.Run(0.5f);
+        Assert.Equal(1.7f - 3 * 0.06f, m.blocker2.transform.position.y, 4);
+    }
+
     // ---- 13. Click-push ----
     [Fact]
     public void ClickPush_TapPushesTheBodyAndDropsIt()
@@ -580,16 +605,20 @@ public partial class PuzzleTests2
     }
 
     // ---- 10. Hammer ----
-    HammerScript BuildHammer(out GameObject button)
+    // The hammer hangs in the machine, which may stand turned by `turn` degrees about y.
+    HammerScript BuildHammer(out GameObject button, float turn = 0, float downEmpty = 60)
     {
         var go = Go("HammerMachine");
+        go.transform.eulerAngles = V(0, turn, 0);
         var h = go.AddComponent<HammerScript>();
         h.myPuzzleID = 2303;
         h.hammer = Go("Hammer", V(2, 2, 6));
+        h.hammer.transform.SetParent(go.transform);
+        h.hammer.transform.eulerAngles = V(0, turn, 0);
         h.goalRotationUtan = Go("DownEmpty");
-        h.goalRotationUtan.transform.eulerAngles = V(0, 0, 60);
+        h.goalRotationUtan.transform.eulerAngles = V(0, turn, downEmpty);
         h.goalRotationMed = Go("DownOnStone");
-        h.goalRotationMed.transform.eulerAngles = V(0, 0, 45);
+        h.goalRotationMed.transform.eulerAngles = V(0, turn, 45);
         h.stone = Off("Stone");
         h.crushedStone = Go("CrushedStone");
         h.crushedStone.tag = "Collectable";
@@ -637,6 +666,20 @@ public partial class PuzzleTests2
         h.pressedAButton(0);
         Host.Run(1f);
         Assert.True(h.crushedStone.activeSelf);
+    }
+
+    [Fact]
+    public void Hammer_SwingInATurnedMachineEndsOnItsGoal()
+    {
+        var rig = Room("Room_23");
+        // Turned 70 degrees, the hammer's angles read back through the machine a hair off the goal's.
+        var h = BuildHammer(out var button, 70, 65);
+        rig.Tap(P(button));
+        rig.Run(1f);
+        Assert.Single(Played(h.hammerSound)); // the knock: the swing ended on the anvil
+        rig.Run(12f);
+        Assert.InRange(Mathf.DeltaAngle(0, h.hammer.transform.eulerAngles.z), -1f, 1f); // lifted back
+        Assert.Empty(Host.Errors);
     }
 
     // ---- 5. Folding-pyramid key ----
