@@ -296,15 +296,14 @@ public class SnurraScript : MonoBehaviour {
             ring4.transform.eulerAngles = Vector3.MoveTowards(ring4.transform.eulerAngles, new Vector3(ring4.transform.eulerAngles.x, rnd4, ring4.transform.eulerAngles.z), 155 * Time.deltaTime);
 
 
-            // Exact equality holds because MoveTowards lands exactly on the target once it is
-            // within one step.
-            if (ring1.transform.eulerAngles.y == rnd1)
+            // The read-back angles need not equal the target exactly, so a small tolerance is used.
+            if (Mathf.Abs(Mathf.DeltaAngle(ring1.transform.eulerAngles.y, rnd1)) < 0.01f)
             {
-                if (ring2.transform.eulerAngles.y == rnd2)
+                if (Mathf.Abs(Mathf.DeltaAngle(ring2.transform.eulerAngles.y, rnd2)) < 0.01f)
                 {
-                    if (ring3.transform.eulerAngles.y == rnd3)
+                    if (Mathf.Abs(Mathf.DeltaAngle(ring3.transform.eulerAngles.y, rnd3)) < 0.01f)
                     {
-                        if (ring4.transform.eulerAngles.y == rnd4)
+                        if (Mathf.Abs(Mathf.DeltaAngle(ring4.transform.eulerAngles.y, rnd4)) < 0.01f)
                         {
                             resetTheRings = false;
                         }
@@ -351,13 +350,13 @@ public class SnurraScript : MonoBehaviour {
 
 
             // When all four rings have settled, the next hatch is handled one second later.
-            if (ring1.transform.eulerAngles.y == goal1)
+            if (Mathf.Abs(Mathf.DeltaAngle(ring1.transform.eulerAngles.y, goal1)) < 0.01f)
             {
-                if (ring2.transform.eulerAngles.y == goal2)
+                if (Mathf.Abs(Mathf.DeltaAngle(ring2.transform.eulerAngles.y, goal2)) < 0.01f)
                 {
-                    if (ring3.transform.eulerAngles.y == goal3)
+                    if (Mathf.Abs(Mathf.DeltaAngle(ring3.transform.eulerAngles.y, goal3)) < 0.01f)
                     {
-                        if (ring4.transform.eulerAngles.y == goal4)
+                        if (Mathf.Abs(Mathf.DeltaAngle(ring4.transform.eulerAngles.y, goal4)) < 0.01f)
                         {
                             rotateRingsToCorrect = false;
                             Invoke("closeHatchAndReset", 1);

@@ -825,6 +825,29 @@ public class PuzzleTests4
         Assert.False(rings[3].GetComponent<Collider>().enabled);
     }
 
+    [Fact]
+    public void RingsBehindHatches_BoxLeaningTowardsThePlayerStillMovesOn()
+    {
+        SnurraScript sn = null;
+        GameObject[] rings = null;
+        // The ring box leans 10 degrees towards the player, so the rings' angles read back slightly off.
+        var rig = RoomRig.Build("Room_17", 0, _ =>
+        {
+            PlayerPrefs.SetInt("Visited_Room_17", 1);
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_1702", 1);
+            sn = BuildRingPuzzle(out rings);
+            var box = Obj("ringBox", new Vector3(0, 1, 3));
+            box.transform.eulerAngles = new Vector3(-10, 0, 0);
+            foreach (var r in rings) r.transform.SetParent(box.transform);
+        });
+        rig.Run(1.1f);
+        foreach (var r in rings) TurnRing(rig, r, 359);
+        Assert.True(sn.light1.activeSelf);
+        // The rings settle and the second hatch opens.
+        rig.Run(2.5f);
+        Assert.Equal(1, Played(sn.lucka2));
+    }
+
     // Room 21's snurr-stator: four trails orbit a big pivot at the origin; a corner at (5,0,0), a small pivot at
     // (8,-1,0) with four vases on its circle; arms set at 5,1,2,3; the beam above; a button in front of the camera.
     static TrailerParent BuildTrails(out GameObject button)
