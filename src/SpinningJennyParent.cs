@@ -63,7 +63,7 @@ public class SpinningJennyParent : MonoBehaviour {
         }
         // A gear tagged "Dummy" can't be turned, so the gear is rotatable only while the coupling
         // is out of place.
-        if(!kopplingRedo)
+        if(kopplingRedo)
             kuggeObject.transform.tag = "Dummy";
 
         // Once solved, the box appears again unless item 23 has been collected. Either way the
@@ -290,17 +290,17 @@ public class SpinningJennyParent : MonoBehaviour {
 
         if(lockSparr)
         {
-            // MoveTowards on Euler angles does not wrap. Ending needs exact equality of the angles
-            // as Unity reads them back.
+            // MoveTowards on Euler angles does not wrap. Ending compares the rotations, as the
+            // angles Unity reads back may be wrapped or slightly off.
             sparr.transform.eulerAngles = Vector3.MoveTowards(sparr.transform.eulerAngles, sparrlocked.transform.eulerAngles, 30 * Time.deltaTime);
-            if (sparr.transform.eulerAngles == sparrlocked.transform.eulerAngles)
+            if (Quaternion.Angle(sparr.transform.rotation, sparrlocked.transform.rotation) < 0.01f)
                 lockSparr = false;
         }
 
         if(openSparr)
         {
             sparr.transform.eulerAngles = Vector3.MoveTowards(sparr.transform.eulerAngles, startRotationForSparr, 30 * Time.deltaTime);
-            if (sparr.transform.eulerAngles == startRotationForSparr)
+            if (Quaternion.Angle(sparr.transform.rotation, Quaternion.Euler(startRotationForSparr)) < 0.01f)
                 openSparr = false;
         }
 

@@ -1054,4 +1054,31 @@ public class PuzzleTests4
         rig.Run(1.3f);
         Assert.Equal(5f, j.koppling.transform.position.z);
     }
+
+    [Fact]
+    public void SpinningJenny_LatchInATurnedHousingOpensAgainWhenTheGearTurns()
+    {
+        SpinningJennyParent j = null;
+        GameObject[] buttons = null;
+        WaitingForItem lockSlot = null;
+        // The latch sits in a housing turned 30 deg and tilted 25 deg; it locks 45 deg round.
+        var rig = RoomRig.Build("Room_5", 5, r =>
+        {
+            j = BuildJenny(r, out buttons, out lockSlot);
+            var housing = Obj("latchHousing", new Vector3(-1, 1, 3));
+            housing.transform.eulerAngles = new Vector3(25, 30, 0);
+            j.sparr.transform.SetParent(housing.transform);
+            j.sparrlocked.transform.SetParent(housing.transform);
+            j.sparr.transform.localEulerAngles = Vector3.zero;
+            j.sparrlocked.transform.localEulerAngles = new Vector3(0, 0, 45);
+        });
+        rig.Run(0.5f);
+        lockSlot.completed();
+        rig.Circle(j.kuggeObject, 0.2f, 0, -400, 30);
+        rig.Run(2);
+        Assert.InRange(Quaternion.Angle(j.sparr.transform.rotation, j.sparrlocked.transform.rotation), 0f, 0.01f);
+        // Turning the gear again swings the latch back open.
+        rig.Circle(j.kuggeObject, 0.2f, 0, -400, 60);
+        Assert.InRange(Quaternion.Angle(j.sparr.transform.rotation, j.sparrlocked.transform.rotation), 10f, 45f);
+    }
 }
