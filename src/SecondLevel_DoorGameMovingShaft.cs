@@ -32,11 +32,11 @@ public class SecondLevel_DoorGameMovingShaft : MonoBehaviour {
             PlayerPrefs.SetInt("ThisGameIsDone_ID_" + myPuzzleID.ToString(), 0);
         }
 
-        // Replays the solved end state with no animation: the door is rotated the full 8 degrees,
+        // Replays the solved end state with no animation: the door is rotated the full 15 degrees,
         // the shaft is pushed back and hidden, and every collider is off.
         if (PlayerPrefs.GetInt("ThisGameIsDone_ID_" + myPuzzleID) == 1) {
             this.gameOver = true;
-            this.doorToOpen.transform.Rotate(new Vector3(0,0,8));
+            this.doorToOpen.transform.Rotate(new Vector3(0,0,15));
             this.doorToOpen.GetComponent<GotText>().enabled = false;
             transform.position = transform.position - new Vector3(0,0,0.5f);
             this.GetComponent<MeshRenderer>().enabled = false;
@@ -44,6 +44,7 @@ public class SecondLevel_DoorGameMovingShaft : MonoBehaviour {
             this.lock2.GetComponent<Collider>().enabled = false;
             this.lock3.GetComponent<Collider>().enabled = false;
             this.GetComponent<Collider>().enabled = false;
+            this.door.transform.tag = "LevelLoader";
         }
     }
 	

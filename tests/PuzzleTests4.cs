@@ -590,7 +590,8 @@ public class PuzzleTests4
             PlayerPrefs.SetInt("ThisGameIsDone_ID_906", 1);
             s = BuildShaft(out locks);
         });
-        Assert.Equal(8f, Z(s.doorToOpen), 3);
+        Assert.Equal(15f, Z(s.doorToOpen), 3);
+        Assert.Equal("LevelLoader", s.door.tag);
         Assert.Equal(0.5f, s.transform.position.z, 4);
         Assert.False(s.GetComponent<MeshRenderer>().enabled);
         Assert.False(s.GetComponent<Collider>().enabled);
