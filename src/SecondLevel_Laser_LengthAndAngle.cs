@@ -129,6 +129,9 @@ public class SecondLevel_Laser_LengthAndAngle : MonoBehaviour {
                         transform.localScale = new Vector3(xscale, yscale, hit.distance);
                         if (hit.transform.tag == "LaserMirror")
                         {
+                            // A beam moved straight from one mirror to another switches the first off.
+                            if (lastHitTransform != null && lastHitTransform != hit.transform)
+                                lastHitTransform.GetComponent<SecondLevel_Laser_FollowMe>().myMirrorParent.GetComponent<SecondLevel_Laser_LengthAndAngle>().deactivate();
                             // The mirror's own laser receives this beam's world yaw before it is
                             // activated, because activate() uses globalAngle to aim itself.
                             hit.transform.GetComponent<SecondLevel_Laser_FollowMe>().myMirrorParent.GetComponent<SecondLevel_Laser_LengthAndAngle>().globalAngleMethod(transform.eulerAngles.y);

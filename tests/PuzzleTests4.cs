@@ -704,6 +704,33 @@ public class PuzzleTests4
         Assert.False(sp.nybas.GetComponent<Collider>().enabled);
     }
 
+    [Fact]
+    public void LaserAndMirrors_BeamMovedFromOneMirrorToAnotherSwitchesTheFirstOff()
+    {
+        SecondLevel_Laser_LengthAndAngle sp = null, far = null;
+        Material green = null;
+        var rig = RoomRig.Build("Room_21", 0, r =>
+        {
+            r.Controller.startObjectForCamera[0].transform.eulerAngles = new Vector3(0, 90, 0);
+            sp = BuildLaser(out green);
+            // A second mirror further along the start beam, at x=5, sends its beam +z past the goal.
+            far = Segment(sp.gameObject, "laser4", new Vector3(5, 0, 0), 0, false);
+            far.myMirrorAngle = 90;
+            var mf = RoomRig.Box("farMirror", "LaserMirror", new Vector3(5, 0, 0)).AddComponent<SecondLevel_Laser_FollowMe>();
+            mf.myMirrorParent = mf.child = far.gameObject;
+        });
+        var first = sp.transform.GetChild(0).GetComponent<SecondLevel_Laser_LengthAndAngle>();
+        sp.electricyActivated();
+        rig.Run(0.5f);
+        Assert.Equal(4.5f, first.transform.localScale.z, 4);
+        Assert.True(far.childLaser.activeSelf);
+        // The near mirror dragged onto the beam takes it straight from the far one, whose beam goes out.
+        var from = rig.ScreenPoint(sp.controllers[0].transform.position);
+        rig.Drag(from, from - new Vector2(700, 0), 15);
+        Assert.Equal(2.5f, first.transform.localScale.z, 4);
+        Assert.False(far.childLaser.activeSelf);
+    }
+
     static SnurraScript BuildRingPuzzle(out GameObject[] rings)
     {
         var root = new GameObject { name = "Snurra" };
