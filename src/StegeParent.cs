@@ -55,11 +55,14 @@ public class StegeParent : MonoBehaviour {
 	void Update () {
         if (startStege&&move1)
         {
-            
-            stegmove1.transform.Translate(Vector3.right * Time.deltaTime * 0.25f);
-            
-            // The sound is triggered every frame while the step moves.
-            stegmove1.GetComponent<PlayThisSound>().playThisSound();
+            // After step 13 is out there is no first step left; steps 14 and 15 still finish.
+            if (stegmove1 != null)
+            {
+                stegmove1.transform.Translate(Vector3.right * Time.deltaTime * 0.25f);
+
+                // The sound is triggered every frame while the step moves.
+                stegmove1.GetComponent<PlayThisSound>().playThisSound();
+            }
             tot1 += Time.deltaTime * 0.25f;
             if (move2)
             {
@@ -90,9 +93,9 @@ public class StegeParent : MonoBehaviour {
                 }
             }
 
-            // The narrow 0.01 windows start the 2nd and 3rd steps of a group at 0.1 and 0.2 units
-            // of travel. A frame long enough to skip over a window leaves that step idle.
-            if (tot1>0.1f && tot1<0.11f)
+            // The windows start the 2nd and 3rd steps of a group at 0.1 and 0.2 units of travel.
+            // They are 0.1 wide, so no frame skips over one.
+            if (tot1>0.1f && tot1<0.2f)
             {
 
                 move2 = true;
@@ -116,8 +119,13 @@ public class StegeParent : MonoBehaviour {
                 {
                     stegmove2 = steg14;
                 }
+                else if (stegmove1 == null)
+                {
+                    // Step 14 is out in full.
+                    move2 = false;
+                }
             }
-            else if (tot1 > 0.2f && tot1 < 0.21f)
+            else if (tot1 > 0.2f && tot1 <= 0.3f)
             {
                 move3 = true;
                 if (stegmove1 == steg1)
@@ -139,6 +147,11 @@ public class StegeParent : MonoBehaviour {
                 else if (stegmove1 == steg13)
                 {
                     stegmove3 = steg15;
+                }
+                else if (stegmove1 == null)
+                {
+                    // Step 15 is out in full, and all movement ends.
+                    move1 = false;
                 }
             }
             else if (tot1 > 0.3f)
@@ -166,7 +179,6 @@ public class StegeParent : MonoBehaviour {
                 {
                     stegmove1 = null;
                     moverUpStairs.SetActive(true);
-                    move1 = false;
                 }
             }
         }

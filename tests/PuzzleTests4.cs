@@ -156,6 +156,10 @@ public class PuzzleTests4
         for (int i = 0; i < 13; i++)
             Assert.Equal(-0.3f, steps[i].transform.position.z, 2);
         Assert.True(stege.moverUpStairs.activeSelf);
+        // Steps 14 and 15 finish their slide too.
+        Host.Run(1);
+        Assert.Equal(-0.3f, steps[13].transform.position.z, 2);
+        Assert.Equal(-0.3f, steps[14].transform.position.z, 2);
         Assert.Empty(Host.Errors);
 
         // Restore: with the handle slot (403) saved, all steps start out and the mover loads the next level.
@@ -166,6 +170,23 @@ public class PuzzleTests4
         foreach (var s in steps) Assert.Equal(-0.3f, s.transform.position.z, 4);
         Assert.True(stege.moverUpStairs.activeSelf);
         Assert.Equal("LevelLoader", stege.moverUpStairs.tag);
+    }
+
+    [Fact]
+    public void Staircase_AtALowFrameRateEveryStepSlidesOut()
+    {
+        Host.NewWorld("Room_4");
+        var stege = BuildStairs(out var steps);
+        Host.Frame();
+        // At about 14 frames a second a step moves 0.0175 a frame, past a 0.01-wide window.
+        Host.FrameTime = 0.07f;
+        try
+        {
+            stege.startStege = true;
+            Host.Run(8);
+        }
+        finally { Host.FrameTime = 1f / 60f; }
+        foreach (var s in steps) Assert.InRange(s.transform.position.z, -0.32f, -0.28f);
     }
 
     // The lever (Interactable) 3 units in front of the rig's camera, sliding up and back toward its top goal.
