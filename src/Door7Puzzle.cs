@@ -120,9 +120,9 @@ public class Door7Puzzle : MonoBehaviour {
         if(openDoor)
         {
             door.transform.Rotate(new Vector3(0, 0, -1) * 10 * Time.deltaTime);
-            // This counter rises 15 per second while the door turns 10 degrees per second, so the
-            // door stops after about one second.
-            cumdoor += (1.5f*10) * Time.deltaTime;
+            // This counter follows the door's 10 degrees per second, so the door stops at 15
+            // degrees, where a saved solve shows it, after about 1.5 seconds.
+            cumdoor += 10 * Time.deltaTime;
             if (cumdoor > (1.5f * 10))
             {
                 openDoor = false;

@@ -168,8 +168,8 @@ public class DoorPuzzleTests
         Assert.Equal(1, PlayerPrefs.GetInt("ThisGameIsDone_ID_702"));
         Assert.True(p.door.GetComponent<Collider>().enabled);
         Assert.All(p.buttons, g => Assert.False(g.GetComponent<Collider>().enabled));
-        Host.Run(1);
-        Assert.InRange(Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), -10.5f, -9.5f);
+        Host.Run(1.6f);
+        Assert.InRange(Mathf.DeltaAngle(0, p.door.transform.eulerAngles.z), -15.5f, -14.5f);
         Assert.False(p.door.GetComponent<AudioSource>().isPlaying);
 
         rig = RoomRig.Build("Room_7", 0, r => { PlayerPrefs.SetInt("ThisGameIsDone_ID_702", 1); p = Door7(out b); });
