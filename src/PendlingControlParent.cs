@@ -30,6 +30,8 @@ public class PendlingControlParent : MonoBehaviour {
 
         if (PlayerPrefs.GetInt("ThisGameIsDone_ID_" + myPuzzleID.ToString()) == 1) {
             myCol.enabled = true;
+            this.greenMiddle.SetActive(true);
+            this.redMiddle.SetActive(false);
             // The short delay gives PillarGameParent time to run Start before the pillars are
             // stopped, since its Start would otherwise undo the locked state.
             Invoke("StopPillarsSoon",0.2f);
