@@ -54,6 +54,7 @@ public class DoorPuzzleRoom_23 : MonoBehaviour {
         {
             // A saved solve shows the door at the full 120 degree turn that openDoor sweeps.
             door.transform.Rotate(new Vector3(0, 0, -120));
+            gameOver = true;
         }
     }
 
