@@ -91,7 +91,8 @@ public class StarGamePuzzle : MonoBehaviour {
     public void moveThePinnar()
     {
         movePinnar = true;
-        if (tavlaInPlace)
+        // Rays wait for the pins to be up; if they are not yet, their arrival lights them.
+        if (tavlaInPlace && pinnarUppe)
             rays.SetActive(true);
     }
 
