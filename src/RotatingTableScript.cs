@@ -109,7 +109,7 @@ public class RotatingTableScript : MonoBehaviour {
     public void leftReporting(bool status){
         if (status){
             leftCorrect = true;
-            if (rightCorrect){
+            if (rightCorrect && !gameOver){
                 Debug.Log("DONE!");
                 PlayerPrefs.SetInt("ThisGameIsDone_ID_"+myPuzzleID,1);
                 cam.GetComponent<CameraScript>().forceMoveAndRotationAndNothingElse(movetoThis.transform.position,movetoThis.transform.eulerAngles);
