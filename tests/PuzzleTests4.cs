@@ -156,6 +156,10 @@ public class PuzzleTests4
         for (int i = 0; i < 13; i++)
             Assert.Equal(-0.3f, steps[i].transform.position.z, 2);
         Assert.True(stege.moverUpStairs.activeSelf);
+        // Steps 14 and 15 finish their slide too.
+        Host.Run(1);
+        Assert.Equal(-0.3f, steps[13].transform.position.z, 2);
+        Assert.Equal(-0.3f, steps[14].transform.position.z, 2);
         Assert.Empty(Host.Errors);
 
         // Restore: with the handle slot (403) saved, all steps start out and the mover loads the next level.
@@ -166,6 +170,23 @@ public class PuzzleTests4
         foreach (var s in steps) Assert.Equal(-0.3f, s.transform.position.z, 4);
         Assert.True(stege.moverUpStairs.activeSelf);
         Assert.Equal("LevelLoader", stege.moverUpStairs.tag);
+    }
+
+    [Fact]
+    public void Staircase_AtALowFrameRateEveryStepSlidesOut()
+    {
+        Host.NewWorld("Room_4");
+        var stege = BuildStairs(out var steps);
+        Host.Frame();
+        // At about 14 frames a second a step moves 0.0175 a frame, past a 0.01-wide window.
+        Host.FrameTime = 0.07f;
+        try
+        {
+            stege.startStege = true;
+            Host.Run(8);
+        }
+        finally { Host.FrameTime = 1f / 60f; }
+        foreach (var s in steps) Assert.InRange(s.transform.position.z, -0.32f, -0.28f);
     }
 
     // The lever (Interactable) 3 units in front of the rig's camera, sliding up and back toward its top goal.
@@ -591,7 +612,8 @@ public class PuzzleTests4
             PlayerPrefs.SetInt("ThisGameIsDone_ID_906", 1);
             s = BuildShaft(out locks);
         });
-        Assert.Equal(8f, Z(s.doorToOpen), 3);
+        Assert.Equal(15f, Z(s.doorToOpen), 3);
+        Assert.Equal("LevelLoader", s.door.tag);
         Assert.Equal(0.5f, s.transform.position.z, 4);
         Assert.False(s.GetComponent<MeshRenderer>().enabled);
         Assert.False(s.GetComponent<Collider>().enabled);
@@ -702,6 +724,33 @@ public class PuzzleTests4
             sp = BuildLaser(out green);
         });
         Assert.False(sp.nybas.GetComponent<Collider>().enabled);
+    }
+
+    [Fact]
+    public void LaserAndMirrors_BeamMovedFromOneMirrorToAnotherSwitchesTheFirstOff()
+    {
+        SecondLevel_Laser_LengthAndAngle sp = null, far = null;
+        Material green = null;
+        var rig = RoomRig.Build("Room_21", 0, r =>
+        {
+            r.Controller.startObjectForCamera[0].transform.eulerAngles = new Vector3(0, 90, 0);
+            sp = BuildLaser(out green);
+            // A second mirror further along the start beam, at x=5, sends its beam +z past the goal.
+            far = Segment(sp.gameObject, "laser4", new Vector3(5, 0, 0), 0, false);
+            far.myMirrorAngle = 90;
+            var mf = RoomRig.Box("farMirror", "LaserMirror", new Vector3(5, 0, 0)).AddComponent<SecondLevel_Laser_FollowMe>();
+            mf.myMirrorParent = mf.child = far.gameObject;
+        });
+        var first = sp.transform.GetChild(0).GetComponent<SecondLevel_Laser_LengthAndAngle>();
+        sp.electricyActivated();
+        rig.Run(0.5f);
+        Assert.Equal(4.5f, first.transform.localScale.z, 4);
+        Assert.True(far.childLaser.activeSelf);
+        // The near mirror dragged onto the beam takes it straight from the far one, whose beam goes out.
+        var from = rig.ScreenPoint(sp.controllers[0].transform.position);
+        rig.Drag(from, from - new Vector2(700, 0), 15);
+        Assert.Equal(2.5f, first.transform.localScale.z, 4);
+        Assert.False(far.childLaser.activeSelf);
     }
 
     static SnurraScript BuildRingPuzzle(out GameObject[] rings)
@@ -824,6 +873,29 @@ public class PuzzleTests4
         Assert.True(sn.light3.activeSelf && sn.light2In.activeSelf);
         Assert.Equal(90f, sn.lucka2.transform.eulerAngles.y, 0);
         Assert.False(rings[3].GetComponent<Collider>().enabled);
+    }
+
+    [Fact]
+    public void RingsBehindHatches_BoxLeaningTowardsThePlayerStillMovesOn()
+    {
+        SnurraScript sn = null;
+        GameObject[] rings = null;
+        // The ring box leans 10 degrees towards the player, so the rings' angles read back slightly off.
+        var rig = RoomRig.Build("Room_17", 0, _ =>
+        {
+            PlayerPrefs.SetInt("Visited_Room_17", 1);
+            PlayerPrefs.SetInt("ThisGameIsDone_ID_1702", 1);
+            sn = BuildRingPuzzle(out rings);
+            var box = Obj("ringBox", new Vector3(0, 1, 3));
+            box.transform.eulerAngles = new Vector3(-10, 0, 0);
+            foreach (var r in rings) r.transform.SetParent(box.transform);
+        });
+        rig.Run(1.1f);
+        foreach (var r in rings) TurnRing(rig, r, 359);
+        Assert.True(sn.light1.activeSelf);
+        // The rings settle and the second hatch opens.
+        rig.Run(2.5f);
+        Assert.Equal(1, Played(sn.lucka2));
     }
 
     // Room 21's snurr-stator: four trails orbit a big pivot at the origin; a corner at (5,0,0), a small pivot at
@@ -1031,5 +1103,32 @@ public class PuzzleTests4
         rig.Tap(buttons[1].transform.position);
         rig.Run(1.3f);
         Assert.Equal(5f, j.koppling.transform.position.z);
+    }
+
+    [Fact]
+    public void SpinningJenny_LatchInATurnedHousingOpensAgainWhenTheGearTurns()
+    {
+        SpinningJennyParent j = null;
+        GameObject[] buttons = null;
+        WaitingForItem lockSlot = null;
+        // The latch sits in a housing turned 30 deg and tilted 25 deg; it locks 45 deg round.
+        var rig = RoomRig.Build("Room_5", 5, r =>
+        {
+            j = BuildJenny(r, out buttons, out lockSlot);
+            var housing = Obj("latchHousing", new Vector3(-1, 1, 3));
+            housing.transform.eulerAngles = new Vector3(25, 30, 0);
+            j.sparr.transform.SetParent(housing.transform);
+            j.sparrlocked.transform.SetParent(housing.transform);
+            j.sparr.transform.localEulerAngles = Vector3.zero;
+            j.sparrlocked.transform.localEulerAngles = new Vector3(0, 0, 45);
+        });
+        rig.Run(0.5f);
+        lockSlot.completed();
+        rig.Circle(j.kuggeObject, 0.2f, 0, -400, 30);
+        rig.Run(2);
+        Assert.InRange(Quaternion.Angle(j.sparr.transform.rotation, j.sparrlocked.transform.rotation), 0f, 0.01f);
+        // Turning the gear again swings the latch back open.
+        rig.Circle(j.kuggeObject, 0.2f, 0, -400, 60);
+        Assert.InRange(Quaternion.Angle(j.sparr.transform.rotation, j.sparrlocked.transform.rotation), 10f, 45f);
     }
 }
