@@ -994,7 +994,7 @@ public class DialogController : MonoBehaviour
         {
 
             // Three answers in either case. When the flag is set, the answers are accusations, and
-            // updateButtonsID sends them to different targets.
+            // updateButtonsID sends both to his answer to an accusation (114).
             if (PlayerPrefs.GetInt("KnowsAboutApophis") == 1)
             {
                 field3Text.text = "I don't believe you, you were the one who put the curse on him!";
@@ -1526,8 +1526,8 @@ public class DialogController : MonoBehaviour
             // This targets table must stay in step with the two label sets for ID 110.
             if (PlayerPrefs.GetInt("KnowsAboutApophis") == 1)
             {
-                field3_script.myQuestionsID = 112;
-                field2_script.myQuestionsID = 111;
+                field3_script.myQuestionsID = 114;
+                field2_script.myQuestionsID = 114;
                 field1_script.myQuestionsID = 665;
             }
             else

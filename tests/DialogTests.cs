@@ -133,6 +133,30 @@ public class DialogTests
     }
 
     [Fact]
+    public void Dialog_ApophisAnswersEitherAccusation()
+    {
+        // In Room_11, knowing who he is, answers 102, 106, 107 and 110 lead to the two accusations.
+        foreach (int accusation in new[] { 1, 2 })
+        {
+            var rig = RoomRig.Build("Room_11", 0, r =>
+            {
+                PlayerPrefs.SetInt("Visited_Room_11", 1);
+                PlayerPrefs.SetInt("KnowsAboutApophis", 1);
+                Dialog(r);
+            });
+            var talk = Live(rig);
+            GameObject.Find("HarleyOrb").GetComponent<Collider>().enabled = true; // as when his orb is in place
+            rig.Tap(new Vector3(0, 1, 3));
+            foreach (int f in new[] { 1, 1, 1, 2 }) talk.Fields[f].onClick.Invoke();
+            Assert.StartsWith("If he leaves the pyramid without me", talk.Said.text);
+            talk.Fields[accusation].onClick.Invoke();
+            Assert.StartsWith("Do you really believe I hadn't forseen this?", talk.Said.text);
+            Assert.Equal("You're a monster, I'm leaving", talk.Dialog.field1Text.text);
+        }
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void Remarks_ShownForAWhileAndDependOnSavedState()
     {
         GameObject door = null;
