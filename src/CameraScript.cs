@@ -346,9 +346,9 @@ public class CameraScript : MonoBehaviour
 	{
 		// The swoosh travel sound is enabled only when the stored setting is exactly 1. A missing
 		// key reads as 0, which leaves it off.
-		int thisSign = PlayerPrefs.GetInt("Swoosh");
+		int swooshSetting = PlayerPrefs.GetInt("Swoosh");
 
-		if (thisSign == 1)
+		if (swooshSetting == 1)
 		{
 			swoosh = true;
 		}
@@ -2419,8 +2419,8 @@ public class CameraScript : MonoBehaviour
 						float intersection = Vector3.Distance(thisCamera.transform.position, rotatePivot);
 						Ray ray = UnityEngine.Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 						Vector3 pos = ray.origin + (ray.direction) * intersection;
-						Vector3 temp = pos - rotatePivot;
-						Debug.DrawRay(rotatePivot, temp, Color.red);
+						Vector3 pivotToTouch = pos - rotatePivot;
+						Debug.DrawRay(rotatePivot, pivotToTouch, Color.red);
 
 						Debug.DrawLine(ray.origin, pos, Color.white);
 
@@ -2431,11 +2431,11 @@ public class CameraScript : MonoBehaviour
 							// Touch angle around the pivot in the chosen plane, in degrees, from 0
 							// to 360 after the +180. The object's Z angle then follows the finger,
 							// offset by startRotation.
-							angleToTouch = Mathf.Atan2(temp.z, temp.y) * Mathf.Rad2Deg + 180;
+							angleToTouch = Mathf.Atan2(pivotToTouch.z, pivotToTouch.y) * Mathf.Rad2Deg + 180;
 						}
 						else if (yx)
 						{
-							angleToTouch = Mathf.Atan2(temp.x, temp.y) * Mathf.Rad2Deg + 180;
+							angleToTouch = Mathf.Atan2(pivotToTouch.x, pivotToTouch.y) * Mathf.Rad2Deg + 180;
 						}
 
 						bool dontCalculate = false;
@@ -2561,12 +2561,12 @@ public class CameraScript : MonoBehaviour
 								objectToDrag.transform.position.y, objectToDrag.transform.position.z);
 
 
-							float yPositionClamp =
+							float xPositionClamp =
 								Mathf.Clamp(objectToDrag.transform.position.x, xMinDraggingClamp,
 									xMaxDraggingClamp);
 
 							objectToDrag.transform.position = new Vector3(
-								yPositionClamp,
+								xPositionClamp,
 								objectToDrag.transform.position.y, objectToDrag.transform.position.z);
 						}
 						else if (directionIndexToDrag == 1)
@@ -2604,12 +2604,12 @@ public class CameraScript : MonoBehaviour
 								objectToDrag.transform.position.y,
 								offsetDragPosition.z + howMuchToDrag);
 
-							float yPositionClamp = Mathf.Clamp(objectToDrag.transform.position.z,
+							float zPositionClamp = Mathf.Clamp(objectToDrag.transform.position.z,
 								zMinDraggingClamp, zMaxDraggingClamp);
 
 							objectToDrag.transform.position = new Vector3(objectToDrag.transform.position.x,
 								objectToDrag.transform.position.y,
-								yPositionClamp);
+								zPositionClamp);
 						}
 					}
 
@@ -2626,22 +2626,22 @@ public class CameraScript : MonoBehaviour
 							accelerateCamera = true;
 
 							// Vertical finger speed is capped at 8% of the screen height per frame
-							// before scaling. Example: a 1920-tall screen caps dt at 153.6 px,
+							// before scaling. Example: a 1920-tall screen caps deltaY at 153.6 px,
 							// which gives yMovement 1000×153.6/1920 = 80.
-							float dt = Input.GetTouch(0).deltaPosition.y;
-							float dt_Take = 100 * dt / Screen.height;
+							float deltaY = Input.GetTouch(0).deltaPosition.y;
+							float deltaYPercent = 100 * deltaY / Screen.height;
 
-							if (dt_Take > 8)
+							if (deltaYPercent > 8)
 							{
-								dt = Screen.height * 8 / 100;
+								deltaY = Screen.height * 8 / 100;
 							}
-							else if (dt_Take < -8)
+							else if (deltaYPercent < -8)
 							{
-								dt = Screen.height * -8 / 100;
+								deltaY = Screen.height * -8 / 100;
 							}
 
 							float xMovement = 1500 * Input.GetTouch(0).deltaPosition.x / Screen.width;
-							float yMovement = 1000 * dt / Screen.height;
+							float yMovement = 1000 * deltaY / Screen.height;
 
 							// The first move after a touch is damped 20×, so the finger's initial
 							// jump on contact does not snap the view.
@@ -2837,11 +2837,8 @@ public class CameraScript : MonoBehaviour
 					}
 				}
 
-				float dt = yAccelerationMovement;
-				float dt_Take = 1500 * xAccelerationMovement / Screen.width;
-
-				float xMovement = 1000 * dt / Screen.height;
-				float yMovement = dt_Take;
+				float xMovement = 1000 * yAccelerationMovement / Screen.height;
+				float yMovement = 1500 * xAccelerationMovement / Screen.width;
 
 				if (firstTouch)
 				{
