@@ -9,7 +9,7 @@ public class DragInOtherDirection : MonoBehaviour {
     private bool listen;
     private bool gameOver;
     private bool firstTouch;
-    private float olddeltax;
+    private float oldDeltaY;
     public GameObject goal;
     public GameObject center;
     public GameObject startObject;
@@ -38,12 +38,12 @@ public class DragInOtherDirection : MonoBehaviour {
         {
             if(Input.touchCount == 1)
             {
-                float deltax = Input.GetTouch(0).deltaPosition.y;
-                float deltax2 = Input.GetTouch(0).deltaPosition.x;
+                float deltaY = Input.GetTouch(0).deltaPosition.y;
+                float deltaX = Input.GetTouch(0).deltaPosition.x;
                 float moveDistance = Input.GetTouch(0).deltaPosition.magnitude;
                 // On the first moving frame after a release, the step is cut to a twentieth.
                 // firstTouch is set only on release, so the very first drag is not damped.
-                if(olddeltax == 0 && deltax != 0 && firstTouch == true)
+                if(oldDeltaY == 0 && deltaY != 0 && firstTouch == true)
                 {
                     moveDistance = moveDistance / 20;
                     
@@ -58,8 +58,8 @@ public class DragInOtherDirection : MonoBehaviour {
                 {
                     // Measured in screen widths. Example: a 54 px swipe on a 1080 px screen gives
                     // 0.05, then moves 0.1 units along the line.
-                    movement = Mathf.Sign(deltax) * moveDistance / Screen.width;
-                    if(Mathf.Sign(deltax) != Mathf.Sign(deltax2))
+                    movement = Mathf.Sign(deltaY) * moveDistance / Screen.width;
+                    if(Mathf.Sign(deltaY) != Mathf.Sign(deltaX))
                     {
                         movement = 0;
                     }
@@ -74,14 +74,14 @@ public class DragInOtherDirection : MonoBehaviour {
                     transform.position += 2 * movement * directionOfMovement;
                     // The Clamp argument order fixes the layout: way1 expects goal above start in
                     // y and below it in z. Other ways swap these to match their own layout.
-                    float posx = Mathf.Clamp(transform.position.y, startPosition.y, goal.transform.position.y);
+                    float posy = Mathf.Clamp(transform.position.y, startPosition.y, goal.transform.position.y);
                     float posz = Mathf.Clamp(transform.position.z, goal.transform.position.z, startPosition.z);
-                    transform.position = new Vector3(transform.position.x, posx, posz);
+                    transform.position = new Vector3(transform.position.x, posy, posz);
                 }
                 else if (way2)
                 {
-                    movement = - Mathf.Sign(deltax) * moveDistance / Screen.width;
-                    if (Mathf.Sign(deltax) == Mathf.Sign(deltax2))
+                    movement = - Mathf.Sign(deltaY) * moveDistance / Screen.width;
+                    if (Mathf.Sign(deltaY) == Mathf.Sign(deltaX))
                     {
                         movement = 0;
                     }
@@ -93,14 +93,14 @@ public class DragInOtherDirection : MonoBehaviour {
                     }
 
                     transform.position += 2 * movement * directionOfMovement;
-                    float posx = Mathf.Clamp(transform.position.y, goal.transform.position.y, startPosition.y);
+                    float posy = Mathf.Clamp(transform.position.y, goal.transform.position.y, startPosition.y);
                     float posz = Mathf.Clamp(transform.position.z, goal.transform.position.z, startPosition.z);
-                    transform.position = new Vector3(transform.position.x, posx, posz);
+                    transform.position = new Vector3(transform.position.x, posy, posz);
                 }
                 else if (way3)
                 {
-                    movement = Mathf.Sign(deltax) * moveDistance / Screen.width;
-                    if (Mathf.Sign(deltax) == Mathf.Sign(deltax2))
+                    movement = Mathf.Sign(deltaY) * moveDistance / Screen.width;
+                    if (Mathf.Sign(deltaY) == Mathf.Sign(deltaX))
                     {
                         movement = 0;
                     }
@@ -112,14 +112,14 @@ public class DragInOtherDirection : MonoBehaviour {
                     }
 
                     transform.position += 2 * movement * directionOfMovement;
-                    float posx = Mathf.Clamp(transform.position.y, startPosition.y, goal.transform.position.y);
+                    float posy = Mathf.Clamp(transform.position.y, startPosition.y, goal.transform.position.y);
                     float posz = Mathf.Clamp(transform.position.z, startPosition.z, goal.transform.position.z);
-                    transform.position = new Vector3(transform.position.x, posx, posz);
+                    transform.position = new Vector3(transform.position.x, posy, posz);
                 }
                 else if (way4)
                 {
-                    movement = -Mathf.Sign(deltax) * moveDistance / Screen.width;
-                    if (Mathf.Sign(deltax) != Mathf.Sign(deltax2))
+                    movement = -Mathf.Sign(deltaY) * moveDistance / Screen.width;
+                    if (Mathf.Sign(deltaY) != Mathf.Sign(deltaX))
                     {
                         movement = 0;
                     }
@@ -130,9 +130,9 @@ public class DragInOtherDirection : MonoBehaviour {
                     }
 
                     transform.position += 2 * movement * directionOfMovement;
-                    float posx = Mathf.Clamp(transform.position.y, goal.transform.position.y, startPosition.y);
+                    float posy = Mathf.Clamp(transform.position.y, goal.transform.position.y, startPosition.y);
                     float posz = Mathf.Clamp(transform.position.z, startPosition.z, goal.transform.position.z);
-                    transform.position = new Vector3(transform.position.x, posx, posz);
+                    transform.position = new Vector3(transform.position.x, posy, posz);
                 }
 
                 if (Input.GetTouch(0).phase == TouchPhase.Ended)
