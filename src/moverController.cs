@@ -38,9 +38,9 @@ public class moverController : MonoBehaviour {
     /// switches every mover off.
     /// </summary>
     void Start() {
-        foreach (GameObject gem in movers) {
-            if (gem.GetComponent<cameraMoverScript>()) {
-                gem.GetComponent<cameraMoverScript>().updateYourInfo();
+        foreach (GameObject mover in movers) {
+            if (mover.GetComponent<cameraMoverScript>()) {
+                mover.GetComponent<cameraMoverScript>().updateYourInfo();
             }
         }
 
