@@ -202,8 +202,7 @@ public class IcanRoll : MonoBehaviour
                             if(!gasifikationObject.GetComponent<GasifikationGame>().explosionActive){
                                 gasifikationObject.GetComponent<GasifikationGame>().laserOnMe();
                             }
-                            float sizeZ = 90f;
-                            biglaser.transform.localScale = new Vector3(sizeZ, biglaser.transform.localScale.y, biglaser.transform.localScale.z);
+                            biglaser.transform.localScale = new Vector3(90f, biglaser.transform.localScale.y, biglaser.transform.localScale.z);
 
                         }
                         else
