@@ -10,7 +10,7 @@ public class rotateWithMyRotationFlakt : MonoBehaviour {
     public GameObject litetLock;
     private float flaktSpeed;
     private float startRotation;
-    float newAngle;
+    float angleStep;
     float oldAngle;
     float cumangle;
     
@@ -27,16 +27,16 @@ public class rotateWithMyRotationFlakt : MonoBehaviour {
 
             if(oldAngle != transform.eulerAngles.z)
             {
-                newAngle = 1*(oldAngle - transform.eulerAngles.z);
+                angleStep = 1*(oldAngle - transform.eulerAngles.z);
                 // A step over 300 degrees is the wrap between 359 and 0, not a real turn, so it is
                 // dropped.
-                if (Mathf.Abs(newAngle) > 300)
+                if (Mathf.Abs(angleStep) > 300)
                 {
-                    newAngle = 0;
+                    angleStep = 0;
                 }
             } else
             {
-                newAngle = 0;
+                angleStep = 0;
             }
 
             oldAngle = transform.eulerAngles.z;
@@ -45,7 +45,7 @@ public class rotateWithMyRotationFlakt : MonoBehaviour {
             {
 
           
-                litetLock.transform.Rotate(new Vector3(0, 0, 1) * newAngle * Time.deltaTime * 10);
+                litetLock.transform.Rotate(new Vector3(0, 0, 1) * angleStep * Time.deltaTime * 10);
 
                 // Passing 340 on Y ends the game and stops all further tracking.
                 if (litetLock.transform.eulerAngles.y > 340)
@@ -60,16 +60,16 @@ public class rotateWithMyRotationFlakt : MonoBehaviour {
                 {
                     if (litetLock.transform.eulerAngles.y < 340)
                     {
-                        litetLock.transform.Rotate(new Vector3(0, 0, 1) * -newAngle * Time.deltaTime * 10);
+                        litetLock.transform.Rotate(new Vector3(0, 0, 1) * -angleStep * Time.deltaTime * 10);
                     }
                 }
 
             } else
             {
                 // Only positive steps count in this mode, so turning back does nothing.
-                if(newAngle > 0 )
+                if(angleStep > 0 )
                 {
-                    litetLock.transform.Rotate(new Vector3(0, 0, 1) * newAngle * Time.deltaTime * 5);
+                    litetLock.transform.Rotate(new Vector3(0, 0, 1) * angleStep * Time.deltaTime * 5);
                 }
 
                 if (litetLock.transform.eulerAngles.z > 110)
