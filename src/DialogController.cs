@@ -40,7 +40,7 @@ public class DialogController : MonoBehaviour
 
     public GameObject canvasControllerObject;
         
-    Color apophisColor = new Color((float)1, 0.62352943f, 0.62352943f);
+    Color apophisColor = new Color(1f, 0.62352943f, 0.62352943f);
     Color harleyColor = new Color(0.62352943f, 1, 0.9843137f);
 
 
@@ -1675,8 +1675,8 @@ public class DialogController : MonoBehaviour
             // height. With one answer its centre sits at 0.2 of the height.
             chooseAnswerRect.offsetMin = new Vector2(0, 0);
             chooseAnswerRect.offsetMax = new Vector2(0, 0);
-            chooseAnswerRect.anchorMin = new Vector2((float)0.3, (float)0.175);
-            chooseAnswerRect.anchorMax = new Vector2((float)0.7, (float)0.225);
+            chooseAnswerRect.anchorMin = new Vector2(0.3f, 0.175f);
+            chooseAnswerRect.anchorMax = new Vector2(0.7f, 0.225f);
         }
         else if (nrAnswers == 2)
         {
@@ -1687,8 +1687,8 @@ public class DialogController : MonoBehaviour
             chooseAnswerRect.offsetMax = new Vector2(0, 0);
             // With two answers the centre rises to 0.35, which is 0.15 above the one-answer
             // position. This leaves room for the extra button that appears above it.
-            chooseAnswerRect.anchorMin = new Vector2((float)0.3, (float)0.325);
-            chooseAnswerRect.anchorMax = new Vector2((float)0.7, (float)0.375);
+            chooseAnswerRect.anchorMin = new Vector2(0.3f, 0.325f);
+            chooseAnswerRect.anchorMax = new Vector2(0.7f, 0.375f);
         }
         else if (nrAnswers == 3)
         {
@@ -1699,8 +1699,8 @@ public class DialogController : MonoBehaviour
             chooseAnswerRect.offsetMax = new Vector2(0, 0);
             // With three answers the centre moves to 0.5, another 0.15 higher, so the panel stays
             // the same size while the buttons fill more of the screen.
-            chooseAnswerRect.anchorMin = new Vector2((float)0.3, (float)0.475);
-            chooseAnswerRect.anchorMax = new Vector2((float)0.7, (float)0.525);
+            chooseAnswerRect.anchorMin = new Vector2(0.3f, 0.475f);
+            chooseAnswerRect.anchorMax = new Vector2(0.7f, 0.525f);
         }
     }
 
