@@ -558,13 +558,13 @@ public class WaitingForItem : MonoBehaviour {
 				else if(myPuzzleID == 310){
 
 					if(PlayerPrefs.GetInt("ThisGameIsDone_ID_315") == 1){
-						// "1000000" is the value written back at 514. When the bottle holds that
+						// "1000000" is the value written back below. When the bottle holds that
 						// value, nothing happens.
 						if(PlayerPrefs.GetString("IngredientsInBottle") != "1000000"){
 							GameObject.FindGameObjectWithTag("MainCamera").GetComponent<MonologScript>().incomingText(3,11);
 							PlayerPrefs.SetInt("GlasIsEmpty",1);
 							// The bottle contents are copied to "IngredientsInGasifikation" before
-							// the bottle is reset at 514. Reversing the order would copy the reset
+							// the bottle is reset below. Reversing the order would copy the reset
 							// value.
 							PlayerPrefs.SetString("IngredientsInGasifikation",PlayerPrefs.GetString("IngredientsInBottle"));
 							GetComponent<Collider>().enabled = true;
