@@ -108,11 +108,11 @@ public class DartGame : MonoBehaviour
 
             // Fires along the line from the moving ring through the static ring.
             direction = -Vector3.Normalize(staticRing.transform.position - movingRing.transform.position);
-            float dotProduct = Vector3.Angle(direction, Vector3.forward);
+            float angle = Vector3.Angle(direction, Vector3.forward);
 
             if (staticRing.transform.position.y > movingRing.transform.position.y)
             {
-                dotProduct = dotProduct * -1;
+                angle = angle * -1;
             }
 
 
