@@ -704,25 +704,25 @@ public class CraneParentScript : MonoBehaviour
             {
                 if (!moveKranAtRight && kranAtRightCenter)
                 {
-                    int minimumPositionBeforeWall = 0;
+                    int maximumPositionBeforeWall = 0;
                     if (klossType == 1)
                     {
-                        minimumPositionBeforeWall = 9;
+                        maximumPositionBeforeWall = 9;
                     }
                     else if (klossType == 2)
                     {
-                        minimumPositionBeforeWall = 8;
+                        maximumPositionBeforeWall = 8;
                     }
                     else if (klossType == 3)
                     {
-                        minimumPositionBeforeWall = 7;
+                        maximumPositionBeforeWall = 7;
                     }
                     else if (klossType == 4)
                     {
-                        minimumPositionBeforeWall = 6;
+                        maximumPositionBeforeWall = 6;
                     }
 
-                    if (currentPositionForRockAtRight < minimumPositionBeforeWall)
+                    if (currentPositionForRockAtRight < maximumPositionBeforeWall)
                     {
                         goalKranAtRight = kranFaste.transform.position - new Vector3(0.51f, 0, 0);
                         moveKranAtRight = true;
