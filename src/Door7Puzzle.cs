@@ -65,8 +65,8 @@ public class Door7Puzzle : MonoBehaviour {
         if (PlayerPrefs.GetInt("ThisGameIsDone_ID_" + myPuzzleID.ToString()) == 1)
         {
             gameOver = true;
-            foreach (GameObject brick in buttons)
-                brick.GetComponent<Collider>().enabled = false;
+            foreach (GameObject button in buttons)
+                button.GetComponent<Collider>().enabled = false;
             door.GetComponent<Collider>().enabled = true;
             door.transform.Rotate(new Vector3(0, 0, -15));
         }
@@ -89,8 +89,8 @@ public class Door7Puzzle : MonoBehaviour {
             openDoor = true;
             door.GetComponent<PlayThisSound>().playThisSound();
             PlayerPrefs.SetInt("ThisGameIsDone_ID_" + myPuzzleID.ToString(), 1);
-            foreach (GameObject brick in buttons)
-                brick.GetComponent<Collider>().enabled = false;
+            foreach (GameObject button in buttons)
+                button.GetComponent<Collider>().enabled = false;
 
         }
     }
