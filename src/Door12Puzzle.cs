@@ -120,16 +120,15 @@ public class Door12Puzzle : MonoBehaviour
 
     public void checkIfCorrect()
     {
-        // This local total shadows the door-angle field of the same name.
-        int cum = 0; 
+        int litCount = 0; 
         for(int q = 0; q < 9; q++)
         {
-            cum += activatedSquares[q];
+            litCount += activatedSquares[q];
         }
 
         // Solved only when exactly cells 0, 1, 4 and 8 are lit; the total of 4 rules out any extra
         // lights.
-        if(cum == 4 && activatedSquares[0] ==1 && activatedSquares[1] == 1 && activatedSquares[4] == 1 && activatedSquares[8] == 1 )
+        if(litCount == 4 && activatedSquares[0] ==1 && activatedSquares[1] == 1 && activatedSquares[4] == 1 && activatedSquares[8] == 1 )
         {
             Debug.Log("DONE!");
             gameOver = true;
