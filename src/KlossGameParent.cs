@@ -10,10 +10,10 @@ public class KlossGameParent : MonoBehaviour
     bool openDoor;
     public int[][] matrix = new int[6][];
     float doorangle;
-    int c1_ID, r1_ID;
-    int c2_ID, r2_ID;
-    int c3_ID, r3_ID;
-    int c4_ID, r4_ID;
+    int r1_ID, c1_ID;
+    int r2_ID, c2_ID;
+    int r3_ID, c3_ID;
+    int r4_ID, c4_ID;
     bool moveKlossar;
     bool kloss1Done, kloss2Done, kloss3Done, kloss4Done;
     bool complete1, complete2, complete3, complete4;
@@ -116,7 +116,7 @@ public class KlossGameParent : MonoBehaviour
             }
         }
 
-        // The cX_ID fields hold the matrix row, used with rows[].y. The rX_ID fields hold the
+        // The rX_ID fields hold the matrix row, used with rows[].y. The cX_ID fields hold the
         // matrix column, used with columns[].z.
         if (!gameOver && moveKlossar)
         {
@@ -125,13 +125,13 @@ public class KlossGameParent : MonoBehaviour
             {
                 // Each block slides at 0.5 units per second toward its target cell. Vector3 ==
                 // below is Unity's approximate comparison, so reaching the target stops the block.
-                kloss1.transform.position = Vector3.MoveTowards(kloss1.transform.position, new Vector3(kloss1.transform.position.x, rows[c1_ID].y, columns[r1_ID].z), 1 * Time.deltaTime * 0.5f);
-                if (kloss1.transform.position == new Vector3(kloss1.transform.position.x, rows[c1_ID].y, columns[r1_ID].z))
+                kloss1.transform.position = Vector3.MoveTowards(kloss1.transform.position, new Vector3(kloss1.transform.position.x, rows[r1_ID].y, columns[c1_ID].z), 1 * Time.deltaTime * 0.5f);
+                if (kloss1.transform.position == new Vector3(kloss1.transform.position.x, rows[r1_ID].y, columns[c1_ID].z))
                 {
                     kloss1Done = true;
                     // Block 1's goal corner is row 0, column 5. Once complete, the block is never
                     // moved again.
-                    if (kloss1Done && c1_ID == 0 && r1_ID == 5)
+                    if (kloss1Done && r1_ID == 0 && c1_ID == 5)
                     {
                         complete1 = true;
                     }
@@ -140,12 +140,12 @@ public class KlossGameParent : MonoBehaviour
 
             if (!kloss2Done && !complete2)
             {
-                kloss2.transform.position = Vector3.MoveTowards(kloss2.transform.position, new Vector3(kloss2.transform.position.x, rows[c2_ID].y, columns[r2_ID].z), 1 * Time.deltaTime * 0.5f);
-                if (kloss2.transform.position == new Vector3(kloss2.transform.position.x, rows[c2_ID].y, columns[r2_ID].z))
+                kloss2.transform.position = Vector3.MoveTowards(kloss2.transform.position, new Vector3(kloss2.transform.position.x, rows[r2_ID].y, columns[c2_ID].z), 1 * Time.deltaTime * 0.5f);
+                if (kloss2.transform.position == new Vector3(kloss2.transform.position.x, rows[r2_ID].y, columns[c2_ID].z))
                 {
                     kloss2Done = true;
                     // Block 2's goal corner is row 0, column 0.
-                    if (kloss2Done && c2_ID == 0 && r2_ID == 0)
+                    if (kloss2Done && r2_ID == 0 && c2_ID == 0)
                     {
                         complete2 = true;
                     }
@@ -154,12 +154,12 @@ public class KlossGameParent : MonoBehaviour
 
             if (!kloss3Done && !complete3)
             {
-                kloss3.transform.position = Vector3.MoveTowards(kloss3.transform.position, new Vector3(kloss3.transform.position.x, rows[c3_ID].y, columns[r3_ID].z), 1 * Time.deltaTime * 0.5f);
-                if (kloss3.transform.position == new Vector3(kloss3.transform.position.x, rows[c3_ID].y, columns[r3_ID].z))
+                kloss3.transform.position = Vector3.MoveTowards(kloss3.transform.position, new Vector3(kloss3.transform.position.x, rows[r3_ID].y, columns[c3_ID].z), 1 * Time.deltaTime * 0.5f);
+                if (kloss3.transform.position == new Vector3(kloss3.transform.position.x, rows[r3_ID].y, columns[c3_ID].z))
                 {
                     kloss3Done = true;
                     // Block 3's goal corner is row 5, column 5.
-                    if (kloss3Done && c3_ID == 5 && r3_ID == 5)
+                    if (kloss3Done && r3_ID == 5 && c3_ID == 5)
                     {
                         complete3 = true;
                     }
@@ -168,12 +168,12 @@ public class KlossGameParent : MonoBehaviour
 
             if (!kloss4Done && !complete4)
             {
-                kloss4.transform.position = Vector3.MoveTowards(kloss4.transform.position, new Vector3(kloss4.transform.position.x, rows[c4_ID].y, columns[r4_ID].z), 1 * Time.deltaTime * 0.5f);
-                if (kloss4.transform.position == new Vector3(kloss4.transform.position.x, rows[c4_ID].y, columns[r4_ID].z))
+                kloss4.transform.position = Vector3.MoveTowards(kloss4.transform.position, new Vector3(kloss4.transform.position.x, rows[r4_ID].y, columns[c4_ID].z), 1 * Time.deltaTime * 0.5f);
+                if (kloss4.transform.position == new Vector3(kloss4.transform.position.x, rows[r4_ID].y, columns[c4_ID].z))
                 {
                     kloss4Done = true;
                     // Block 4's goal corner is row 5, column 0.
-                    if (kloss4Done && c4_ID == 5 && r4_ID == 0)
+                    if (kloss4Done && r4_ID == 5 && c4_ID == 0)
                     {
                         complete4 = true;
                     }
@@ -292,23 +292,23 @@ public class KlossGameParent : MonoBehaviour
                                     stop = true;
                                     if (klossIt == 1)
                                     {
-                                        c1_ID = rows;
-                                        r1_ID = 0;
+                                        r1_ID = rows;
+                                        c1_ID = 0;
                                     }
                                     else if (klossIt == 2)
                                     {
-                                        c2_ID = rows;
-                                        r2_ID = 0;
+                                        r2_ID = rows;
+                                        c2_ID = 0;
                                     }
                                     else if (klossIt == 3)
                                     {
-                                        c3_ID = rows;
-                                        r3_ID = 0;
+                                        r3_ID = rows;
+                                        c3_ID = 0;
                                     }
                                     else if (klossIt == 4)
                                     {
-                                        c4_ID = rows;
-                                        r4_ID = 0;
+                                        r4_ID = rows;
+                                        c4_ID = 0;
                                     }
 
                                 }
@@ -319,23 +319,23 @@ public class KlossGameParent : MonoBehaviour
                                     stop = true;
                                     if (klossIt == 1)
                                     {
-                                        c1_ID = rows;
-                                        r1_ID = col - counter + 1;
+                                        r1_ID = rows;
+                                        c1_ID = col - counter + 1;
                                     }
                                     else if (klossIt == 2)
                                     {
-                                        c2_ID = rows;
-                                        r2_ID = col - counter + 1;
+                                        r2_ID = rows;
+                                        c2_ID = col - counter + 1;
                                     }
                                     else if (klossIt == 3)
                                     {
-                                        c3_ID = rows;
-                                        r3_ID = col - counter + 1;
+                                        r3_ID = rows;
+                                        c3_ID = col - counter + 1;
                                     }
                                     else if (klossIt == 4)
                                     {
-                                        c4_ID = rows;
-                                        r4_ID = col - counter + 1;
+                                        r4_ID = rows;
+                                        c4_ID = col - counter + 1;
                                     }
                                 }
                                 counter++;
@@ -396,23 +396,23 @@ public class KlossGameParent : MonoBehaviour
                                     stop = true;
                                     if (klossIt == 1)
                                     {
-                                        c1_ID = rows;
-                                        r1_ID = 5;
+                                        r1_ID = rows;
+                                        c1_ID = 5;
                                     }
                                     else if (klossIt == 2)
                                     {
-                                        c2_ID = rows;
-                                        r2_ID = 5;
+                                        r2_ID = rows;
+                                        c2_ID = 5;
                                     }
                                     else if (klossIt == 3)
                                     {
-                                        c3_ID = rows;
-                                        r3_ID = 5;
+                                        r3_ID = rows;
+                                        c3_ID = 5;
                                     }
                                     else if (klossIt == 4)
                                     {
-                                        c4_ID = rows;
-                                        r4_ID = 5;
+                                        r4_ID = rows;
+                                        c4_ID = 5;
                                     }
                                 }
                                 else if (matrix[rows][col + counter] != 0)
@@ -422,23 +422,23 @@ public class KlossGameParent : MonoBehaviour
                                     stop = true;
                                     if (klossIt == 1)
                                     {
-                                        c1_ID = rows;
-                                        r1_ID = col + counter - 1;
+                                        r1_ID = rows;
+                                        c1_ID = col + counter - 1;
                                     }
                                     else if (klossIt == 2)
                                     {
-                                        c2_ID = rows;
-                                        r2_ID = col + counter - 1;
+                                        r2_ID = rows;
+                                        c2_ID = col + counter - 1;
                                     }
                                     else if (klossIt == 3)
                                     {
-                                        c3_ID = rows;
-                                        r3_ID = col + counter - 1;
+                                        r3_ID = rows;
+                                        c3_ID = col + counter - 1;
                                     }
                                     else if (klossIt == 4)
                                     {
-                                        c4_ID = rows;
-                                        r4_ID = col + counter - 1;
+                                        r4_ID = rows;
+                                        c4_ID = col + counter - 1;
                                     }
                                 }
                                 counter++;
@@ -501,23 +501,23 @@ public class KlossGameParent : MonoBehaviour
                                     stop = true;
                                     if (klossIt == 1)
                                     {
-                                        c1_ID = 0;
-                                        r1_ID = col;
+                                        r1_ID = 0;
+                                        c1_ID = col;
                                     }
                                     else if (klossIt == 2)
                                     {
-                                        c2_ID = 0;
-                                        r2_ID = col;
+                                        r2_ID = 0;
+                                        c2_ID = col;
                                     }
                                     else if (klossIt == 3)
                                     {
-                                        c3_ID = 0;
-                                        r3_ID = col;
+                                        r3_ID = 0;
+                                        c3_ID = col;
                                     }
                                     else if (klossIt == 4)
                                     {
-                                        c4_ID = 0;
-                                        r4_ID = col;
+                                        r4_ID = 0;
+                                        c4_ID = col;
                                     }
                                 }
                                 else if (matrix[rows - counter][col] != 0)
@@ -527,23 +527,23 @@ public class KlossGameParent : MonoBehaviour
                                     stop = true;
                                     if (klossIt == 1)
                                     {
-                                        c1_ID = rows - counter + 1;
-                                        r1_ID = col;
+                                        r1_ID = rows - counter + 1;
+                                        c1_ID = col;
                                     }
                                     else if (klossIt == 2)
                                     {
-                                        c2_ID = rows - counter + 1;
-                                        r2_ID = col;
+                                        r2_ID = rows - counter + 1;
+                                        c2_ID = col;
                                     }
                                     else if (klossIt == 3)
                                     {
-                                        c3_ID = rows - counter + 1;
-                                        r3_ID = col;
+                                        r3_ID = rows - counter + 1;
+                                        c3_ID = col;
                                     }
                                     else if (klossIt == 4)
                                     {
-                                        c4_ID = rows - counter + 1;
-                                        r4_ID = col;
+                                        r4_ID = rows - counter + 1;
+                                        c4_ID = col;
                                     }
                                 }
                                 counter++;
@@ -605,23 +605,23 @@ public class KlossGameParent : MonoBehaviour
                                     stop = true;
                                     if (klossIt == 1)
                                     {
-                                        c1_ID = 5;
-                                        r1_ID = col;
+                                        r1_ID = 5;
+                                        c1_ID = col;
                                     }
                                     else if (klossIt == 2)
                                     {
-                                        c2_ID = 5;
-                                        r2_ID = col;
+                                        r2_ID = 5;
+                                        c2_ID = col;
                                     }
                                     else if (klossIt == 3)
                                     {
-                                        c3_ID = 5;
-                                        r3_ID = col;
+                                        r3_ID = 5;
+                                        c3_ID = col;
                                     }
                                     else if (klossIt == 4)
                                     {
-                                        c4_ID = 5;
-                                        r4_ID = col;
+                                        r4_ID = 5;
+                                        c4_ID = col;
                                     }
                                 }
                                 else if (matrix[rows + counter][col] != 0)
@@ -631,23 +631,23 @@ public class KlossGameParent : MonoBehaviour
                                     stop = true;
                                     if (klossIt == 1)
                                     {
-                                        c1_ID = rows + counter - 1;
-                                        r1_ID = col;
+                                        r1_ID = rows + counter - 1;
+                                        c1_ID = col;
                                     }
                                     else if (klossIt == 2)
                                     {
-                                        c2_ID = rows + counter - 1;
-                                        r2_ID = col;
+                                        r2_ID = rows + counter - 1;
+                                        c2_ID = col;
                                     }
                                     else if (klossIt == 3)
                                     {
-                                        c3_ID = rows + counter - 1;
-                                        r3_ID = col;
+                                        r3_ID = rows + counter - 1;
+                                        c3_ID = col;
                                     }
                                     else if (klossIt == 4)
                                     {
-                                        c4_ID = rows + counter - 1;
-                                        r4_ID = col;
+                                        r4_ID = rows + counter - 1;
+                                        c4_ID = col;
                                     }
                                 }
                                 counter++;
