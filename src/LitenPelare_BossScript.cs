@@ -74,22 +74,22 @@ public class LitenPelare_BossScript : MonoBehaviour
                 Invoke("launchSoon", 0.5f);
                 // A real ball is spawned with the colour that is currently active while the
                 // display ball is hidden. If no colour flag is set, the ball gets no colour.
-                GameObject he = Instantiate(ball, ballPositionObject.transform.position, Quaternion.identity);
+                GameObject newBall = Instantiate(ball, ballPositionObject.transform.position, Quaternion.identity);
                 if(red){
-                    he.GetComponent<correctBallMovement>().redball = true;
-                    he.GetComponent<Renderer>().material.color = Color.red;
+                    newBall.GetComponent<correctBallMovement>().redball = true;
+                    newBall.GetComponent<Renderer>().material.color = Color.red;
                 }
                 else if(yellow){
-                    he.GetComponent<correctBallMovement>().yellowball = true;
-                    he.GetComponent<Renderer>().material.color = Color.yellow;
+                    newBall.GetComponent<correctBallMovement>().yellowball = true;
+                    newBall.GetComponent<Renderer>().material.color = Color.yellow;
                 }
                 else if(blue){
-                    he.GetComponent<correctBallMovement>().blueball = true;
-                    he.GetComponent<Renderer>().material.color = Color.blue;
+                    newBall.GetComponent<correctBallMovement>().blueball = true;
+                    newBall.GetComponent<Renderer>().material.color = Color.blue;
                 }
                 // rg must be set before launchSoon runs, or FixedUpdate would push the wrong body
                 // or a null one.
-                rg = he.GetComponent<Rigidbody>();
+                rg = newBall.GetComponent<Rigidbody>();
 
                 fakeBall.SetActive(false);
             }
