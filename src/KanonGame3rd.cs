@@ -263,7 +263,7 @@ public class KanonGame3rd : MonoBehaviour
 
         Vector3 newDir = ballMynning.transform.position - ballStart.transform.position; //Ger riktningen, avståndet
 
-        GameObject newBall = (GameObject)Instantiate(cannonBall, ballStart.transform.position, Quaternion.identity);
+        GameObject newBall = Instantiate(cannonBall, ballStart.transform.position, Quaternion.identity);
         Rigidbody rg = newBall.GetComponent<Rigidbody>();
 
         // The force is applied once along the barrel, from ballStart to ballMynning.
