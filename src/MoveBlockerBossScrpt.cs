@@ -76,7 +76,7 @@ public class MoveBlockerBossScrpt : MonoBehaviour
         // placement, so the board can be moved in the scene.
         offsetZ = offsetParent.transform.position.z;
         offsetY = offsetParent.transform.position.y;
-        // The starting heights are stored but no shown code reads them.
+        // The starting heights are stored but nothing reads them.
         yMax1 = blocker1.transform.position.y;
         yMax2 = blocker2.transform.position.y;
         yMax3 = blocker3.transform.position.y;
