@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class NameSpinningGameScript : MonoBehaviour
 {
-    string nameIndex = "OPLYNAETXSIH";
+    string letters = "OPLYNAETXSIH";
     float time;
     float cum;
     bool turnWheel;
@@ -22,7 +22,7 @@ public class NameSpinningGameScript : MonoBehaviour
     {
         time = Time.time;
         currentIndex = startindex;
-        currentString = nameIndex.Substring(currentIndex, 1);
+        currentString = letters.Substring(currentIndex, 1);
         // The starting letter is reported right away so the parent's correctSeq matches wheels
         // that begin in the correct position.
         parent.GetComponent<NameSpinninParent>().whatLetter(id, currentIndex);
@@ -57,7 +57,7 @@ public class NameSpinningGameScript : MonoBehaviour
                     {
                         currentIndex = 0;
                     }
-                    currentString = nameIndex.Substring(currentIndex,1);
+                    currentString = letters.Substring(currentIndex,1);
                     okToPress = true;
                     parent.GetComponent<NameSpinninParent>().whatLetter(id, currentIndex);
                 }
