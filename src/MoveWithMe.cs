@@ -41,14 +41,14 @@ public class MoveWithMe : MonoBehaviour
         {
             // Normalized progress along z: 0 at minParent, 1 at maxParent. It is not clamped, and
             // equal markers divide by zero.
-            float index = (transform.position.z-minParent)/(maxParent-minParent);
+            float progress = (transform.position.z-minParent)/(maxParent-minParent);
             if (directionToMoveObject == 1)
             {
-                float startY = (index) * (goalForObject.transform.position.y-minForObject.transform.position.y)+minForObject.transform.position.y;
-                objectToMove.transform.position = new Vector3(objectToMove.transform.position.x, startY, objectToMove.transform.position.z);
+                float newY = (progress) * (goalForObject.transform.position.y-minForObject.transform.position.y)+minForObject.transform.position.y;
+                objectToMove.transform.position = new Vector3(objectToMove.transform.position.x, newY, objectToMove.transform.position.z);
                 // Above 90% of the travel, the coupling counts as engaged and the notice is sent
                 // every frame.
-                if (index > 0.9f)
+                if (progress > 0.9f)
                 {
                     bigParent.GetComponent<SpinningJennyParent>().kopplinPlace();
                 }else
