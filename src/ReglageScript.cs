@@ -39,16 +39,16 @@ public class ReglageScript : MonoBehaviour {
             if (Input.touchCount == 1)
             {
                 // The lever follows vertical finger motion.
-                float xd = Input.GetTouch(0).deltaPosition.y;
+                float deltaY = Input.GetTouch(0).deltaPosition.y;
                 // The first moving frame of a new touch is damped by 20 so the lever does not
                 // jump.
-                if (olddeltax == 0 && xd != 0 && firstTouch ){
-                    xd = xd/20;
+                if (olddeltax == 0 && deltaY != 0 && firstTouch ){
+                    deltaY = deltaY/20;
                     firstTouch = false;
                 }
                 // The slide is the finger delta over the screen width. A 108-pixel swipe on a
                 // 1080-wide screen moves 0.1 units.
-                float kob = 1*xd / Screen.width;
+                float kob = 1*deltaY / Screen.width;
                 this.transform.position += kob*directionOfMovement;
                 // The clamp ranges take the goal to be above the start in y and behind it in z.
                 float clampY = Mathf.Clamp(this.transform.position.y,startPosition.y,goalTopReglage.transform.position.y);
