@@ -33,12 +33,12 @@ public class TrailerParent : MonoBehaviour {
 	/// </summary>
 	bool checkIfActive()
 	{
-		bool arm1Active = trail1.GetComponent<TrailerScript>().active;
-		bool arm2Active = trail2.GetComponent<TrailerScript>().active;
-		bool arm3Active = trail3.GetComponent<TrailerScript>().active;
-		bool arm4Active = trail4.GetComponent<TrailerScript>().active;
+		bool trail1Active = trail1.GetComponent<TrailerScript>().active;
+		bool trail2Active = trail2.GetComponent<TrailerScript>().active;
+		bool trail3Active = trail3.GetComponent<TrailerScript>().active;
+		bool trail4Active = trail4.GetComponent<TrailerScript>().active;
 
-		if (arm1Active || arm2Active || arm3Active || arm4Active)
+		if (trail1Active || trail2Active || trail3Active || trail4Active)
 		{
 			return true;
 		}
