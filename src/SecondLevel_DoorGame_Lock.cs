@@ -11,8 +11,7 @@ public class SecondLevel_DoorGame_Lock : MonoBehaviour {
     public void openMe() {
         // Clearing the x component of the quaternion puts the lock into the open band that Update
         // checks. The result is not renormalised.
-        Quaternion tempangle = new Quaternion(0, transform.rotation.y, transform.rotation.z, transform.rotation.w);
-        transform.rotation = tempangle;
+        transform.rotation = new Quaternion(0, transform.rotation.y, transform.rotation.z, transform.rotation.w);
     }
 
     // Update is called once per frame
