@@ -37,20 +37,20 @@ public class SecondLevel_Laser_FollowMe : MonoBehaviour {
             } else if (this.laserController) {
                 // The position along the track becomes a value from -0.5 to 0.5 between laserMin
                 // and laserMax.
-                float temp = ((laserMax.transform.position.z - this.transform.position.z) / (laserMax.transform.position.z - laserMin.transform.position.z)) - 0.5f;
+                float interpol = ((laserMax.transform.position.z - this.transform.position.z) / (laserMax.transform.position.z - laserMin.transform.position.z)) - 0.5f;
 
-                temp *= 100f;
+                interpol *= 100f;
                 // Snaps to steps of 0.06. For example, 0.13 becomes 13, then 12, then 0.12, so the
                 // angle moves in discrete notches.
-                temp = 6 * Mathf.Round(temp / 6f);
-                temp = temp / 100f;
-                this.child.transform.eulerAngles = new Vector3(this.startAngleController.x, (temp) * 2 * this.maxAngle + this.startAngleController.y, this.startAngleController.z);
+                interpol = 6 * Mathf.Round(interpol / 6f);
+                interpol = interpol / 100f;
+                this.child.transform.eulerAngles = new Vector3(this.startAngleController.x, (interpol) * 2 * this.maxAngle + this.startAngleController.y, this.startAngleController.z);
 
                 // The sound plays only when the snapped step changes.
-                if (this.oldInterpol != temp) {
+                if (this.oldInterpol != interpol) {
                     GetComponent<PlayThisSound>().playThisSound();
                 }
-                this.oldInterpol = temp;
+                this.oldInterpol = interpol;
             } else {
                 this.child.transform.eulerAngles = transform.eulerAngles - offsetAngle;
             }
