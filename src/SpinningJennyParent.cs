@@ -165,9 +165,9 @@ public class SpinningJennyParent : MonoBehaviour {
         {
             float angle = kuggeObject.transform.eulerAngles.z;
             // Snaps to the nearest 30°. For example, 47° becomes 60°.
-            float newNumber = Mathf.Round(angle / 30) * 30;
+            float snappedAngle = Mathf.Round(angle / 30) * 30;
 
-            kuggeObject.transform.eulerAngles = new Vector3(kuggeObject.transform.eulerAngles.x, kuggeObject.transform.eulerAngles.y, newNumber);
+            kuggeObject.transform.eulerAngles = new Vector3(kuggeObject.transform.eulerAngles.x, kuggeObject.transform.eulerAngles.y, snappedAngle);
 
 
             lockSparr = true;
