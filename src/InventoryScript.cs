@@ -203,7 +203,7 @@ public class InventoryScript : MonoBehaviour
     {
         for(int i = 1; i <= numberOfButtons; i++)
         {
-            GameObject newItem= (GameObject)Instantiate(buttonInventory, transform.position, Quaternion.identity);
+            GameObject newItem= Instantiate(buttonInventory, transform.position, Quaternion.identity);
             inventButtonList[i-1] = newItem;
             newItem.transform.SetParent(underPanel.transform);
             newItem.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);

@@ -277,7 +277,7 @@ public class NotScript : MonoBehaviour
             } else
             {
                 Destroy(trailer);
-                trailer = (GameObject)Instantiate(trailerObject, startPositionForTrailer, Quaternion.identity);
+                trailer = Instantiate(trailerObject, startPositionForTrailer, Quaternion.identity);
                 trailer.GetComponent<PlayThisSound>().playThisSound();
                 // Each note gets two points 0.21 units apart along z, so the tracer passes just
                 // before and after it at its current height.
