@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ReglageScript : MonoBehaviour {
     private bool listen;
-    private float olddeltax;
+    private float oldDeltaY;
     private bool firstTouch = true;
     private bool startBro;
     private Vector3 directionOfMovement;
@@ -42,7 +42,7 @@ public class ReglageScript : MonoBehaviour {
                 float deltaY = Input.GetTouch(0).deltaPosition.y;
                 // The first moving frame of a new touch is damped by 20 so the lever does not
                 // jump.
-                if (olddeltax == 0 && deltaY != 0 && firstTouch ){
+                if (oldDeltaY == 0 && deltaY != 0 && firstTouch ){
                     deltaY = deltaY/20;
                     firstTouch = false;
                 }
