@@ -2626,8 +2626,8 @@ public class CameraScript : MonoBehaviour
 							accelerateCamera = true;
 
 							// Vertical finger speed is capped at 8% of the screen height per frame
-							// before scaling. Example: a 1920-tall screen caps deltaY at 153.6 px,
-							// which gives yMovement 1000×153.6/1920 = 80.
+							// before scaling. Example: a 1920-tall screen caps deltaY at 153 px (the cap
+							// is whole pixels), which gives yMovement 1000×153/1920 ≈ 79.7.
 							float deltaY = Input.GetTouch(0).deltaPosition.y;
 							float deltaYPercent = 100 * deltaY / Screen.height;
 
