@@ -294,8 +294,8 @@ public class FibonacciParent : MonoBehaviour
                     slagCounter = slagArray[timeForThisSlag];
                     actuallySlag = 0;
                     
-                    // Only the mallet stage is saved here; that one is saved later, when the
-                    // cabinet opens.
+                    // With the mallet in place this puzzle is saved as done; with the lead ball,
+                    // puzzle 806 is, and the camera moves on.
                     if (malletInPlace)
                     {
                         PlayerPrefs.SetInt("ThisGameIsDone_ID_" + myPuzzleID, 1);

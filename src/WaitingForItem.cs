@@ -326,8 +326,8 @@ public class WaitingForItem : MonoBehaviour {
 			}
 			else if(myPuzzleID == 1001){
 				GetComponent<MeshRenderer>().enabled = false;
-				// Filling works only after 315 (the bottle slot) is saved as done. Otherwise the
-				// camera is moved to gasifikationPosition and a hint is shown.
+				// The collider is kept: with starKarta set, Update enables it only while the
+				// inventory is open, once findCamSooN has found the camera.
 				Invoke("findCamSooN",0.1f);
 				kartaColl = GetComponent<Collider>();
 			}
